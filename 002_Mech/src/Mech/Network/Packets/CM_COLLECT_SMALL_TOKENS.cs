@@ -1,0 +1,35 @@
+using System;
+using Toolbox.Network;
+using Toolbox.Network.Packets;
+using Toolbox.Network.Buffer;
+
+namespace Mech.Network.Packets
+{
+    /// <summary>
+    /// Packet that contains request to collect small tokens.
+    /// </summary>
+    public class CM_COLLECT_SMALL_TOKENS : Packet
+    {
+        public Int64 shipOid;
+
+        public CM_COLLECT_SMALL_TOKENS() : base()
+        {
+        }
+
+        /// <summary>
+        /// The body is one long, the ship whose small tokens are collected.
+        /// </summary>
+        protected override void ReadPacketData(Protocol protocol, ByteBuffer buffer)
+        {
+            shipOid = protocol.ReadLong(buffer);
+        }
+
+        /// <summary>
+        /// Writes only the ship id, mirroring the single read.
+        /// </summary>
+        protected override void WritePacketData(Protocol protocol, ByteBuffer buffer)
+        {
+            protocol.WriteLong(buffer, shipOid);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using Toolbox.Network;
+using Toolbox.Network.Packets;
+using Toolbox.Network.Buffer;
+
+namespace Mech.Network.Packets
+{
+    /// <summary>
+    /// Packet that contains request to upgrade gold storage.
+    /// </summary>
+    public class CM_UPGRADE_GOLD_STORAGE : Packet
+    {
+        public Int64 goldStorageOid;
+
+        public CM_UPGRADE_GOLD_STORAGE() : base()
+        {
+        }
+
+        /// <summary>
+        /// The body is the storage's own id, not the ship's.
+        /// </summary>
+        protected override void ReadPacketData(Protocol protocol, ByteBuffer buffer)
+        {
+            goldStorageOid = protocol.ReadLong(buffer);
+        }
+
+        /// <summary>
+        /// Writes one long; the matching read takes exactly one long.
+        /// </summary>
+        protected override void WritePacketData(Protocol protocol, ByteBuffer buffer)
+        {
+            protocol.WriteLong(buffer, goldStorageOid);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Mech.StaticData;
+namespace Mech.StaticData
+{
+	/// <summary>
+	/// Holds an animation by name.
+	/// </summary>
+	public class AnimationTemplate
+	{
+		public string Name;
+	}
+}

@@ -1,0 +1,10 @@
+using Mech.StaticData;
+namespace Mech.StaticData
+{
+    /// <summary>
+    /// Base of all skill effects.
+    /// </summary>
+    public class Effect
+    {
+    }
+}

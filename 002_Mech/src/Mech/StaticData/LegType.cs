@@ -1,0 +1,12 @@
+namespace Mech.StaticData
+{
+    /// <summary>
+    /// Numbers follow declaration order; reordering changes any stored values.
+    /// </summary>
+    public enum LegType
+    {
+        SPIDER,
+        RAPTOR,
+        BIPED
+    }
+}

@@ -1,0 +1,12 @@
+namespace Mech.UI.Views 
+{
+    using Mech.UI.Views.DynamicViews;
+
+	/// <summary>
+	/// Concrete subclass naming the list's item type, so the component can be fetched by this type.
+	/// </summary>
+	public class UIListTechnologyViewController : UIListController<TechnologyViewDynamicController>
+	{
+	
+	}
+}

@@ -1,0 +1,12 @@
+namespace Xft
+{
+    /// <summary>
+    /// The shape of the bomb affector's field.
+    /// </summary>
+    public enum BOMBTYPE
+    {
+        Planar,
+        Spherical,
+        Cylindrical
+    }
+}
