@@ -23,7 +23,7 @@ namespace UnityEngine
       Component comp = original as Component;
       if ((object)go == null && (object)comp == null)
       {
-        Object copy = original.ShallowCopy ();
+        Object copy = original is Material ? new Material ((Material)original) : original.ShallowCopy ();
         copy.name = original.name + "(Clone)";
         return copy;
       }
@@ -77,7 +77,7 @@ namespace UnityEngine
 
     internal static bool IsSerialized (FieldInfo f)
     {
-      if (f.IsStatic || f.IsLiteral || f.IsNotSerialized || typeof (Delegate).IsAssignableFrom (f.FieldType))
+      if (f.IsStatic || f.IsLiteral || f.IsDefined (typeof (NonSerializedAttribute), false) || typeof (Delegate).IsAssignableFrom (f.FieldType))
         return false;
       if (f.DeclaringType.Assembly == typeof (Object).Assembly)
         return true;
@@ -143,7 +143,7 @@ namespace UnityEngine
         }
         return copy;
       }
-      if (t.IsSerializable && (t.Namespace == null || !t.Namespace.StartsWith ("System")))
+      if (t.IsDefined (typeof (SerializableAttribute), false) && (t.Namespace == null || !t.Namespace.StartsWith ("System")))
       {
         object copy = t.GetConstructor (Type.EmptyTypes) != null ? Activator.CreateInstance (t, true) : RuntimeHelpers.GetUninitializedObject (t);
         map[v] = copy;

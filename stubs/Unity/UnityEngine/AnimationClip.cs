@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine (UnityEngine.AnimationClip): a blank clip; nothing is animated.
+namespace UnityEngine
+{
+  public class AnimationClip : Object
+  {
+    public float length { get; set; }
+    public float frameRate { get; set; } = 30f;
+    public WrapMode wrapMode { get; set; }
+    public bool legacy { get; set; } = true;
+  }
+}

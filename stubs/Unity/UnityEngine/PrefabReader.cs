@@ -1,0 +1,237 @@
+// Stand-in for the Unity engine: reads the stand-in's prefab files (Unity's serialized prefabs replaced by plain XML).
+//
+// <GameObject name="Root" [active="false"] [tag="T"] [layer="5" or "UI"]>
+//   <Transform localPosition="0,1,0" localEulerAngles="0,90,0" localScale="1,1,1"/>   (optional)
+//   <UILabel text="Hello" color="1,1,1,1" enabled="false"/>      one element per component, named by its type
+//   <GameObject name="Child"> ... </GameObject>                  children
+// </GameObject>
+// Attributes set the component's public or [SerializeField] fields (inherited ones too) or settable properties:
+// strings, numbers, bools, enum names ("A, B" for flags), Vector2/3/4, Quaternion, Rect and Color as
+// comma-separated numbers ("r,g,b,a"), Color32 as 0-255 numbers, arrays/lists as ';'-separated items.
+// An object-typed field takes "#" (the prefab root), "#Child/Grandchild" (an object inside this prefab;
+// the field's component type is looked up there) or a Resources path loaded with the field's type.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Xml.Linq;
+
+namespace UnityEngine
+{
+  internal static class PrefabReader
+  {
+    const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+    internal static GameObject Read (string xml, string assetName)
+    {
+      XElement root = XDocument.Parse (xml).Root;
+      if (root == null || root.Name.LocalName != "GameObject")
+        throw new FormatException ("Prefab '" + assetName + "': the root element must be <GameObject>");
+      List<Action> references = new List<Action> ();
+      GameObject go = Build (root, null, assetName, references);
+      foreach (Action resolve in references)
+        resolve ();
+      return go;
+    }
+
+    static GameObject Build (XElement e, GameObject rootGo, string fallbackName, List<Action> references)
+    {
+      GameObject go = new GameObject ((string)e.Attribute ("name") ?? fallbackName, true);
+      if (rootGo == null)
+        rootGo = go;
+      string active = (string)e.Attribute ("active");
+      if (active != null)
+        go.activeSelfFlag = bool.Parse (active);
+      string tag = (string)e.Attribute ("tag");
+      if (tag != null)
+        go.tag = tag;
+      string layer = (string)e.Attribute ("layer");
+      if (layer != null)
+      {
+        int n;
+        go.layer = int.TryParse (layer, NumberStyles.Integer, CultureInfo.InvariantCulture, out n) ? n : LayerMask.NameToLayer (layer);
+      }
+      foreach (XElement child in e.Elements ())
+      {
+        string typeName = child.Name.LocalName;
+        if (typeName == "GameObject")
+        {
+          go.transform.AddChildRaw (Build (child, rootGo, "GameObject", references).transform);
+          continue;
+        }
+        Type type = TypeResolver.Find (typeName);
+        if (type == null || !typeof (Component).IsAssignableFrom (type))
+          throw new FormatException ("Prefab: no component type named '" + typeName + "'");
+        Component c;
+        if (type == typeof (Transform))
+          c = go.transform;
+        else
+        {
+          c = (Component)Activator.CreateInstance (type, true);
+          c.AttachTo (go);
+          go.components.Add (c);
+        }
+        foreach (XAttribute a in child.Attributes ())
+          SetMember (c, a.Name.LocalName, a.Value, rootGo, references);
+      }
+      return go;
+    }
+
+    static void SetMember (object target, string member, string value, GameObject rootGo, List<Action> references)
+    {
+      Type type = target.GetType ();
+      for (Type t = type; t != null && t != typeof (object); t = t.BaseType)
+      {
+        FieldInfo f = t.GetField (member, Flags);
+        if (f != null && !f.IsStatic && (Cloner.IsSerialized (f) || f.DeclaringType.Assembly == typeof (Object).Assembly))
+        {
+          Assign (value, f.FieldType, rootGo, references, v => f.SetValue (target, v));
+          return;
+        }
+        PropertyInfo p = t.GetProperty (member, Flags);
+        if (p != null && p.CanWrite && p.GetIndexParameters ().Length == 0)
+        {
+          Assign (value, p.PropertyType, rootGo, references, v => p.SetValue (target, v));
+          return;
+        }
+      }
+      throw new FormatException ("Prefab: " + type.Name + " has no field or property '" + member + "'");
+    }
+
+    static void Assign (string value, Type type, GameObject rootGo, List<Action> references, Action<object> set)
+    {
+      if (IsObjectReference (type))
+        references.Add (() => set (Reference (value, type, rootGo)));
+      else
+        set (Convert (value, type, rootGo));
+    }
+
+    static bool IsObjectReference (Type type)
+    {
+      if (typeof (Object).IsAssignableFrom (type))
+        return true;
+      Type element = ElementType (type);
+      return element != null && typeof (Object).IsAssignableFrom (element);
+    }
+
+    static Type ElementType (Type type)
+    {
+      if (type.IsArray)
+        return type.GetElementType ();
+      if (type.IsGenericType && type.GetGenericTypeDefinition () == typeof (List<>))
+        return type.GetGenericArguments ()[0];
+      return null;
+    }
+
+    static object Reference (string value, Type type, GameObject rootGo)
+    {
+      Type element = ElementType (type);
+      if (element != null)
+        return MakeList (type, element, value, item => Reference (item, element, rootGo));
+      if (value.Length == 0)
+        return null;
+      if (value.StartsWith ("#"))
+      {
+        Transform t = value.Length == 1 ? rootGo.transform : rootGo.transform.Find (value.Substring (1));
+        if ((object)t == null)
+          throw new FormatException ("Prefab: no object '" + value + "' inside the prefab");
+        if (type.IsAssignableFrom (typeof (GameObject)))
+          return t.gameObject;
+        return t.gameObject.GetComponent (type);
+      }
+      Object asset = Resources.Load (value, type);
+      if (asset == null)
+        Debug.LogWarning ("Prefab: no " + type.Name + " at Resources path '" + value + "'");
+      return asset;
+    }
+
+    static object MakeList (Type type, Type element, string value, Func<string, object> item)
+    {
+      string[] parts = value.Length == 0 ? new string[0] : value.Split (';');
+      IList list = type.IsArray ? (IList)Array.CreateInstance (element, parts.Length) : (IList)Activator.CreateInstance (type);
+      for (int i = 0; i < parts.Length; i++)
+      {
+        object v = item (parts[i].Trim ());
+        if (type.IsArray)
+          list[i] = v;
+        else
+          list.Add (v);
+      }
+      return list;
+    }
+
+    static float[] Floats (string value)
+    {
+      string[] parts = value.Split (',');
+      float[] f = new float[parts.Length];
+      for (int i = 0; i < parts.Length; i++)
+        f[i] = float.Parse (parts[i].Trim (), CultureInfo.InvariantCulture);
+      return f;
+    }
+
+    static float At (float[] f, int i, float fallback)
+    {
+      return i < f.Length ? f[i] : fallback;
+    }
+
+    internal static object Convert (string value, Type type, GameObject rootGo)
+    {
+      Type nullable = Nullable.GetUnderlyingType (type);
+      if (nullable != null)
+        return value.Length == 0 ? null : Convert (value, nullable, rootGo);
+      if (type == typeof (string) || type == typeof (object))
+        return value;
+      if (type.IsEnum)
+      {
+        long n;
+        if (long.TryParse (value, NumberStyles.Integer, CultureInfo.InvariantCulture, out n))
+          return Enum.ToObject (type, n);
+        return Enum.Parse (type, value, true);
+      }
+      if (type == typeof (bool))
+        return bool.Parse (value);
+      if (type.IsPrimitive || type == typeof (decimal))
+        return System.Convert.ChangeType (value, type, CultureInfo.InvariantCulture);
+      if (type == typeof (Vector2))
+      {
+        float[] f = Floats (value);
+        return new Vector2 (At (f, 0, 0f), At (f, 1, 0f));
+      }
+      if (type == typeof (Vector3))
+      {
+        float[] f = Floats (value);
+        return new Vector3 (At (f, 0, 0f), At (f, 1, 0f), At (f, 2, 0f));
+      }
+      if (type == typeof (Vector4))
+      {
+        float[] f = Floats (value);
+        return new Vector4 (At (f, 0, 0f), At (f, 1, 0f), At (f, 2, 0f), At (f, 3, 0f));
+      }
+      if (type == typeof (Quaternion))
+      {
+        float[] f = Floats (value);
+        return f.Length == 4 ? new Quaternion (f[0], f[1], f[2], f[3]) : Quaternion.Euler (At (f, 0, 0f), At (f, 1, 0f), At (f, 2, 0f));
+      }
+      if (type == typeof (Rect))
+      {
+        float[] f = Floats (value);
+        return new Rect (At (f, 0, 0f), At (f, 1, 0f), At (f, 2, 0f), At (f, 3, 0f));
+      }
+      if (type == typeof (Color))
+      {
+        float[] f = Floats (value);
+        return new Color (At (f, 0, 0f), At (f, 1, 0f), At (f, 2, 0f), At (f, 3, 1f));
+      }
+      if (type == typeof (Color32))
+      {
+        float[] f = Floats (value);
+        return new Color32 ((byte)At (f, 0, 0f), (byte)At (f, 1, 0f), (byte)At (f, 2, 0f), (byte)At (f, 3, 255f));
+      }
+      Type element = ElementType (type);
+      if (element != null)
+        return MakeList (type, element, value, item => Convert (item, element, rootGo));
+      throw new FormatException ("Prefab: can't set a value of type " + type.Name + " from '" + value + "'");
+    }
+  }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine (UnityEngine.Texture): a blank texture; nothing is drawn.
+namespace UnityEngine
+{
+  public class Texture : Object
+  {
+    public virtual int width { get; set; }
+    public virtual int height { get; set; }
+    public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+    public TextureWrapMode wrapMode { get; set; }
+    public int anisoLevel { get; set; } = 1;
+    public float mipMapBias { get; set; }
+  }
+}
