@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine (UnityEngine.AddComponentMenu): editor/inspector metadata; no runtime effect.
+using System;
+
+namespace UnityEngine
+{
+  [AttributeUsage (AttributeTargets.Class)]
+  public sealed class AddComponentMenu : Attribute
+  {
+    public AddComponentMenu (string menuName)
+    {
+      componentMenu = menuName;
+    }
+
+    public string componentMenu { get; private set; }
+  }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine (UnityEngine.ScaleMode).
+namespace UnityEngine
+{
+  public enum ScaleMode
+  {
+    StretchToFill = 0,
+    ScaleAndCrop = 1,
+    ScaleToFit = 2
+  }
+}
