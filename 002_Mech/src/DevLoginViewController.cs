@@ -99,7 +99,7 @@ public class DevLoginViewController : ViewController {
 		PlayerProfile profile;
 		// The "create new profile" entry is matched by its localized text, so it must stay
 		// distinct from every user id.
-		if (playerName == LocalizedString.CREATE_NEW_PROFILE.GetLocalizedText()) {
+		if (playerName == LocalizedString.CREATE_NEW_PROFILE.Localize()) {
 		    profile = new PlayerProfile(string.Empty, string.Empty, serverConnectionService.GetRemoteIP().ToString());
 		} else if (!playerProfiles.TryGetValue(playerName, out profile)) {
 		    Debug.LogError("Selected player profile (" + playerName + ") not valid.");
@@ -114,7 +114,7 @@ public class DevLoginViewController : ViewController {
 	private List<string> GetPopupEntries() {
 		// The "create new" entry always comes last, after the stored user ids.
 		return new List<string>(playerProfiles.Keys) {
-			LocalizedString.CREATE_NEW_PROFILE.GetLocalizedText()
+			LocalizedString.CREATE_NEW_PROFILE.Localize()
 		};
 	}
 
@@ -148,7 +148,7 @@ public class DevLoginViewController : ViewController {
 		UIView.SetPopupItems<string>( Mech.UI.Views.LoginViewElement.UserList, GetPopupEntries());
 		// With no stored profiles, "create new" is preselected.
 		if (playerProfiles.Count == 0) {
-			UIView.SetSelectedItem( Mech.UI.Views.LoginViewElement.UserList, LocalizedString.CREATE_NEW_PROFILE.GetLocalizedText());
+			UIView.SetSelectedItem( Mech.UI.Views.LoginViewElement.UserList, LocalizedString.CREATE_NEW_PROFILE.Localize());
 		}
 	}
 
@@ -160,14 +160,14 @@ public class DevLoginViewController : ViewController {
 	}
 
 	private void OnAuthResponse(AuthResponse result) {
-		if (result != AuthResponse.Ok) {
+		if (result != AuthResponse.SUCCESS) {
 			UIView.SetButtonEnabled( Mech.UI.Views.LoginViewElement.Start, true)
 				  .SetLabel( Mech.UI.Views.LoginViewElement.ServerStatus, LocalizedString.AUTH_FAILED_0, result.ToString());
 		}
 	}
 
 	private void OnAccCreatedResponse(AccountCreationResult result) {
-		if (result != AccountCreationResult.Ok) {
+		if (result != AccountCreationResult.SUCCESS) {
 			UIView.SetButtonEnabled( Mech.UI.Views.LoginViewElement.Start, true)
 				  .SetLabel( Mech.UI.Views.LoginViewElement.ServerStatus, LocalizedString.ACCOUNT_CREATION_FAILED_0, result.ToString());
 		} else {

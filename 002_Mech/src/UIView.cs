@@ -255,25 +255,31 @@ public class UIView : MonoBehaviour {
 		return TryGetElements(elementName)[0].Label.text;
 	}
 	
-	public UIView SetSprite(object elementName, string spriteName, bool makePixelPerfect = false) {
+	public UIView SetSprite(object elementName, string spriteName, bool makePixelPerfect = false, bool makeSquare = false) {
 		List< UIElement > uiElements = TryGetElements(elementName);
 		foreach( UIElement uiElement in uiElements ) {
 			UISprite sprite = uiElement.Sprite;
 			// Skips sprites that already show this name and sprites that are inactive in the
 			// hierarchy.
 			if( sprite != null && sprite.spriteName != spriteName && sprite.gameObject.activeInHierarchy ) {
-				StartCoroutine(DelayedSetSpriteName(sprite, spriteName, makePixelPerfect));
+				StartCoroutine(DelayedSetSpriteName(sprite, spriteName, makePixelPerfect, makeSquare));
 			}
 		}
 		return this;
 	}
 	
 	// this is to work around a silly uiatlas null reference exception that occurs when setting a new active sprite
-	private IEnumerator DelayedSetSpriteName(UISprite sprite, string spriteName, bool makePixelPerfect = false) {
+	private IEnumerator DelayedSetSpriteName(UISprite sprite, string spriteName, bool makePixelPerfect = false, bool makeSquare = false) {
 		yield return 0;
 		sprite.spriteName = spriteName;
 		if (makePixelPerfect) {
 			sprite.MakePixelPerfect();
+		}
+		if (makeSquare) {
+			// Both sides take the longer one, so a 64x60 sprite becomes 64x64.
+			Vector3 scale = sprite.transform.localScale;
+			float side = Mathf.Max(scale.x, scale.y);
+			sprite.transform.localScale = new Vector3(side, side, scale.z);
 		}
 	}
 	
@@ -419,9 +425,16 @@ public class UIView : MonoBehaviour {
 	/// <summary>
 	/// Registers on every element with the id. An id with no elements is a silent no-op.
 	/// </summary>
-	public UIView SetButtonHandler(object elementName, System.Action<UIElement> onClicked, int maxCallCount = 0) {
+	public UIView SetButtonHandler(object elementName, System.Action<UIElement> onClicked, int maxCallCount = 0, bool sound = true) {
 		foreach( UIElement uiElement in TryGetElements(elementName) ) {
 			uiElement.RegisterClickEvent(onClicked, maxCallCount);
+			// Without sound the element's click sounds are switched off; with sound they are left
+			// as the prefab set them.
+			if( !sound ) {
+				foreach( UIButtonSound buttonSound in uiElement.GetComponents<UIButtonSound>() ) {
+					buttonSound.enabled = false;
+				}
+			}
 		}
 		return this;
 	}

@@ -2,6 +2,7 @@ using Mech.GameData;
 using Mech.Model.Ship;
 using Mech.Network;
 using Mech.Network.Packets;
+using Mech.StaticData;
 using Toolbox.DependencyInjection;
 using Toolbox.Network.Packets;
 using Toolbox.Unity;
@@ -87,7 +88,7 @@ namespace Mech.Analytics
 		private void OnReceivedBuildResult (SM_BUILD_RESULT packet)
 		{
 			// Only successful ship builds count as a purchase.
-			if (packet.type == BuildingType.SHIP && packet.result == BuildingBuildResult.SUCCESS) {
+			if (packet.type == BuildingType.SHIP && packet.result == BuildResult.SUCCESS) {
 				mechAnalyticsService.LogBuyShip ();
 			}
 		}

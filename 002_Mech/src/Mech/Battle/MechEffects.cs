@@ -21,8 +21,8 @@ namespace Mech.Battle
 
         public void TurnOnOffEffect(VisualEffect effect, bool onOff)
         {
-            // None is ignored and never counted.
-            if (effect == VisualEffect.None)
+            // NONE is ignored and never counted.
+            if (effect == VisualEffect.NONE)
             {
                 return;
             }

@@ -297,7 +297,7 @@ namespace Mech.Facebook {
 		
 		public void WallPost_FuelRequest() {
 			if(FB.IsLoggedIn) {
-				PostFeed(FacebookPostType.WALL_POST_REQUEST_FUEL,
+				PostFeed(FacebookPostType.WALL_POST_FUEL_REQUEST,
 				                "Fuel Request!",
 				                "img/wallpost/no_fuel.png",
 				                "Your friend has ran out of fuel and is in the middle of a battle!  Join Mech Conquest and he will be rewarded with fuel to continue the fight!",

@@ -99,7 +99,7 @@ namespace Mech.GameState
 			ged.OnAuthResponse+= (authResponse) =>
 							  {
 								  taskManager.AddTask(() =>	{
-																  if (authResponse == AuthResponse.LOGIN_OK)
+																  if (authResponse == AuthResponse.SUCCESS)
 																  {
 																	  Screen.sleepTimeout = SleepTimeout.SystemSetting;
 																  }

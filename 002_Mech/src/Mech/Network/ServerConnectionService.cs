@@ -267,7 +267,7 @@ namespace Mech.Network
         [PacketListener]
         void OnReceiveNewAccInfo(SM_CREATE_ACC_RESPONSE smAccCreated)
         {
-            if (smAccCreated.result == CreateAccountResult.SUCCESS)
+            if (smAccCreated.result == AccountCreationResult.SUCCESS)
             {
                 Debug.Log("New account created. (id: " + smAccCreated.uniqueIdentifier + ")");
                 // The profile stores the resolved server address, so a profile is tied to the

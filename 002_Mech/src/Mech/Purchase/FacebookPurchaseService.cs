@@ -1,3 +1,4 @@
+using System;
 using Mech.SocialPlatforms;
 using Mech.UI.Popup;
 using Toolbox.DependencyInjection;
@@ -14,6 +15,20 @@ namespace Mech.Purchase
         private MechPopupService popupService;
         [Inject]
         private BrowserService browserService;
+
+        /// <summary>
+        /// Facebook purchases are completed in the browser, so there are no store transactions to
+        /// restore or record here, as on Kongregate.
+        /// </summary>
+        public override void RestoreCompletedTransactions()
+        {
+            throw new NotImplementedException();
+        }
+
+        public override void SetRecordedTransactions(string[] recordedTransactionIds)
+        {
+            throw new NotImplementedException();
+        }
 
         public override void PurchaseItem(MobileProductId productIdStr)
         {

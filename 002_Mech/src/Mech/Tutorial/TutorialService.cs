@@ -83,7 +83,7 @@ namespace Mech.Tutorial
 		public void TryEnableTutorial()
 		{
 			TutorialKey tutorialKey = GameContainer.Player.GetActiveTutorial();
-			if (tutorialKey != TutorialKey.None)
+			if (tutorialKey != TutorialKey.UNDEFINED)
 			{
 				TutorialViewController tutorialViewController = factory.CreateViewController<TutorialViewController>();
 				tutorialViewController.SetValues(tutorialKey.GetViewFilePath(), GameContainer.Player.GetTutorialStep(tutorialKey));
@@ -102,11 +102,11 @@ namespace Mech.Tutorial
 
 		/// <summary>
 		/// Saves the step under the tutorial's setting key. A step of -1 marks the tutorial done.
-		/// None has no setting key, so it throws.
+		/// UNDEFINED has no setting key, so it throws.
 		/// </summary>
 		public void SetTutorialStep(TutorialKey key, int step)
 		{
-			if (key == TutorialKey.None)
+			if (key == TutorialKey.UNDEFINED)
 			{
 				throw new IllegalArgumentException(key.ToString());
 			}

@@ -1,5 +1,6 @@
 using System;
 using Mech.UI.Localization;
+using ToolboxScripts.UI;
 
 namespace Mech.Util
 {
@@ -27,6 +28,15 @@ namespace Mech.Util
         {
             // Case-sensitive. Throws if the string is not a LocalizedString member name.
             return (LocalizedString)Enum.Parse(typeof(LocalizedString), stringValue);
+        }
+
+        /// <summary>
+        /// The key with the values to format into its phrase, for example a skill description with
+        /// its focus cost.
+        /// </summary>
+        public static LocalizedMessage ToLocalizedString(this string stringValue, params object[] parameters)
+        {
+            return new LocalizedMessage(stringValue.ToLocalizedString(), parameters);
         }
     }
 }

@@ -125,12 +125,12 @@ namespace Mech.GameData.Manager {
 			// the last planet update, not from this packet.
 			bool won = GameContainer.Player.GalacticWar.Side == packet.victoriousSide;
 			bool stayed = (planet.OwnedBy == GameContainer.Player.GalacticWar.Side);
-			PlanetResultPopup.State state = won? (stayed ? PlanetResultPopup.State.WON_AND_STAYED : PlanetResultPopup.State.WON_AND_CONQUERED) : (stayed? PlanetResultPopup.State.LOST_AND_STAYED : PlanetResultPopup.State.LOST_AND_LEFT);
+			PlanetResultPopup.State state = won? (stayed ? PlanetResultPopup.State.DEFENDED : PlanetResultPopup.State.CONQUERED) : (stayed? PlanetResultPopup.State.ATTACK_FAILED : PlanetResultPopup.State.LOST);
 			popupService.DisplayPlanetResult(planet, packet.neutralized, state, packet.rank);
 
 			// Sharing happens only for a conquest with a positive rank, so unranked players
 			// publish nothing.
-			if (packet.rank > 0 && state == PlanetResultPopup.State.WON_AND_CONQUERED) {
+			if (packet.rank > 0 && state == PlanetResultPopup.State.CONQUERED) {
 				facebookService.PublishOpenGraphAction(FbOpenGraphAction.CreateConquerPlanet(planet.Template));
 			}
 		}
@@ -140,7 +140,7 @@ namespace Mech.GameData.Manager {
 			
 			// Side 0 means a draw; any other side is compared to the player's to choose won or
 			// lost.
-			WarResultPopupController.Result result = packet.victoriousSide == 0? WarResultPopupController.Result.DRAW: (packet.victoriousSide == GameContainer.Player.GalacticWar.Side? WarResultPopupController.Result.WON: WarResultPopupController.Result.LOST);
+			WarResultPopupController.Result result = packet.victoriousSide == 0? WarResultPopupController.Result.TIE: (packet.victoriousSide == GameContainer.Player.GalacticWar.Side? WarResultPopupController.Result.WIN: WarResultPopupController.Result.LOST);
 
 			popupService.DisplayWarResult(result, packet.ranking);
 

@@ -225,7 +225,7 @@ namespace Mech.GameData.Manager
         [PacketListener]
         protected void On_SM_UPGRADE_BUILDING_RESULT(SM_UPGRADE_BUILDING_RESULT packet)
         {
-            if (packet.result == SmBuildResult.SUCCESS)
+            if (packet.result == BuildResult.SUCCESS)
             {
                 switch (packet.type)
                 {
@@ -249,7 +249,7 @@ namespace Mech.GameData.Manager
         protected void OnRecievedBuildResult(SM_BUILD_RESULT packet)
         {
             Debug.Log("Build result recieved: " + packet.result);
-            if (packet.result == SmBuildResult.SUCCESS)
+            if (packet.result == BuildResult.SUCCESS)
             {
                 globalEventDispatcher.BuildingStarted(packet.oId, packet.type);
             }
@@ -263,7 +263,7 @@ namespace Mech.GameData.Manager
         protected void OnRecievedInstantBuild(SM_INSTANT_BUILD packet)
         {
             Debug.Log("InstantBuild recieved: " + packet.result);
-            if (packet.result != SmBuildResult.SUCCESS)
+            if (packet.result != BuildResult.SUCCESS)
             {
                 popupService.DisplayErrorPopupController(packet.result.ToString());
             }

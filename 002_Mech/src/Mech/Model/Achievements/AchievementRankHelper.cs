@@ -55,8 +55,8 @@ namespace Mech.Model.Achievements
 
         public static LocalizedString ToLocalizedString(this AchievementRank achievementRank)
         {
-            // Localization keys count from 1, so a rank value of 0 maps to LBL_ACHIEVEMENT_RANK_1.
-            return (LocalizedString) Enum.Parse(typeof(LocalizedString), "LBL_ACHIEVEMENT_RANK_" + ((int) achievementRank + 1));
+            // Localization keys count from 1, so a rank value of 0 maps to LABEL_ACHIEVEMENT_RANK_1.
+            return (LocalizedString) Enum.Parse(typeof(LocalizedString), "LABEL_ACHIEVEMENT_RANK_" + ((int) achievementRank + 1));
         }
     }
 }

@@ -1094,9 +1094,21 @@ namespace Mech.UI.Localization
         YOU_ARE_NOW_LANDING_ON_PLANET_0,
         YOU_MUST_JOIN_A_GALACTIC_WAR_TO_VIEW_THE_GALAXY_MAP,
         /// <summary>
-        /// This is the last member, with value 1010, so the enum has 1011 keys. Anything sized to
-        /// the key count has to grow when a key is added here.
+        /// The last generated member, with value 1010. The keys after it were added at the end, out
+        /// of sort order, so that no earlier value shifts; the enum has 1022 keys. Anything sized to
+        /// the key count has to grow when a key is added.
         /// </summary>
         YOUR_RANKING,
+        ACTIVE_SKILLS,
+        CONFLICTED_ABBREV,
+        FACILITY_BUILD,
+        FACILITY_UPGRADE,
+        ITEM_TYPE_ITEMS,
+        ITEM_TYPE_PILOTS,
+        OWNED,
+        PASSIVE_SKILLS,
+        SPACE,
+        YOU_LOST_THE_BATTLE,
+        YOU_WON_THE_BATTLE,
     }
 }

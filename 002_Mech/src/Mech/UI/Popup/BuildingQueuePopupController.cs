@@ -8,7 +8,7 @@ using Mech.UI.Views.MainMenu.Popup;
 using Toolbox.DependencyInjection;
 using Toolbox.UI;
 using Toolbox.UI.Popup;
-using MilaDex.Toolbox.Util.DateUtil;
+using MilaDex.Toolbox.Util;
 using UnityEngine;
 
 namespace Mech.UI.Popup
@@ -63,7 +63,7 @@ namespace Mech.UI.Popup
 
         public void UpdateLastBuildCheckTime()
         {
-            GameContainer.Player.LastBuildingCheckTime = ServerTime.GetServerTime();
+            GameContainer.Player.LastBuildingCheckTime = DateUtil.ServerTime.GetServerTime();
         }
 
         private void UpdateUI()

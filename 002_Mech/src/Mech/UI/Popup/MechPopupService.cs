@@ -254,7 +254,7 @@ namespace Mech.UI.Popup
 		/// <param name="type">The type of confirmation popup</param>
 		/// <param name="costOfOne">The cost of buying one item (used for purchasing diamonds)</param>
 		/// <param name="callback">The callback invoked with the quantity chosen</param>
-		public ShopConfirmPopupController DisplayShopConfirm(int count, int max, LocalizedString title, ShopConfirmType type = ShopConfirmType.None, int costOfOne = 0, Action<int> callback = null) {
+		public ShopConfirmPopupController DisplayShopConfirm(int count, int max, LocalizedString title, ShopConfirmType type = ShopConfirmType.NORMAL, int costOfOne = 0, Action<int> callback = null) {
 			var popup = viewControllerFactory.CreateViewController<ShopConfirmPopupController>();
 			popup.SetPopupValues(count, max, title, type, costOfOne, callback);
 			AttemptDisplayPopup(popup);
@@ -451,7 +451,7 @@ namespace Mech.UI.Popup
 		{
 			// An active tutorial takes priority: the popup waits for the tutorial even if a battle
 			// is also running.
-			if(GameContainer.Player.GetActiveTutorial() != TutorialType.NONE)
+			if(GameContainer.Player.GetActiveTutorial() != TutorialKey.UNDEFINED)
 			{
 				afterTutorialPopupsQueue.Enqueue(controller);
 			}

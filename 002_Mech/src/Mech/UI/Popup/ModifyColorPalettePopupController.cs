@@ -7,6 +7,7 @@ using UnityEngine;
 using Mech.UI.UIScripts;
 using Mech.UI.Views;
 
+using Mech.GameData;
 using Mech.Model.MechParts;
 
 using Mech.Model.Player.Settings;

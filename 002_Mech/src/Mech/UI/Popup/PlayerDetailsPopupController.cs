@@ -3,6 +3,7 @@ namespace Mech.UI.Popup
     using System;
     using System.Collections.Generic;
     using Toolbox.DependencyInjection;
+    using Toolbox.UI.Popup;
     using ToolboxScripts.UI;
     using UI.Views;
     using UI.Views.Mech;

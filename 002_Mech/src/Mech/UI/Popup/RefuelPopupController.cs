@@ -7,6 +7,7 @@ namespace Mech.UI.Popup {
     using GameData;
     using Network.Packets;
     using Toolbox.DependencyInjection;
+    using Toolbox.UI.Popup;
     using UI.Localization;
     using UI.Views;
 

@@ -346,7 +346,7 @@ namespace Mech.UI.Popup
             int lvl = GetCurrentLevel();
             // Level 0 means the first build, so the label reads build time rather than upgrade
             // time.
-            UIView.SetLabel(ShipFacilityDetailsElement.lbl_build_time_name, lvl == 0 ? LocalizedString.FACILITY_BUILD_TIME : LocalizedString.FACILITY_UPGRADE_TIME);
+            UIView.SetLabel(ShipFacilityDetailsElement.lbl_build_time_name, lvl == 0 ? LocalizedString.FACILITYDETAILS_BUILDTIME : LocalizedString.FACILITYDETAILS_UPGRADETIME);
             BuildingTemplate nextLvlTemplate = GetNextLvlBuildingTemplate();
             // Max level means the static data has no entry for the next level. The time group is
             // then swapped for the max-level label.

@@ -9,5 +9,6 @@ namespace Mech.UI.Popup
         NORMAL,
         DIAMONDS,
         CREDITS,
+        TOKENS,
     }
 }

@@ -25,7 +25,7 @@ namespace Mech.UI.Views
         /// Set by the owner before UpdateUI is called; OnEnabled repaints with whatever value is
         /// set at that time.
         /// </summary>
-        public Stats mechStats;
+        public Stats.Container.Stats mechStats;
 
         protected override void OnEnabled()
         {
@@ -46,11 +46,11 @@ namespace Mech.UI.Views
                 // Power has only a current slider; there is no max-potential slider for it.
                 UIView.SetValue(MechStatsElement.PowerCurrentSlider, mechStats.GetTotalPowerToBestPowerRatio());
 
-                UIView.SetLabel(MechStatsElement.Attack, string.Format(ATTACK_LABEL_TEXT, mechStats.TotalAttack, Stats.MAXED_OUT_ATTACK_VALUE));
+                UIView.SetLabel(MechStatsElement.Attack, string.Format(ATTACK_LABEL_TEXT, mechStats.TotalAttack, Stats.Container.Stats.MAXED_OUT_ATTACK_VALUE));
                 UIView.SetValue(MechStatsElement.AttackCurrentSlider, mechStats.GetTotalAttackToBestAttackRatio());
                 UIView.SetValue(MechStatsElement.AttackMaxPotentialSlider,mechStats.GetTotalMaxAttackToBestAttackRatio());
 
-                UIView.SetLabel(MechStatsElement.Health, string.Format(HP_LABEL_TEXT, mechStats.TotalHp, Stats.MAXED_OUT_HEALTH_VALUE));
+                UIView.SetLabel(MechStatsElement.Health, string.Format(HP_LABEL_TEXT, mechStats.TotalHp, Stats.Container.Stats.MAXED_OUT_HEALTH_VALUE));
                 UIView.SetValue(MechStatsElement.HealthCurrentSlider, mechStats.GetTotalHpToBestHpRatio());
                 UIView.SetValue(MechStatsElement.HealthMaxPotentialSlider, mechStats.GetTotalMaxHpToBestHpRatio());
 
@@ -65,11 +65,11 @@ namespace Mech.UI.Views
                 UIView.SetLabel(MechStatsElement.PowerConsumption, (string.Format(POWER_LABEL_TEXT, 0)));
                 UIView.SetValue(MechStatsElement.PowerCurrentSlider, 0);
 
-                UIView.SetLabel(MechStatsElement.Attack, (string.Format(ATTACK_LABEL_TEXT, 0, Stats.MAXED_OUT_ATTACK_VALUE)));
+                UIView.SetLabel(MechStatsElement.Attack, (string.Format(ATTACK_LABEL_TEXT, 0, Stats.Container.Stats.MAXED_OUT_ATTACK_VALUE)));
                 UIView.SetValue(MechStatsElement.AttackCurrentSlider, 0);
                 UIView.SetValue(MechStatsElement.AttackMaxPotentialSlider, 0);
 
-                UIView.SetLabel(MechStatsElement.Health, (string.Format(HP_LABEL_TEXT, 0, Stats.MAXED_OUT_HEALTH_VALUE)));
+                UIView.SetLabel(MechStatsElement.Health, (string.Format(HP_LABEL_TEXT, 0, Stats.Container.Stats.MAXED_OUT_HEALTH_VALUE)));
                 UIView.SetValue(MechStatsElement.HealthCurrentSlider, 0);
                 UIView.SetValue(MechStatsElement.HealthMaxPotentialSlider, 0);
 

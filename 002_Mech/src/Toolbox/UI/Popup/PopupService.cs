@@ -198,7 +198,7 @@ namespace Toolbox.UI.Popup
             }
         }
 
-        internal void ForceShowPopup(PopupController popupController, bool cancelCurrentPopup)
+        internal void ForceShowPopup(PopupController popupController, bool cancelCurrentPopup = false)
         {
             if (ActivePopup != popupController)
             {

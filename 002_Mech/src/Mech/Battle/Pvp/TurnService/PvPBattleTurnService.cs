@@ -130,7 +130,7 @@ namespace Mech.Battle.Pvp.TurnService {
             Model.Galaxy.Faction playerFaction = GameContainer.Player.GalacticWar.Side;
             // A player with no faction is shown as faction A, so the opponent then gets the other
             // faction's shadow.
-            if (playerFaction == Model.Galaxy.Faction.FACTION_NONE)
+            if (playerFaction == Model.Galaxy.Faction.NONE)
                 playerFaction = Model.Galaxy.Faction.FACTION_A;
 
             GameObject ownFactionShadow = battleSceneController.GetFactionShadowObject(playerFaction);

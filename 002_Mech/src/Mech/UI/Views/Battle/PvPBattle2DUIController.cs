@@ -222,8 +222,8 @@ namespace Mech.UI.Views.Battle
             UIView.SetLabel(PvPBattleUI2DElement.lbl_accuracy_values, accuracyText);
             UIView.SetLabel(PvPBattleUI2DElement.lbl_round_won_result,
                             result == MechFightResult.Victory 
-                            ? LocalizedString.YOU_WON
-                            : LocalizedString.YOU_LOST);
+                            ? LocalizedString.LBL_YOU_WON
+                            : LocalizedString.LBL_YOU_LOST);
 
         }
 
@@ -252,12 +252,12 @@ namespace Mech.UI.Views.Battle
             // Set results data
             UIView.SetLabel(PvPBattleUI2DElement.lbl_accuracy_values, accuracyText);
             UIView.SetLabel(PvPBattleUI2DElement.lbl_battle_won_result,
-                            battleResult == BattleResult.Victory 
+                            battleResult == BattleResult.WIN 
                             ? LocalizedString.YOU_WON_THE_BATTLE
                             : LocalizedString.YOU_LOST_THE_BATTLE);
 
             // Put a brag button on Victory screen
-            UIView.ShowElement(PvPBattleUI2DElement.btn_brag, battleResult == BattleResult.Victory && GameContainer.Player.DisplayFacebookElements);
+            UIView.ShowElement(PvPBattleUI2DElement.btn_brag, battleResult == BattleResult.WIN && GameContainer.Player.DisplayFacebookElements);
         }
 
         private IEnumerator HideMechAbilityBonusInfo()

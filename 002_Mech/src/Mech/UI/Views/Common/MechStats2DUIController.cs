@@ -5,7 +5,7 @@ namespace Mech.UI.Views.Common
 {
 	public class MechStats2DUIController : SubViewController
     {
-		public Stats mechStats;
+		public Stats.Container.Stats mechStats;
 		/// <summary>
 		/// -1 stands for a battle HP that has not been set yet.
 		/// </summary>

@@ -105,7 +105,7 @@ namespace Mech.UI.Views.DynamicViews
 
 			// Age is server time minus mail timestamp, both in the same unit, so the mail's
 			// timestamp must come from the server clock.
-			long timeAgo = (Toolbox.Util.DateUtil.ServerTime.GetServerTime() - this.mail.timestamp);
+			long timeAgo = (MilaDex.Toolbox.Util.DateUtil.ServerTime.GetServerTime() - this.mail.timestamp);
 
 
 			this.UIView.SetLabel(Mail2DUIElement.lbl_time_ago, StringUtil.FormatDHMS(timeAgo, false));

@@ -198,7 +198,7 @@ namespace Mech.UI.Views.GalacticWar
 		{
 			Faction faction = GalaxyWarDataHelper.GetCurrentPlayerFaction();
 			// An unknown faction is shown as FACTION_A so the bars still get a colour layout.
-			if (faction == Faction.UNKNOWN)
+			if (faction == Faction.NONE)
 			{
 				faction = Faction.FACTION_A;
 			}

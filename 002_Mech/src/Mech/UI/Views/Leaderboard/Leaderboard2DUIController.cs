@@ -74,7 +74,7 @@ namespace Mech.UI.Views.Leaderboard
 
         private Enum[] GetLeaderboardOptions()
         {
-            return GameContainer.Player.GalacticWar.Side == FactionSide.NONE ? NOT_IN_GALAXY_OPTION : (ViewingPlanetId == -1 ? NOT_LANDED_ON_PLANET_OPTIONS : LANDED_ON_PLANET_OPTIONS);
+            return GameContainer.Player.GalacticWar.Side == Faction.NONE ? NOT_IN_GALAXY_OPTION : (ViewingPlanetId == -1 ? NOT_LANDED_ON_PLANET_OPTIONS : LANDED_ON_PLANET_OPTIONS);
         }
 
         protected override void OnEnabled()

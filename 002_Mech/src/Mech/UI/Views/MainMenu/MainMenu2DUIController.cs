@@ -790,7 +790,7 @@ namespace Mech.UI.Views.MainMenu
 
             // A ship that is still being built cannot be selected; clicking it only opens its
             // details.
-            if (ship.BuildingStatus == BuildingStatus.UNDER_CONSTRUCTION)
+            if (ship.BuildingStatus == BuildingStatus.Building)
             {
                 popupService.DisplayShipFacilityDetailsPopup(ship);
             }

@@ -3,6 +3,7 @@ using Assets.Scripts.Mech.Model.Galaxy;
 using MilaDex.Toolbox.Util;
 using Mech.GameData;
 using Mech.Model.Galaxy;
+using Mech.Model.Galaxy.Bulletin;
 using Mech.Model.Helpers;
 using Mech.Network.Packets;
 using Mech.UI.Popup;
@@ -262,7 +263,7 @@ namespace Mech.UI.Views.GalacticWar.Bulletin
         {
 			if(!IsEnabled)
 				return;
-            if (packet.response == BulletinPostResponse.OK)
+            if (packet.response == BulletinResponse.OK)
             {
                 UpdateUI();
                 // Reloading replaces the local placeholder, including its msgId, with the server's
@@ -297,7 +298,7 @@ namespace Mech.UI.Views.GalacticWar.Bulletin
         {
 			if(!IsEnabled)
 				return;
-			if (packet.response == RemoveBulletinPostResponse.OK)
+			if (packet.response == BulletinResponse.OK)
             {
                 data.PlayerMessage = null; 
                 UpdateUI();
