@@ -101,7 +101,7 @@ namespace Mech.Tutorial
 				{
 					TutorialStepSubViewController subViewController = ViewControllerFactory.CreateViewController<TutorialStepSubViewController>();
 					subViewController.UIView = UIView.GetSubView(step.Popup.gameObject.GetComponent<UIElement>().ElementId);
-					xg.RegisterSubViewController(subViewController);
+					MechGuiService.RegisterSubViewController(subViewController);
 					stepSubViewControllers.Add(subViewController);
 				}
 			}
@@ -157,13 +157,13 @@ namespace Mech.Tutorial
 		{
 			foreach (TutorialStepSubViewController subViewController in stepSubViewControllers)
 			{
-				xg.RemoveSubViewController(subViewController);
+				MechGuiService.RemoveSubViewController(subViewController);
 			}
 
 			base.OnDisabled();
 
 			// Undo the step's UI lock so the game is fully usable after the tutorial closes.
-			xg.EnableAllUIElements();
+			MechGuiService.EnableAllUIElements();
 		}
 
 		/// <summary>
@@ -176,20 +176,20 @@ namespace Mech.Tutorial
 			switch (ActiveStepTemplate.View)
 			{
 				case TutorialView.MainMenu_Ship:
-					xg.TryGetViewController<MainMenu2DUIController>().panelsController.SwitchShipMenu();
-					xg.TryGetViewController<MainMenu2DUIController>().ExecuteWhenLoaded(delegate { postLoad(); });
+					MechGuiService.TryGetViewController<MainMenu2DUIController>().panelsController.SwitchShipMenu();
+					MechGuiService.TryGetViewController<MainMenu2DUIController>().ExecuteWhenLoaded(delegate { postLoad(); });
 					break;
 				case TutorialView.MainMenu_ResearchCenter:
-					xg.TryGetViewController<MainMenu2DUIController>().OnResearchCenterRequested();
-					xg.TryGetViewController<MainMenu2DUIController>().ExecuteWhenLoaded(delegate { postLoad(); });
+					MechGuiService.TryGetViewController<MainMenu2DUIController>().OnResearchCenterRequested();
+					MechGuiService.TryGetViewController<MainMenu2DUIController>().ExecuteWhenLoaded(delegate { postLoad(); });
 					break;
 				case TutorialView.MainMenu:
-					xg.TryGetViewController<MainMenu2DUIController>().ExecuteWhenLoaded(delegate { postLoad(); });
+					MechGuiService.TryGetViewController<MainMenu2DUIController>().ExecuteWhenLoaded(delegate { postLoad(); });
 					break;
 				case TutorialView.Shop:
 					// The Shop case never runs postLoad, so a popup view set for a Shop checkpoint
 					// is not shown.
-					xg.TryGetViewController<MainMenu2DUIController>().OnShopRequested();
+					MechGuiService.TryGetViewController<MainMenu2DUIController>().OnShopRequested();
 					break;
 				case TutorialView.Hangar:
 					MechScenesManager.SwitchToHangarScene(postLoad);
@@ -233,7 +233,7 @@ namespace Mech.Tutorial
 
 			Debug.LogWarning("Will enable next " + TutorialTemplate.key + " step when view: " + vcName + " is ready.");
 
-			xg.ExecuteWhenViewControllerLoaded(vcName, delegate
+			MechGuiService.ExecuteWhenViewControllerLoaded(vcName, delegate
 			{
 				if (vcPopupName == null)
 				{
@@ -242,7 +242,7 @@ namespace Mech.Tutorial
 				else
 				{
 					Debug.Log("Will enable next " + TutorialTemplate.key + " step when view: " + vcPopupName + " is ready.");
-					xg.ExecuteWhenViewControllerLoaded(vcPopupName, EnableCurrentStep);
+					MechGuiService.ExecuteWhenViewControllerLoaded(vcPopupName, EnableCurrentStep);
 				}
 			});
 		}
@@ -255,8 +255,8 @@ namespace Mech.Tutorial
 
 			// Disable everything first, then re-enable only the step's elements. Reversing the
 			// order would lock the allowed elements too.
-			xg.DisableAllUIElements();
-			xg.EnableUIElements(ActiveStepTemplate.EnabledElements);
+			MechGuiService.DisableAllUIElements();
+			MechGuiService.EnableUIElements(ActiveStepTemplate.EnabledElements);
 			mechAnalyticsService.LogTutorial(TutorialTemplate.key.ToString(), CurrentStepId);
 
 			// NextStepButton2 is extra and is registered alongside the other triggers. The chain
@@ -273,7 +273,7 @@ namespace Mech.Tutorial
 			else if (ActiveStepTemplate.NextStepAlpha.Enabled)
 			{
 				// Polls every 500 ms until the task returns false.
-				taskManager.AddRepetableTask(new AlphaCheckerTask(ActiveStepTemplate, xg, this).Execute, 500);
+				taskManager.AddRepetableTask(new AlphaCheckerTask(ActiveStepTemplate, MechGuiService, this).Execute, 500);
 			}
 			else if (ActiveStepTemplate.NextStepDelayMilis > 0)
 			{
@@ -328,7 +328,7 @@ namespace Mech.Tutorial
 
 					int buttonsFound = 0;
 
-					foreach (ViewController viewController in xg.GetViewControllers(vcName))
+					foreach (ViewController viewController in MechGuiService.GetViewControllers(vcName))
 					{
 						ViewController parentViewController = viewController;
 						// Walks down nested sub-views by name. If any step returns null, the
@@ -364,7 +364,7 @@ namespace Mech.Tutorial
 					int idx = Convert.ToInt32(ButtonName);
 					ShowCollectorTutorialArrow(idx, true);
 
-					MainMenu2DUIController main = xg.TryGetViewController<MainMenu2DUIController>();
+					MainMenu2DUIController main = MechGuiService.TryGetViewController<MainMenu2DUIController>();
 					GoldCollectorHud2DUIController collectorHudUi = main.GoldCollectorHud(idx);
 					collectorHudUi.AlwaysDisplayCollectIcon = true;
 					collectorHudUi.UpdateUI();
@@ -375,7 +375,7 @@ namespace Mech.Tutorial
 						{
 							// Looks the HUD up again at callback time, in case the main menu
 							// controller was replaced in the meantime.
-							MainMenu2DUIController main2 = xg.TryGetViewController<MainMenu2DUIController>();
+							MainMenu2DUIController main2 = MechGuiService.TryGetViewController<MainMenu2DUIController>();
 							GoldCollectorHud2DUIController collectorHudUi2 = main2.GoldCollectorHud(idx);
 							collectorHudUi2.AlwaysDisplayCollectIcon = false;
 							collectorHudUi2.UpdateUI();
@@ -417,7 +417,7 @@ namespace Mech.Tutorial
 
 					break;
 				case ButtonLocalization.HangarItemSelected:
-					xg.TryGetViewController<Hangar2DUIController>().RegisterTutorialItemSelectListener(action);
+					MechGuiService.TryGetViewController<Hangar2DUIController>().RegisterTutorialItemSelectListener(action);
 					break;
 				case ButtonLocalization.ResearchCenterLvlBuild:
 					// Here the button name holds the required research center level. If the level
@@ -443,12 +443,12 @@ namespace Mech.Tutorial
 
 		private void ShowCollectorTutorialArrow(int idx, bool show)
 		{
-			xg.TryGetViewController<MainMenu2DUIController>().ShowCollectorTutorialArrow(idx, show);
+			MechGuiService.TryGetViewController<MainMenu2DUIController>().ShowCollectorTutorialArrow(idx, show);
 		}
 
 		private void ShowStorageTutorialArrow(int idx, bool show)
 		{
-			xg.TryGetViewController<MainMenu2DUIController>().ShowStorageTutorialArrow(idx, show);
+			MechGuiService.TryGetViewController<MainMenu2DUIController>().ShowStorageTutorialArrow(idx, show);
 		}
 
 		private void GoToNextStepWithFbConnect()
@@ -636,8 +636,8 @@ namespace Mech.Tutorial
 					MechScenesManager.SwitchToMainMenuScene();
 					break;
 				case SpecialAction.HideShopPanels:
-					xg.DisablePanel<PartsShopPanelUI2DController>();
-					xg.DisablePanel<ShopPanelUI2DController>();
+					MechGuiService.DisablePanel<PartsShopPanelUI2DController>();
+					MechGuiService.DisablePanel<ShopPanelUI2DController>();
 					break;
 				case SpecialAction.CloseActivePopup:
 					MechPopupService.ActivePopup.Destroy();

@@ -43,6 +43,8 @@ namespace Mech.UI.Popup
 
         [Inject]
         private StaticDataHelper sdh;
+        [Inject] private GlobalEventDispatcher Dispatcher;
+        [Inject] private MechPopupService popup;
 
         private Building building;
         private int index;

@@ -122,7 +122,7 @@ namespace Mech.UI.Views.Battle
             UIView.SetButtonHandler(PvPBattleUI2DElement.btn_go_to_next_battle, a =>
                 {
                     pvpBattleTurnService.CleanupBattle(false);
-                    xg.EnableMechChooseForFightGUI();
+                    mechGame.EnableMechChooseForFightGUI();
                 });
             UIView.SetButtonHandler(PvPBattleUI2DElement.btn_continue, a =>
                 {

@@ -12,6 +12,7 @@ namespace Mech.UI.Views.DynamicViews
     /// </summary>
     public class CreditsShopEntryDynamicController : DynamicViewController
     {
+        [Toolbox.DependencyInjection.Inject] private GlobalEventDispatcher Dispatcher;
         public Action<VendorItemTemplate> OnPurchaseClicked;
 
         private VendorItemTemplate vendorEntry;

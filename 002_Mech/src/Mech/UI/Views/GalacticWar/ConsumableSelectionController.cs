@@ -72,7 +72,7 @@ namespace Mech.UI.Views.GalacticWar {
             powerUpsList = this.UIView.GetComponent<UIListConsumablesSlotViewController>(PowerupSelectorElement.uilist_powerups);
 
             this.UIView.SetButtonHandler(PowerupSelectorElement.btn_buy_power_ups, (element) => {
-                xg.EnablePanel<ConsumablesShopPanelUI2DController>(null, null);
+                mechGame.EnablePanel<ConsumablesShopPanelUI2DController>(null, null);
             })
                     .SetButtonHandler(PowerupSelectorElement.btn_close_powerup_chooser, (element) => {
                         slot1.Select(false);

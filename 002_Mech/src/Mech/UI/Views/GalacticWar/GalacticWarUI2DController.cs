@@ -63,7 +63,7 @@ namespace Mech.UI.Views.GalacticWar {
                     this.UIView.ShowElement(GalacticWarUI2DElement.ui_gw, false);
                     this.UIView.ShowElement(GalacticWarUI2DElement.grp_galactic_map, false);
 
-                    xg.EnablePanel<BulletinViewController>(null, () => {
+                    mechGame.EnablePanel<BulletinViewController>(null, () => {
                         // The callback may run after this view is gone, so UIView is checked
                         // before use.
                         if (this.UIView != null) {
@@ -73,7 +73,7 @@ namespace Mech.UI.Views.GalacticWar {
                     });
                 })
                 .SetButtonHandler(GalacticWarUI2DElement.btn_help_galaxy_map, (element) => {
-                    xh.DisplayHelpPopup(HelpType.GALAXY);
+                    mechPopupService.DisplayHelpPopup(HelpType.GALAXY);
                 });
 
             // The task repeats every 1000 ms for as long as UpdatWarTimeLeft returns true.

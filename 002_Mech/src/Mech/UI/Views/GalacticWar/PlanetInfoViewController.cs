@@ -71,7 +71,7 @@ namespace Mech.UI.Views.GalacticWar
 			}, 0);
 			this.UIView.SetButtonHandler(PlanetInfoViewElement.btn_help_planet, delegate(UIElement element)
 			{
-				HelpUI.DisplayHelpPopup(HelpType.PLANET);
+				mechPopupService.DisplayHelpPopup(HelpType.PLANET);
 			}, 0);
 			// Subscribed here and removed in OnDisabled with matching delegates, so a re-enabled
 			// panel never handles an event twice.

@@ -181,7 +181,7 @@ namespace Mech.Util.Profiling.View
             {
                 // The count is reset before opening, so the next sequence starts from zero.
                 this.clickCount = 0;
-                xg.EnableProfiler();
+                mechGame.EnableProfiler();
             }
             else if (this.clickCount > 0 && (Time.realtimeSinceStartup - this.lastClickTime) > CLICK_RESET_TIME)
             {

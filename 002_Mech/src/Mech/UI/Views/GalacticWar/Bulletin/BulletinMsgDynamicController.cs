@@ -2,6 +2,7 @@ using Mech.Facebook;
 using Mech.GameData;
 using Mech.Model.Helpers;
 using Mech.Network.Packets;
+using Mech.UI.Popup;
 using Toolbox.DependencyInjection;
 using UI.View;
 
@@ -17,6 +18,7 @@ namespace Mech.UI.Views.GalacticWar.Bulletin
 		private FacebookUserInfo fbUserInfo;
 		[Inject]
 		GalacticWarService galacticWarService;
+		[Inject] private MechPopupService popupService;
 		int position;
 
 		public override string ViewFilePath
@@ -42,7 +44,7 @@ namespace Mech.UI.Views.GalacticWar.Bulletin
 				(a) => { galacticWarService.LandOnPlanet(GameContainer.Player.SelectedShip.UniqueId, data.planetId); });
 
 			UIView.SetButtonHandler(BulletinMsgViewElement.btn_view,
-				(a) => { Pre.Game.TheGame.DisplayPlayerDetailsPopup(data.playerOid); });
+				(a) => { popupService.DisplayPlayerDetailsPopup(data.playerOid); });
 
 			UpdateUI();
 		}

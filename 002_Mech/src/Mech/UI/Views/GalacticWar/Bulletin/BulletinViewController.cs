@@ -36,7 +36,7 @@ namespace Mech.UI.Views.GalacticWar.Bulletin
 			base.OnEnabled();
 
 			msgsList = UIView.GetComponent<UIListBulletinMsgsController>(BulletinUI2DElement.Items);
-			UIView.SetButtonHandler(BulletinUI2DElement.btn_hide, (a) => { Pre.GUI.DisablePanel<BulletinViewController>(); });
+			UIView.SetButtonHandler(BulletinUI2DElement.btn_hide, (a) => { mechGame.DisablePanel<BulletinViewController>(); });
 			UIView.SetButtonHandler(BulletinUI2DElement.btn_post_msg, (a) => { OnPostMessageClicked(); });
             UIView.SetButtonHandler(BulletinUI2DElement.btn_delete_msg, (a) => { OnDeleteMessageClicked(); });
 

@@ -32,7 +32,7 @@ namespace Mech.UI.Views.MainMenu.FAQ
         protected override void OnEnabled()
         {
             base.OnEnabled();
-            UIView.SetButtonHandler(FAQPanelUI2DElement.btn_hide, element => xg.DisablePanel<FAQPanelUI2DController>());
+            UIView.SetButtonHandler(FAQPanelUI2DElement.btn_hide, element => mechGame.DisablePanel<FAQPanelUI2DController>());
 
             list = UIView.GetComponent<UIListFaqQuestionViewController>(FAQPanelUI2DElement.uilist_questions);
 

@@ -20,6 +20,7 @@ namespace Mech.UI.Views.MainMenu.Settings
 		[Inject] private FacebookService facebookService;
 		[Inject] private Connection connection;
 		[Inject] private MechPopupService popupService;
+		[Inject] private GlobalEventDispatcher ged;
 
 		public override string ViewFilePath { get { return "MainMenu/SettingsPanelUI2D"; } }
 		protected override bool Disables3DUICamera
@@ -42,7 +43,7 @@ namespace Mech.UI.Views.MainMenu.Settings
 			ged.OnFbConnectResult += OnFbConnectResult;
 			this.UIView.SetButtonHandler(SettingsPanelUI2DElement.btn_hide, (element) =>
 				{
-					guiService.DisablePanel<SettingsPanelUI2DController>();
+					mechGame.DisablePanel<SettingsPanelUI2DController>();
 				});
 
 			this.UIView.SetButtonHandler(SettingsPanelUI2DElement.btn_connect_with_fb, (a) => 

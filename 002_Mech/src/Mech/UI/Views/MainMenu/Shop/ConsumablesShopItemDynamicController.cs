@@ -19,6 +19,8 @@ namespace Mech.UI.Views.MainMenu.Shop
     {
         [Inject]
         private StaticDataLoader sdl;
+        [Inject] private MechPopupService popupService;
+        [Inject] private GlobalEventDispatcher globalEventDispatcher;
 
         public Action<VendorItemTemplate, int> OnPurchaseClicked;
         private VendorItemTemplate vendorEntry;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Mech.GameData;
 using Mech.Network.Packets;
 using Mech.StaticData;
-using Mech.UI.FrontendElement;
 using Mech.UI.Localization;
 using Mech.UI.Views.MainMenu.Vendor;
 using Toolbox.DependencyInjection;
@@ -24,6 +23,7 @@ namespace Mech.UI.Views.MainMenu.Shop
         protected ViewControllerFactory viewControllerFactory;
         [Inject]
         protected Connection connection;
+        [Inject] private GlobalEventDispatcher Dispatcher;
 
         //ui list
         private UIListConsumablesShopViewController consumablesList;
@@ -42,7 +42,7 @@ namespace Mech.UI.Views.MainMenu.Shop
             consumablesList = UIView.GetComponent<UIListConsumablesShopViewController>(ConsumablesShopPopupUI2DElement.uilist_shopitems);
 
             UIView.SetButtonHandler(ConsumablesShopPopupUI2DElement.btn_close, element => Destroy());
-            UIView.SetButtonHandler(ConsumablesShopPopupUI2DElement.btn_add_credits, element => GetFrontEndSystem<ButtonControllerFrontEnd>().EnableCreditsShopPanel());
+            UIView.SetButtonHandler(ConsumablesShopPopupUI2DElement.btn_add_credits, element => mechGame.EnableCreditsShopPanel());
 
             // Subscribed here and removed in OnDisabled, so each enable adds exactly one handler
             // and a disabled panel stops refreshing.

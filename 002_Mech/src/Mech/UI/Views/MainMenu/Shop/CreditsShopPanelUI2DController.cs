@@ -6,7 +6,6 @@ using Mech.GameData;
 using Mech.Model.Ship;
 using Mech.Network.Packets;
 using Mech.StaticData;
-using Mech.UI.FrontendElement;
 using Mech.UI.Localization;
 using Mech.UI.Popup;
 using Mech.UI.Views.DynamicViews;
@@ -30,6 +29,8 @@ namespace Mech.UI.Views.MainMenu.Shop
         protected ViewControllerFactory viewControllerFactory;
         [Inject]
         protected Connection connection;
+        [Inject] private GlobalEventDispatcher Dispatcher;
+        [Inject] private MechPopupService popupService;
 
         //ui list
         private UIListCreditsShopViewController vendorList;
@@ -45,8 +46,8 @@ namespace Mech.UI.Views.MainMenu.Shop
 
             vendorList = UIView.GetComponent<UIListCreditsShopViewController>(CreditsShopPanelUI2DElement.uilist_shopitems);
 
-            UIView.SetButtonHandler(CreditsShopPanelUI2DElement.btn_close, element => GetFrontEndSystem<ButtonControllerFrontEnd>().DisablePanel<CreditsShopPanelUI2DController>());
-            UIView.SetButtonHandler(CreditsShopPanelUI2DElement.btn_add_diamonds, element => GetFrontEndSystem<PopupFrontEnd>().DisplayDiamondPurchasePopup(DiamondPurchaseInitiator.VENDOR));
+            UIView.SetButtonHandler(CreditsShopPanelUI2DElement.btn_close, element => mechGame.DisablePanel<CreditsShopPanelUI2DController>());
+            UIView.SetButtonHandler(CreditsShopPanelUI2DElement.btn_add_diamonds, element => popupService.DisplayDiamondPurchasePopup(DiamondPurchaseInitiator.VENDOR));
 
             RegisterDispatcherEventHandlers();
 
@@ -97,7 +98,7 @@ namespace Mech.UI.Views.MainMenu.Shop
 
                 // The buy request goes out only after the player confirms; one unit is bought per
                 // purchase.
-                GetFrontEndSystem<PopupFrontEnd>().DisplayDiamondSpendConfirm(vendorItemTemplate.Price, localizedString, DiamondPurchaseInitiator.VENDOR, ()=> connection.SendPacket(new CM_VENDOR_BUY
+                popupService.DisplayDiamondSpendConfirm(vendorItemTemplate.Price, localizedString, DiamondPurchaseInitiator.VENDOR, ()=> connection.SendPacket(new CM_VENDOR_BUY
                 {
                     shipOid = GameContainer.Player.SelectedShip.ShipUniqueId,
                     itemId = vendorItemTemplate.Id,
@@ -106,7 +107,7 @@ namespace Mech.UI.Views.MainMenu.Shop
             }
             else
             {
-                GetFrontEndSystem<PopupFrontEnd>().DisplayDiamondPurchasePopup(DiamondPurchaseInitiator.VENDOR);
+                popupService.DisplayDiamondPurchasePopup(DiamondPurchaseInitiator.VENDOR);
             }
         }
 
@@ -184,7 +185,7 @@ namespace Mech.UI.Views.MainMenu.Shop
             if (packet.result != VendorBuyResult.SUCCESS)
             {
                 // Any non-success result is shown as raw enum text in an error popup.
-                GetFrontEndSystem<PopupFrontEnd>().DisplayErrorPopupController("Vendor purchase failed. Reason: " + packet.result);
+                popupService.DisplayErrorPopupController("Vendor purchase failed. Reason: " + packet.result);
             }
         }
     }

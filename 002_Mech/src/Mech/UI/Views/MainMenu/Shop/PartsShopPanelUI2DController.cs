@@ -6,7 +6,6 @@ using Mech.Network.Packets;
 using Mech.Network.Packets.Client;
 using Mech.SocialPlatforms.Facebook.OpenGraph;
 using Mech.StaticData;
-using Mech.UI.FrontendElement;
 using Mech.UI.Popup;
 using Toolbox;
 using Toolbox.DependencyInjection;
@@ -29,6 +28,8 @@ namespace Mech.UI.Views.MainMenu.Shop
         private Facebook.FacebookService facebookService;
         [Inject]
         private Connection Connection;
+        [Inject] private GlobalEventDispatcher Dispatcher;
+        [Inject] private MechPopupService popupService;
 
         private GachaType selectedGachaType;
         /// <summary>
@@ -46,7 +47,7 @@ namespace Mech.UI.Views.MainMenu.Shop
         {
             base.OnEnabled();
 
-            UIView.SetButtonHandler(PartsShopPanelUI2DElement.btn_hide, element => GetFrontEndSystem<ButtonControllerFrontEnd>().DisablePanel<PartsShopPanelUI2DController>());
+            UIView.SetButtonHandler(PartsShopPanelUI2DElement.btn_hide, element => mechGame.DisablePanel<PartsShopPanelUI2DController>());
 
             UIView.SetButtonHandler(PartsShopPanelUI2DElement.btn_bronze, a => CallGacha(GachaType.SMALL_TOKEN_GACHA));
             UIView.SetButtonHandler(PartsShopPanelUI2DElement.btn_silver, a => CallGacha(GachaType.LARGE_TOKEN_GACHA));
@@ -73,7 +74,7 @@ namespace Mech.UI.Views.MainMenu.Shop
             // confirm.
             if (isDiamond && GameContainer.Player.Diamonds < GetPremiumDiamondCost())
             {
-                GetFrontEndSystem<PopupFrontEnd>().DisplayDiamondPurchasePopup(DiamondPurchaseInitiator.STORE_ULTRA_RARE_PACK);
+                popupService.DisplayDiamondPurchasePopup(DiamondPurchaseInitiator.STORE_ULTRA_RARE_PACK);
             }
             else
             {
@@ -120,7 +121,7 @@ namespace Mech.UI.Views.MainMenu.Shop
                 selectedTokens = availableTokenForType;
             }
 
-            GetFrontEndSystem<PopupFrontEnd>().DisplayShopConfirm(selectedTokens, availableTokenForType, GachaTypeHelper.ToLocalizedString(selectedGachaType), selectedGachaType == GachaType.PREMIUM_GACHA ? ShopConfirmType.DIAMONDS : ShopConfirmType.TOKENS, GetPremiumDiamondCost(), newCount =>
+            popupService.DisplayShopConfirm(selectedTokens, availableTokenForType, GachaTypeHelper.ToLocalizedString(selectedGachaType), selectedGachaType == GachaType.PREMIUM_GACHA ? ShopConfirmType.DIAMONDS : ShopConfirmType.TOKENS, GetPremiumDiamondCost(), newCount =>
             {
                 selectedTokens = newCount;
                 // A count of zero from the popup means nothing is sent.
@@ -206,7 +207,7 @@ namespace Mech.UI.Views.MainMenu.Shop
         {
             // Failure is shown with the server's reason text, whether or not this panel is
             // enabled.
-            GetFrontEndSystem<PopupFrontEnd>().DisplayErrorPopupController("Gacha failed: "+packet.reason);
+            popupService.DisplayErrorPopupController("Gacha failed: "+packet.reason);
         }
 
         [PacketListener]
@@ -219,7 +220,7 @@ namespace Mech.UI.Views.MainMenu.Shop
                 UpdateUI();
             }
 
-            GetFrontEndSystem<PopupFrontEnd>().DisplayPartRewardPopup(packet.itemIds);
+            popupService.DisplayPartRewardPopup(packet.itemIds);
 
             foreach (long itemId in packet.itemIds)
             {

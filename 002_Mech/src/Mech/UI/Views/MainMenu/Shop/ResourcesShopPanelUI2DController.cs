@@ -4,7 +4,7 @@ using Mech.GameData;
 using Mech.Model.Ship;
 using Mech.Network.Packets;
 using Mech.StaticData;
-using Mech.UI.FrontendElement;
+using Mech.UI.Popup;
 using Mech.UI.Localization;
 using Mech.Analytics;
 using Toolbox.DependencyInjection;
@@ -23,6 +23,8 @@ namespace Mech.UI.Views.MainMenu.Shop
         protected StaticDataLoader sdl;
         [Inject]
         protected Connection connection;
+        [Inject] private GlobalEventDispatcher Dispatcher;
+        [Inject] private MechPopupService popupService;
 
         private VendorItemTemplate droneVendorItem;
 
@@ -39,13 +41,13 @@ namespace Mech.UI.Views.MainMenu.Shop
             UpdateDroneVendorItem();
 
 
-            UIView.SetButtonHandler(ResourcesShopPanelUI2DElement.btn_close, element => GetFrontEndSystem<ButtonControllerFrontEnd>().DisablePanel<ResourcesShopPanelUI2DController>());
+            UIView.SetButtonHandler(ResourcesShopPanelUI2DElement.btn_close, element => mechGame.DisablePanel<ResourcesShopPanelUI2DController>());
             UIView.SetButtonHandler(ResourcesShopPanelUI2DElement.btn_add_diamonds,
-                element => GetFrontEndSystem<PopupFrontEnd>().DisplayDiamondPurchasePopup(DiamondPurchaseInitiator.VENDOR));
+                element => popupService.DisplayDiamondPurchasePopup(DiamondPurchaseInitiator.VENDOR));
             UIView.SetButtonHandler(ResourcesShopPanelUI2DElement.btn_refuel,
-                element => GetFrontEndSystem<PopupFrontEnd>().DisplayRefuelPopup(false));
+                element => popupService.DisplayRefuelPopup(false));
             UIView.SetButtonHandler(ResourcesShopPanelUI2DElement.btn_buy_drone,
-                element => GetFrontEndSystem<PopupFrontEnd>().DisplayDiamondSpendConfirm(droneVendorItem.Price, LocalizedString.COMMON_DRONE, DiamondPurchaseInitiator.VENDOR, ()=>connection.SendPacket(new CM_VENDOR_BUY
+                element => popupService.DisplayDiamondSpendConfirm(droneVendorItem.Price, LocalizedString.COMMON_DRONE, DiamondPurchaseInitiator.VENDOR, ()=>connection.SendPacket(new CM_VENDOR_BUY
                 {
                     shipOid = GameContainer.Player.SelectedShip.ShipUniqueId,
                     itemId = droneVendorItem.Id,

@@ -19,8 +19,8 @@ namespace Mech.UI.Views.MainMenu.Shop {
         protected override void OnEnabled() {
             base.OnEnabled();
 
-            UIView.SetButtonHandler(ShopPanelUI2DElement.btn_hide, element => PanelController.DisablePanel<ShopPanelUI2DController>())
-                  .SetButtonHandler(ShopPanelUI2DElement.btn_credits, a => PanelController.EnableCreditsShopPanel())
+            UIView.SetButtonHandler(ShopPanelUI2DElement.btn_hide, element => mechGame.DisablePanel<ShopPanelUI2DController>())
+                  .SetButtonHandler(ShopPanelUI2DElement.btn_credits, a => mechGame.EnableCreditsShopPanel())
                   .SetButtonHandler(ShopPanelUI2DElement.btn_parts, a => {
                        // The hub content is hidden while the parts shop is open. It is restored
                        // and recounted only when that panel reports it was disabled, because
@@ -30,10 +30,10 @@ namespace Mech.UI.Views.MainMenu.Shop {
                            UIView.ShowElement(ShopPanelUI2DElement.grp_content, true);
                            UpdateUI();
                        };
-                       PanelController.EnablePanel<PartsShopPanelUI2DController>(onControllerDisabled: onDisabled);
+                       mechGame.EnablePanel<PartsShopPanelUI2DController>(onControllerDisabled: onDisabled);
                    })
-                  .SetButtonHandler(ShopPanelUI2DElement.btn_power_up, a => PanelController.EnablePanel<ConsumablesShopPanelUI2DController>())
-                  .SetButtonHandler(ShopPanelUI2DElement.btn_resources, a => PanelController.EnableResourcesShopPanel())
+                  .SetButtonHandler(ShopPanelUI2DElement.btn_power_up, a => mechGame.EnablePanel<ConsumablesShopPanelUI2DController>())
+                  .SetButtonHandler(ShopPanelUI2DElement.btn_resources, a => mechGame.EnableResourcesShopPanel())
                   .SetButtonHandler(ShopPanelUI2DElement.btn_sale, a => {
                    })
                   .SetButtonHandler(ShopPanelUI2DElement.btn_vip, a => {
