@@ -168,7 +168,7 @@ public class MechBuildViewControllerOld : ViewController
   
     private void CreateItemList()
     {
-       listController = (UIListItemViewController)FindObjectOfType(typeof(UIListItemViewController));
+       listController = (UIListItemViewController)UnityEngine.Object.FindObjectOfType(typeof(UIListItemViewController));
     }
 
 

@@ -91,21 +91,21 @@ namespace Mech.SceneControllers
             // before disable.
             if (BattleSceneObject != null)
             {
-                Destroy(BattleSceneObject);
+                UnityEngine.Object.Destroy(BattleSceneObject);
             }
             if (BattleCamera != null)
             {
-                Destroy(BattleCamera);
+                UnityEngine.Object.Destroy(BattleCamera);
             }
 
             if (factionAShadowObject != null)
             {
-                Destroy(factionAShadowObject);
+                UnityEngine.Object.Destroy(factionAShadowObject);
             }
 
             if (factionBShadowObject != null)
             {
-                Destroy(factionBShadowObject);
+                UnityEngine.Object.Destroy(factionBShadowObject);
             }
         }
     }

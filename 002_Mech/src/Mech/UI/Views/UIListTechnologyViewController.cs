@@ -1,6 +1,6 @@
 namespace Mech.UI.Views 
 {
-    using Mech.UI.Views.DynamicViews;
+    using global::Mech.UI.Views.DynamicViews;
 
 	/// <summary>
 	/// Concrete subclass naming the list's item type, so the component can be fetched by this type.

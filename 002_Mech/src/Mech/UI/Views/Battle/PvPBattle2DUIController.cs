@@ -318,14 +318,14 @@ namespace Mech.UI.Views.Battle
 
         public void SpawnSkillCastText(SkillUseResult skillResult)
         {
-            MechGenerator.SkillCastPopupController skillCastPopupController = viewControllerFactory.CreateViewController<MechGenerator.SkillCastPopupController>();         
+            MechGenerator::SkillCastPopupController skillCastPopupController = viewControllerFactory.CreateViewController<MechGenerator::SkillCastPopupController>();         
             skillCastPopupController.SetSkillInfo(skillResult);
             skillCastPopupController.Enable();
         }
 
         public void SpawnSkillEffectText(EffectResult effect)
         {
-            MechGenerator.SkillEffectPopupController controller = viewControllerFactory.CreateViewController<MechGenerator.SkillEffectPopupController>();
+            MechGenerator::SkillEffectPopupController controller = viewControllerFactory.CreateViewController<MechGenerator::SkillEffectPopupController>();
             controller.SetEffectResult(effect);
             controller.Enable();
         }
@@ -374,7 +374,7 @@ namespace Mech.UI.Views.Battle
                         // two resolve.
                         completedCount[0]++;
 
-                        MechGenerator.DamagePopupController popupController = viewControllerFactory.CreateViewController<MechGenerator.DamagePopupController>();
+                        MechGenerator::DamagePopupController popupController = viewControllerFactory.CreateViewController<MechGenerator::DamagePopupController>();
                         popupController.SetCrosshairInfo(crosshair.transform.localPosition, crosshairSettings.transform);
                         popupController.Enable();
 
@@ -453,7 +453,7 @@ namespace Mech.UI.Views.Battle
         private IEnumerator SpawnDelayedDamagePopup(AttackInfo attackInfo, int index){
             // The popup controller is created at once but only filled and shown after index * 0.1
             // s, so index 3 appears 0.3 s later and popups in a batch stagger.
-            MechGenerator.DamagePopupController crosshairPopup = viewControllerFactory.CreateViewController<MechGenerator.DamagePopupController>();
+            MechGenerator::DamagePopupController crosshairPopup = viewControllerFactory.CreateViewController<MechGenerator::DamagePopupController>();
             yield return new WaitForSeconds(DELAY_BETWEEN_EACH_DAMAGE_POPUP * index);
             crosshairPopup.SetDamageInfo(attackInfo);
             crosshairPopup.Enable();

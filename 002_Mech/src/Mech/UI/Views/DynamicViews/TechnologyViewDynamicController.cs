@@ -82,7 +82,7 @@ namespace Mech.UI.Views.DynamicViews
 
 		#region Incoming events
 
-		private void OnUpdatedTechnology(Mech.Model.Ship.Ship ship, TechnologyTemplate oldTech, TechnologyTemplate newTech)
+		private void OnUpdatedTechnology(global::Mech.Model.Ship.Ship ship, TechnologyTemplate oldTech, TechnologyTemplate newTech)
 		{
 			if(ship == GameContainer.Player.SelectedShip)
 			{
@@ -100,7 +100,7 @@ namespace Mech.UI.Views.DynamicViews
 			UpdateUI();
 		}
 		
-		private void OnShipChanged(Mech.Model.Ship.Ship ship)
+		private void OnShipChanged(global::Mech.Model.Ship.Ship ship)
 		{
 			// to reflect the changes in research points available, update view
 			if(GameContainer.Player.SelectedShip == ship)

@@ -244,7 +244,7 @@ namespace Mech.UI.Views.GalacticWar
 			{
 				this.UIView.SetLabel(PlanetInfoViewElement.lbl_planet_time_left, LocalizedString.CONFLICT_ENDS_IN_0, new object[]
 				{
-					Mech.Util.StringUtil.FormatDHMS(this.selectedPlanet.EndTime - MilaDex.Toolbox.Util.DateUtil.ServerTime.GetServerTime(), false)
+					global::Mech.Util.StringUtil.FormatDHMS(this.selectedPlanet.EndTime - MilaDex.Toolbox.Util.DateUtil.ServerTime.GetServerTime(), false)
 				});
 			}
 			return result;

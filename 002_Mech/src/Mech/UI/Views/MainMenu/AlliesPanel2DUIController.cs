@@ -232,11 +232,11 @@ namespace Mech.UI.Views.MainMenu
             switch (selectedTab)
             {
                 case AlliesTab.ALLIES:
-                    return Mech.GameData.GameContainer.Player.PlayerAllies.Allies;
+                    return global::Mech.GameData.GameContainer.Player.PlayerAllies.Allies;
                 case AlliesTab.PENDING:
-                    return Mech.GameData.GameContainer.Player.PlayerAllies.AlliesSent;
+                    return global::Mech.GameData.GameContainer.Player.PlayerAllies.AlliesSent;
                 case AlliesTab.REQUESTS:
-                    return Mech.GameData.GameContainer.Player.PlayerAllies.AlliesReceived;
+                    return global::Mech.GameData.GameContainer.Player.PlayerAllies.AlliesReceived;
                 default :
                     return null;
             }

@@ -100,7 +100,7 @@ namespace Mech.UI.Views.GalacticWar.Bulletin
 			UIView.SetLabel(BulletinUI2DElement.lbl_current_player_position, "?");
 			UIView.SetLabel(BulletinUI2DElement.lbl_current_player_post_time, FormatTimeAgo(msg.timeStamp));
 
-            var fbInfo = new Mech.Facebook.FacebookUserInfo(msg.playerFacebookId);
+            var fbInfo = new global::Mech.Facebook.FacebookUserInfo(msg.playerFacebookId);
 		    if (fbInfo.IsConnectedToFacebook)
 		    {
 		        UIView.SetTexture(BulletinUI2DElement.texture_current_player_avatar, fbInfo.FacebookAvatar(150));
