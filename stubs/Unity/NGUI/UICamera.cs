@@ -1,0 +1,139 @@
+// Stand-in for NGUI 2.x (Tasharen Entertainment): UICamera, which turns touches and clicks on
+// the UI camera into messages (OnPress, OnSelect, OnClick, OnDoubleClick, OnInput) sent to the
+// touched GameObject. There is no raycasting here: the host names the touched object through
+// Click (a tap) and types through Type.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+  public class MouseOrTouch
+  {
+    public Vector2 pos;
+    public GameObject current;
+    public GameObject pressed;
+    public float clickTime;
+  }
+
+  static List<UICamera> mList = new List<UICamera>();
+
+  public static Camera currentCamera;
+  public static Vector2 lastTouchPosition = Vector2.zero;
+  public static int currentTouchID = -1;
+  public static MouseOrTouch currentTouch;
+  public static GameObject hoveredObject;
+
+  static GameObject mSel;
+  static GameObject mLastClicked;
+  static float mLastClickTime;
+
+  public Camera cachedCamera { get { return GetComponent<Camera>(); } }
+
+  // The object that has the input focus (a UIInput gets typed text while selected). Changing it
+  // sends OnSelect(false) to the old object and OnSelect(true) to the new one.
+  public static GameObject selectedObject
+  {
+    get { return mSel; }
+    set
+    {
+      if (mSel == value) return;
+      GameObject old = mSel;
+      mSel = value;
+      if (old != null) Notify(old, "OnSelect", false);
+      if (mSel != null) Notify(mSel, "OnSelect", true);
+    }
+  }
+
+  void Awake ()
+  {
+    mList.Add(this);
+  }
+
+  void OnDestroy ()
+  {
+    mList.Remove(this);
+  }
+
+  // The first working UICamera (enabled, on an active object) whose camera draws the layer: the
+  // one whose raycast would hit an object on that layer.
+  static UICamera FindEventCamera (int layer)
+  {
+    int layerMask = 1 << layer;
+    foreach (UICamera cam in mList)
+    {
+      if (!cam.enabled || !cam.gameObject.activeInHierarchy) continue;
+      Camera uc = cam.cachedCamera;
+      if (uc != null && (uc.cullingMask & layerMask) != 0) return cam;
+    }
+    return null;
+  }
+
+  public static void Notify (GameObject go, string funcName, object obj)
+  {
+    if (go != null && go.activeInHierarchy)
+    {
+      go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+    }
+  }
+
+  // A tap on the given object, as UICamera processes one: OnPress(true), selection, OnPress(false),
+  // OnClick (and OnDoubleClick on a second tap within 0.25 s). Nothing is sent, and false is
+  // returned, when the tap could not reach the object: it is inactive, its collider or UIButton
+  // is disabled, or no enabled UICamera draws its layer (as when a popup disables the cameras
+  // below it).
+  public static bool Click (GameObject go)
+  {
+    if (!CanReceive(go)) return false;
+
+    UICamera cam = FindEventCamera(go.layer);
+    currentCamera = cam != null ? cam.cachedCamera : null;
+    if (currentCamera != null)
+    {
+      Vector3 screen = currentCamera.WorldToScreenPoint(go.transform.position);
+      lastTouchPosition = new Vector2(screen.x, screen.y);
+    }
+    currentTouchID = -1;
+    currentTouch = new MouseOrTouch();
+    currentTouch.pos = lastTouchPosition;
+    currentTouch.current = go;
+    currentTouch.pressed = go;
+    hoveredObject = go;
+
+    Notify(go, "OnPress", true);
+    selectedObject = go;
+    Notify(go, "OnPress", false);
+    Notify(go, "OnClick", null);
+
+    float time = Time.realtimeSinceStartup;
+    if (mLastClicked == go && time - mLastClickTime < 0.25f)
+    {
+      Notify(go, "OnDoubleClick", null);
+    }
+    mLastClicked = go;
+    mLastClickTime = time;
+    currentTouch.clickTime = time;
+    currentTouch = null;
+    return true;
+  }
+
+  // Typing on the keyboard: selects the object (as a tap on the input field would) and sends
+  // the typed text as OnInput. A '\n' in the text submits, a '\b' deletes the last character.
+  public static bool Type (GameObject go, string text)
+  {
+    if (!CanReceive(go)) return false;
+    selectedObject = go;
+    Notify(go, "OnInput", text);
+    return true;
+  }
+
+  static bool CanReceive (GameObject go)
+  {
+    if (go == null || !go.activeInHierarchy) return false;
+    Collider col = go.GetComponent<Collider>();
+    if (col != null && !col.enabled) return false;
+    UIButton button = go.GetComponent<UIButton>();
+    if (button != null && !button.isEnabled) return false;
+    // With no UICamera in the scene at all, the host is not modelling cameras: let it through.
+    return mList.Count == 0 || FindEventCamera(go.layer) != null;
+  }
+}

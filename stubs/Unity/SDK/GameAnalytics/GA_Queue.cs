@@ -1,0 +1,34 @@
+// Stand-in for the GameAnalytics Unity SDK: GA_Queue, the queue of events waiting to be sent.
+// The stand-in records every event (Recorded, for tests to read) and logs it; nothing is sent.
+// ForceSubmit with QUITONSUBMIT set quits the application, as the SDK does once its submit is
+// done.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class GA_Queue
+{
+  public static bool QUITONSUBMIT = false;
+
+  static readonly List<string> recorded = new List<string>();
+  static int pending = 0;
+
+  public static IList<string> Recorded { get { return recorded.AsReadOnly(); } }
+
+  public static void AddItem (string item)
+  {
+    recorded.Add(item);
+    pending++;
+    Debug.Log("GA " + item);
+  }
+
+  public static void ForceSubmit ()
+  {
+    Debug.Log("GA submit of " + pending + " event(s) (stand-in: not sent)");
+    pending = 0;
+    if (QUITONSUBMIT)
+    {
+      QUITONSUBMIT = false;
+      Application.Quit();
+    }
+  }
+}

@@ -1,0 +1,6 @@
+// Stand-in for the Prime31 Google In-App Billing plugin (Android): GoogleSkuInfo, a product the
+// store lists.
+public class GoogleSkuInfo
+{
+  public string productId { get; set; }
+}
