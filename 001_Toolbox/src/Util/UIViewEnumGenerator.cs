@@ -45,7 +45,7 @@ namespace Toolbox.Util
         enumFileContents.Add("{");
         enumFileContents.Add(string.Format(CLASS_DECLARATION, enumName));
         enumFileContents.Add("    {");
-        enumFileContents.AddRange(enumValues);
+        enumFileContents.AddRange(formattedEnumValues);
         enumFileContents.Add("    }");
         enumFileContents.Add("}");
 
