@@ -142,19 +142,29 @@ namespace Toolbox.Network
       }
     }
 
+    /// <summary>
+    /// A connected socket is only shut down: its receive loop then reads the end of the stream and
+    /// disconnects the socket itself, which it could not do once the socket is closed.
+    /// </summary>
     private void CloseSocket ()
     {
       Socket closing = socket;
       socket = null;
-      try
+      if (closing.Connected)
       {
-        closing.Shutdown();
+        try
+        {
+          closing.Shutdown();
+        }
+        catch (Exception e)
+        {
+          Debug.LogWarning("Error shutting down socket: " + e.Message);
+        }
       }
-      catch (Exception e)
+      else
       {
-        Debug.Log("Socket shutdown: " + e.Message);
+        closing.Close();
       }
-      closing.Close();
     }
   }
 }
