@@ -2,7 +2,6 @@ using System;
 using Mech.Config;
 using Mech.GameData;
 using Mech.Network.Packets;
-using HBG.Toolbox.Network.Packets;
 using Toolbox.Network.Packets;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using HBG.Toolbox.Network.Packets;
 using Toolbox.Network.Packets;
 
 namespace Mech.Config

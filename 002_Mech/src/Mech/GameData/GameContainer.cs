@@ -1,7 +1,6 @@
 using Mech.Battle;
 using Mech.GameState;
 using Mech.Model.Ship;
-using Mech.Model.World;
 using Mech.Network.Packets;
 using Mech.StaticData;
 using Mech.Util;

@@ -1,7 +1,6 @@
 using System;
 using Mech.Auth;
 using Mech.GameData;
-using Mech.Logger;
 using Mech.Network;
 using Mech.Network.Packets;
 using Mech.SceneControllers;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Mech.Analytics;
 using Mech.GameData;
-using Mech.Logger;
 using Mech.Model.MechParts;
 using Mech.Model.Ship;
 using Mech.Network.Packets;

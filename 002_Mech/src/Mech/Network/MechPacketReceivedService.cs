@@ -1,4 +1,3 @@
-using MilaDex.Toolbox.StaticData;
 using Mech.Network.Packets;
 using Toolbox.Network.Packets;
 using UnityEngine;

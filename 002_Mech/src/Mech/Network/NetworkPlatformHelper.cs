@@ -1,5 +1,4 @@
 using UnityEngine;
-using Toolbox.Diagnostics;
 
 namespace Mech.Network
 {

@@ -1,10 +1,8 @@
 using System.Collections;
 using UnityEngine;
-using Toolbox.Diagnostics;
 using Toolbox.DependencyInjection;
 using Toolbox.Network;
 using Toolbox.Network.Packets;
-using Toolbox.Operations;
 using Toolbox.Unity;
 using Mech.UI.Popup;
 

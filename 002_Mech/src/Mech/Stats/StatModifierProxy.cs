@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Mech.HexHelpers;
 using Mech.Stats.Modifiers;
 using Mech.StaticData;
 

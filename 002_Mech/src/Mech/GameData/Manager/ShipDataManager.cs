@@ -14,7 +14,6 @@ using Mech.Facebook;
 using Toolbox.Network;
 using Toolbox.Network.Packets;
 using UnityEngine;
-using MilaDex.Toolbox.Mech;
 using Toolbox.DependencyInjection;
 using Mech.SocialPlatforms.Facebook.OpenGraph;
 

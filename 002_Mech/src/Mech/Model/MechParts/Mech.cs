@@ -6,8 +6,6 @@ using Mech.Stats;
 using Mech.Stats.Container;
 using Toolbox.Util.Resources;
 using UnityEngine;
-using UnityEngine.UI;
-using Mech.Scene.Util;
 using Mech.GameData;
 using Mech.Stats.Modifiers;
 

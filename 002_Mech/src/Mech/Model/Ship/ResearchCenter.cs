@@ -1,5 +1,4 @@
 using Mech.StaticData;
-using Toolbox.Diagnostics;
 
 namespace Mech.Model.Ship
 {

@@ -1,6 +1,5 @@
 using Mech.GameData;
 using Mech.StaticData;
-using Toolbox.Diagnostics;
 
 namespace Mech.Model.Ship
 {

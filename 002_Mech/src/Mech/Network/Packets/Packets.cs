@@ -3,7 +3,6 @@ using Toolbox.Network.Buffer;
 using Toolbox.Network;
 using Toolbox.Network.Packets;
 using Mech.Network;
-using Mech.Model.Vendor;
 using Mech.Model.MechParts;
 using Mech.UI.Views.Misc;
 

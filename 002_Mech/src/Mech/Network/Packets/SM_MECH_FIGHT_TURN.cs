@@ -1,6 +1,4 @@
 using System;
-using Mech.Model.Chassis;
-using Mech.Model.Mechlab;
 using Mech.StaticData;
 using Toolbox.Network.Buffer;
 using Toolbox.Network.Packets;

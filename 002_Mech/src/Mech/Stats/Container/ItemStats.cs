@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Mech.HexHelpers;
 using Mech.StaticData;
 
 namespace Mech.Stats.Container

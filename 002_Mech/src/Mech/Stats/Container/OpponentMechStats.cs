@@ -1,4 +1,3 @@
-using Mech.HexHelpers;
 using Mech.Model.MechParts;
 using Mech.Network.Packets;
 using Mech.StaticData;

@@ -1,4 +1,3 @@
-using Mech.HexHelpers;
 using Mech.StaticData;
 
 namespace Mech.Stats.Modifiers
