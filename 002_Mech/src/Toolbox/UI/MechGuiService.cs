@@ -9,21 +9,16 @@ using Toolbox.UI;
 using Toolbox.UI.Popup;
 using Toolbox.Util.Resources;
 using Mech.Util.Profiling.View;
-using Scripts.UI.Popup;
 using Mech.UI.Views.MainMenu.Shop;
 using UI.View;
 using Mech.GameData;
 using UnityEngine;
 using Mech.UI.Views.GalacticWar;
-using Toolbox.Interfaces;
 using Mech.UI.Views.Login;
 using Mech.UI.Views.MainMenu;
-using Mech.Util.Assets.BundleLoading;
 using Mech.GameState;
 using Assets.Scripts.Mech.UI.Views.Battle;
 using Mech.UI.Views.Battle;
-using MilaDex.Toolbox.ActionRecorder.Scripts;
-using Scripts.Test.Profiling.Replay;
 using Mech.Util;
 
 namespace Toolbox.UI

@@ -1,7 +1,6 @@
 using Mech.GameData;
 using Mech.Model.Achievements;
 using Mech.Model.Player;
-using Mech.Model.Reward;
 using Mech.Network.Packets;
 using Mech.StaticData;
 using Mech.UI.Views;

@@ -1,6 +1,5 @@
 using Mech.UI.Views;
 using Toolbox.DependencyInjection;
-using Toolbox.GameState;
 using Toolbox.Network;
 using Toolbox.UI.Popup;
 using ToolboxScripts.UI;

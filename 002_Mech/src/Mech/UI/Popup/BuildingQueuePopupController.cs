@@ -4,7 +4,6 @@ using Mech.Model.Ship;
 using Mech.UI.Views;
 using Mech.UI.Views.MainMenu;
 using Mech.UI.Views.MainMenu.BuildingQueue;
-using Mech.UI.Views.MainMenu.Popup;
 using Toolbox.DependencyInjection;
 using Toolbox.UI;
 using Toolbox.UI.Popup;

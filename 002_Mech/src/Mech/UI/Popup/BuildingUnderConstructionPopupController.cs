@@ -1,10 +1,8 @@
 using Mech.GameData;
 using Mech.GameState;
-using Mech.Model.Hangar;
 using Mech.Model.Ship;
 using Mech.UI.Views;
 using Toolbox.DependencyInjection;
-using Toolbox.GameState;
 using Toolbox.UI;
 using Toolbox.UI.Popup;
 

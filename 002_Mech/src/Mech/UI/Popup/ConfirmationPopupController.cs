@@ -1,7 +1,6 @@
 using System;
 using Mech.UI.Views;
 using Toolbox.DependencyInjection;
-using Toolbox.GameState;
 using Toolbox.Network;
 using Toolbox.UI.Popup;
 using ToolboxScripts.UI;

@@ -10,7 +10,6 @@ using Mech.Battle;
 using Mech.Facebook;
 using Mech.GameData;
 using Mech.Model.MechParts;
-using Mech.Model.Misc;
 using Mech.Network.Packets;
 using Mech.StaticData;
 using Mech.UI.Localization;
@@ -23,7 +22,6 @@ using Mech.UI.Views.Shop;
 using Mech.Util;
 
 using Toolbox.DependencyInjection;
-using Toolbox.Logging;
 using Toolbox.Network;
 using Toolbox.Unity;
 using Toolbox.UI;
@@ -32,7 +30,6 @@ using Toolbox.Util;
 
 using Ionic.Zlib;
 using ToolboxScripts.UI;
-using ToolboxScripts.Unity;
 
 using Planets = Assets.Scripts.Mech.Model.Galaxy;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Toolbox.DependencyInjection;
-using Toolbox.Logging;
 using Toolbox.UI.Popup;
 
 using Mech.Facebook;

@@ -4,7 +4,6 @@ using Mech.SceneControllers;
 using Mech.UI.Popup;
 using Mech.UI.Views.Common;
 using Mech.UI.Views.GalacticWar.Bulletin;
-using Mech.UI.Views.GalaxyMap;
 using Mech.UI.Views.Leaderboard;
 using Mech.UI.Views.Misc.Help;
 using Toolbox.DependencyInjection;

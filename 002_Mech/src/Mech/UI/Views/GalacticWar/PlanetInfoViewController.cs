@@ -6,7 +6,6 @@ using Mech.Config;
 using Mech.GameData;
 using Mech.Model.Galaxy;
 using Mech.Model.Helpers;
-using Mech.Model.Resources;
 using Mech.Model.Ship;
 using Mech.SceneControllers;
 using Mech.StaticData;

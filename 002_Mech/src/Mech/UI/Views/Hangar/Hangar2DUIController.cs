@@ -10,7 +10,6 @@ namespace Mech.UI.Views.Hangar {
     using Localization;
     using Model.MechParts;
     using Popup;
-    using Scripts.Analytics;
     using SceneControllers;
     using StaticData;
     using Toolbox.DependencyInjection;

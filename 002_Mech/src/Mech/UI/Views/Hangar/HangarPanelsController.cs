@@ -1,6 +1,5 @@
 using Mech.UI.Views.Hangar;
 using Mech.UI.Views.PanelControls;
-using Mech.UI.Widgets;
 using Toolbox.Util;
 using UnityEngine;
 using System.Collections.Generic;

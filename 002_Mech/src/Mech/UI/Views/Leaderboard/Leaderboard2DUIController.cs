@@ -9,7 +9,6 @@ using ToolboxScripts.UI;
 using UnityEngine;
 using System;
 using Mech.Analytics;
-using WELDALIO.UIView;
 
 namespace Mech.UI.Views.Leaderboard
 {

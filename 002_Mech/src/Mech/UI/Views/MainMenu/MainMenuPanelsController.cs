@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Mech.GameData;
-using Mech.Messages.Core;
-using Mech.Messages.Game;
 using Mech.Model.Ship;
 using Mech.SceneControllers;
 using Mech.UI.Views.PanelControls;

@@ -6,14 +6,12 @@ using System.Collections.Generic;
 using Mech.Facebook;
 using Mech.GameData;
 using Mech.Model.MechParts;
-using Mech.Network.Messages.Shop;
 using Mech.StaticData;
 using Mech.UI.Popup;
 using Mech.UI.Views.Hangar;
 using Mech.Util;
 
 using Toolbox.DependencyInjection;
-using Toolbox.Logging;
 using Toolbox.Network;
 using Toolbox.UI;
 using Toolbox.UI.Popup;

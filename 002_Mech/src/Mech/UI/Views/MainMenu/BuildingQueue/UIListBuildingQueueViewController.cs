@@ -1,5 +1,4 @@
 using Mech.GameData;
-using Mech.Model.Infantry;
 using Mech.Model.Inventory;
 using Toolbox;
 using Toolbox.DependencyInjection;

@@ -1,7 +1,6 @@
 using System;
 using Mech.GameData;
 using Toolbox.UI;
-using UI.View.Tween;
 
 namespace Mech.UI.Views.MainMenu.Shop {
 

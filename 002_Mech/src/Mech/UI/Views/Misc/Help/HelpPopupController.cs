@@ -3,7 +3,6 @@ using Mech.UI.Localization;
 using Toolbox.UI.Popup;
 using UnityEngine;
 using Toolbox.DependencyInjection;
-using Mech.UI.Views.GalaxyMenu;
 
 namespace Mech.UI.Views.Misc.Help {
     /// <summary>
