@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Mech.GameData;
-using Mech.Model.Profile;
 using Mech.Network;
 using Mech.UI.Localization;
 using Toolbox.DependencyInjection;
 using Toolbox.Network;
 using Toolbox.UI;
 using Toolbox.Util;
-using UI.View.Tween;
 using UnityEngine;
-using Mech.Model.Data;
 
 /// <summary>
 /// Developer login. It lists local profiles for the current server, lets the user create a new one,

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BackendCommunication;
-using DigitalOpus.MB.Core;
 using Facebook.MiniJSON;
-using Gui.CameraManagement;
-using Gui.MechGui;
-using Helper;
 using Mech;
 using Mech.GameData;
 using Mech.GameState;

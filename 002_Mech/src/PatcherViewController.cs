@@ -16,7 +16,6 @@ using Mech.UI.Views;
 
 using Toolbox.DependencyInjection;
 using Toolbox.UI;
-using Toolbox.UI.Controllers;
 using Toolbox.Util;
 using Toolbox.Util.Resources;
 using Toolbox.Unity;

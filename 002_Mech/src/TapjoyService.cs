@@ -5,7 +5,6 @@ using Mech.Network.Packets;
 using Mech.StaticData;
 using Mech.Tutorial;
 using Toolbox.DependencyInjection;
-using Toolbox.Network.PacketNotificationCenter;
 using Toolbox.Network.Packets;
 using Toolbox.Util;
 using UnityEngine;

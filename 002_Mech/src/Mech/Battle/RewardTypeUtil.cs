@@ -1,6 +1,5 @@
 using Mech.StaticData;
 using Mech.UI.Localization;
-using Mech.UI.Screens;
 using Mech.Util;
 
 namespace Mech.Battle {

@@ -45,7 +45,6 @@ using Mech.UI.Views.MainMenu.FAQ;
 using Mech.UI.Views.MainMenu.Invite;
 using Mech.UI.Views.MainMenu.Mailbox;
 using Mech.UI.Views.Mech;
-using Mech.UI.Views.Mech.AttributesPanel;
 using Mech.UI.Views.Misc;
 using Mech.UI.Views.MainMenu.Settings;
 using Mech.UI.Views.MainMenu.Shop;

@@ -5,7 +5,6 @@ using Mech.GameData;
 using Mech.Network.Packets;
 using Mech.UI.Popup;
 using Toolbox.DependencyInjection;
-using Toolbox.Extensions.Events;
 using Toolbox.Network;
 using Toolbox.Network.Packets;
 using Toolbox.Unity;

@@ -1,5 +1,4 @@
 using MilaDex;
-using Mech.AssetBundles;
 using Mech.Model.Galaxy;
 using Toolbox.DependencyInjection;
 using Toolbox.Util;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Mech.Model.Galaxy;
-using Mech.Common;
 using Mech.GameData;
 using Mech.GameState;
 using Mech.Model;

@@ -1,6 +1,5 @@
 using System;
 using Mech.Battle.Pvp;
-using Mech.Battle.Pve;
 using Mech.Model.MechParts;
 using Mech.GameData;
 using Mech.Model.Ship;

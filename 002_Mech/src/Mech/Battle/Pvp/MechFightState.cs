@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Mech.Network.Packets;
 using Mech.StaticData;
-using UnityEngine.Assertions.Must;
 
 namespace Mech.Battle.Pvp
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Cutscene.Modules;
 using UnityEngine;
 using Mech.GameData;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using Toolbox.DependencyInjection;
 using Toolbox.Unity;
 using Mech.UI.Views;
-using Mech.UI.Common;
 using Mech.UI.Localization;
 using Mech.Util;
 using UI.View;

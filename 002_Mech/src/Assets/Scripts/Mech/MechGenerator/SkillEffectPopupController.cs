@@ -7,7 +7,6 @@ using Mech.Battle.Pvp;
 using Mech.Network.Packets;
 using Mech.StaticData;
 using Mech.UI.Views;
-using Mech.UI.Common;
 using Mech.Util;
 using UI.View;
 using UnityEngine;

@@ -7,7 +7,6 @@ using Mech.Network.Packets;
 using Mech.SceneControllers;
 using Mech.StaticData;
 using Mech.UI;
-using Mech.UI.Screens;
 using Mech.UI.Views.Battle;
 using Mech.Util;
 using Toolbox.DependencyInjection;

@@ -1,7 +1,5 @@
 using Mech.GameData;
-using Mech.GameService.Pickup;
 using Mech.UI.Views;
-using ParticlePlayground;
 using System;
 using System.Collections;
 using System.Collections.Generic;
