@@ -5,7 +5,7 @@ using Mech.UI.Views.Common;
 using Toolbox.DependencyInjection;
 using Mech.GameData;
 using Mech.UI.Localization;
-using Mech.UI.MechGUI.Toolbox.UI;
+using Mech.UI.Popup;
 using Toolbox.UI;
 using ToolboxScripts.UI;
 using UnityEngine;
@@ -23,6 +23,7 @@ namespace Mech.UI.Views.Hangar
         [Inject] private MechStats2DUIController _mechStatsControllerOld;
         [Inject] private ShipResourceService shipService;
         [Inject] private GlobalEventDispatcher ged;
+        [Inject] private MechPopupService popupService;
 
         /// <summary>
         /// Zero-based slot key into SelectedShip.Mechs. The move buttons treat 0 to 2 as the valid
@@ -138,7 +139,7 @@ namespace Mech.UI.Views.Hangar
             }
             else
             {
-                MechGUIServiceExtension.DisplayErrorPopupController(guiService, new LocalizedMessage(LocalizedString.LBL_DOES_NOT_MEET_SLOT_REQUIREMENTS));
+                popupService.DisplayErrorPopupController(new LocalizedMessage(LocalizedString.LBL_DOES_NOT_MEET_SLOT_REQUIREMENTS));
             }
         }
 
