@@ -29,14 +29,14 @@ public static class NGUITools
     return source;
   }
 
-  // The first active camera whose culling mask includes the layer.
+  // The first active camera that draws the layer. The stand-in's cameras have no culling mask:
+  // a UI camera draws the layer its GameObject is on.
   public static Camera FindCameraForLayer (int layer)
   {
-    int layerMask = 1 << layer;
     foreach (Object obj in Object.FindSceneObjectsOfType(typeof(Camera)))
     {
       Camera cam = obj as Camera;
-      if (cam != null && cam.gameObject.activeInHierarchy && (cam.cullingMask & layerMask) != 0) return cam;
+      if (cam != null && cam.gameObject.activeInHierarchy && cam.gameObject.layer == layer) return cam;
     }
     return null;
   }

@@ -1,5 +1,5 @@
-// Stand-in for NGUI 2.x (Tasharen Entertainment): UIButton. A disabled button takes no clicks:
-// isEnabled is the state of the object's collider when it has one (as in NGUI), else a flag.
+// Stand-in for NGUI 2.x (Tasharen Entertainment): UIButton. A disabled button takes no clicks
+// (in NGUI its collider is switched off; here UICamera.Click checks isEnabled).
 using UnityEngine;
 
 public class UIButton : UIButtonColor
@@ -8,16 +8,7 @@ public class UIButton : UIButtonColor
 
   public bool isEnabled
   {
-    get
-    {
-      Collider col = GetComponent<Collider>();
-      return col != null ? col.enabled : mEnabled;
-    }
-    set
-    {
-      mEnabled = value;
-      Collider col = GetComponent<Collider>();
-      if (col != null) col.enabled = value;
-    }
+    get { return mEnabled; }
+    set { mEnabled = value; }
   }
 }

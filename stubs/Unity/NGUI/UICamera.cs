@@ -54,16 +54,15 @@ public class UICamera : MonoBehaviour
     mList.Remove(this);
   }
 
-  // The first working UICamera (enabled, on an active object) whose camera draws the layer: the
-  // one whose raycast would hit an object on that layer.
+  // The first working UICamera (enabled, on an active object) that draws the layer: the one
+  // whose raycast would hit an object on that layer. The stand-in's cameras have no culling
+  // mask: a UI camera draws the layer its GameObject is on (as PopupService reads it).
   static UICamera FindEventCamera (int layer)
   {
-    int layerMask = 1 << layer;
     foreach (UICamera cam in mList)
     {
       if (!cam.enabled || !cam.gameObject.activeInHierarchy) continue;
-      Camera uc = cam.cachedCamera;
-      if (uc != null && (uc.cullingMask & layerMask) != 0) return cam;
+      if (cam.gameObject.layer == layer) return cam;
     }
     return null;
   }
@@ -78,8 +77,7 @@ public class UICamera : MonoBehaviour
 
   // A tap on the given object, as UICamera processes one: OnPress(true), selection, OnPress(false),
   // OnClick (and OnDoubleClick on a second tap within 0.25 s). Nothing is sent, and false is
-  // returned, when the tap could not reach the object: it is inactive, its collider or UIButton
-  // is disabled, or no enabled UICamera draws its layer (as when a popup disables the cameras
+  // returned, when the tap could not reach the object: it is inactive, its UIButton is disabled, or no enabled UICamera draws its layer (as when a popup disables the cameras
   // below it).
   public static bool Click (GameObject go)
   {
@@ -129,8 +127,6 @@ public class UICamera : MonoBehaviour
   static bool CanReceive (GameObject go)
   {
     if (go == null || !go.activeInHierarchy) return false;
-    Collider col = go.GetComponent<Collider>();
-    if (col != null && !col.enabled) return false;
     UIButton button = go.GetComponent<UIButton>();
     if (button != null && !button.isEnabled) return false;
     // With no UICamera in the scene at all, the host is not modelling cameras: let it through.
