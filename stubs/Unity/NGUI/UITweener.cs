@@ -1,7 +1,7 @@
 // Stand-in for NGUI 2.x (Tasharen Entertainment): UITweener, base of the Tween* components.
-// Runs on the frame clock: each Update moves the factor by deltaTime / duration and applies the
-// tweened value (position, alpha, colour, ...) to the object; at the end it calls onFinished and
-// callWhenFinished and disables itself.
+// Runs on the frame clock (unscaled unless ignoreTimeScale is off): each Update moves the factor
+// by the frame time / duration and applies the tweened value (position, alpha, colour, ...) to
+// the object; at the end it calls onFinished and callWhenFinished and disables itself.
 using UnityEngine;
 
 public abstract class UITweener : IgnoreTimeScale
@@ -25,6 +25,7 @@ public abstract class UITweener : IgnoreTimeScale
 
   public Method method = Method.Linear;
   public Style style = Style.Once;
+  public bool ignoreTimeScale = true;
   public float delay = 0f;
   public float duration = 1f;
   public GameObject eventReceiver;
@@ -59,8 +60,8 @@ public abstract class UITweener : IgnoreTimeScale
 
   void Update ()
   {
-    float delta = Time.deltaTime;
-    float time = Time.time;
+    float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+    float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
 
     if (!mStarted)
     {
