@@ -196,7 +196,8 @@ namespace Mech.UI.Views.GalacticWar
 		private void UpdatePlanetProgress(Planet selectedPlanet)
 		{
 			Faction faction = GalaxyWarDataHelper.GetCurrentPlayerFaction();
-			// An unknown faction is shown as FACTION_A so the bars still get a colour layout.
+			// A player with no faction (NONE) is shown as FACTION_A so the bars still get a colour
+			// layout.
 			if (faction == Faction.NONE)
 			{
 				faction = Faction.FACTION_A;
