@@ -6,7 +6,6 @@ using Mech.Config;
 using Mech.GameData;
 using Mech.Model.Galaxy;
 using Mech.Model.Helpers;
-using Mech.Model.Resources;
 using Mech.Model.Ship;
 using Mech.SceneControllers;
 using Mech.StaticData;
@@ -71,7 +70,7 @@ namespace Mech.UI.Views.GalacticWar
 			}, 0);
 			this.UIView.SetButtonHandler(PlanetInfoViewElement.btn_help_planet, delegate(UIElement element)
 			{
-				HelpUI.DisplayHelpPopup(HelpType.PLANET);
+				mechPopupService.DisplayHelpPopup(HelpType.PLANET);
 			}, 0);
 			// Subscribed here and removed in OnDisabled with matching delegates, so a re-enabled
 			// panel never handles an event twice.
@@ -197,8 +196,9 @@ namespace Mech.UI.Views.GalacticWar
 		private void UpdatePlanetProgress(Planet selectedPlanet)
 		{
 			Faction faction = GalaxyWarDataHelper.GetCurrentPlayerFaction();
-			// An unknown faction is shown as FACTION_A so the bars still get a colour layout.
-			if (faction == Faction.UNKNOWN)
+			// A player with no faction (NONE) is shown as FACTION_A so the bars still get a colour
+			// layout.
+			if (faction == Faction.NONE)
 			{
 				faction = Faction.FACTION_A;
 			}
@@ -244,7 +244,7 @@ namespace Mech.UI.Views.GalacticWar
 			{
 				this.UIView.SetLabel(PlanetInfoViewElement.lbl_planet_time_left, LocalizedString.CONFLICT_ENDS_IN_0, new object[]
 				{
-					Mech.Util.StringUtil.FormatDHMS(this.selectedPlanet.EndTime - MilaDex.Toolbox.Util.DateUtil.ServerTime.GetServerTime(), false)
+					global::Mech.Util.StringUtil.FormatDHMS(this.selectedPlanet.EndTime - MilaDex.Toolbox.Util.DateUtil.ServerTime.GetServerTime(), false)
 				});
 			}
 			return result;
