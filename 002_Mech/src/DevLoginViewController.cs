@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Mech.GameData;
-using Mech.Model.Profile;
 using Mech.Network;
 using Mech.UI.Localization;
 using Toolbox.DependencyInjection;
 using Toolbox.Network;
 using Toolbox.UI;
 using Toolbox.Util;
-using UI.View.Tween;
 using UnityEngine;
-using Mech.Model.Data;
 
 /// <summary>
 /// Developer login. It lists local profiles for the current server, lets the user create a new one,
@@ -99,7 +96,7 @@ public class DevLoginViewController : ViewController {
 		PlayerProfile profile;
 		// The "create new profile" entry is matched by its localized text, so it must stay
 		// distinct from every user id.
-		if (playerName == LocalizedString.CREATE_NEW_PROFILE.GetLocalizedText()) {
+		if (playerName == LocalizedString.CREATE_NEW_PROFILE.Localize()) {
 		    profile = new PlayerProfile(string.Empty, string.Empty, serverConnectionService.GetRemoteIP().ToString());
 		} else if (!playerProfiles.TryGetValue(playerName, out profile)) {
 		    Debug.LogError("Selected player profile (" + playerName + ") not valid.");
@@ -114,7 +111,7 @@ public class DevLoginViewController : ViewController {
 	private List<string> GetPopupEntries() {
 		// The "create new" entry always comes last, after the stored user ids.
 		return new List<string>(playerProfiles.Keys) {
-			LocalizedString.CREATE_NEW_PROFILE.GetLocalizedText()
+			LocalizedString.CREATE_NEW_PROFILE.Localize()
 		};
 	}
 
@@ -148,7 +145,7 @@ public class DevLoginViewController : ViewController {
 		UIView.SetPopupItems<string>( Mech.UI.Views.LoginViewElement.UserList, GetPopupEntries());
 		// With no stored profiles, "create new" is preselected.
 		if (playerProfiles.Count == 0) {
-			UIView.SetSelectedItem( Mech.UI.Views.LoginViewElement.UserList, LocalizedString.CREATE_NEW_PROFILE.GetLocalizedText());
+			UIView.SetSelectedItem( Mech.UI.Views.LoginViewElement.UserList, LocalizedString.CREATE_NEW_PROFILE.Localize());
 		}
 	}
 
@@ -160,14 +157,14 @@ public class DevLoginViewController : ViewController {
 	}
 
 	private void OnAuthResponse(AuthResponse result) {
-		if (result != AuthResponse.Ok) {
+		if (result != AuthResponse.SUCCESS) {
 			UIView.SetButtonEnabled( Mech.UI.Views.LoginViewElement.Start, true)
 				  .SetLabel( Mech.UI.Views.LoginViewElement.ServerStatus, LocalizedString.AUTH_FAILED_0, result.ToString());
 		}
 	}
 
 	private void OnAccCreatedResponse(AccountCreationResult result) {
-		if (result != AccountCreationResult.Ok) {
+		if (result != AccountCreationResult.SUCCESS) {
 			UIView.SetButtonEnabled( Mech.UI.Views.LoginViewElement.Start, true)
 				  .SetLabel( Mech.UI.Views.LoginViewElement.ServerStatus, LocalizedString.ACCOUNT_CREATION_FAILED_0, result.ToString());
 		} else {

@@ -3,6 +3,7 @@ using Assets.Scripts.Mech.Model.Galaxy;
 using MilaDex.Toolbox.Util;
 using Mech.GameData;
 using Mech.Model.Galaxy;
+using Mech.Model.Galaxy.Bulletin;
 using Mech.Model.Helpers;
 using Mech.Network.Packets;
 using Mech.UI.Popup;
@@ -35,7 +36,7 @@ namespace Mech.UI.Views.GalacticWar.Bulletin
 			base.OnEnabled();
 
 			msgsList = UIView.GetComponent<UIListBulletinMsgsController>(BulletinUI2DElement.Items);
-			UIView.SetButtonHandler(BulletinUI2DElement.btn_hide, (a) => { Pre.GUI.DisablePanel<BulletinViewController>(); });
+			UIView.SetButtonHandler(BulletinUI2DElement.btn_hide, (a) => { mechGame.DisablePanel<BulletinViewController>(); });
 			UIView.SetButtonHandler(BulletinUI2DElement.btn_post_msg, (a) => { OnPostMessageClicked(); });
             UIView.SetButtonHandler(BulletinUI2DElement.btn_delete_msg, (a) => { OnDeleteMessageClicked(); });
 
@@ -99,7 +100,7 @@ namespace Mech.UI.Views.GalacticWar.Bulletin
 			UIView.SetLabel(BulletinUI2DElement.lbl_current_player_position, "?");
 			UIView.SetLabel(BulletinUI2DElement.lbl_current_player_post_time, FormatTimeAgo(msg.timeStamp));
 
-            var fbInfo = new Mech.Facebook.FacebookUserInfo(msg.playerFacebookId);
+            var fbInfo = new global::Mech.Facebook.FacebookUserInfo(msg.playerFacebookId);
 		    if (fbInfo.IsConnectedToFacebook)
 		    {
 		        UIView.SetTexture(BulletinUI2DElement.texture_current_player_avatar, fbInfo.FacebookAvatar(150));
@@ -262,7 +263,7 @@ namespace Mech.UI.Views.GalacticWar.Bulletin
         {
 			if(!IsEnabled)
 				return;
-            if (packet.response == BulletinPostResponse.OK)
+            if (packet.response == BulletinResponse.OK)
             {
                 UpdateUI();
                 // Reloading replaces the local placeholder, including its msgId, with the server's
@@ -297,7 +298,7 @@ namespace Mech.UI.Views.GalacticWar.Bulletin
         {
 			if(!IsEnabled)
 				return;
-			if (packet.response == RemoveBulletinPostResponse.OK)
+			if (packet.response == BulletinResponse.OK)
             {
                 data.PlayerMessage = null; 
                 UpdateUI();
