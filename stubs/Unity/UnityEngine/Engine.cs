@@ -17,6 +17,8 @@ namespace UnityEngine
     internal static bool quitPending;
     internal static bool quitCancelled;
     internal static bool quitRequested;
+    static int buildDepth;
+    static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour> ();
 
     internal static void Register (GameObject go)
     {
@@ -48,8 +50,31 @@ namespace UnityEngine
         Activate (mb);
     }
 
+    // While a scene is being built, Awake/OnEnable wait until every object of it exists (as a scene load).
+    internal static void BeginBuild ()
+    {
+      buildDepth++;
+    }
+
+    internal static void EndBuild ()
+    {
+      if (--buildDepth > 0)
+        return;
+      MonoBehaviour[] list = deferred.ToArray ();
+      deferred.Clear ();
+      foreach (MonoBehaviour mb in list)
+        if (!mb.destroyed && !mb.gameObject.isTemplate && mb.gameObject.activeState)
+          Activate (mb);
+    }
+
     static void Activate (MonoBehaviour mb)
     {
+      if (buildDepth > 0)
+      {
+        if (!deferred.Contains (mb))
+          deferred.Add (mb);
+        return;
+      }
       if (!mb.awoken)
       {
         mb.awoken = true;
@@ -233,6 +258,12 @@ namespace UnityEngine
       return pendingOperation;
     }
 
+    internal static void LoadPendingLevelNow ()
+    {
+      if (pendingLevel != null)
+        LoadPendingLevel ();
+    }
+
     static void LoadPendingLevel ()
     {
       string name = pendingLevel;
@@ -249,7 +280,21 @@ namespace UnityEngine
         Application.loadedLevelValue = EngineHost.LevelIndex (name);
       }
       if (EngineHost.SceneLoader != null)
-        EngineHost.SceneLoader (name);
+      {
+        BeginBuild ();
+        try
+        {
+          EngineHost.SceneLoader (name);
+        }
+        catch (Exception e)
+        {
+          ReportException (e, null);
+        }
+        finally
+        {
+          EndBuild ();
+        }
+      }
       else
         Debug.LogError ("Level '" + name + "' couldn't be loaded: no scene loader is registered");
       foreach (MonoBehaviour mb in behaviours.ToArray ())
@@ -347,6 +392,8 @@ namespace UnityEngine
         exceptions.Clear ();
       pendingLevel = null;
       pendingOperation = null;
+      buildDepth = 0;
+      deferred.Clear ();
       quitPending = false;
       quitCancelled = false;
       quitRequested = false;

@@ -33,6 +33,17 @@ namespace UnityEngine
       get { lock (Engine.exceptions) return Engine.exceptions.ToArray (); }
     }
 
+    // URLs passed to Application.OpenURL, and Application.ExternalCall/ExternalEval calls ("f(a,b)" or the script), oldest first.
+    public static string[] OpenedUrls
+    {
+      get { lock (Application.openedUrls) return Application.openedUrls.ToArray (); }
+    }
+
+    public static string[] ExternalCalls
+    {
+      get { lock (Application.externalCalls) return Application.externalCalls.ToArray (); }
+    }
+
     public static RuntimePlatform Platform
     {
       get { return Application.platformValue; }
@@ -108,6 +119,30 @@ namespace UnityEngine
     public static void RunFrame ()
     {
       Engine.RunFrame ();
+    }
+
+    // Builds scene objects as a scene load does: Awake/OnEnable of the objects created (or activated) by
+    // build() are sent after build() returns, so every object of the scene exists when they run.
+    // (Scenes built through SceneLoader by Application.LoadLevel* are built this way too.)
+    public static void BuildScene (Action build)
+    {
+      Engine.BeginBuild ();
+      try
+      {
+        build ();
+      }
+      finally
+      {
+        Engine.EndBuild ();
+      }
+    }
+
+    // Loads a scene now: as Application.LoadLevel (objects not marked DontDestroyOnLoad are destroyed,
+    // loadedLevelName is set, SceneLoader builds it, OnLevelWasLoaded is sent) without waiting for the frame's end.
+    public static void LoadLevel (string name)
+    {
+      Engine.RequestLevel (name, false);
+      Engine.LoadPendingLevelNow ();
     }
 
     // Runs frames until done() is true (checked before each frame), the application quits, or the
