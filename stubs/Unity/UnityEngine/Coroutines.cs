@@ -87,15 +87,17 @@ namespace UnityEngine
         return stage == Stage.FixedUpdate;
       if (stage != Stage.Update)
         return false;
-      if (y is WaitForSeconds)
-        return Time.time >= c.resumeTime;
       if (y is Coroutine)
         return ((Coroutine)y).done;
+      if (Time.frameCount < c.resumeFrame)
+        return false;
+      if (y is WaitForSeconds)
+        return Time.time >= c.resumeTime;
       if (y is WWW)
         return ((WWW)y).isDone;
       if (y is AsyncOperation)
         return ((AsyncOperation)y).isDone;
-      return Time.frameCount >= c.resumeFrame;
+      return true;
     }
 
     internal static void Run (Stage stage)

@@ -18,6 +18,7 @@ namespace UnityEngine
     internal static bool quitCancelled;
     internal static bool quitRequested;
     static int buildDepth;
+    static bool levelLoaded;   // OnLevelWasLoaded is not sent for the first scene, as in Unity
     static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour> ();
 
     internal static void Register (GameObject go)
@@ -297,9 +298,11 @@ namespace UnityEngine
       }
       else
         Debug.LogError ("Level '" + name + "' couldn't be loaded: no scene loader is registered");
-      foreach (MonoBehaviour mb in behaviours.ToArray ())
-        if (Object.IsAlive (mb) && mb.gameObject.activeState)
-          Messages.Call (mb, "OnLevelWasLoaded", Application.loadedLevelValue);
+      if (levelLoaded)
+        foreach (MonoBehaviour mb in behaviours.ToArray ())
+          if (Object.IsAlive (mb) && mb.gameObject.activeState)
+            Messages.Call (mb, "OnLevelWasLoaded", Application.loadedLevelValue);
+      levelLoaded = true;
       op.isDoneValue = true;
       op.progressValue = 1f;
     }
@@ -393,6 +396,7 @@ namespace UnityEngine
       pendingLevel = null;
       pendingOperation = null;
       buildDepth = 0;
+      levelLoaded = false;
       deferred.Clear ();
       quitPending = false;
       quitCancelled = false;
