@@ -165,14 +165,8 @@ namespace UnityEngine
         if (type.IsAssignableFrom (typeof (GameObject)))
           found.Add (go);
         foreach (Component c in go.components)
-        {
-          if (!type.IsInstanceOfType (c))
-            continue;
-          Behaviour b = c as Behaviour;
-          if ((object)b != null && !b.enabled)
-            continue;
-          found.Add (c);
-        }
+          if (type.IsInstanceOfType (c) && !c.destroyed)
+            found.Add (c);
       }
       return found.ToArray ();
     }

@@ -31,7 +31,16 @@ namespace UnityEngine
       List<Action> references = new List<Action> ();
       GameObject go = Build (root, null, assetName, references);
       foreach (Action resolve in references)
-        resolve ();
+      {
+        try
+        {
+          resolve ();
+        }
+        catch (Exception ex)
+        {
+          Debug.LogError ("Prefab '" + assetName + "': " + ex.Message);
+        }
+      }
       return go;
     }
 
@@ -62,7 +71,11 @@ namespace UnityEngine
         }
         Type type = TypeResolver.Find (typeName);
         if (type == null || !typeof (Component).IsAssignableFrom (type))
-          throw new FormatException ("Prefab: no component type named '" + typeName + "'");
+        {
+          // As Unity's "missing script": reported, and the rest of the prefab loads.
+          Debug.LogError ("Prefab '" + rootGo.name + "': no component type named '" + typeName + "' (on " + go.name + ")");
+          continue;
+        }
         Component c;
         if (type == typeof (Transform))
           c = go.transform;
@@ -73,7 +86,16 @@ namespace UnityEngine
           go.components.Add (c);
         }
         foreach (XAttribute a in child.Attributes ())
-          SetMember (c, a.Name.LocalName, a.Value, rootGo, references);
+        {
+          try
+          {
+            SetMember (c, a.Name.LocalName, a.Value, rootGo, references);
+          }
+          catch (Exception ex)
+          {
+            Debug.LogError ("Prefab '" + rootGo.name + "', " + go.name + "/" + typeName + "." + a.Name.LocalName + ": " + ex.Message);
+          }
+        }
       }
       return go;
     }

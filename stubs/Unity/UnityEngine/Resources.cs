@@ -49,6 +49,27 @@ namespace UnityEngine
       return Path.Combine (Directory.GetCurrentDirectory (), "002_Mech", "Resources");
     }
 
+    // The folder under Root for a relative folder path, matched without regard to case; null if none.
+    static string FindDirectory (string relative)
+    {
+      string dir = Root;
+      if (!Directory.Exists (dir))
+        return null;
+      foreach (string part in (relative ?? "").Split (new[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries))
+      {
+        string exact = Path.Combine (dir, part);
+        if (Directory.Exists (exact))
+        {
+          dir = exact;
+          continue;
+        }
+        dir = Directory.GetDirectories (dir).FirstOrDefault (d => string.Equals (Path.GetFileName (d), part, StringComparison.OrdinalIgnoreCase));
+        if (dir == null)
+          return null;
+      }
+      return dir;
+    }
+
     internal static void ClearCache ()
     {
       lock (sync)
@@ -69,13 +90,15 @@ namespace UnityEngine
     {
       if (string.IsNullOrEmpty (path))
         return null;
-      string dir = Path.Combine (Root, Path.GetDirectoryName (path.Replace ('\\', '/')) ?? "");
+      path = path.Replace ('\\', '/');
+      string dir = FindDirectory (Path.GetDirectoryName (path));
       string baseName = Path.GetFileName (path);
-      if (!Directory.Exists (dir))
+      if (dir == null)
         return null;
-      foreach (string file in Directory.GetFiles (dir).OrderBy (f => f, StringComparer.Ordinal))
+      // Names match without regard to case, as in Unity's players; an exact match comes first.
+      foreach (string file in Directory.GetFiles (dir).OrderBy (f => Path.GetFileNameWithoutExtension (f) == baseName ? 0 : 1).ThenBy (f => f, StringComparer.Ordinal))
       {
-        if (Path.GetFileNameWithoutExtension (file) != baseName || file.EndsWith (".meta"))
+        if (!string.Equals (Path.GetFileNameWithoutExtension (file), baseName, StringComparison.OrdinalIgnoreCase) || file.EndsWith (".meta"))
           continue;
         Object asset = LoadFile (file, systemTypeInstance);
         if (asset != null)
@@ -97,8 +120,8 @@ namespace UnityEngine
     public static Object[] LoadAll (string path, Type systemTypeInstance)
     {
       List<Object> found = new List<Object> ();
-      string dir = Path.Combine (Root, path ?? "");
-      if (Directory.Exists (dir))
+      string dir = FindDirectory ((path ?? "").Replace ('\\', '/').Trim ('/'));
+      if (dir != null)
       {
         foreach (string file in Directory.GetFiles (dir, "*", SearchOption.AllDirectories).OrderBy (f => f, StringComparer.Ordinal))
         {
