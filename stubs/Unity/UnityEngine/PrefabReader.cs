@@ -97,6 +97,16 @@ namespace UnityEngine
           }
         }
       }
+      // The editor keeps [RequireComponent] types on a prefab; a file that leaves one out gets it here.
+      foreach (Component c in go.components.ToArray ())
+        foreach (RequireComponent req in c.GetType ().GetCustomAttributes (typeof (RequireComponent), true))
+          foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+            if (t != null && (object)go.GetComponent (t) == null && !t.IsAbstract)
+            {
+              Component added = (Component)Activator.CreateInstance (t, true);
+              added.AttachTo (go);
+              go.components.Add (added);
+            }
       return go;
     }
 
