@@ -1,4 +1,3 @@
-using HeavyDutyInspector;
 using Mech.Achievements;
 using Mech.Analytics;
 using Mech.Battle;
