@@ -61,10 +61,19 @@ public class UICamera : MonoBehaviour
   {
     foreach (UICamera cam in mList)
     {
-      if (!cam.enabled || !cam.gameObject.activeInHierarchy) continue;
-      if (cam.gameObject.layer == layer) return cam;
+      if (cam.gameObject.layer == layer && cam.enabled && cam.gameObject.activeInHierarchy) return cam;
     }
     return null;
+  }
+
+  // Whether a UICamera sits on the layer at all (working or not).
+  static bool HasCameraForLayer (int layer)
+  {
+    foreach (UICamera cam in mList)
+    {
+      if (cam.gameObject.layer == layer) return true;
+    }
+    return false;
   }
 
   public static void Notify (GameObject go, string funcName, object obj)
@@ -77,8 +86,8 @@ public class UICamera : MonoBehaviour
 
   // A tap on the given object, as UICamera processes one: OnPress(true), selection, OnPress(false),
   // OnClick (and OnDoubleClick on a second tap within 0.25 s). Nothing is sent, and false is
-  // returned, when the tap could not reach the object: it is inactive, its UIButton is disabled, or no enabled UICamera draws its layer (as when a popup disables the cameras
-  // below it).
+  // returned, when the tap could not reach the object: it is inactive, its UIButton is disabled,
+  // or the UICameras on its layer are all disabled (as when a popup disables the cameras below).
   public static bool Click (GameObject go)
   {
     if (!CanReceive(go)) return false;
@@ -129,7 +138,8 @@ public class UICamera : MonoBehaviour
     if (go == null || !go.activeInHierarchy) return false;
     UIButton button = go.GetComponent<UIButton>();
     if (button != null && !button.isEnabled) return false;
-    // With no UICamera in the scene at all, the host is not modelling cameras: let it through.
-    return mList.Count == 0 || FindEventCamera(go.layer) != null;
+    // An object on a layer no UICamera sits on is let through: the host does not model cameras
+    // for it. Otherwise a working UICamera on its layer is needed.
+    return !HasCameraForLayer(go.layer) || FindEventCamera(go.layer) != null;
   }
 }
