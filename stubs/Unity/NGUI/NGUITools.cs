@@ -29,16 +29,20 @@ public static class NGUITools
     return source;
   }
 
-  // The first active camera that draws the layer. The stand-in's cameras have no culling mask:
-  // a UI camera draws the layer its GameObject is on.
+  // The first active camera whose culling mask includes the layer, preferring one that sits on
+  // that layer (a camera's mask is "everything" unless the scene sets it).
   public static Camera FindCameraForLayer (int layer)
   {
+    int layerMask = 1 << layer;
+    Camera found = null;
     foreach (Object obj in Object.FindSceneObjectsOfType(typeof(Camera)))
     {
       Camera cam = obj as Camera;
-      if (cam != null && cam.gameObject.activeInHierarchy && cam.gameObject.layer == layer) return cam;
+      if (cam == null || !cam.gameObject.activeInHierarchy || (cam.cullingMask & layerMask) == 0) continue;
+      if (cam.gameObject.layer == layer) return cam;
+      if (found == null) found = cam;
     }
-    return null;
+    return found;
   }
 
   public static void SetActive (GameObject go, bool state)

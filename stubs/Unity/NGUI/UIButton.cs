@@ -1,5 +1,6 @@
-// Stand-in for NGUI 2.x (Tasharen Entertainment): UIButton. A disabled button takes no clicks
-// (in NGUI its collider is switched off; here UICamera.Click checks isEnabled).
+// Stand-in for NGUI 2.x (Tasharen Entertainment): UIButton. As in NGUI, isEnabled is the state of
+// the button's collider (a disabled collider takes no clicks); a button without a collider keeps
+// the state itself.
 using UnityEngine;
 
 public class UIButton : UIButtonColor
@@ -8,7 +9,16 @@ public class UIButton : UIButtonColor
 
   public bool isEnabled
   {
-    get { return mEnabled; }
-    set { mEnabled = value; }
+    get
+    {
+      Collider col = GetComponent<Collider>();
+      return col != null ? col.enabled : mEnabled;
+    }
+    set
+    {
+      mEnabled = value;
+      Collider col = GetComponent<Collider>();
+      if (col != null) col.enabled = value;
+    }
   }
 }

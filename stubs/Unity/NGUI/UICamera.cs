@@ -54,26 +54,33 @@ public class UICamera : MonoBehaviour
     mList.Remove(this);
   }
 
-  // The first working UICamera (enabled, on an active object) that draws the layer: the one
-  // whose raycast would hit an object on that layer. The stand-in's cameras have no culling
-  // mask: a UI camera draws the layer its GameObject is on (as PopupService reads it).
-  static UICamera FindEventCamera (int layer)
+  // The UICameras that draw the layer: those sitting on that layer whose culling mask includes
+  // it, or else any whose culling mask includes it (a camera's mask is "everything" unless the
+  // scene sets it).
+  static List<UICamera> CamerasForLayer (int layer)
   {
+    int layerMask = 1 << layer;
+    List<UICamera> onLayer = new List<UICamera>();
+    List<UICamera> masked = new List<UICamera>();
     foreach (UICamera cam in mList)
     {
-      if (cam.gameObject.layer == layer && cam.enabled && cam.gameObject.activeInHierarchy) return cam;
+      Camera uc = cam.cachedCamera;
+      if (uc == null || (uc.cullingMask & layerMask) == 0) continue;
+      masked.Add(cam);
+      if (cam.gameObject.layer == layer) onLayer.Add(cam);
     }
-    return null;
+    return onLayer.Count > 0 ? onLayer : masked;
   }
 
-  // Whether a UICamera sits on the layer at all (working or not).
-  static bool HasCameraForLayer (int layer)
+  // The first working UICamera (enabled, on an active object) among those that draw the layer:
+  // the one whose raycast hits an object on that layer.
+  static UICamera FindEventCamera (int layer)
   {
-    foreach (UICamera cam in mList)
+    foreach (UICamera cam in CamerasForLayer(layer))
     {
-      if (cam.gameObject.layer == layer) return true;
+      if (cam.enabled && cam.gameObject.activeInHierarchy) return cam;
     }
-    return false;
+    return null;
   }
 
   public static void Notify (GameObject go, string funcName, object obj)
@@ -86,8 +93,9 @@ public class UICamera : MonoBehaviour
 
   // A tap on the given object, as UICamera processes one: OnPress(true), selection, OnPress(false),
   // OnClick (and OnDoubleClick on a second tap within 0.25 s). Nothing is sent, and false is
-  // returned, when the tap could not reach the object: it is inactive, its UIButton is disabled,
-  // or the UICameras on its layer are all disabled (as when a popup disables the cameras below).
+  // returned, when the tap could not reach the object: it is inactive, its collider or UIButton
+  // is disabled, or the UICameras that draw its layer are all disabled (as when a popup disables
+  // the cameras below it).
   public static bool Click (GameObject go)
   {
     if (!CanReceive(go)) return false;
@@ -136,10 +144,12 @@ public class UICamera : MonoBehaviour
   static bool CanReceive (GameObject go)
   {
     if (go == null || !go.activeInHierarchy) return false;
+    Collider col = go.GetComponent<Collider>();
+    if (col != null && !col.enabled) return false;
     UIButton button = go.GetComponent<UIButton>();
     if (button != null && !button.isEnabled) return false;
-    // An object on a layer no UICamera sits on is let through: the host does not model cameras
-    // for it. Otherwise a working UICamera on its layer is needed.
-    return !HasCameraForLayer(go.layer) || FindEventCamera(go.layer) != null;
+    // An object on a layer no UICamera draws is let through: the host does not model cameras for
+    // it. Otherwise a working UICamera that draws its layer is needed.
+    return CamerasForLayer(go.layer).Count == 0 || FindEventCamera(go.layer) != null;
   }
 }
