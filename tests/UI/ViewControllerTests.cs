@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Mech.GameData;
 using Toolbox.DependencyInjection;
 using Toolbox.UI;
@@ -70,15 +71,18 @@ namespace Mech.Tests.UI
 
     private readonly UiTestInjector injector;
     private readonly GameObject camera;
+    private readonly MechConfig config = new MechConfig { AssetBundleLoadingMethod = ResourceLoadingMethod.LOCAL_REFERENCE };
+    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "uifw-tests-" + Guid.NewGuid().ToString("N"));
 
     public ViewControllerTests ()
     {
       EngineHost.Reset();
       EngineHost.IsEditor = true;
+      EngineHost.PersistentDataPath = dataPath;
 
       GameObject container = new GameObject("_GameContainer");
       container.SetActive(false);
-      container.AddComponent<GameContainer>().MechConfig = new MechConfig { AssetBundleLoadingMethod = ResourceLoadingMethod.LOCAL_REFERENCE };
+      container.AddComponent<GameContainer>().MechConfig = config;
       container.SetActive(true);
 
       GameObject uiRoot = new GameObject("UI Root");
@@ -92,6 +96,10 @@ namespace Mech.Tests.UI
     {
       Exception[] exceptions = EngineHost.Exceptions;
       EngineHost.Reset();
+      if (Directory.Exists(dataPath))
+      {
+        Directory.Delete(dataPath, true);
+      }
       Assert.Empty(exceptions);
     }
 
@@ -181,6 +189,25 @@ namespace Mech.Tests.UI
       Assert.False(popup.IsEnabled);
       Assert.Null(popup.UIView);
       Assert.Null(GameObject.Find("/UI Root/Camera/BlockingPopupView(Clone)"));
+    }
+
+    [Fact]
+    public void WithAssetBundlesAPatchedPrefabInTheCacheFolderIsLoadedInsteadOfTheResourcesOne ()
+    {
+      config.AssetBundleLoadingMethod = ResourceLoadingMethod.ASSETBUNDLES_REMOTE;
+      string bundleFolder = Path.Combine(dataPath, "GameData", "UI", "ViewPrefabs");
+      Directory.CreateDirectory(bundleFolder);
+      File.WriteAllText(Path.Combine(bundleFolder, "PatcherView.unity3d"),
+        "<GameObject name=\"PatcherView\"><UIView ViewName=\"PatcherView\"/><GameObject name=\"Patched\"/></GameObject>");
+
+      TestViewController screen = injector.Screen;
+      RunUntilDone(screen.Enable());
+      Assert.NotNull(screen.UIView.transform.Find("Patched"));
+
+      TestPopup popup = injector.Factory.CreateViewController<TestPopup>();
+      RunUntilDone(popup.Enable());
+      Assert.Equal("BlockingPopupView(Clone)", popup.UIView.name);
+      Assert.Null(popup.UIView.transform.Find("Patched"));
     }
   }
 }
