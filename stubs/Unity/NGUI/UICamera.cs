@@ -72,11 +72,20 @@ public class UICamera : MonoBehaviour
     return onLayer.Count > 0 ? onLayer : masked;
   }
 
-  // The first working UICamera (enabled, on an active object) among those that draw the layer:
-  // the one whose raycast hits an object on that layer.
-  static UICamera FindEventCamera (int layer)
+  // The UICameras that draw the object: the one it sits under in the hierarchy (the views and
+  // popups are parented under their camera), or else those that draw its layer.
+  static List<UICamera> CamerasFor (GameObject go)
   {
-    foreach (UICamera cam in CamerasForLayer(layer))
+    UICamera above = go.GetComponentInParent<UICamera>();
+    if (above != null) return new List<UICamera> { above };
+    return CamerasForLayer(go.layer);
+  }
+
+  // The first working UICamera (enabled, on an active object) among those that draw the object:
+  // the one whose raycast hits it.
+  static UICamera FindEventCamera (GameObject go)
+  {
+    foreach (UICamera cam in CamerasFor(go))
     {
       if (cam.enabled && cam.gameObject.activeInHierarchy) return cam;
     }
@@ -94,13 +103,13 @@ public class UICamera : MonoBehaviour
   // A tap on the given object, as UICamera processes one: OnPress(true), selection, OnPress(false),
   // OnClick (and OnDoubleClick on a second tap within 0.25 s). Nothing is sent, and false is
   // returned, when the tap could not reach the object: it is inactive, its collider or UIButton
-  // is disabled, or the UICameras that draw its layer are all disabled (as when a popup disables
-  // the cameras below it).
+  // is disabled, or the UICameras that draw it are all disabled (as when a popup disables the
+  // cameras below it).
   public static bool Click (GameObject go)
   {
     if (!CanReceive(go)) return false;
 
-    UICamera cam = FindEventCamera(go.layer);
+    UICamera cam = FindEventCamera(go);
     currentCamera = cam != null ? cam.cachedCamera : null;
     if (currentCamera != null)
     {
@@ -148,8 +157,8 @@ public class UICamera : MonoBehaviour
     if (col != null && !col.enabled) return false;
     UIButton button = go.GetComponent<UIButton>();
     if (button != null && !button.isEnabled) return false;
-    // An object on a layer no UICamera draws is let through: the host does not model cameras for
-    // it. Otherwise a working UICamera that draws its layer is needed.
-    return CamerasForLayer(go.layer).Count == 0 || FindEventCamera(go.layer) != null;
+    // An object no UICamera draws is let through: the host does not model cameras for it.
+    // Otherwise a working UICamera that draws it is needed.
+    return CamerasFor(go).Count == 0 || FindEventCamera(go) != null;
   }
 }
