@@ -1,0 +1,130 @@
+// The player program: builds the Startup scene, runs the frame loop (~60 frames a second, in real
+// time) and runs the commands read from standard input between frames.
+//   dotnet run --project player -- --server HOST:PORT [--data DIR] [--log]
+// The server may instead come from the environment: MECH_SERVER=HOST:PORT. PlayerPrefs (and the
+// engine log, Player.log) are kept in DIR, by default ~/.mech-player.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+  public static class Program
+  {
+    const int FrameMilliseconds = 16;
+    const double QuitGraceSeconds = 1;
+
+    public static int Main (string[] args)
+    {
+      string server = Environment.GetEnvironmentVariable ("MECH_SERVER");
+      string dataPath = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), ".mech-player");
+      bool logToConsole = false;
+      for (int i = 0; i < args.Length; i++)
+      {
+        if (args[i] == "--server" && i + 1 < args.Length)
+          server = args[++i];
+        else if (args[i] == "--data" && i + 1 < args.Length)
+          dataPath = args[++i];
+        else if (args[i] == "--log")
+          logToConsole = true;
+        else
+          return Usage ("unknown argument: " + args[i]);
+      }
+      string host;
+      int port;
+      if (!ParseServer (server, out host, out port))
+        return Usage (server == null ? "no server given" : "bad server: " + server);
+
+      Directory.CreateDirectory (dataPath);
+      StartLog (Path.Combine (dataPath, "Player.log"), logToConsole);
+      StartupScene.Build (host, port, Path.GetFullPath (dataPath));
+
+      BlockingCollection<string> lines = new BlockingCollection<string> ();
+      Thread reader = new Thread (() =>
+      {
+        string line;
+        while ((line = Console.In.ReadLine ()) != null)
+          lines.Add (line);
+        lines.CompleteAdding ();
+      });
+      reader.IsBackground = true;
+      reader.Start ();
+
+      bool echo = Console.IsInputRedirected;
+      Stopwatch clock = Stopwatch.StartNew ();
+      double resumeAt = 0;
+      double quitAt = -1;
+      while (!EngineHost.QuitRequested)
+      {
+        long frameStart = clock.ElapsedMilliseconds;
+        if (!Commands.QuitTyped && clock.Elapsed.TotalSeconds >= resumeAt)
+        {
+          string line;
+          if (lines.TryTake (out line))
+          {
+            if (echo)
+              Console.Out.WriteLine ("> " + line);
+            resumeAt = clock.Elapsed.TotalSeconds + Commands.Execute (line, Console.Out);
+            Console.Out.Flush ();
+          }
+          else if (lines.IsCompleted)
+            // End of input: the person has left.
+            Commands.Quit ();
+        }
+        if (Commands.QuitTyped && quitAt < 0)
+          quitAt = clock.Elapsed.TotalSeconds + QuitGraceSeconds;
+        EngineHost.RunFrame ();
+        if (quitAt >= 0 && clock.Elapsed.TotalSeconds >= quitAt)
+          break;
+        int left = FrameMilliseconds - (int)(clock.ElapsedMilliseconds - frameStart);
+        if (left > 0)
+          Thread.Sleep (left);
+      }
+      // After a typed quit the game gets a moment to finish quitting; the player ends then even
+      // when a script cancelled the quit (the game cancels it to send its analytics, whose submit
+      // quits again), and keeps PlayerPrefs, as Unity does on exit.
+      PlayerPrefs.Save ();
+      return 0;
+    }
+
+    // HOST:PORT (the host may be a name or an address).
+    static bool ParseServer (string server, out string host, out int port)
+    {
+      host = null;
+      port = 0;
+      if (string.IsNullOrEmpty (server))
+        return false;
+      int colon = server.LastIndexOf (':');
+      if (colon <= 0 || !int.TryParse (server.Substring (colon + 1), out port) || port <= 0 || port > 65535)
+        return false;
+      host = server.Substring (0, colon);
+      return true;
+    }
+
+    // The engine log goes to the log file, as a Unity player's does; errors also reach the
+    // console (the engine prints them), and with --log everything does.
+    static void StartLog (string path, bool logToConsole)
+    {
+      StreamWriter log = new StreamWriter (path, false);
+      log.AutoFlush = true;
+      EngineHost.SilenceLog = !logToConsole;
+      EngineHost.SilenceWarnings = !logToConsole;
+      EngineHost.LogCallback = (type, message) =>
+      {
+        lock (log)
+          log.WriteLine (type == LogType.Log ? message : type + ": " + message);
+      };
+    }
+
+    static int Usage (string error)
+    {
+      Console.Error.WriteLine (error);
+      Console.Error.WriteLine ("usage: Player --server HOST:PORT [--data DIR] [--log]   (or MECH_SERVER=HOST:PORT)");
+      Console.Error.WriteLine ("commands on standard input: click <name> [n], type <element> <text>, screen, wait <seconds>, quit");
+      return 2;
+    }
+  }
+}
