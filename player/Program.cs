@@ -1,5 +1,6 @@
-// The player program: builds the Startup scene, runs the frame loop (~60 frames a second, in real
-// time) and runs the commands read from standard input between frames.
+// The player program: builds the Startup scene, runs the frame loop in real time (at the game's
+// Application.targetFrameRate, else 60 frames a second) and runs the commands read from standard
+// input between frames, one a frame.
 //   dotnet run --project player -- --server HOST:PORT [--data DIR] [--log]
 // The server may instead come from the environment: MECH_SERVER=HOST:PORT. PlayerPrefs (and the
 // engine log, Player.log) are kept in DIR, by default ~/.mech-player.
@@ -14,8 +15,13 @@ namespace Player
 {
   public static class Program
   {
-    const int FrameMilliseconds = 16;
+    // Frame rate when the game sets no Application.targetFrameRate.
+    const int DefaultFrameRate = 60;
+    // How long the game may take to quit after a typed quit.
     const double QuitGraceSeconds = 1;
+
+    // Set by Ctrl-C (on another thread).
+    static volatile bool interrupted;
 
     public static int Main (string[] args)
     {
@@ -53,6 +59,13 @@ namespace Player
       reader.IsBackground = true;
       reader.Start ();
 
+      // Ctrl-C quits the way the quit command does.
+      Console.CancelKeyPress += (sender, e) =>
+      {
+        e.Cancel = true;
+        interrupted = true;
+      };
+
       bool echo = Console.IsInputRedirected;
       Stopwatch clock = Stopwatch.StartNew ();
       double resumeAt = 0;
@@ -74,12 +87,15 @@ namespace Player
             // End of input: the person has left.
             Commands.Quit ();
         }
+        if (interrupted && !Commands.QuitTyped)
+          Commands.Quit ();
         if (Commands.QuitTyped && quitAt < 0)
           quitAt = clock.Elapsed.TotalSeconds + QuitGraceSeconds;
         EngineHost.RunFrame ();
         if (quitAt >= 0 && clock.Elapsed.TotalSeconds >= quitAt)
           break;
-        int left = FrameMilliseconds - (int)(clock.ElapsedMilliseconds - frameStart);
+        int frameRate = Application.targetFrameRate > 0 ? Application.targetFrameRate : DefaultFrameRate;
+        int left = 1000 / frameRate - (int)(clock.ElapsedMilliseconds - frameStart);
         if (left > 0)
           Thread.Sleep (left);
       }
