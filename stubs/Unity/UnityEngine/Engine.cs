@@ -17,6 +17,9 @@ namespace UnityEngine
     internal static bool quitPending;
     internal static bool quitCancelled;
     internal static bool quitRequested;
+    static int buildDepth;
+    static bool levelLoaded;   // OnLevelWasLoaded is not sent for the first scene, as in Unity
+    static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour> ();
 
     internal static void Register (GameObject go)
     {
@@ -48,8 +51,31 @@ namespace UnityEngine
         Activate (mb);
     }
 
+    // While a scene is being built, Awake/OnEnable wait until every object of it exists (as a scene load).
+    internal static void BeginBuild ()
+    {
+      buildDepth++;
+    }
+
+    internal static void EndBuild ()
+    {
+      if (--buildDepth > 0)
+        return;
+      MonoBehaviour[] list = deferred.ToArray ();
+      deferred.Clear ();
+      foreach (MonoBehaviour mb in list)
+        if (!mb.destroyed && !mb.gameObject.isTemplate && mb.gameObject.activeState)
+          Activate (mb);
+    }
+
     static void Activate (MonoBehaviour mb)
     {
+      if (buildDepth > 0)
+      {
+        if (!deferred.Contains (mb))
+          deferred.Add (mb);
+        return;
+      }
       if (!mb.awoken)
       {
         mb.awoken = true;
@@ -233,6 +259,12 @@ namespace UnityEngine
       return pendingOperation;
     }
 
+    internal static void LoadPendingLevelNow ()
+    {
+      if (pendingLevel != null)
+        LoadPendingLevel ();
+    }
+
     static void LoadPendingLevel ()
     {
       string name = pendingLevel;
@@ -249,12 +281,28 @@ namespace UnityEngine
         Application.loadedLevelValue = EngineHost.LevelIndex (name);
       }
       if (EngineHost.SceneLoader != null)
-        EngineHost.SceneLoader (name);
+      {
+        BeginBuild ();
+        try
+        {
+          EngineHost.SceneLoader (name);
+        }
+        catch (Exception e)
+        {
+          ReportException (e, null);
+        }
+        finally
+        {
+          EndBuild ();
+        }
+      }
       else
         Debug.LogError ("Level '" + name + "' couldn't be loaded: no scene loader is registered");
-      foreach (MonoBehaviour mb in behaviours.ToArray ())
-        if (Object.IsAlive (mb) && mb.gameObject.activeState)
-          Messages.Call (mb, "OnLevelWasLoaded", Application.loadedLevelValue);
+      if (levelLoaded)
+        foreach (MonoBehaviour mb in behaviours.ToArray ())
+          if (Object.IsAlive (mb) && mb.gameObject.activeState)
+            Messages.Call (mb, "OnLevelWasLoaded", Application.loadedLevelValue);
+      levelLoaded = true;
       op.isDoneValue = true;
       op.progressValue = 1f;
     }
@@ -347,6 +395,9 @@ namespace UnityEngine
         exceptions.Clear ();
       pendingLevel = null;
       pendingOperation = null;
+      buildDepth = 0;
+      levelLoaded = false;
+      deferred.Clear ();
       quitPending = false;
       quitCancelled = false;
       quitRequested = false;
