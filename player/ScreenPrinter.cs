@@ -92,7 +92,7 @@ namespace Player
       UIEnhancedPopupList popupList = go.GetComponent<UIEnhancedPopupList> ();
       if (popupList != null)
         line.Append (" selected \"").Append (popupList.selection).Append ('"');
-      if (button != null || go.GetComponent<Collider> () != null)
+      if (button != null || (input == null && go.GetComponent<Collider> () != null))
       {
         bool enabled = (button == null || button.isEnabled) && (element == null || element.IsEnabled);
         line.Append (enabled ? " [button]" : " [button, disabled]");
