@@ -158,7 +158,8 @@ namespace Toolbox.Network
           ReadStateObject readStateObject = new ReadStateObject();
           var readBuffer = readStateObject.ReadBuffer;
           // Starts the receive loop; ReceiveCallback keeps it going on a pool thread while active
-          // is true.
+          // is true, so active is set first: the server may answer before the callback below.
+          this.active = true;
           socket.BeginReceive(readBuffer.array(), 0, readBuffer.Capacity, 0, ReceiveCallback, readStateObject);
         }
         else
