@@ -1,0 +1,128 @@
+// Stand-in for the game server: the accounts, kept in memory, and the state a new account starts
+// with (one level-1 ship with a gold collector, a gold storage and one assembled mech of the
+// static data's common parts).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using Mech.Model.MechParts;
+using Mech.StaticData;
+
+namespace GameServer
+{
+  internal class AccountStore
+  {
+    private const int FIRST_ACCOUNT_NUMBER = 100001;
+    private const string PASSWORD_CHARACTERS = "abcdefghijkmnpqrstuvwxyz23456789";
+    private const int PASSWORD_LENGTH = 8;
+
+    private const int STARTING_SHIP_LVL = 1;
+    private const int STARTING_BUILDING_LVL = 1;
+    private const int STARTING_GOLD = 500;
+    private const int STARTING_DIAMONDS = 10;
+    private const int STARTING_PARTS_CAPACITY = 20;
+    private const string STARTING_SHIP_NAME = "Ship 1";
+    private const string STARTING_MECH_NAME = "Mech 1";
+
+    private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+    private readonly StaticData staticData;
+    private readonly int startingColorRgb;
+    private long lastOid;
+
+    internal AccountStore (StaticData staticData, int startingColorRgb)
+    {
+      this.staticData = staticData;
+      this.startingColorRgb = startingColorRgb;
+    }
+
+    /// <summary>
+    /// Null when no account has this identifier.
+    /// </summary>
+    internal Account Find (string uniqueIdentifier)
+    {
+      Account account;
+      accounts.TryGetValue(uniqueIdentifier ?? "", out account);
+      return account;
+    }
+
+    internal Account Create (string playerName, long now)
+    {
+      Account account = new Account
+      {
+        PlayerOid = NextOid(),
+        UniqueIdentifier = (FIRST_ACCOUNT_NUMBER + accounts.Count).ToString(),
+        Password = RandomNumberGenerator.GetString(PASSWORD_CHARACTERS, PASSWORD_LENGTH),
+        PlayerName = playerName,
+        Diamonds = STARTING_DIAMONDS,
+        AllyFightsTime = now,
+        PartsBaseCapacity = STARTING_PARTS_CAPACITY
+      };
+      account.Ships.Add(CreateStartingShip(now));
+      accounts[account.UniqueIdentifier] = account;
+      return account;
+    }
+
+    internal long NextOid ()
+    {
+      return ++lastOid;
+    }
+
+    private ShipState CreateStartingShip (long now)
+    {
+      ShipState ship = new ShipState
+      {
+        Oid = NextOid(),
+        Name = STARTING_SHIP_NAME,
+        Lvl = STARTING_SHIP_LVL,
+        Fuel = staticData.FuelGeneratorData.FuelGeneratorList[0].MaxFuel,
+        FuelTime = now
+      };
+      ship.Collectors.Add(new GoldCollectorState
+      {
+        Oid = NextOid(),
+        Lvl = STARTING_BUILDING_LVL,
+        GoldTime = now
+      });
+      ship.Storages.Add(new GoldStorageState
+      {
+        Oid = NextOid(),
+        Lvl = STARTING_BUILDING_LVL,
+        Gold = Math.Min(STARTING_GOLD, staticData.GoldStorageData.GoldStorageList[STARTING_BUILDING_LVL].Capacity)
+      });
+      ship.Mechs.Add(CreateStartingMech());
+      return ship;
+    }
+
+    private MechState CreateStartingMech ()
+    {
+      MechState mech = new MechState
+      {
+        Oid = NextOid(),
+        Name = STARTING_MECH_NAME,
+        Slot = 0
+      };
+      List<MechPartTemplate> commonParts = staticData.MechPartsData.ItemList.Values
+        .Where(part => part.Rarity == Rarity.COMMON)
+        .OrderBy(part => part.ItemId)
+        .ToList();
+      List<MechPartTemplate> arms = commonParts.Where(part => part is ArmMechPartTemplate).ToList();
+      mech.Parts[MechPartsEquipSlot.PILOT] = CreatePart(commonParts.First(part => part is PilotTemplate));
+      mech.Parts[MechPartsEquipSlot.TORSO] = CreatePart(commonParts.First(part => part is TorsoMechPartTemplate));
+      mech.Parts[MechPartsEquipSlot.LEFT_ARM] = CreatePart(arms[0]);
+      mech.Parts[MechPartsEquipSlot.RIGHT_ARM] = CreatePart(arms[arms.Count > 1 ? 1 : 0]);
+      mech.Parts[MechPartsEquipSlot.LEGS] = CreatePart(commonParts.First(part => part is LegsMechPartTemplate));
+      return mech;
+    }
+
+    private MechPartState CreatePart (MechPartTemplate template)
+    {
+      return new MechPartState
+      {
+        Oid = NextOid(),
+        ItemId = template.ItemId,
+        ColorRgb = startingColorRgb,
+        MaxLvl = template.MaxLevel
+      };
+    }
+  }
+}

@@ -1,0 +1,40 @@
+// Stand-in for the game server: the console program. Usage:
+//   GameServer <port> [<patch folder> <patch version>]
+// Port 0 picks any free port; the chosen port is printed. Runs until Ctrl+C or SIGTERM.
+using System;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace GameServer
+{
+  public static class Program
+  {
+    public static int Main (string[] args)
+    {
+      if (args.Length != 1 && args.Length != 3)
+      {
+        Console.Error.WriteLine("usage: GameServer <port> [<patch folder> <patch version>]");
+        return 2;
+      }
+      Server server = new Server();
+      if (args.Length == 3)
+      {
+        server.PatchFolder = args[1];
+        server.PatchVersion = int.Parse(args[2]);
+      }
+      server.Start(int.Parse(args[0]));
+      Console.WriteLine("GameServer port " + server.Port);
+      Console.WriteLine("GameServer patch files at " + server.PatchUrl);
+
+      ManualResetEvent stopped = new ManualResetEvent(false);
+      using (PosixSignalRegistration.Create(PosixSignal.SIGINT, context => { context.Cancel = true; stopped.Set(); }))
+      using (PosixSignalRegistration.Create(PosixSignal.SIGTERM, context => { context.Cancel = true; stopped.Set(); }))
+      {
+        stopped.WaitOne();
+      }
+      server.Stop();
+      Console.WriteLine("GameServer stopped");
+      return 0;
+    }
+  }
+}

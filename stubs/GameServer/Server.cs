@@ -1,0 +1,213 @@
+// Stand-in for the game server. Listens on 127.0.0.1, greets each connection with SM_INIT
+// (supported client versions, server time, the client config), keeps the accounts and their player
+// state in memory and answers the client's requests with the game's own packet classes; also serves
+// the patch files over HTTP at the URL_FOR_PATCH it announces. Usable in-process (tests) or from
+// the console program.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Mech.Config;
+using Mech.Network;
+using Mech.Network.Packets;
+using Mech.StaticData;
+using Toolbox.Network.Packets;
+using UnityEngine;
+
+namespace GameServer
+{
+  public class Server
+  {
+    private const string CLIENT_VERSION_PATH = "BuildInfo/client_version";
+
+    private readonly object sync = new object();
+    private readonly List<ClientSession> sessions = new List<ClientSession>();
+
+    private TcpListener listener;
+    private PatchFileServer patchFileServer;
+    private ServerPacketFactory packetFactory;
+    private int[] supportedVersions;
+    private string configJson;
+    private LoginHandler loginHandler;
+    private PlayerRequestsHandler playerRequestsHandler;
+
+    /// <summary>
+    /// Folder served over HTTP as the patch files (set before Start); null serves none.
+    /// </summary>
+    public string PatchFolder;
+
+    /// <summary>
+    /// The patch version announced as CLIENT_ASSETBUNDLE_PATCH_VERSION (set before Start); 0 means
+    /// there is nothing to patch.
+    /// </summary>
+    public int PatchVersion;
+
+    /// <summary>
+    /// The game port, known once started.
+    /// </summary>
+    public int Port { get; private set; }
+
+    /// <summary>
+    /// URL_FOR_PATCH as announced: the patch file server's address, {0} standing for the platform.
+    /// </summary>
+    public string PatchUrl { get; private set; }
+
+    /// <summary>
+    /// Loads the static data, starts the patch file server and listens on 127.0.0.1 at the port
+    /// (0: any free port; see Port).
+    /// </summary>
+    public void Start (int port)
+    {
+      StaticDataLoader staticDataLoader = new StaticDataLoader();
+      staticDataLoader.Initialize();
+      StaticData staticData = staticDataLoader.DATA;
+
+      packetFactory = new ServerPacketFactory();
+      supportedVersions = new[] { ClientVersion() };
+
+      patchFileServer = new PatchFileServer(PatchFolder);
+      patchFileServer.Start();
+      PatchUrl = "http://" + patchFileServer.EndPoint + "/{0}";
+      ClientConfigValues clientConfig = new ClientConfigValues(PatchUrl, PatchVersion);
+      configJson = clientConfig.ToJson();
+
+      StatePackets statePackets = new StatePackets(staticData);
+      AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
+      loginHandler = new LoginHandler(this, accounts, statePackets);
+      playerRequestsHandler = new PlayerRequestsHandler();
+
+      listener = new TcpListener(IPAddress.Loopback, port);
+      listener.Start();
+      Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+      Thread thread = new Thread(AcceptLoop);
+      thread.IsBackground = true;
+      thread.Name = "GameServer accept";
+      thread.Start();
+    }
+
+    /// <summary>
+    /// Stops listening and drops every client with SM_CONNECTION_CLOSED(SERVER_RESTART), so the
+    /// clients try to reconnect later.
+    /// </summary>
+    public void Stop ()
+    {
+      listener.Stop();
+      List<ClientSession> closing;
+      lock (sync)
+      {
+        closing = new List<ClientSession>(sessions);
+        sessions.Clear();
+      }
+      foreach (ClientSession session in closing)
+      {
+        session.Close(ConnectionCloseReason.SERVER_RESTART);
+      }
+      patchFileServer.Stop();
+    }
+
+    internal void Handle (ClientSession session, Packet packet)
+    {
+      lock (sync)
+      {
+        try
+        {
+          Dispatch(session, packet, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+        }
+        catch (Exception e)
+        {
+          Console.WriteLine("GameServer: error handling " + packet.GetType().Name + ": " + e);
+        }
+      }
+    }
+
+    internal void Remove (ClientSession session)
+    {
+      lock (sync)
+      {
+        sessions.Remove(session);
+      }
+    }
+
+    /// <summary>
+    /// The connection the account is logged in on, or null.
+    /// </summary>
+    internal ClientSession SessionOf (Account account)
+    {
+      return sessions.Find(session => session.Account == account);
+    }
+
+    private void Dispatch (ClientSession session, Packet packet, long now)
+    {
+      if (packet is CM_AUTH)
+      {
+        loginHandler.Auth(session, (CM_AUTH)packet, now);
+        return;
+      }
+      if (packet is CM_CREATE_ACC)
+      {
+        loginHandler.CreateAccount(session, (CM_CREATE_ACC)packet, now);
+        return;
+      }
+      if (session.Account == null)
+      {
+        session.Close(ConnectionCloseReason.NOT_AUTHED);
+        return;
+      }
+      switch (packet)
+      {
+        case CM_UPDATE_PLAYER_SETTINGS request:
+          playerRequestsHandler.UpdatePlayerSettings(session.Account, request);
+          break;
+        case CM_SET_SHIP_EXTRA_SKILLS request:
+          playerRequestsHandler.SetShipExtraSkills(session.Account, request);
+          break;
+        case CM_GCM_ID _:
+          // The stand-in sends no push notifications, so the registration id is not kept.
+          break;
+        default:
+          Console.WriteLine("GameServer: " + packet.GetType().Name + " is not served");
+          break;
+      }
+    }
+
+    private void AcceptLoop ()
+    {
+      while (true)
+      {
+        Socket socket;
+        try
+        {
+          socket = listener.AcceptSocket();
+        }
+        catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException)
+        {
+          return;
+        }
+        ClientSession session = new ClientSession(this, socket, packetFactory);
+        lock (sync)
+        {
+          sessions.Add(session);
+          session.Send(new SM_INIT
+          {
+            supportedVersions = supportedVersions,
+            serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+            configJson = configJson
+          });
+        }
+        session.Start();
+      }
+    }
+
+    /// <summary>
+    /// The server supports the client built from the same data: the number in the game's
+    /// BuildInfo/client_version ("TYPE_NUMBER").
+    /// </summary>
+    private static int ClientVersion ()
+    {
+      TextAsset clientVersion = (TextAsset)Resources.Load(CLIENT_VERSION_PATH, typeof(TextAsset));
+      string text = clientVersion.text.Trim();
+      return int.Parse(text.Substring(text.LastIndexOf('_') + 1));
+    }
+  }
+}
