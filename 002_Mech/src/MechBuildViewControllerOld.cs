@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BackendCommunication;
-using DigitalOpus.MB.Core;
 using Facebook.MiniJSON;
-using Gui.CameraManagement;
-using Gui.MechGui;
-using Helper;
 using Mech;
 using Mech.GameData;
 using Mech.GameState;
@@ -168,7 +163,7 @@ public class MechBuildViewControllerOld : ViewController
   
     private void CreateItemList()
     {
-       listController = (UIListItemViewController)FindObjectOfType(typeof(UIListItemViewController));
+       listController = (UIListItemViewController)UnityEngine.Object.FindObjectOfType(typeof(UIListItemViewController));
     }
 
 

@@ -1,7 +1,6 @@
 using System;
 using Mech.Auth;
 using Mech.GameData;
-using Mech.Logger;
 using Mech.Network;
 using Mech.Network.Packets;
 using Mech.SceneControllers;
@@ -99,7 +98,7 @@ namespace Mech.GameState
 			ged.OnAuthResponse+= (authResponse) =>
 							  {
 								  taskManager.AddTask(() =>	{
-																  if (authResponse == AuthResponse.LOGIN_OK)
+																  if (authResponse == AuthResponse.SUCCESS)
 																  {
 																	  Screen.sleepTimeout = SleepTimeout.SystemSetting;
 																  }

@@ -10,7 +10,6 @@ using Mech.Battle;
 using Mech.Facebook;
 using Mech.GameData;
 using Mech.Model.MechParts;
-using Mech.Model.Misc;
 using Mech.Network.Packets;
 using Mech.StaticData;
 using Mech.UI.Localization;
@@ -23,7 +22,6 @@ using Mech.UI.Views.Shop;
 using Mech.Util;
 
 using Toolbox.DependencyInjection;
-using Toolbox.Logging;
 using Toolbox.Network;
 using Toolbox.Unity;
 using Toolbox.UI;
@@ -32,7 +30,6 @@ using Toolbox.Util;
 
 using Ionic.Zlib;
 using ToolboxScripts.UI;
-using ToolboxScripts.Unity;
 
 using Planets = Assets.Scripts.Mech.Model.Galaxy;
 
@@ -254,7 +251,7 @@ namespace Mech.UI.Popup
 		/// <param name="type">The type of confirmation popup</param>
 		/// <param name="costOfOne">The cost of buying one item (used for purchasing diamonds)</param>
 		/// <param name="callback">The callback invoked with the quantity chosen</param>
-		public ShopConfirmPopupController DisplayShopConfirm(int count, int max, LocalizedString title, ShopConfirmType type = ShopConfirmType.None, int costOfOne = 0, Action<int> callback = null) {
+		public ShopConfirmPopupController DisplayShopConfirm(int count, int max, LocalizedString title, ShopConfirmType type = ShopConfirmType.NORMAL, int costOfOne = 0, Action<int> callback = null) {
 			var popup = viewControllerFactory.CreateViewController<ShopConfirmPopupController>();
 			popup.SetPopupValues(count, max, title, type, costOfOne, callback);
 			AttemptDisplayPopup(popup);
@@ -451,7 +448,7 @@ namespace Mech.UI.Popup
 		{
 			// An active tutorial takes priority: the popup waits for the tutorial even if a battle
 			// is also running.
-			if(GameContainer.Player.GetActiveTutorial() != TutorialType.NONE)
+			if(GameContainer.Player.GetActiveTutorial() != TutorialKey.UNDEFINED)
 			{
 				afterTutorialPopupsQueue.Enqueue(controller);
 			}
