@@ -3,7 +3,6 @@ using Mech.Config;
 using Mech.GameData;
 using Mech.Model.Ship;
 using Mech.Network.Packets;
-using Mech.Network.Packets.Client;
 using Mech.SocialPlatforms.Facebook.OpenGraph;
 using Mech.StaticData;
 using Mech.UI.Popup;
@@ -11,7 +10,6 @@ using Toolbox;
 using Toolbox.DependencyInjection;
 using Toolbox.Network;
 using Toolbox.Network.Packets;
-using Toolbox.Network.Packets.Client;
 using UI.View;
 
 namespace Mech.UI.Views.MainMenu.Shop
