@@ -39,6 +39,7 @@ namespace GameServer
     // Consumable item id to count.
     internal readonly Dictionary<int, int> Inventory = new Dictionary<int, int>();
     internal readonly List<ShipState> Ships = new List<ShipState>();
+    internal readonly List<MailState> Mails = new List<MailState>();
 
     internal ShipState FindShip (long shipOid)
     {

@@ -3,9 +3,12 @@
 // client's player), settings, galactic war, parts, inventory, ships, extra skills, allies, mails,
 // achievements, then SM_GAME_STATE and SM_GAME_INITIALIZED.
 using System;
+using System.Linq;
 using Mech.Auth;
+using Mech.Model.Mailbox;
 using Mech.Network;
 using Mech.Network.Packets;
+using Mech.StaticData;
 
 namespace GameServer
 {
@@ -16,12 +19,14 @@ namespace GameServer
     private readonly Server server;
     private readonly AccountStore accounts;
     private readonly StatePackets statePackets;
+    private readonly StaticData staticData;
 
-    internal LoginHandler (Server server, AccountStore accounts, StatePackets statePackets)
+    internal LoginHandler (Server server, AccountStore accounts, StatePackets statePackets, StaticData staticData)
     {
       this.server = server;
       this.accounts = accounts;
       this.statePackets = statePackets;
+      this.staticData = staticData;
     }
 
     /// <summary>
@@ -127,17 +132,22 @@ namespace GameServer
         otherSession.Close(ConnectionCloseReason.SOMEBODY_LOGGED_IN_ON_ACC);
       }
       session.Account = account;
-      CountLogin(account, now);
+      if (CountLogin(account, now))
+      {
+        SendDailyReward(account, now);
+      }
       PushState(session, account);
     }
 
     /// <summary>
-    /// Logins on consecutive days count up; a missed day starts again at 1.
+    /// Logins on consecutive days count up; a missed day starts again at 1. True for the first
+    /// login of a day.
     /// </summary>
-    private static void CountLogin (Account account, long now)
+    private static bool CountLogin (Account account, long now)
     {
       long today = now / DAY_MS;
       long lastLoginDay = account.LoginTime / DAY_MS;
+      bool newDay = account.LoginTime == 0 || lastLoginDay != today;
       if (account.LoginTime == 0 || lastLoginDay < today - 1)
       {
         account.ConsecutiveLogins = 1;
@@ -148,6 +158,45 @@ namespace GameServer
       }
       account.LastLoginTime = account.LoginTime;
       account.LoginTime = now;
+      return newDay;
+    }
+
+    /// <summary>
+    /// The reward of the day (dailyRewardData: the entry for this many consecutive logins, or the
+    /// last one below it) goes to the mailbox, where the player accepts it.
+    /// </summary>
+    private void SendDailyReward (Account account, long now)
+    {
+      DailyRewardTemplate reward = staticData.DailyRewardData.DailyRewardList.Values
+        .Where(template => template.ConsecutiveLogins <= account.ConsecutiveLogins)
+        .OrderBy(template => template.ConsecutiveLogins)
+        .LastOrDefault();
+      if (reward == null)
+      {
+        return;
+      }
+      MailState mail = new MailState
+      {
+        Oid = accounts.NextOid(),
+        Type = MailType.DAILY_REWARD,
+        Timestamp = now,
+        Message = "Daily bonus, day " + account.ConsecutiveLogins
+      };
+      switch (reward.RewardType)
+      {
+        case RewardType.CREDITS: mail.Credits = reward.RewardAmmount; break;
+        case RewardType.SMALL_TOKENS: mail.SmallTokens = reward.RewardAmmount; break;
+        case RewardType.LARGE_TOKENS: mail.LargeTokens = reward.RewardAmmount; break;
+        case RewardType.RARE_TOKENS: mail.RareTokens = reward.RewardAmmount; break;
+        case RewardType.ULTRA_RARE_TOKENS: mail.UltraTokens = reward.RewardAmmount; break;
+        case RewardType.FUEL: mail.Fuel = reward.RewardAmmount; break;
+        case RewardType.DIAMONDS: mail.Diamonds = reward.RewardAmmount; break;
+        default:
+          // A mail carries no other kind of reward.
+          Console.WriteLine("GameServer: daily reward " + reward.RewardType + " cannot be mailed");
+          return;
+      }
+      account.Mails.Add(mail);
     }
 
     private void PushState (ClientSession session, Account account)
@@ -167,7 +216,10 @@ namespace GameServer
         session.Send(statePackets.ShipExtraSkills(ship));
       }
       session.Send(statePackets.NoAllies());
-      // No mail is sent to accounts yet, so there are no MailPackets to push.
+      foreach (MailState mail in account.Mails)
+      {
+        session.Send(statePackets.Mail(mail));
+      }
       session.Send(statePackets.NoCompletedAchievements());
       // The player is in no matching and no battle.
       session.Send(new SM_GAME_STATE { gameState = Mech.GameState.GameState.MAIN_MENU });

@@ -74,7 +74,7 @@ namespace GameServer
 
       StatePackets statePackets = new StatePackets(staticData);
       AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
-      loginHandler = new LoginHandler(this, accounts, statePackets);
+      loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
 
       listener = new TcpListener(IPAddress.Loopback, port);

@@ -157,6 +157,26 @@ namespace GameServer
       };
     }
 
+    internal MailPacket Mail (MailState mail)
+    {
+      return new MailPacket
+      {
+        mailOid = mail.Oid,
+        type = mail.Type,
+        timestamp = mail.Timestamp,
+        unread = mail.Unread,
+        sender = mail.Sender,
+        message = mail.Message,
+        creditsAttached = mail.Credits,
+        smallTokensAttached = mail.SmallTokens,
+        largeTokensAttached = mail.LargeTokens,
+        rareTokensAttached = mail.RareTokens,
+        ultraTokensAttached = mail.UltraTokens,
+        fuelAttached = mail.Fuel,
+        diamondsAttached = mail.Diamonds
+      };
+    }
+
     /// <summary>
     /// The player has completed no achievement.
     /// </summary>
