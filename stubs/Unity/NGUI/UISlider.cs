@@ -7,45 +7,27 @@ public class UISlider : IgnoreTimeScale
 {
   public delegate void OnValueChange (float val);
 
-  public static UISlider current;
-
   public Transform foreground;
   public GameObject eventReceiver;
   public string functionName = "OnSliderChange";
   public OnValueChange onValueChange;
-  public int numberOfSteps = 0;
 
   [SerializeField] float rawValue = 1f;
 
   public float sliderValue
   {
-    get
+    get { return rawValue; }
+    set
     {
-      float val = rawValue;
-      if (numberOfSteps > 1) val = Mathf.Round(val * (numberOfSteps - 1)) / (numberOfSteps - 1);
-      return val;
-    }
-    set { Set(value, false); }
-  }
-
-  void Set (float input, bool force)
-  {
-    float val = Mathf.Clamp01(input);
-    if (val < 0.001f) val = 0f;
-
-    float prevStep = sliderValue;
-    rawValue = val;
-    float nextStep = sliderValue;
-
-    if (force || prevStep != nextStep)
-    {
+      float val = Mathf.Clamp01(value);
+      if (val < 0.001f) val = 0f;
+      if (val == rawValue) return;
+      rawValue = val;
       if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
       {
-        current = this;
-        eventReceiver.SendMessage(functionName, nextStep, SendMessageOptions.DontRequireReceiver);
-        current = null;
+        eventReceiver.SendMessage(functionName, val, SendMessageOptions.DontRequireReceiver);
       }
-      if (onValueChange != null) onValueChange(nextStep);
+      if (onValueChange != null) onValueChange(val);
     }
   }
 }

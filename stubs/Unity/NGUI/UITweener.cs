@@ -51,8 +51,6 @@ public abstract class UITweener : IgnoreTimeScale
     }
   }
 
-  public float tweenFactor { get { return mFactor; } }
-
   void Start ()
   {
     Update();
