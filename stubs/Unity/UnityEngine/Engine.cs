@@ -16,6 +16,8 @@ namespace UnityEngine
     static AsyncOperation pendingOperation;
     internal static bool quitPending;
     internal static bool quitCancelled;
+    // Set by a plugin stand-in whose own quit (after its submit) no script may cancel.
+    internal static bool quitUncancellable;
     internal static bool quitRequested;
     static int buildDepth;
     static bool levelLoaded;   // OnLevelWasLoaded is not sent for the first scene, as in Unity
@@ -375,7 +377,7 @@ namespace UnityEngine
       quitPending = false;
       quitCancelled = false;
       SendToAll ("OnApplicationQuit", null, false);
-      if (quitCancelled)
+      if (quitCancelled && !quitUncancellable)
         return;
       quitRequested = true;
       PlayerPrefs.Save ();
@@ -401,6 +403,7 @@ namespace UnityEngine
       quitPending = false;
       quitCancelled = false;
       quitRequested = false;
+      quitUncancellable = false;
     }
   }
 }

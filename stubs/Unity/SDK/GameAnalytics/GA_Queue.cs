@@ -1,7 +1,7 @@
 // Stand-in for the GameAnalytics Unity SDK: GA_Queue, the queue of events waiting to be sent.
 // The stand-in records every event (Recorded, for tests to read) and logs it; nothing is sent.
 // ForceSubmit with QUITONSUBMIT set quits the application, as the SDK does once its submit is
-// done.
+// done; that quit is not cancelled again.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -29,6 +29,7 @@ public static class GA_Queue
     {
       QUITONSUBMIT = false;
       Application.Quit();
+      Engine.quitUncancellable = true;
     }
   }
 }
