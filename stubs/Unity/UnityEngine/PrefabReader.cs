@@ -10,11 +10,18 @@
 // comma-separated numbers ("r,g,b,a"), Color32 as 0-255 numbers, arrays/lists as ';'-separated items.
 // An object-typed field takes "#" (the prefab root), "#Child/Grandchild" (an object inside this prefab;
 // the field's component type is looked up there) or a Resources path loaded with the field's type.
+// A field holding a [Serializable] class, or an array/list of them, is a nested element named by the field:
+//   <Ship3DConfig><CollectorSlots><CollectorSlotConfig slot="#Slot0"/>...</CollectorSlots></Ship3DConfig>
+// (one child element per item, named by its type; its attributes and nested elements set the item's fields)
+// or, for a single object, <Field a="..."/>. As in Unity, serialized fields the file leaves unset are not
+// null: strings are empty, arrays and lists empty, AnimationCurves and [Serializable] objects new.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 
 namespace UnityEngine
@@ -84,18 +91,9 @@ namespace UnityEngine
           c = (Component)Activator.CreateInstance (type, true);
           c.AttachTo (go);
           go.components.Add (c);
+          FillUnset (c, 0);
         }
-        foreach (XAttribute a in child.Attributes ())
-        {
-          try
-          {
-            SetMember (c, a.Name.LocalName, a.Value, rootGo, references);
-          }
-          catch (Exception ex)
-          {
-            Debug.LogError ("Prefab '" + rootGo.name + "', " + go.name + "/" + typeName + "." + a.Name.LocalName + ": " + ex.Message);
-          }
-        }
+        SetMembers (c, child, rootGo, references, go.name + "/" + typeName);
       }
       // The editor keeps [RequireComponent] types on a prefab; a file that leaves one out gets it here.
       foreach (Component c in go.components.ToArray ())
@@ -108,6 +106,119 @@ namespace UnityEngine
               go.components.Add (added);
             }
       return go;
+    }
+
+    // The element's attributes and nested elements set the target's members.
+    static void SetMembers (object target, XElement e, GameObject rootGo, List<Action> references, string where)
+    {
+      foreach (XAttribute a in e.Attributes ())
+      {
+        try
+        {
+          SetMember (target, a.Name.LocalName, a.Value, rootGo, references);
+        }
+        catch (Exception ex)
+        {
+          Debug.LogError ("Prefab '" + rootGo.name + "', " + where + "." + a.Name.LocalName + ": " + ex.Message);
+        }
+      }
+      foreach (XElement nested in e.Elements ())
+      {
+        try
+        {
+          SetNested (target, nested, rootGo, references, where + "." + nested.Name.LocalName);
+        }
+        catch (Exception ex)
+        {
+          Debug.LogError ("Prefab '" + rootGo.name + "', " + where + "." + nested.Name.LocalName + ": " + ex.Message);
+        }
+      }
+    }
+
+    // <Field><Item .../>...</Field> for an array or list, <Field .../> for a single object.
+    static void SetNested (object target, XElement e, GameObject rootGo, List<Action> references, string where)
+    {
+      FieldInfo f = SerializedField (target.GetType (), e.Name.LocalName);
+      if (f == null)
+        throw new FormatException ("Prefab: " + target.GetType ().Name + " has no field '" + e.Name.LocalName + "'");
+      Type element = ElementType (f.FieldType);
+      if (element == null)
+      {
+        f.SetValue (target, ReadObject (f.FieldType, e, rootGo, references, where));
+        return;
+      }
+      List<XElement> items = e.Elements ().ToList ();
+      IList list = f.FieldType.IsArray ? (IList)Array.CreateInstance (element, items.Count) : (IList)Activator.CreateInstance (f.FieldType);
+      for (int i = 0; i < items.Count; i++)
+      {
+        object item = ReadObject (element, items[i], rootGo, references, where + "[" + i + "]");
+        if (f.FieldType.IsArray)
+          list[i] = item;
+        else
+          list.Add (item);
+      }
+      f.SetValue (target, list);
+    }
+
+    static object ReadObject (Type type, XElement e, GameObject rootGo, List<Action> references, string where)
+    {
+      if (typeof (Object).IsAssignableFrom (type) || type.IsPrimitive || type == typeof (string))
+        throw new FormatException ("Prefab: a " + type.Name + " is not written as a nested element");
+      object o = NewObject (type);
+      FillUnset (o, 0);
+      SetMembers (o, e, rootGo, references, where);
+      return o;
+    }
+
+    static object NewObject (Type type)
+    {
+      return type.IsValueType || type.GetConstructor (Flags & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance (type, true) : RuntimeHelpers.GetUninitializedObject (type);
+    }
+
+    static FieldInfo SerializedField (Type type, string name)
+    {
+      for (Type t = type; t != null && t != typeof (object); t = t.BaseType)
+      {
+        FieldInfo f = t.GetField (name, Flags);
+        if (f != null && Cloner.IsSerialized (f))
+          return f;
+      }
+      return null;
+    }
+
+    // Unity's serializer never leaves a serialized string, array, list, AnimationCurve or [Serializable]
+    // object null (nested objects only a few levels deep). The stand-in's own engine and NGUI types keep
+    // their constructors' values.
+    const int MaxDepth = 7;
+
+    static void FillUnset (object target, int depth)
+    {
+      for (Type t = target.GetType (); t != null && t != typeof (object); t = t.BaseType)
+      {
+        if (t.Assembly == typeof (Object).Assembly)
+          continue;
+        foreach (FieldInfo f in t.GetFields (Flags))
+        {
+          if (!Cloner.IsSerialized (f) || f.GetValue (target) != null)
+            continue;
+          Type ft = f.FieldType;
+          Type element = ElementType (ft);
+          if (ft == typeof (string))
+            f.SetValue (target, "");
+          else if (ft.IsArray && ft.GetArrayRank () == 1)
+            f.SetValue (target, Array.CreateInstance (element, 0));
+          else if (element != null)
+            f.SetValue (target, Activator.CreateInstance (ft));
+          else if (ft == typeof (AnimationCurve))
+            f.SetValue (target, new AnimationCurve ());
+          else if (depth < MaxDepth && ft.IsClass && !typeof (Object).IsAssignableFrom (ft) && !ft.IsAbstract && ft.IsDefined (typeof (SerializableAttribute), false) && (ft.Namespace == null || !ft.Namespace.StartsWith ("System")))
+          {
+            object o = NewObject (ft);
+            FillUnset (o, depth + 1);
+            f.SetValue (target, o);
+          }
+        }
+      }
     }
 
     static void SetMember (object target, string member, string value, GameObject rootGo, List<Action> references)
