@@ -14,7 +14,8 @@ if [ "${1:-}" = stop ]; then
   pkill -f "$server_dll $port" || true
   exit 0
 fi
-dotnet build Mech.sln -nologo -v q -clp:"ErrorsOnly;NoSummary" >&2
+build_log="${TMPDIR:-/tmp}/mech-build.log"
+dotnet build Mech.sln -nologo -v q > "$build_log" || { cat "$build_log" >&2; exit 1; }
 listening () { (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null; }
 if ! listening; then
   nohup dotnet "$server_dll" "$port" > "${TMPDIR:-/tmp}/mech-gameserver-$port.log" 2>&1 &
