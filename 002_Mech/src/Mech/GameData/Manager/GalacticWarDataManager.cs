@@ -125,7 +125,7 @@ namespace Mech.GameData.Manager {
 			// the last planet update, not from this packet.
 			bool won = GameContainer.Player.GalacticWar.Side == packet.victoriousSide;
 			bool stayed = (planet.OwnedBy == GameContainer.Player.GalacticWar.Side);
-			PlanetResultPopup.State state = won? (stayed ? PlanetResultPopup.State.DEFENDED : PlanetResultPopup.State.CONQUERED) : (stayed? PlanetResultPopup.State.ATTACK_FAILED : PlanetResultPopup.State.LOST);
+			PlanetResultPopup.State state = won? (stayed ? PlanetResultPopup.State.DEFENDED : PlanetResultPopup.State.CONQUERED) : (stayed? PlanetResultPopup.State.LOST : PlanetResultPopup.State.ATTACK_FAILED);
 			popupService.DisplayPlanetResult(planet, packet.neutralized, state, packet.rank);
 
 			// Sharing happens only for a conquest with a positive rank, so unranked players
