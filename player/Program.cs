@@ -100,8 +100,7 @@ namespace Player
           Thread.Sleep (left);
       }
       // After a typed quit the game gets a moment to finish quitting; the player ends then even
-      // when a script cancelled the quit (the game cancels it to send its analytics, whose submit
-      // quits again), and keeps PlayerPrefs, as Unity does on exit.
+      // when a script cancelled the quit for good, and keeps PlayerPrefs, as Unity does on exit.
       PlayerPrefs.Save ();
       return 0;
     }

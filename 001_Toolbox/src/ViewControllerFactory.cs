@@ -13,8 +13,7 @@ public class ViewControllerFactory
   public T CreateViewController<T> () where T : ViewController, new()
   {
     T viewController = new T();
-    injector.InjectDependencies(viewController);
-    viewController.Initialize();
+    injector.InjectAndInitialize(viewController);
     return viewController;
   }
 }

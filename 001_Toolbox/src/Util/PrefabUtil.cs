@@ -1,6 +1,5 @@
 using System;
 using Toolbox.Util.Resources;
-using UnityEngine;
 
 namespace Toolbox.Util
 {
@@ -12,15 +11,7 @@ namespace Toolbox.Util
   {
     public static LoadingStatus Instantiate<T> (string path, Action<T> onLoaded) where T : UnityEngine.Object
     {
-      GameObject instance = HBGResources.InstantiatePrefab(path);
-      if (instance == null)
-      {
-        Debug.LogError("No prefab found at: " + path);
-      }
-      else
-      {
-        onLoaded(HBGResources.GetResult<T>(instance));
-      }
+      HBGResources.InstantiateNow(path, onLoaded);
       return LoadingStatus.COMPLETED_LOADING_STATUS("PrefabUtil:" + path);
     }
   }

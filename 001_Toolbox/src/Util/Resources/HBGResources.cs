@@ -37,6 +37,16 @@ namespace Toolbox.Util.Resources
       // Like an asset bundle load, the object arrives later, so callers can chain the returned
       // status first.
       yield return null;
+      InstantiateNow(path, onLoaded);
+      loadingStatus.Progress = LoadingStatus.COMPLETED_PROGRESS;
+    }
+
+    /// <summary>
+    /// Instantiates the prefab at path and hands the object or its T component to onLoaded; a path
+    /// with no prefab is logged and onLoaded is not called.
+    /// </summary>
+    internal static void InstantiateNow<T> (string path, Action<T> onLoaded) where T : UnityEngine.Object
+    {
       GameObject instance = InstantiatePrefab(path);
       if (instance == null)
       {
@@ -44,20 +54,14 @@ namespace Toolbox.Util.Resources
       }
       else
       {
-        onLoaded(GetResult<T>(instance));
+        onLoaded(typeof(T) == typeof(GameObject) ? instance as T : instance.GetComponent(typeof(T)) as T);
       }
-      loadingStatus.Progress = LoadingStatus.COMPLETED_PROGRESS;
-    }
-
-    internal static T GetResult<T> (GameObject instance) where T : UnityEngine.Object
-    {
-      return typeof(T) == typeof(GameObject) ? instance as T : instance.GetComponent(typeof(T)) as T;
     }
 
     /// <summary>
     /// Returns a new instance of the prefab at path, or null when there is none.
     /// </summary>
-    internal static GameObject InstantiatePrefab (string path)
+    private static GameObject InstantiatePrefab (string path)
     {
       if (GameContainer.Config.ResourceLoadingMethod != ResourceLoadingMethod.LOCAL_REFERENCE)
       {
