@@ -165,6 +165,22 @@ namespace GameServer
         case CM_GCM_ID _:
           // The stand-in sends no push notifications, so the registration id is not kept.
           break;
+        // Requests of the ship economy.
+
+        // Requests of the shop and the research centre.
+
+        // Requests of the hangar.
+
+        // Requests of allies, mail and rankings.
+
+        // Requests of the galactic war.
+
+        // Requests of battles.
+
+        // Requests of the main menu panels.
+
+        // Requests of the session.
+
         default:
           Console.WriteLine("GameServer: " + packet.GetType().Name + " is not served");
           break;
