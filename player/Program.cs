@@ -1,9 +1,10 @@
 // The player program: builds the Startup scene, runs the frame loop in real time (at the game's
 // Application.targetFrameRate, else 60 frames a second) and runs the commands read from standard
 // input between frames, one a frame.
-//   dotnet run --project player -- --server HOST:PORT [--data DIR] [--log]
+//   dotnet run --project player -- --server HOST:PORT [--data DIR] [--log] [--tutorial]
 // The server may instead come from the environment: MECH_SERVER=HOST:PORT. PlayerPrefs (and the
-// engine log, Player.log) are kept in DIR, by default ~/.mech-player.
+// engine log, Player.log) are kept in DIR, by default ~/.mech-player. --tutorial sets the
+// Inspector's MechConfig.TutorialEnabled, so a DEV build runs the tutorials too.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -28,6 +29,7 @@ namespace Player
       string server = Environment.GetEnvironmentVariable ("MECH_SERVER");
       string dataPath = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), ".mech-player");
       bool logToConsole = false;
+      bool tutorialEnabled = false;
       for (int i = 0; i < args.Length; i++)
       {
         if (args[i] == "--server" && i + 1 < args.Length)
@@ -36,6 +38,8 @@ namespace Player
           dataPath = args[++i];
         else if (args[i] == "--log")
           logToConsole = true;
+        else if (args[i] == "--tutorial")
+          tutorialEnabled = true;
         else
           return Usage ("unknown argument: " + args[i]);
       }
@@ -46,7 +50,7 @@ namespace Player
 
       Directory.CreateDirectory (dataPath);
       StartLog (Path.Combine (dataPath, "Player.log"), logToConsole);
-      StartupScene.Build (host, port, Path.GetFullPath (dataPath));
+      StartupScene.Build (host, port, Path.GetFullPath (dataPath), tutorialEnabled);
 
       BlockingCollection<string> lines = new BlockingCollection<string> ();
       Thread reader = new Thread (() =>
@@ -137,7 +141,7 @@ namespace Player
     static int Usage (string error)
     {
       Console.Error.WriteLine (error);
-      Console.Error.WriteLine ("usage: Player --server HOST:PORT [--data DIR] [--log]   (or MECH_SERVER=HOST:PORT)");
+      Console.Error.WriteLine ("usage: Player --server HOST:PORT [--data DIR] [--log] [--tutorial]   (or MECH_SERVER=HOST:PORT)");
       Console.Error.WriteLine ("commands on standard input: click <name> [n], type <element> <text>, screen, wait <seconds>, quit");
       return 2;
     }

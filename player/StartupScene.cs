@@ -14,9 +14,9 @@ namespace Player
     public const string Name = "Startup";
 
     // Sets the engine up as an Android player build whose PlayerPrefs live in dataPath, then
-    // builds the Startup scene with the game server at host:port. The game starts on the frames
-    // that follow (EngineHost.RunFrame).
-    public static void Build (string host, int port, string dataPath)
+    // builds the Startup scene with the game server at host:port and MechConfig.TutorialEnabled
+    // as given. The game starts on the frames that follow (EngineHost.RunFrame).
+    public static void Build (string host, int port, string dataPath, bool tutorialEnabled = false)
     {
       EngineHost.Platform = RuntimePlatform.Android;
       EngineHost.IsEditor = false;
@@ -26,15 +26,15 @@ namespace Player
       EngineHost.SceneLoader = level =>
       {
         if (level == Name)
-          BuildObjects (host, port);
+          BuildObjects (host, port, tutorialEnabled);
       };
       EngineHost.LoadedLevelName = Name;
-      BuildObjects (host, port);
+      BuildObjects (host, port, tutorialEnabled);
     }
 
     // A Unity scene wakes its objects once they all exist: each root is built inactive and then
     // activated, in an order in which every Awake finds the objects it looks up.
-    static void BuildObjects (string host, int port)
+    static void BuildObjects (string host, int port, bool tutorialEnabled)
     {
       GameObject uiRoot = Inactive ("UI Root");
       uiRoot.AddComponent<UIRoot> ();
@@ -56,7 +56,7 @@ namespace Player
 
       GameObject container = Inactive (GameContainer.GAME_CONTAINER_INSTANCE_NAME);
       GameContainer gameContainer = container.AddComponent<GameContainer> ();
-      gameContainer.MechConfig = Config (host, port);
+      gameContainer.MechConfig = Config (host, port, tutorialEnabled);
       gameContainer.GameAnalyticsObject = systemTracker;
       container.AddComponent<MechConquestAndroidMonoBehaviour> ();
       container.AddComponent<MechConquestBrowserCallbacks> ();
@@ -88,10 +88,11 @@ namespace Player
     }
 
     // The MechConfig as set in the Inspector: every server entry points at the given server;
-    // the rest keep the values Unity gives unset fields.
-    static MechConfig Config (string host, int port)
+    // TutorialEnabled as given; the rest keep the values Unity gives unset fields.
+    static MechConfig Config (string host, int port, bool tutorialEnabled)
     {
       MechConfig config = new MechConfig ();
+      config.TutorialEnabled = tutorialEnabled;
       config.TestFacebookAuthToken = "";
       config.ClientVersionName = "";
       config.MusicConfig = new MusicConfig { MainMenuMusicSoundName = "", GalaxyMapMusicSoundName = "", BattleMusicSoundName = "" };

@@ -50,21 +50,23 @@ namespace Mech.Tests.Game
     }
 
     /// <summary>
-    /// A new player process with the data folder (default: DataPath) against the server.
+    /// A new player process with the data folder (default: DataPath) against the server; the
+    /// player's --tutorial option as given.
     /// </summary>
-    public void Start (string dataPath = null)
+    public void Start (string dataPath = null, bool tutorialEnabled = false)
     {
       ResetGame();
-      StartupScene.Build("127.0.0.1", Server.Port, dataPath ?? DataPath);
+      StartupScene.Build("127.0.0.1", Server.Port, dataPath ?? DataPath, tutorialEnabled);
     }
 
     /// <summary>
     /// Starts a new player process with an empty data folder (default: DataPath) and creates an
-    /// account of that name from the login screen, up to the main menu.
+    /// account of that name from the login screen, up to the main menu (and the first tutorial
+    /// step when tutorialEnabled).
     /// </summary>
-    public void StartAsNewPlayer (string playerName, string dataPath = null)
+    public void StartAsNewPlayer (string playerName, string dataPath = null, bool tutorialEnabled = false)
     {
-      Start(dataPath);
+      Start(dataPath, tutorialEnabled);
       WaitFor(() => Active("btn_new_account") != null);
       Click("btn_new_account");
       Assert.StartsWith("typed", Commands.Type("input_player_name", playerName));
