@@ -27,6 +27,8 @@ namespace GameServer
     internal long LoginTime;
     internal long LastLoginTime;
     internal int ConsecutiveLogins;
+    // The Android push registration id (CM_GCM_ID), empty once unregistered.
+    internal string GcmRegistrationId;
     internal double AllyFights;
     internal long AllyFightsTime;
 

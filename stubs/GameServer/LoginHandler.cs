@@ -221,6 +221,10 @@ namespace GameServer
         session.Send(statePackets.Mail(mail));
       }
       session.Send(statePackets.NoCompletedAchievements());
+      if (server.ShuttingDown)
+      {
+        session.Send(new SM_SET_SHUTDOWN_STATE { isShuttingDown = true });
+      }
       // The player is in no matching and no battle.
       session.Send(new SM_GAME_STATE { gameState = Mech.GameState.GameState.MAIN_MENU });
       session.Send(new SM_GAME_INITIALIZED());

@@ -27,7 +27,6 @@ namespace GameServer
     private TcpListener listener;
     private PatchFileServer patchFileServer;
     private ServerPacketFactory packetFactory;
-    private int[] supportedVersions;
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
@@ -42,6 +41,22 @@ namespace GameServer
     /// there is nothing to patch.
     /// </summary>
     public int PatchVersion;
+
+    /// <summary>
+    /// The client versions announced in SM_INIT; Start sets the game's own (BuildInfo/client_version)
+    /// unless set before. A TEST or PROD client whose version is not listed must update.
+    /// </summary>
+    public int[] SupportedVersions;
+
+    /// <summary>
+    /// Whether a shutdown is announced (AnnounceShutdown); logins get it with the state.
+    /// </summary>
+    public bool ShuttingDown { get; private set; }
+
+    /// <summary>
+    /// The accounts, known once started.
+    /// </summary>
+    internal AccountStore Accounts { get; private set; }
 
     /// <summary>
     /// The game port, known once started.
@@ -64,7 +79,10 @@ namespace GameServer
       StaticData staticData = staticDataLoader.DATA;
 
       packetFactory = new ServerPacketFactory();
-      supportedVersions = new[] { ClientVersion() };
+      if (SupportedVersions == null)
+      {
+        SupportedVersions = new[] { ClientVersion() };
+      }
 
       patchFileServer = new PatchFileServer(PatchFolder);
       patchFileServer.Start();
@@ -73,8 +91,8 @@ namespace GameServer
       configJson = clientConfig.ToJson();
 
       StatePackets statePackets = new StatePackets(staticData);
-      AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
-      loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
+      Accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
+      loginHandler = new LoginHandler(this, Accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
 
       listener = new TcpListener(IPAddress.Loopback, port);
@@ -104,6 +122,51 @@ namespace GameServer
         session.Close(ConnectionCloseReason.SERVER_RESTART);
       }
       patchFileServer.Stop();
+    }
+
+    /// <summary>
+    /// Drops every connection with no word, as a network failure does: the clients reconnect.
+    /// </summary>
+    public void DropConnections ()
+    {
+      foreach (ClientSession session in Sessions())
+      {
+        session.Close();
+      }
+    }
+
+    /// <summary>
+    /// Closes every connection with SM_CONNECTION_CLOSED(reason).
+    /// </summary>
+    public void CloseConnections (ConnectionCloseReason reason)
+    {
+      foreach (ClientSession session in Sessions())
+      {
+        session.Close(reason);
+      }
+    }
+
+    /// <summary>
+    /// Announces (or calls off) a shutdown to every logged-in client with SM_SET_SHUTDOWN_STATE.
+    /// </summary>
+    public void AnnounceShutdown (bool shuttingDown)
+    {
+      lock (sync)
+      {
+        ShuttingDown = shuttingDown;
+        foreach (ClientSession session in sessions.FindAll(session => session.Account != null))
+        {
+          session.Send(new SM_SET_SHUTDOWN_STATE { isShuttingDown = shuttingDown });
+        }
+      }
+    }
+
+    private List<ClientSession> Sessions ()
+    {
+      lock (sync)
+      {
+        return new List<ClientSession>(sessions);
+      }
     }
 
     internal void Handle (ClientSession session, Packet packet)
@@ -162,8 +225,9 @@ namespace GameServer
         case CM_SET_SHIP_EXTRA_SKILLS request:
           playerRequestsHandler.SetShipExtraSkills(session.Account, request);
           break;
-        case CM_GCM_ID _:
-          // The stand-in sends no push notifications, so the registration id is not kept.
+        case CM_GCM_ID request:
+          // Kept as the device to push to (an empty id unregisters); the stand-in pushes nothing.
+          session.Account.GcmRegistrationId = request.gcmId;
           break;
         // Requests of the ship economy.
 
@@ -206,7 +270,7 @@ namespace GameServer
           sessions.Add(session);
           session.Send(new SM_INIT
           {
-            supportedVersions = supportedVersions,
+            supportedVersions = SupportedVersions,
             serverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             configJson = configJson
           });

@@ -1,17 +1,22 @@
 using Toolbox.Network.Packets;
+using Mech.Network;
 using Mech.Network.Packets;
 
 namespace Mech.Shutdown {
     public class ShutdownService {
 
         /// <summary>
-        /// Set only from the server's shutdown state packet.
+        /// Set from the server's shutdown state packet; a new connection clears it
+        /// (ServerShutdownState).
         /// </summary>
-        public bool IsShuttingDown;  // Whether we're on the 'shutdown is in progress' msg
+        public bool IsShuttingDown  // Whether we're on the 'shutdown is in progress' msg
+        {
+            get { return ServerShutdownState.IsInShutdown; }
+        }
 
         [PacketListener]
         private void OnReceivedShutdown(SM_SET_SHUTDOWN_STATE packet) {
-            IsShuttingDown = packet.isShuttingDown;
+            ServerShutdownState.IsInShutdown = packet.isShuttingDown;
         }
         
     }

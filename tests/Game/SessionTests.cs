@@ -1,0 +1,198 @@
+using System.Net.Sockets;
+using GameServer;
+using Mech.GameData;
+using Mech.Model.Player.Settings;
+using Mech.Network;
+using Mech.Network.Packets;
+using Toolbox.Network.Buffer;
+using Toolbox.Util;
+using UnityEngine;
+using Xunit;
+using static Mech.Tests.Game.GameDriver;
+
+namespace Mech.Tests.Game
+{
+  /// <summary>
+  /// The session as the player program runs it against the game server stand-in: connection drops,
+  /// closes and shutdown notices from the server, the forced update, the tutorials and their
+  /// assistance, push registration and the web player's sign-ins.
+  /// </summary>
+  public class SessionTests : IClassFixture<GameDriver>
+  {
+    private const string UpdatePopupMessage = "/UI Root/PopupCamera/ErrorPopupView(Clone)/Message";
+
+    private readonly GameDriver game;
+
+    public SessionTests (GameDriver game)
+    {
+      this.game = game;
+    }
+
+    [Fact]
+    public void TheDisconnectionPopupShowsWhenTheConnectionDropsAndTheGameLogsInAgain ()
+    {
+      game.StartAsNewPlayer("Rita", game.NewDataPath());
+      Account account = LoggedInAccount();
+      Mech.Model.Player.Player player = GameContainer.Player;
+
+      game.Server.DropConnections();
+      WaitFor(() => Active("grp_disconnected") != null);
+      WaitFor(() => Active("grp_disconnected") == null && game.Server.SessionOf(account) != null && MainMenuShown());
+
+      // The state the server sends again updates the player the game already has.
+      Assert.Same(player, GameContainer.Player);
+      Assert.Equal("Rita", Label("lbl_player_name"));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheSameAccountLoggingInOnASecondPlayerClosesTheFirstForGood ()
+    {
+      game.StartAsNewPlayer("Sam", game.NewDataPath());
+      Account account = LoggedInAccount();
+
+      using (TcpClient secondPlayer = new TcpClient("127.0.0.1", game.Server.Port))
+      {
+        Send(secondPlayer, new CM_AUTH
+        {
+          authenticationToken = "",
+          uniqueIdentifier = account.UniqueIdentifier,
+          password = account.Password
+        });
+        WaitFor(() => Active("grp_acc_in_use_mobile") != null);
+        EngineHost.RunFor(2);
+
+        // The account is the second player's now; the first one tells why and does not try again.
+        Assert.NotNull(Active("grp_acc_in_use_mobile"));
+        Assert.Null(Active("grp_disconnected"));
+        Assert.NotNull(game.Server.SessionOf(account));
+      }
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AKickBlocksReconnectingAndAServerRestartDelaysIt ()
+    {
+      string dataPath = game.NewDataPath();
+      game.StartAsNewPlayer("Kim", dataPath);
+      Account account = LoggedInAccount();
+
+      game.Server.CloseConnections(ConnectionCloseReason.KICK);
+      WaitFor(() => Active("grp_auto_reconnection_blocked") != null);
+      EngineHost.RunFor(2);
+      Assert.Null(Active("grp_reconnecting_soon"));
+      Assert.Null(game.Server.SessionOf(account));
+
+      // The next start logs in with the saved profile; a restart closes it for ten seconds only.
+      Quit();
+      game.Start(dataPath);
+      WaitFor(MainMenuShown);
+      game.Server.CloseConnections(ConnectionCloseReason.SERVER_RESTART);
+      WaitFor(() => Active("grp_reconnecting_soon") != null);
+      Assert.Null(Active("grp_auto_reconnection_blocked"));
+      EngineHost.RunFor(8);
+      Assert.Null(game.Server.SessionOf(account));
+      Assert.True(EngineHost.RunUntil(() => game.Server.SessionOf(account) != null && Active("grp_disconnected") == null, 5));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AShutdownNoticeHoldsUntilTheNextConnection ()
+    {
+      game.Server.AnnounceShutdown(true);
+      try
+      {
+        game.StartAsNewPlayer("Shu", game.NewDataPath());
+        Account account = LoggedInAccount();
+        Assert.True(ServerShutdownState.IsInShutdown);
+
+        // The server comes back without a shutdown: the new connection drops the notice.
+        game.Server.DropConnections();
+        game.Server.AnnounceShutdown(false);
+        WaitFor(() => Active("grp_disconnected") == null && game.Server.SessionOf(account) != null && MainMenuShown());
+        Assert.False(ServerShutdownState.IsInShutdown);
+      }
+      finally
+      {
+        game.Server.AnnounceShutdown(false);
+      }
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AClientVersionTheServerNoLongerListsGetsTheUpdatePopupAndGoesToTheStore ()
+    {
+      int[] versions = game.Server.SupportedVersions;
+      game.Server.SupportedVersions = new[] { versions[0] + 1 };
+      try
+      {
+        game.Start(game.NewDataPath());
+        // A TEST build checks the server's version list.
+        GameContainer.Config.BuildType = BuildType.TEST;
+        WaitFor(() => GameObject.Find(UpdatePopupMessage) != null);
+        Assert.Equal(RalroVex.instance.Get("LBL_CLIENT_OUT_OF_DATE"), GameObject.Find(UpdatePopupMessage).GetComponent<UILabel>().text);
+        Assert.Null(Active("btn_new_account"));
+
+        Click("Close");
+        WaitFor(() => EngineHost.QuitRequested);
+        Assert.Null(GameContainer.Player);
+      }
+      finally
+      {
+        game.Server.SupportedVersions = versions;
+      }
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ANewPlayerGetsTheFirstTutorial ()
+    {
+      game.StartAsNewPlayer("Tutu", game.NewDataPath(), true);
+      WaitFor(() => Active("Step_0") != null);
+      Assert.Equal(RalroVex.instance.Get("LBL_TUTORIAL_1_STEP_0"), Label("Step_0"));
+
+      Click("btn_next");
+      WaitFor(() => Active("Step_1") != null);
+      Assert.Null(Active("Step_0"));
+      Assert.Equal(0, GameContainer.Player.GetTutorialStep(Mech.StaticData.TutorialKey.TUTORIAL_01));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ATutorialResumesAtItsSavedStepAndItsEndGoesToTheServer ()
+    {
+      string dataPath = game.NewDataPath();
+      game.StartAsNewPlayer("Resa", dataPath);
+      Account account = LoggedInAccount();
+      Quit();
+      account.Settings[PlayerSettingKey.TUTORIAL_1] = "{\"value\":4}";
+
+      game.Start(dataPath, true);
+      WaitFor(() => Active("Step_4") != null);
+      Click("btn_next");
+
+      // The first tutorial is done (-1) and the second begins.
+      WaitFor(() => GameObject.Find("/UI Root/PopupCamera/Tutorial_02(Clone)") != null && Active("Step_0") != null);
+      Assert.Equal("{\"value\":-1}", account.Settings[PlayerSettingKey.TUTORIAL_1]);
+      Assert.Equal(-1, GameContainer.Player.GetTutorialStep(Mech.StaticData.TutorialKey.TUTORIAL_01));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    private Account LoggedInAccount ()
+    {
+      Account account = game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
+      Assert.NotNull(account);
+      return account;
+    }
+
+    // Sends a packet as another game client would.
+    private static void Send (TcpClient client, Toolbox.Network.Packets.Packet packet)
+    {
+      ServerPacketFactory packetFactory = new ServerPacketFactory();
+      ByteBuffer buffer = ByteBuffer.allocate(short.MaxValue);
+      packet.SetPacketId(packetFactory.GetPacketId(packet));
+      packet.WritePacket(packetFactory.Protocol, buffer);
+      client.GetStream().Write(buffer.array(), 0, buffer.Limit);
+    }
+  }
+}
