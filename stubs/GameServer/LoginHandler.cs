@@ -204,7 +204,7 @@ namespace GameServer
       session.Send(statePackets.PlayerInfo(account));
       session.Send(statePackets.PlayerSettings(account));
       // Before the ships, so that a ship's current planet resolves.
-      session.Send(statePackets.NoGalacticWar());
+      session.Send(server.GalacticWars.WarInfo(account));
       session.Send(statePackets.MechParts(account));
       session.Send(statePackets.Inventory(account));
       foreach (ShipState ship in account.Ships)

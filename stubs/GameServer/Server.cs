@@ -31,6 +31,19 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private Timer tickTimer;
+
+    /// <summary>
+    /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
+    /// in it. A change counts from the next war or conflict on.
+    /// </summary>
+    public long GalacticWarMillis = 7L * 24 * 60 * 60 * 1000;
+    public long PlanetWarMillis = 24L * 60 * 60 * 1000;
+
+    /// <summary>
+    /// The running galactic war, its players and bulletin board.
+    /// </summary>
+    internal GalacticWarHandler GalacticWars { get; private set; }
 
     /// <summary>
     /// Folder served over HTTP as the patch files (set before Start); null serves none.
@@ -76,6 +89,7 @@ namespace GameServer
       AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -84,6 +98,18 @@ namespace GameServer
       thread.IsBackground = true;
       thread.Name = "GameServer accept";
       thread.Start();
+      tickTimer = new Timer(_ => Tick(), null, 1000, 1000);
+    }
+
+    /// <summary>
+    /// Once a second: what ends with time (the galactic war and its planets' conflicts).
+    /// </summary>
+    internal void Tick ()
+    {
+      lock (sync)
+      {
+        GalacticWars.Tick(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+      }
     }
 
     /// <summary>
@@ -93,6 +119,7 @@ namespace GameServer
     public void Stop ()
     {
       listener.Stop();
+      tickTimer.Dispose();
       List<ClientSession> closing;
       lock (sync)
       {
@@ -174,6 +201,27 @@ namespace GameServer
         // Requests of allies, mail and rankings.
 
         // Requests of the galactic war.
+        case CM_JOIN_GALACTIC_WAR _:
+          GalacticWars.Join(session);
+          break;
+        case CM_JOIN_ALLY_GALACTIC_WAR request:
+          GalacticWars.JoinAlly(session, request);
+          break;
+        case CM_LAND_ON_PLANET request:
+          GalacticWars.LandOnPlanet(session, request);
+          break;
+        case CM_BULLETIN_BOARD _:
+          GalacticWars.BulletinBoard(session);
+          break;
+        case CM_BULLETIN_BOARD_CHANGES _:
+          GalacticWars.BulletinBoardChanges(session);
+          break;
+        case CM_BULLETIN_POST request:
+          GalacticWars.BulletinPost(session, request, now);
+          break;
+        case CM_BULLETIN_REMOVE_POST request:
+          GalacticWars.BulletinRemovePost(session, request);
+          break;
 
         // Requests of battles.
 

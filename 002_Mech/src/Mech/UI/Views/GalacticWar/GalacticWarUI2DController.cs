@@ -90,7 +90,8 @@ namespace Mech.UI.Views.GalacticWar {
         }
 
         public void SetSelectedPlanet(Assets.Scripts.Mech.Model.Galaxy.Planet selectedPlanet) {
-            EnablePlanetInfo(true);
+            // The planet info takes only planets in conflict; the map stays for the others.
+            EnablePlanetInfo(selectedPlanet.Status == global::Mech.Model.Galaxy.GalacticPlanetsStatus.IN_CONFLICT);
 
             planetInfoViewController.SetSelectedPlanet(selectedPlanet);
         }
