@@ -135,6 +135,7 @@ namespace GameServer
       if (CountLogin(account, now))
       {
         SendDailyReward(account, now);
+        GiveShipsDailyTokens(account, now);
       }
       PushState(session, account);
     }
@@ -197,6 +198,18 @@ namespace GameServer
           return;
       }
       account.Mails.Add(mail);
+    }
+
+    /// <summary>
+    /// Each ship earns its level's small tokens of the day (smallTokensPerDay), to be collected
+    /// from the main menu.
+    /// </summary>
+    private void GiveShipsDailyTokens (Account account, long now)
+    {
+      foreach (ShipState ship in account.Ships)
+      {
+        ship.SmallTokens += staticData.ShipData.ShipList[ShipRules.LevelInForce(ship.Lvl, ship.BuildEndTime, now)].SmallTokensPerDay;
+      }
     }
 
     private void PushState (ClientSession session, Account account)

@@ -20,6 +20,7 @@ namespace GameServer
   public class Server
   {
     private const string CLIENT_VERSION_PATH = "BuildInfo/client_version";
+    private const int TICK_MS = 1000;
 
     private readonly object sync = new object();
     private readonly List<ClientSession> sessions = new List<ClientSession>();
@@ -31,6 +32,8 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private ShipEconomyHandler shipEconomyHandler;
+    private Timer tickTimer;
 
     /// <summary>
     /// Folder served over HTTP as the patch files (set before Start); null serves none.
@@ -76,6 +79,7 @@ namespace GameServer
       AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -84,6 +88,7 @@ namespace GameServer
       thread.IsBackground = true;
       thread.Name = "GameServer accept";
       thread.Start();
+      tickTimer = new Timer(_ => Tick(), null, TICK_MS, TICK_MS);
     }
 
     /// <summary>
@@ -92,6 +97,7 @@ namespace GameServer
     /// </summary>
     public void Stop ()
     {
+      tickTimer.Dispose();
       listener.Stop();
       List<ClientSession> closing;
       lock (sync)
@@ -166,6 +172,39 @@ namespace GameServer
           // The stand-in sends no push notifications, so the registration id is not kept.
           break;
         // Requests of the ship economy.
+        case CM_COLLECT_GOLD request:
+          shipEconomyHandler.CollectGold(session, request, now);
+          break;
+        case CM_BUILD_GOLD_COLLECTOR request:
+          shipEconomyHandler.BuildGoldCollector(session, request, now);
+          break;
+        case CM_BUILD_GOLD_STORAGE request:
+          shipEconomyHandler.BuildGoldStorage(session, request, now);
+          break;
+        case CM_UPGRADE_GOLD_COLLECTOR request:
+          shipEconomyHandler.UpgradeGoldCollector(session, request, now);
+          break;
+        case CM_UPGRADE_GOLD_STORAGE request:
+          shipEconomyHandler.UpgradeGoldStorage(session, request, now);
+          break;
+        case CM_UPGRADE_BUILDING request:
+          shipEconomyHandler.UpgradeBuilding(session, request, now);
+          break;
+        case CM_SHIP_UPGRADE request:
+          shipEconomyHandler.UpgradeShip(session, request, now);
+          break;
+        case CM_BUILD_SHIP request:
+          shipEconomyHandler.BuildShip(session, request, now);
+          break;
+        case CM_INSTANT_BUILD request:
+          shipEconomyHandler.InstantBuild(session, request, now);
+          break;
+        case CM_COLLECT_SMALL_TOKENS request:
+          shipEconomyHandler.CollectSmallTokens(session, request);
+          break;
+        case CM_COLLECT_FRIEND_POINTS _:
+          shipEconomyHandler.CollectFriendPoints(session);
+          break;
 
         // Requests of the shop and the research centre.
 
@@ -184,6 +223,25 @@ namespace GameServer
         default:
           Console.WriteLine("GameServer: " + packet.GetType().Name + " is not served");
           break;
+      }
+    }
+
+    /// <summary>
+    /// Once a second: what falls due with time for the logged-in players (the reward of a
+    /// finished ship upgrade).
+    /// </summary>
+    private void Tick ()
+    {
+      lock (sync)
+      {
+        long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        foreach (ClientSession session in sessions)
+        {
+          if (session.Account != null)
+          {
+            shipEconomyHandler.PayShipUpgradeRewards(session, now);
+          }
+        }
       }
     }
 

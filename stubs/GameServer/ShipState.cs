@@ -16,6 +16,8 @@ namespace GameServer
     internal int CurrentPlanetId;
     internal int TechnologyPoints;
     internal int AdditionalBuildDrones;
+    // The diamond reward of the running ship upgrade is paid when it ends.
+    internal bool UpgradeRewardDue;
 
     // Multipliers from the ship's technologies; 1 without any.
     internal double FocusRegenMod = 1;
