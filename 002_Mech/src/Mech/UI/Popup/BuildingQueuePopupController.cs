@@ -92,10 +92,10 @@ namespace Mech.UI.Popup
                 if (ship != null)
                 {
                     // The ship itself is always checked; its buildings only when the ship is not
-                    // idle.
+                    // being built for the first time.
                     CreateController(elements, ship);
 
-                    if (ship.BuildingStatus != BuildingStatus.Idle)
+                    if (ship.BuildingStatus != BuildingStatus.Building)
                     {
 		                foreach (GoldCollector collector in ship.GoldCollectors.Values)
 		                {
