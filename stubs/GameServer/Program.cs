@@ -6,6 +6,8 @@
 //   close <REASON>        closes every connection with SM_CONNECTION_CLOSED (a ConnectionCloseReason)
 //   shutdown on|off       announces a shutdown, or calls it off (SM_SET_SHUTDOWN_STATE)
 //   versions <n> [<n>..]  the client versions announced to the next connections
+// MECH_GALACTIC_WAR_SECONDS and MECH_PLANET_WAR_SECONDS, when set, are how long a galactic war and
+// a planet's conflict in it last (default 7 days and 24 hours).
 using System;
 using System.Linq;
 using Mech.Network;
@@ -28,6 +30,16 @@ namespace GameServer
       {
         server.PatchFolder = args[1];
         server.PatchVersion = int.Parse(args[2]);
+      }
+      string warSeconds = Environment.GetEnvironmentVariable("MECH_GALACTIC_WAR_SECONDS");
+      string planetWarSeconds = Environment.GetEnvironmentVariable("MECH_PLANET_WAR_SECONDS");
+      if (!string.IsNullOrEmpty(warSeconds))
+      {
+        server.GalacticWarMillis = long.Parse(warSeconds) * 1000;
+      }
+      if (!string.IsNullOrEmpty(planetWarSeconds))
+      {
+        server.PlanetWarMillis = long.Parse(planetWarSeconds) * 1000;
       }
       server.Start(int.Parse(args[0]));
       Console.WriteLine("GameServer port " + server.Port);
