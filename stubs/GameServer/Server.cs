@@ -106,8 +106,9 @@ namespace GameServer
       configJson = clientConfig.ToJson();
 
       StatePackets statePackets = new StatePackets(staticData);
-      Accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
-      loginHandler = new LoginHandler(this, Accounts, statePackets, staticData);
+      AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
+      Accounts = accounts;
+      loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
