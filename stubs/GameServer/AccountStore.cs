@@ -1,6 +1,6 @@
 // Stand-in for the game server: the accounts, kept in memory, and the state a new account starts
 // with (one level-1 ship with a gold collector, a gold storage and one assembled mech of the
-// static data's common parts).
+// static data's common parts, and a spare set of these parts in storage).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,6 +58,8 @@ namespace GameServer
         PartsBaseCapacity = STARTING_PARTS_CAPACITY
       };
       account.Ships.Add(CreateStartingShip(now));
+      // A spare set of the same parts, enough to assemble a second mech in the hangar.
+      account.StoredParts.AddRange(StartingParts().Values.Select(CreatePart));
       accounts[account.UniqueIdentifier] = account;
       return account;
     }
@@ -101,17 +103,31 @@ namespace GameServer
         Name = STARTING_MECH_NAME,
         Slot = 0
       };
+      foreach (KeyValuePair<MechPartsEquipSlot, MechPartTemplate> part in StartingParts())
+      {
+        mech.Parts[part.Key] = CreatePart(part.Value);
+      }
+      return mech;
+    }
+
+    /// <summary>
+    /// The first common pilot, torso and legs of the static data and its first two common arms.
+    /// </summary>
+    private Dictionary<MechPartsEquipSlot, MechPartTemplate> StartingParts ()
+    {
       List<MechPartTemplate> commonParts = staticData.MechPartsData.ItemList.Values
         .Where(part => part.Rarity == Rarity.COMMON)
         .OrderBy(part => part.ItemId)
         .ToList();
       List<MechPartTemplate> arms = commonParts.Where(part => part is ArmMechPartTemplate).ToList();
-      mech.Parts[MechPartsEquipSlot.PILOT] = CreatePart(commonParts.First(part => part is PilotTemplate));
-      mech.Parts[MechPartsEquipSlot.TORSO] = CreatePart(commonParts.First(part => part is TorsoMechPartTemplate));
-      mech.Parts[MechPartsEquipSlot.LEFT_ARM] = CreatePart(arms[0]);
-      mech.Parts[MechPartsEquipSlot.RIGHT_ARM] = CreatePart(arms[arms.Count > 1 ? 1 : 0]);
-      mech.Parts[MechPartsEquipSlot.LEGS] = CreatePart(commonParts.First(part => part is LegsMechPartTemplate));
-      return mech;
+      return new Dictionary<MechPartsEquipSlot, MechPartTemplate>
+      {
+        [MechPartsEquipSlot.PILOT] = commonParts.First(part => part is PilotTemplate),
+        [MechPartsEquipSlot.TORSO] = commonParts.First(part => part is TorsoMechPartTemplate),
+        [MechPartsEquipSlot.LEFT_ARM] = arms[0],
+        [MechPartsEquipSlot.RIGHT_ARM] = arms[arms.Count > 1 ? 1 : 0],
+        [MechPartsEquipSlot.LEGS] = commonParts.First(part => part is LegsMechPartTemplate)
+      };
     }
 
     private MechPartState CreatePart (MechPartTemplate template)

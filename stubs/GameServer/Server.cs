@@ -31,6 +31,7 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private HangarRequestsHandler hangarRequestsHandler;
 
     /// <summary>
     /// Folder served over HTTP as the patch files (set before Start); null serves none.
@@ -76,6 +77,7 @@ namespace GameServer
       AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -170,6 +172,27 @@ namespace GameServer
         // Requests of the shop and the research centre.
 
         // Requests of the hangar.
+        case CM_ASSEMBLE_MECH request:
+          hangarRequestsHandler.AssembleMech(session, request);
+          break;
+        case CM_DISASSEMBLE_MECH request:
+          hangarRequestsHandler.DisassembleMech(session, request);
+          break;
+        case EquippedMechPartUpdate request:
+          hangarRequestsHandler.SwitchMechPart(session, request);
+          break;
+        case MechsOrderUpdate request:
+          hangarRequestsHandler.ReorderMechs(session, request);
+          break;
+        case CM_MECH_CHANGE_NAME request:
+          hangarRequestsHandler.RenameMech(session, request);
+          break;
+        case CM_MECH_PAINT request:
+          hangarRequestsHandler.PaintMech(session, request);
+          break;
+        case CM_ENHANCE_MECH_PART request:
+          hangarRequestsHandler.EnhanceMechPart(session, request);
+          break;
 
         // Requests of allies, mail and rankings.
 

@@ -228,7 +228,7 @@ namespace GameServer
     /// The highest level whose feed point threshold the part has reached (up to its max level),
     /// with the thresholds of that level and the next.
     /// </summary>
-    private MechPartEnhancementInfo EnhancementInfo (MechPartState part)
+    internal MechPartEnhancementInfo EnhancementInfo (MechPartState part)
     {
       int[] feedPointsForLevels = staticData.ItemEnhancementData.FeedPointsForLevels;
       int level = 1;

@@ -158,7 +158,8 @@ namespace Mech.SceneControllers
 
 		public void SpawnMech(PlayerMech playerMech)
 		{
-			Setup3DMech(playerMech.Mech3D);
+			// A mech assembled just now is shown once its model has loaded.
+			playerMech.OnMech3DLoaded += () => Setup3DMech(playerMech.Mech3D);
 		}
 
 		/// <summary>
