@@ -20,9 +20,14 @@ namespace GameServer
       }
     }
 
-    internal T Get<T> (ClientConfigKey key)
+    internal int GetInt (ClientConfigKey key)
     {
-      return values[key].GetValue<T>();
+      return values[key].GetValue<int>();
+    }
+
+    internal string GetString (ClientConfigKey key)
+    {
+      return values[key].GetValue<string>();
     }
 
     internal int[] GetIntList (ClientConfigKey key)

@@ -34,9 +34,9 @@ namespace GameServer
       this.accounts = accounts;
       this.statePackets = statePackets;
       this.staticData = staticData;
-      mechNameRule = new Regex(clientConfig.Get<string>(ClientConfigKey.MECH_NAME));
-      paintCostDiamonds = clientConfig.Get<int>(ClientConfigKey.MECH_PART_PAINT_COST_DIAMONDS);
-      enhanceCostPerSacrifice = clientConfig.Get<int>(ClientConfigKey.ENHANCEMENT_COST_PER_SACRIFICED_ITEM);
+      mechNameRule = new Regex(clientConfig.GetString(ClientConfigKey.MECH_NAME));
+      paintCostDiamonds = clientConfig.GetInt(ClientConfigKey.MECH_PART_PAINT_COST_DIAMONDS);
+      enhanceCostPerSacrifice = clientConfig.GetInt(ClientConfigKey.ENHANCEMENT_COST_PER_SACRIFICED_ITEM);
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ namespace GameServer
     /// the player's ship, if the name passes the name rule and the hangar has the power for them.
     /// The mech's full info goes before the reply, which the client answers by looking it up.
     /// </summary>
-    internal void AssembleMech (ClientSession session, CM_ASSEMBLE_MECH request)
+    internal void AssembleMech (ClientSession session, CM_ASSEMBLE_MECH request, long now)
     {
       Account account = session.Account;
       ShipState ship = account.FindShip(request.shipOid);
@@ -55,7 +55,7 @@ namespace GameServer
       {
         allowed = Fits(parts[i], ASSEMBLY_ORDER[i]);
       }
-      if (!allowed || PowerLeft(ship) < parts.Sum(PowerReq))
+      if (!allowed || PowerLeft(ship, now) < parts.Sum(PowerReq))
       {
         session.Send(new SM_ASSEMBLE_MECH { shipOId = request.shipOid, slot = request.slot, result = BuildResult.ERROR });
         return;
@@ -74,12 +74,12 @@ namespace GameServer
     /// <summary>
     /// The parts go back to storage; a ship keeps its last mech, and storage must have room.
     /// </summary>
-    internal void DisassembleMech (ClientSession session, CM_DISASSEMBLE_MECH request)
+    internal void DisassembleMech (ClientSession session, CM_DISASSEMBLE_MECH request, long now)
     {
       Account account = session.Account;
       ShipState ship = ShipOfMech(account, request.mechOid);
       MechState mech = ship == null ? null : ship.Mechs.Find(m => m.Oid == request.mechOid);
-      bool allowed = mech != null && ship.Mechs.Count > 1 && account.StoredParts.Count + mech.Parts.Count <= StorageCapacity(account);
+      bool allowed = mech != null && ship.Mechs.Count > 1 && account.StoredParts.Count + mech.Parts.Count <= StorageCapacity(account, now);
       if (allowed)
       {
         ship.Mechs.Remove(mech);
@@ -93,7 +93,7 @@ namespace GameServer
     /// fits the slot and the hangar has the power. A refusal names no mech part, so the client
     /// changes nothing.
     /// </summary>
-    internal void SwitchMechPart (ClientSession session, EquippedMechPartUpdate request)
+    internal void SwitchMechPart (ClientSession session, EquippedMechPartUpdate request, long now)
     {
       Account account = session.Account;
       ShipState ship = ShipOfMech(account, request.mechOid);
@@ -101,7 +101,7 @@ namespace GameServer
       MechPartState stored = account.StoredParts.Find(part => part.Oid == request.itemOid);
       MechPartState equipped = null;
       bool allowed = mech != null && stored != null && mech.Parts.TryGetValue(request.equipSlot, out equipped) && Fits(stored, request.equipSlot)
-        && PowerLeft(ship) >= PowerReq(stored) - PowerReq(equipped);
+        && PowerLeft(ship, now) >= PowerReq(stored) - PowerReq(equipped);
       if (allowed)
       {
         mech.Parts[request.equipSlot] = stored;
@@ -200,7 +200,7 @@ namespace GameServer
       int cost = sacrifices.Count * enhanceCostPerSacrifice;
       bool allowed = ship != null && target != null && sacrifices.Count > 0 && !sacrifices.Contains(null) && !sacrifices.Contains(target)
         && sacrifices.Distinct().Count() == sacrifices.Count && sacrifices.All(part => IsPilot(part) == IsPilot(target))
-        && statePackets.EnhancementInfo(target).enhanceLevel < target.MaxLvl && ship.Storages.Sum(storage => storage.Gold) >= cost;
+        && statePackets.EnhancementInfo(target).enhanceLevel < target.MaxLvl && ShipRules.Gold(ship) >= cost;
       if (!allowed)
       {
         session.Send(new SM_MECH_PART_ENHANCE_RESULT { result = MechPartEnhanceResult.ERROR });
@@ -216,15 +216,10 @@ namespace GameServer
         session.Send(new SM_REMOVE_MECH_PART { itemOid = part.Oid });
       }
       target.FeedPoints = System.Math.Min(points, enhancement.FeedPointsForLevels[enhancement.FeedPointsForLevels.Length - 1]);
+      ShipRules.SpendGold(ship, cost);
       foreach (GoldStorageState storage in ship.Storages)
       {
-        int taken = System.Math.Min(cost, storage.Gold);
-        if (taken > 0)
-        {
-          storage.Gold -= taken;
-          cost -= taken;
-          session.Send(new GoldStorageUpdatePacket { goldStorageOid = storage.Oid, lvl = storage.Lvl, gold = storage.Gold, buildEndTime = storage.BuildEndTime });
-        }
+        session.Send(new GoldStorageUpdatePacket { goldStorageOid = storage.Oid, lvl = storage.Lvl, gold = storage.Gold, buildEndTime = storage.BuildEndTime });
       }
       session.Send(new MechPartEnhanceInfoUpdatePacket { itemOid = target.Oid, enhanceInfo = statePackets.EnhancementInfo(target) });
       session.Send(new SM_MECH_PART_ENHANCE_RESULT { result = MechPartEnhanceResult.SUCCESS });
@@ -270,16 +265,18 @@ namespace GameServer
     }
 
     /// <summary>
-    /// The hangar's max power less what the ship's mechs take.
+    /// The max power of the hangar's level in force less what the ship's mechs take.
     /// </summary>
-    private int PowerLeft (ShipState ship)
+    private int PowerLeft (ShipState ship, long now)
     {
-      return staticData.HangarData.HangarList[ship.HangarLvl].MaxPower - ship.Mechs.SelectMany(mech => mech.Parts.Values).Sum(PowerReq);
+      return staticData.HangarData.HangarList[ShipRules.LevelInForce(ship.HangarLvl, ship.HangarBuildEnd, now)].MaxPower
+        - ship.Mechs.SelectMany(mech => mech.Parts.Values).Sum(PowerReq);
     }
 
-    private int StorageCapacity (Account account)
+    private int StorageCapacity (Account account, long now)
     {
-      return account.PartsBaseCapacity + account.Ships.Sum(ship => staticData.WarehouseData.WarehouseList[ship.WarehouseLvl].AddInvCapacity);
+      return account.PartsBaseCapacity
+        + account.Ships.Sum(ship => staticData.WarehouseData.WarehouseList[ShipRules.LevelInForce(ship.WarehouseLvl, ship.WarehouseBuildEnd, now)].AddInvCapacity);
     }
   }
 }
