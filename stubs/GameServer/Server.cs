@@ -37,6 +37,18 @@ namespace GameServer
     private Timer tickTimer;
 
     /// <summary>
+    /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
+    /// in it. A change counts from the next war or conflict on.
+    /// </summary>
+    public long GalacticWarMillis = 7L * 24 * 60 * 60 * 1000;
+    public long PlanetWarMillis = 24L * 60 * 60 * 1000;
+
+    /// <summary>
+    /// The running galactic war, its players and bulletin board.
+    /// </summary>
+    internal GalacticWarHandler GalacticWars { get; private set; }
+
+    /// <summary>
     /// Folder served over HTTP as the patch files (set before Start); null serves none.
     /// </summary>
     public string PatchFolder;
@@ -82,6 +94,7 @@ namespace GameServer
       playerRequestsHandler = new PlayerRequestsHandler();
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
+      GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -236,6 +249,27 @@ namespace GameServer
         // Requests of allies, mail and rankings.
 
         // Requests of the galactic war.
+        case CM_JOIN_GALACTIC_WAR _:
+          GalacticWars.Join(session);
+          break;
+        case CM_JOIN_ALLY_GALACTIC_WAR request:
+          GalacticWars.JoinAlly(session, request);
+          break;
+        case CM_LAND_ON_PLANET request:
+          GalacticWars.LandOnPlanet(session, request);
+          break;
+        case CM_BULLETIN_BOARD _:
+          GalacticWars.BulletinBoard(session);
+          break;
+        case CM_BULLETIN_BOARD_CHANGES _:
+          GalacticWars.BulletinBoardChanges(session);
+          break;
+        case CM_BULLETIN_POST request:
+          GalacticWars.BulletinPost(session, request, now);
+          break;
+        case CM_BULLETIN_REMOVE_POST request:
+          GalacticWars.BulletinRemovePost(session, request);
+          break;
 
         // Requests of battles.
 
@@ -251,13 +285,14 @@ namespace GameServer
 
     /// <summary>
     /// Once a second: what falls due with time for the logged-in players (the reward of a
-    /// finished ship upgrade).
+    /// finished ship upgrade), and the ends of the galactic war and its planets' conflicts.
     /// </summary>
-    private void Tick ()
+    internal void Tick ()
     {
       lock (sync)
       {
         long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        GalacticWars.Tick(now);
         foreach (ClientSession session in sessions)
         {
           if (session.Account != null)
