@@ -114,7 +114,7 @@ namespace GameServer
       return mech;
     }
 
-    private MechPartState CreatePart (MechPartTemplate template)
+    internal MechPartState CreatePart (MechPartTemplate template)
     {
       return new MechPartState
       {

@@ -31,6 +31,7 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private ShopRequestsHandler shopRequestsHandler;
 
     /// <summary>
     /// Folder served over HTTP as the patch files (set before Start); null serves none.
@@ -54,6 +55,11 @@ namespace GameServer
     public string PatchUrl { get; private set; }
 
     /// <summary>
+    /// The accounts, known once started.
+    /// </summary>
+    internal AccountStore Accounts { get; private set; }
+
+    /// <summary>
     /// Loads the static data, starts the patch file server and listens on 127.0.0.1 at the port
     /// (0: any free port; see Port).
     /// </summary>
@@ -74,8 +80,10 @@ namespace GameServer
 
       StatePackets statePackets = new StatePackets(staticData);
       AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
+      Accounts = accounts;
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -168,6 +176,18 @@ namespace GameServer
         // Requests of the ship economy.
 
         // Requests of the shop and the research centre.
+        case CM_VENDOR_BUY request:
+          shopRequestsHandler.VendorBuy(session, request, now);
+          break;
+        case CM_REQUEST_REFUEL request:
+          shopRequestsHandler.Refuel(session, request, now);
+          break;
+        case CM_REQUEST_GACHA request:
+          shopRequestsHandler.Gacha(session, request);
+          break;
+        case CM_GOOGLE_IAB_VERIFY_TRANSACTION request:
+          shopRequestsHandler.VerifyGoogleTransaction(session, request);
+          break;
 
         // Requests of the hangar.
 
