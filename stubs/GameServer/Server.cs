@@ -20,6 +20,7 @@ namespace GameServer
   public class Server
   {
     private const string CLIENT_VERSION_PATH = "BuildInfo/client_version";
+    private const int TICK_MS = 1000;
 
     private readonly object sync = new object();
     private readonly List<ClientSession> sessions = new List<ClientSession>();
@@ -32,6 +33,21 @@ namespace GameServer
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
     private ShopRequestsHandler shopRequestsHandler;
+    private HangarRequestsHandler hangarRequestsHandler;
+    private ShipEconomyHandler shipEconomyHandler;
+    private Timer tickTimer;
+
+    /// <summary>
+    /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
+    /// in it. A change counts from the next war or conflict on.
+    /// </summary>
+    public long GalacticWarMillis = 7L * 24 * 60 * 60 * 1000;
+    public long PlanetWarMillis = 24L * 60 * 60 * 1000;
+
+    /// <summary>
+    /// The running galactic war, its players and bulletin board.
+    /// </summary>
+    internal GalacticWarHandler GalacticWars { get; private set; }
 
     /// <summary>
     /// Folder served over HTTP as the patch files (set before Start); null serves none.
@@ -84,6 +100,9 @@ namespace GameServer
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
       shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
+      hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
+      shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
+      GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -92,6 +111,7 @@ namespace GameServer
       thread.IsBackground = true;
       thread.Name = "GameServer accept";
       thread.Start();
+      tickTimer = new Timer(_ => Tick(), null, TICK_MS, TICK_MS);
     }
 
     /// <summary>
@@ -100,6 +120,7 @@ namespace GameServer
     /// </summary>
     public void Stop ()
     {
+      tickTimer.Dispose();
       listener.Stop();
       List<ClientSession> closing;
       lock (sync)
@@ -174,6 +195,39 @@ namespace GameServer
           // The stand-in sends no push notifications, so the registration id is not kept.
           break;
         // Requests of the ship economy.
+        case CM_COLLECT_GOLD request:
+          shipEconomyHandler.CollectGold(session, request, now);
+          break;
+        case CM_BUILD_GOLD_COLLECTOR request:
+          shipEconomyHandler.BuildGoldCollector(session, request, now);
+          break;
+        case CM_BUILD_GOLD_STORAGE request:
+          shipEconomyHandler.BuildGoldStorage(session, request, now);
+          break;
+        case CM_UPGRADE_GOLD_COLLECTOR request:
+          shipEconomyHandler.UpgradeGoldCollector(session, request, now);
+          break;
+        case CM_UPGRADE_GOLD_STORAGE request:
+          shipEconomyHandler.UpgradeGoldStorage(session, request, now);
+          break;
+        case CM_UPGRADE_BUILDING request:
+          shipEconomyHandler.UpgradeBuilding(session, request, now);
+          break;
+        case CM_SHIP_UPGRADE request:
+          shipEconomyHandler.UpgradeShip(session, request, now);
+          break;
+        case CM_BUILD_SHIP request:
+          shipEconomyHandler.BuildShip(session, request, now);
+          break;
+        case CM_INSTANT_BUILD request:
+          shipEconomyHandler.InstantBuild(session, request, now);
+          break;
+        case CM_COLLECT_SMALL_TOKENS request:
+          shipEconomyHandler.CollectSmallTokens(session, request);
+          break;
+        case CM_COLLECT_FRIEND_POINTS _:
+          shipEconomyHandler.CollectFriendPoints(session);
+          break;
 
         // Requests of the shop and the research centre.
         case CM_VENDOR_BUY request:
@@ -183,17 +237,59 @@ namespace GameServer
           shopRequestsHandler.Refuel(session, request, now);
           break;
         case CM_REQUEST_GACHA request:
-          shopRequestsHandler.Gacha(session, request);
+          shopRequestsHandler.Gacha(session, request, now);
           break;
         case CM_GOOGLE_IAB_VERIFY_TRANSACTION request:
           shopRequestsHandler.VerifyGoogleTransaction(session, request);
           break;
 
         // Requests of the hangar.
+        case CM_ASSEMBLE_MECH request:
+          hangarRequestsHandler.AssembleMech(session, request, now);
+          break;
+        case CM_DISASSEMBLE_MECH request:
+          hangarRequestsHandler.DisassembleMech(session, request, now);
+          break;
+        case EquippedMechPartUpdate request:
+          hangarRequestsHandler.SwitchMechPart(session, request, now);
+          break;
+        case MechsOrderUpdate request:
+          hangarRequestsHandler.ReorderMechs(session, request);
+          break;
+        case CM_MECH_CHANGE_NAME request:
+          hangarRequestsHandler.RenameMech(session, request);
+          break;
+        case CM_MECH_PAINT request:
+          hangarRequestsHandler.PaintMech(session, request);
+          break;
+        case CM_ENHANCE_MECH_PART request:
+          hangarRequestsHandler.EnhanceMechPart(session, request);
+          break;
 
         // Requests of allies, mail and rankings.
 
         // Requests of the galactic war.
+        case CM_JOIN_GALACTIC_WAR _:
+          GalacticWars.Join(session);
+          break;
+        case CM_JOIN_ALLY_GALACTIC_WAR request:
+          GalacticWars.JoinAlly(session, request);
+          break;
+        case CM_LAND_ON_PLANET request:
+          GalacticWars.LandOnPlanet(session, request);
+          break;
+        case CM_BULLETIN_BOARD _:
+          GalacticWars.BulletinBoard(session);
+          break;
+        case CM_BULLETIN_BOARD_CHANGES _:
+          GalacticWars.BulletinBoardChanges(session);
+          break;
+        case CM_BULLETIN_POST request:
+          GalacticWars.BulletinPost(session, request, now);
+          break;
+        case CM_BULLETIN_REMOVE_POST request:
+          GalacticWars.BulletinRemovePost(session, request);
+          break;
 
         // Requests of battles.
 
@@ -204,6 +300,26 @@ namespace GameServer
         default:
           Console.WriteLine("GameServer: " + packet.GetType().Name + " is not served");
           break;
+      }
+    }
+
+    /// <summary>
+    /// Once a second: what falls due with time for the logged-in players (the reward of a
+    /// finished ship upgrade), and the ends of the galactic war and its planets' conflicts.
+    /// </summary>
+    internal void Tick ()
+    {
+      lock (sync)
+      {
+        long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        GalacticWars.Tick(now);
+        foreach (ClientSession session in sessions)
+        {
+          if (session.Account != null)
+          {
+            shipEconomyHandler.PayShipUpgradeRewards(session, now);
+          }
+        }
       }
     }
 

@@ -23,7 +23,7 @@ namespace GameServer
     private readonly StatePackets statePackets;
     private readonly StaticData staticData;
     private readonly ClientConfigValues clientConfig;
-    private readonly ShipResources shipResources;
+    private readonly ShipRules shipRules;
     private readonly Random random = new Random();
 
     internal ShopRequestsHandler (AccountStore accounts, StatePackets statePackets, StaticData staticData, ClientConfigValues clientConfig)
@@ -32,7 +32,7 @@ namespace GameServer
       this.statePackets = statePackets;
       this.staticData = staticData;
       this.clientConfig = clientConfig;
-      shipResources = new ShipResources(staticData);
+      shipRules = new ShipRules(staticData);
     }
 
     /// <summary>
@@ -73,11 +73,11 @@ namespace GameServer
       Account account = session.Account;
       ShipState ship = account.FindShip(request.shipOid);
       int cost = clientConfig.GetInt(ClientConfigKey.REFUEL_DIAMOND_COST);
-      bool success = ship != null && shipResources.Fuel(ship, now) < shipResources.MaxFuel(ship, now) && account.Diamonds >= cost;
+      bool success = ship != null && shipRules.Fuel(ship, now) < shipRules.MaxFuel(ship, now) && account.Diamonds >= cost;
       if (success)
       {
         account.Diamonds -= cost;
-        ship.Fuel = shipResources.MaxFuel(ship, now);
+        ship.Fuel = shipRules.MaxFuel(ship, now);
         ship.FuelTime = now;
         session.Send(statePackets.ShipUpdate(ship));
         session.Send(statePackets.PlayerInfo(account));
@@ -100,12 +100,12 @@ namespace GameServer
     /// an item type at even odds, then a rarity and an item by their weights. The new parts are
     /// sent before the success, which names them.
     /// </summary>
-    internal void Gacha (ClientSession session, CM_REQUEST_GACHA request)
+    internal void Gacha (ClientSession session, CM_REQUEST_GACHA request, long now)
     {
       Account account = session.Account;
       GachaDataForTutorialStep table = GachaTable(request.gachaType);
       int count = request.tokensCount;
-      if (table == null || table.GachaDataForItemPart.Count == 0 || count < 1 || count > FreePartSlots(account)
+      if (table == null || table.GachaDataForItemPart.Count == 0 || count < 1 || count > FreePartSlots(account, now)
           || Tokens(account, request.gachaType) < count * TokenCost(request.gachaType))
       {
         session.Send(new SM_GACHA_FAILED { reason = GachaFailReason.ERROR });
@@ -126,7 +126,7 @@ namespace GameServer
 
     private bool CanPay (Account account, ShipState ship, PriceType priceType, int price)
     {
-      return priceType == PriceType.DIAMONDS ? account.Diamonds >= price : shipResources.Gold(ship) >= price;
+      return priceType == PriceType.DIAMONDS ? account.Diamonds >= price : ShipRules.Gold(ship) >= price;
     }
 
     private void Pay (Account account, ShipState ship, PriceType priceType, int price, List<Packet> updates)
@@ -137,10 +137,8 @@ namespace GameServer
         updates.Add(statePackets.PlayerInfo(account));
         return;
       }
-      foreach (GoldStorageState storage in shipResources.TakeGold(ship, price))
-      {
-        updates.Add(statePackets.GoldStorageUpdate(storage));
-      }
+      ShipRules.SpendGold(ship, price);
+      updates.AddRange(ship.Storages.Select(statePackets.GoldStorageUpdate));
     }
 
     private bool CanReceive (ShipState ship, VendorItemTemplate item, int count, long now)
@@ -148,7 +146,7 @@ namespace GameServer
       switch (item.Type)
       {
         case VendorItemType.CREDITS:
-          return shipResources.FreeSpace(ship, now) >= count;
+          return ship.Storages.Sum(storage => shipRules.Capacity(storage, now) - storage.Gold) >= count;
         case VendorItemType.BUILD_DRONE:
           return ship.AdditionalBuildDrones + count <= clientConfig.GetInt(ClientConfigKey.SHIP_MAX_ADDITIONAL_DRONES);
         case VendorItemType.ITEMS:
@@ -164,10 +162,8 @@ namespace GameServer
       switch (item.Type)
       {
         case VendorItemType.CREDITS:
-          foreach (GoldStorageState storage in shipResources.AddGold(ship, count, now))
-          {
-            updates.Add(statePackets.GoldStorageUpdate(storage));
-          }
+          shipRules.StoreGold(ship, count, now);
+          updates.AddRange(ship.Storages.Select(statePackets.GoldStorageUpdate));
           break;
         case VendorItemType.BUILD_DRONE:
           ship.AdditionalBuildDrones += count;
@@ -239,14 +235,10 @@ namespace GameServer
       return entries[entries.Count - 1];
     }
 
-    private int FreePartSlots (Account account)
+    private int FreePartSlots (Account account, long now)
     {
-      int capacity = account.PartsBaseCapacity;
-      foreach (ShipState ship in account.Ships)
-      {
-        capacity += staticData.WarehouseData.WarehouseList[ship.WarehouseLvl].AddInvCapacity;
-      }
-      return capacity - account.StoredParts.Count;
+      return account.PartsBaseCapacity - account.StoredParts.Count
+        + account.Ships.Sum(ship => staticData.WarehouseData.WarehouseList[ShipRules.LevelInForce(ship.WarehouseLvl, ship.WarehouseBuildEnd, now)].AddInvCapacity);
     }
 
     private int TokenCost (GachaType gachaType)
