@@ -83,7 +83,8 @@ namespace Player
       GameObject go = new GameObject (name);
       go.layer = layer;
       go.transform.parent = uiRoot.transform;
-      go.AddComponent<Camera> ();
+      // A UI camera draws its own layer only.
+      go.AddComponent<Camera> ().cullingMask = 1 << layer;
       go.AddComponent<UICamera> ();
     }
 

@@ -31,6 +31,7 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private MailHandler mailHandler;
 
     /// <summary>
     /// Folder served over HTTP as the patch files (set before Start); null serves none.
@@ -42,6 +43,11 @@ namespace GameServer
     /// there is nothing to patch.
     /// </summary>
     public int PatchVersion;
+
+    /// <summary>
+    /// The accounts, known once started.
+    /// </summary>
+    internal AccountStore Accounts { get; private set; }
 
     /// <summary>
     /// The game port, known once started.
@@ -73,9 +79,10 @@ namespace GameServer
       configJson = clientConfig.ToJson();
 
       StatePackets statePackets = new StatePackets(staticData);
-      AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
-      loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
+      Accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
+      loginHandler = new LoginHandler(this, Accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      mailHandler = new MailHandler(statePackets, staticData);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -172,6 +179,12 @@ namespace GameServer
         // Requests of the hangar.
 
         // Requests of allies, mail and rankings.
+        case CM_MAIL_READ request:
+          mailHandler.ReadMails(session.Account, request);
+          break;
+        case CM_MAIL_REMOVE request:
+          mailHandler.RemoveMails(session, request, now);
+          break;
 
         // Requests of the galactic war.
 

@@ -139,6 +139,37 @@ namespace GameServer
       };
     }
 
+    internal ShipUpdatePacket ShipUpdate (ShipState ship)
+    {
+      return new ShipUpdatePacket
+      {
+        shipOid = ship.Oid,
+        name = ship.Name,
+        fuelData = new ProducedResourceData { currentValue = ship.Fuel, lastCalculationTime = ship.FuelTime },
+        smallTokens = ship.SmallTokens,
+        lvl = ship.Lvl,
+        shieldExpireTimeMs = ship.ShieldExpireTime,
+        buildEndTime = ship.BuildEndTime,
+        currentPlanetId = ship.CurrentPlanetId,
+        technologyPoints = ship.TechnologyPoints,
+        researchCenterLvl = ship.ResearchCenterLvl,
+        researchCenterBuildEnd = ship.ResearchCenterBuildEnd,
+        fuelGeneratorLvl = ship.FuelGeneratorLvl,
+        fuelGeneratorBuildEnd = ship.FuelGeneratorBuildEnd,
+        warehouseLvl = ship.WarehouseLvl,
+        warehouseBuildEnd = ship.WarehouseBuildEnd,
+        crewQuarterLvl = ship.CrewQuarterLvl,
+        crewQuarterBuildEnd = ship.CrewQuarterBuildEnd,
+        hangarLvl = ship.HangarLvl,
+        hangarBuildEnd = ship.HangarBuildEnd,
+        focusRegenMod = ship.FocusRegenMod,
+        fuelRegenMod = ship.FuelRegenMod,
+        goldProductionMod = ship.GoldProductionMod,
+        buildTimeMod = ship.BuildTimeMod,
+        additionalBuildDrones = ship.AdditionalBuildDrones
+      };
+    }
+
     internal SM_SHIP_EXTRA_SKILLS ShipExtraSkills (ShipState ship)
     {
       return new SM_SHIP_EXTRA_SKILLS { shipOid = ship.Oid, itemId1 = ship.ExtraSkillItem1, itemId2 = ship.ExtraSkillItem2 };
