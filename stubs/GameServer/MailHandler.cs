@@ -13,12 +13,12 @@ namespace GameServer
   internal class MailHandler
   {
     private readonly StatePackets statePackets;
-    private readonly StaticData staticData;
+    private readonly ShipRules rules;
 
     internal MailHandler (StatePackets statePackets, StaticData staticData)
     {
       this.statePackets = statePackets;
-      this.staticData = staticData;
+      rules = new ShipRules(staticData);
     }
 
     /// <summary>
@@ -42,7 +42,7 @@ namespace GameServer
       Account account = session.Account;
       ShipState ship = account.FindShip(request.activeShipOid);
       List<long> removed = new List<long>();
-      HashSet<GoldStorageState> changedStorages = new HashSet<GoldStorageState>();
+      bool goldChanged = false;
       bool fuelChanged = false;
       MailRemoveResult result = ship == null ? MailRemoveResult.ERROR : MailRemoveResult.SUCCESS;
       foreach (MailState mail in account.Mails.Where(mail => request.mailOids.Contains(mail.Oid)).ToList())
@@ -52,7 +52,11 @@ namespace GameServer
           result = MailRemoveResult.ERROR;
           continue;
         }
-        StoreGold(ship, mail.Credits, now, changedStorages);
+        if (mail.Credits > 0)
+        {
+          rules.StoreGold(ship, mail.Credits, now);
+          goldChanged = true;
+        }
         if (mail.Fuel > 0)
         {
           AddFuel(ship, mail.Fuel, now);
@@ -67,9 +71,12 @@ namespace GameServer
         removed.Add(mail.Oid);
       }
 
-      foreach (GoldStorageState storage in changedStorages)
+      if (goldChanged)
       {
-        session.Send(new GoldStorageUpdatePacket { goldStorageOid = storage.Oid, lvl = storage.Lvl, gold = storage.Gold, buildEndTime = storage.BuildEndTime });
+        foreach (GoldStorageState storage in ship.Storages)
+        {
+          session.Send(new GoldStorageUpdatePacket { goldStorageOid = storage.Oid, lvl = storage.Lvl, gold = storage.Gold, buildEndTime = storage.BuildEndTime });
+        }
       }
       if (fuelChanged)
       {
@@ -82,36 +89,9 @@ namespace GameServer
       session.Send(new SM_MAIL_REMOVE { mailOids = removed.ToArray(), result = result });
     }
 
-    /// <summary>
-    /// A storage holds what its level holds; while an upgrade is being built, what the level
-    /// below holds.
-    /// </summary>
-    private int Capacity (GoldStorageState storage, long now)
-    {
-      int lvl = storage.BuildEndTime > now && storage.Lvl > 1 ? storage.Lvl - 1 : storage.Lvl;
-      return staticData.GoldStorageData.GoldStorageList[lvl].Capacity;
-    }
-
     private int FreeGoldSpace (ShipState ship, long now)
     {
-      return ship.Storages.Sum(storage => Math.Max(0, Capacity(storage, now) - storage.Gold));
-    }
-
-    /// <summary>
-    /// Fills the storages in order.
-    /// </summary>
-    private void StoreGold (ShipState ship, int gold, long now, HashSet<GoldStorageState> changedStorages)
-    {
-      foreach (GoldStorageState storage in ship.Storages)
-      {
-        int stored = Math.Min(gold, Math.Max(0, Capacity(storage, now) - storage.Gold));
-        if (stored > 0)
-        {
-          storage.Gold += stored;
-          gold -= stored;
-          changedStorages.Add(storage);
-        }
-      }
+      return ship.Storages.Sum(storage => Math.Max(0, rules.Capacity(storage, now) - storage.Gold));
     }
 
     /// <summary>
@@ -120,7 +100,8 @@ namespace GameServer
     /// </summary>
     private void AddFuel (ShipState ship, int fuel, long now)
     {
-      FuelGeneratorTemplate generator = staticData.FuelGeneratorData.FuelGeneratorList[ship.FuelGeneratorLvl];
+      int lvl = ShipRules.LevelInForce(ship.FuelGeneratorLvl, ship.FuelGeneratorBuildEnd, now);
+      FuelGeneratorTemplate generator = (FuelGeneratorTemplate)rules.Template(BuildingType.FUEL_GENERATOR, lvl);
       double regenerated = ship.Fuel + (now - ship.FuelTime) * generator.FuelRegenPerMin / 60000.0 * ship.FuelRegenMod;
       ship.Fuel = Math.Min(regenerated + fuel, generator.MaxFuel);
       ship.FuelTime = now;
