@@ -36,6 +36,7 @@ namespace GameServer
     private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
+    private MailHandler mailHandler;
 
     /// <summary>
     /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
@@ -59,6 +60,11 @@ namespace GameServer
     /// there is nothing to patch.
     /// </summary>
     public int PatchVersion;
+
+    /// <summary>
+    /// The accounts, known once started.
+    /// </summary>
+    internal AccountStore Accounts { get; private set; }
 
     /// <summary>
     /// The game port, known once started.
@@ -103,6 +109,7 @@ namespace GameServer
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+      mailHandler = new MailHandler(statePackets, staticData);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -267,6 +274,12 @@ namespace GameServer
           break;
 
         // Requests of allies, mail and rankings.
+        case CM_MAIL_READ request:
+          mailHandler.ReadMails(session.Account, request);
+          break;
+        case CM_MAIL_REMOVE request:
+          mailHandler.RemoveMails(session, request, now);
+          break;
 
         // Requests of the galactic war.
         case CM_JOIN_GALACTIC_WAR _:
