@@ -31,9 +31,11 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private ShopRequestsHandler shopRequestsHandler;
     private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
+    private MailHandler mailHandler;
 
     /// <summary>
     /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
@@ -111,9 +113,11 @@ namespace GameServer
       Accounts = accounts;
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+      mailHandler = new MailHandler(statePackets, staticData);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -287,6 +291,18 @@ namespace GameServer
           break;
 
         // Requests of the shop and the research centre.
+        case CM_VENDOR_BUY request:
+          shopRequestsHandler.VendorBuy(session, request, now);
+          break;
+        case CM_REQUEST_REFUEL request:
+          shopRequestsHandler.Refuel(session, request, now);
+          break;
+        case CM_REQUEST_GACHA request:
+          shopRequestsHandler.Gacha(session, request, now);
+          break;
+        case CM_GOOGLE_IAB_VERIFY_TRANSACTION request:
+          shopRequestsHandler.VerifyGoogleTransaction(session, request);
+          break;
 
         // Requests of the hangar.
         case CM_ASSEMBLE_MECH request:
@@ -312,6 +328,12 @@ namespace GameServer
           break;
 
         // Requests of allies, mail and rankings.
+        case CM_MAIL_READ request:
+          mailHandler.ReadMails(session.Account, request);
+          break;
+        case CM_MAIL_REMOVE request:
+          mailHandler.RemoveMails(session, request, now);
+          break;
 
         // Requests of the galactic war.
         case CM_JOIN_GALACTIC_WAR _:
