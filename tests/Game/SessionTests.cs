@@ -109,6 +109,7 @@ namespace Mech.Tests.Game
         // The server comes back without a shutdown: the new connection drops the notice.
         game.Server.DropConnections();
         game.Server.AnnounceShutdown(false);
+        WaitFor(() => Active("grp_disconnected") != null);
         WaitFor(() => Active("grp_disconnected") == null && game.Server.SessionOf(account) != null && MainMenuShown());
         Assert.False(ServerShutdownState.IsInShutdown);
       }
