@@ -135,6 +135,7 @@ namespace GameServer
       if (CountLogin(account, now))
       {
         SendDailyReward(account, now);
+        GiveShipsDailyTokens(account, now);
       }
       PushState(session, account);
     }
@@ -199,12 +200,24 @@ namespace GameServer
       account.Mails.Add(mail);
     }
 
+    /// <summary>
+    /// Each ship earns its level's small tokens of the day (smallTokensPerDay), to be collected
+    /// from the main menu.
+    /// </summary>
+    private void GiveShipsDailyTokens (Account account, long now)
+    {
+      foreach (ShipState ship in account.Ships)
+      {
+        ship.SmallTokens += staticData.ShipData.ShipList[ShipRules.LevelInForce(ship.Lvl, ship.BuildEndTime, now)].SmallTokensPerDay;
+      }
+    }
+
     private void PushState (ClientSession session, Account account)
     {
       session.Send(statePackets.PlayerInfo(account));
       session.Send(statePackets.PlayerSettings(account));
       // Before the ships, so that a ship's current planet resolves.
-      session.Send(statePackets.NoGalacticWar());
+      session.Send(server.GalacticWars.WarInfo(account));
       session.Send(statePackets.MechParts(account));
       session.Send(statePackets.Inventory(account));
       foreach (ShipState ship in account.Ships)
