@@ -83,7 +83,9 @@ namespace Player
       GameObject go = new GameObject (name);
       go.layer = layer;
       go.transform.parent = uiRoot.transform;
-      go.AddComponent<Camera> ();
+      // Each UI camera draws its own layer only, so the UI_3D camera that panels switch off is
+      // never one of them.
+      go.AddComponent<Camera> ().cullingMask = 1 << layer;
       go.AddComponent<UICamera> ();
     }
 

@@ -1,6 +1,9 @@
 using System;
+using Mech.GameData;
+using Mech.Model.Player.Settings;
 using Mech.UI.Popup;
 using Mech.UI.Views.Misc.Help;
+using Player;
 using Toolbox.DependencyInjection;
 using UnityEngine;
 using Xunit;
@@ -35,13 +38,21 @@ namespace Mech.Tests.Game
       return holder.Value;
     }
 
-    private void StartAtMainMenu (string playerName)
+    private string StartAtMainMenu (string playerName)
     {
-      game.StartAsNewPlayer(playerName, game.NewDataPath());
+      string dataPath = game.NewDataPath();
+      game.StartAsNewPlayer(playerName, dataPath);
       // A new player's first login shows the daily rewards popup over the main menu.
       WaitFor(() => Active("btn_collect") != null);
       Click("btn_close");
       WaitFor(() => Active("btn_collect") == null);
+      return dataPath;
+    }
+
+    private static void OpenPanel (string button, string element)
+    {
+      Click(button);
+      WaitFor(() => Active(element) != null && UIElement.GlobalEnabledCounter == 0);
     }
 
     [Fact]
@@ -72,6 +83,133 @@ namespace Mech.Tests.Game
         Click("btn_close");
         WaitFor(() => Active("lbl_help_desc") == null);
       }
+      Assert.Empty(EngineHost.Exceptions);
+    }
+  
+    [Fact]
+    public void SettingsShowTheAccountKeepTheSoundSwitchAndEndARefusedFacebookSignIn ()
+    {
+      string dataPath = StartAtMainMenu("Settled");
+      OpenPanel("btn_settings", "btn_toggle_sound");
+      Assert.Equal(GameContainer.CurrentProfile.UserId, Label("input_acc_id"));
+      Assert.Equal(GameContainer.CurrentProfile.Password, Label("input_password"));
+      Assert.Equal("Enabled", Label("lbl_volume_state"));
+
+      Click("btn_toggle_sound");
+      Assert.Equal("Disabled", Label("lbl_volume_state"));
+      Assert.Equal(0f, AudioListener.volume);
+
+      // The Facebook stand-in never signs in: the refusal is shown and the panel stays unlinked.
+      Click("btn_connect_with_fb");
+      WaitFor(() => Active("Message") != null);
+      Assert.StartsWith("Couldn't login to facebook", Label("Message"));
+      Click("Close");
+      Assert.NotNull(Active("grp_not_connected_with_fb"));
+      Assert.Null(Active("grp_connected_with_fb"));
+      Click("btn_hide");
+      WaitFor(() => Active("btn_toggle_sound") == null);
+
+      // The sound stays off at the next start.
+      Quit();
+      game.Start(dataPath);
+      WaitFor(MainMenuShown);
+      Assert.Equal(0f, AudioListener.volume);
+      OpenPanel("btn_settings", "btn_toggle_sound");
+      Assert.Equal("Disabled", Label("lbl_volume_state"));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void LogOutAfterItsConfirmationClearsTheSavedProfileAndQuitsSoTheNextStartShowsTheLogin ()
+    {
+      string dataPath = StartAtMainMenu("Leaving");
+      OpenPanel("btn_settings", "btn_log_out");
+
+      // Cancelled: still logged in, the profile kept.
+      Click("btn_log_out");
+      WaitFor(() => Active("No") != null);
+      Assert.Equal("Do you really want to log out?", Label("Message"));
+      Click("No");
+      EngineHost.RunFor(0.3);
+      Assert.False(EngineHost.QuitRequested);
+      Assert.True(PlayerPrefs.HasKey("PlayerProfileId_0"));
+      Assert.NotNull(Active("btn_log_out"));
+
+      Click("btn_log_out");
+      WaitFor(() => Active("Yes") != null);
+      Click("Yes");
+      WaitFor(() => EngineHost.QuitRequested);
+      Assert.False(PlayerPrefs.HasKey("PlayerProfileId_0"));
+
+      game.Start(dataPath);
+      WaitFor(() => Active("btn_new_account") != null);
+      Assert.Null(GameContainer.Player);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void PlayerSettingsAreKeptByTheServerAndComeBackAtTheNextLogin ()
+    {
+      string dataPath = StartAtMainMenu("Painter");
+      Service<PlayerSettingsManager>().SetPlayerSetting(PlayerSettingKey.COLOR_SLOT_2, 0x3366CC);
+      EngineHost.RunFor(0.3);
+      Quit();
+
+      game.Start(dataPath);
+      WaitFor(MainMenuShown);
+      Assert.Equal(0x3366CC, GameContainer.Player.PlayerSettings.Get<int>(PlayerSettingKey.COLOR_SLOT_2));
+      Assert.Equal(-5, GameContainer.Player.PlayerSettings.Get(PlayerSettingKey.COLOR_SLOT_3, -5));
+    }
+
+    [Fact]
+    public void FaqListsTheQuestionsOfTheEnglishFileAndShowsTheAnswerOfTheTappedOne ()
+    {
+      StartAtMainMenu("Curious");
+      OpenPanel("btn_faq", "lbl_answer");
+      WaitFor(() => Active("btn_question") != null);
+      Assert.Equal(27, Active("uilist_questions").transform.childCount);
+      Assert.Equal("Question 3", Commands.Find("lbl_question", 3).GetComponent<UILabel>().text);
+
+      Assert.StartsWith("clicked", Commands.Click("btn_question 3"));
+      Assert.Equal("Answer 3", Label("lbl_answer"));
+      Click("btn_hide");
+      WaitFor(() => Active("lbl_answer") == null);
+      Assert.NotNull(Active("btn_faq"));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void InvitePanelShowsTheUserIdAndTheReferralCountAndEachChannelDoesWhatTheCodeDoesOnAndroid ()
+    {
+      string dataPath = StartAtMainMenu("Inviter");
+      string userId = GameContainer.CurrentProfile.UserId;
+      Quit();
+
+      // A new player who names the inviter as referrer.
+      game.Start(game.NewDataPath());
+      WaitFor(() => Active("btn_new_account") != null);
+      Click("btn_new_account");
+      Commands.Type("input_player_name", "Invited");
+      Commands.Type("input_reffered_id", userId);
+      Click("btn_create");
+      WaitFor(MainMenuShown);
+      Quit();
+
+      game.Start(dataPath);
+      WaitFor(MainMenuShown);
+      OpenPanel("btn_invite", "lbl_referrals_cnt");
+      Assert.Equal(userId, Label("lbl_user_id"));
+      Assert.Equal("1", Label("lbl_referrals_cnt"));
+
+      // Facebook's dialog (the stand-in cancels it) and Kongregate's (web only) show nothing here.
+      Click("btn_invite_via_fb");
+      Click("btn_invite_via_kongregate");
+      EngineHost.RunFor(0.2);
+      Assert.Null(Active("Message"));
+      Assert.Empty(EngineHost.ExternalCalls);
+      Click("btn_invite_via_email");
+      WaitFor(() => Active("Message") != null);
+      Assert.Equal("Not implemented yet.", Label("Message"));
       Assert.Empty(EngineHost.Exceptions);
     }
   }
