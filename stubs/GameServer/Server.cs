@@ -32,6 +32,7 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
 
@@ -91,6 +92,7 @@ namespace GameServer
       AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
 
@@ -222,6 +224,27 @@ namespace GameServer
         // Requests of the shop and the research centre.
 
         // Requests of the hangar.
+        case CM_ASSEMBLE_MECH request:
+          hangarRequestsHandler.AssembleMech(session, request, now);
+          break;
+        case CM_DISASSEMBLE_MECH request:
+          hangarRequestsHandler.DisassembleMech(session, request, now);
+          break;
+        case EquippedMechPartUpdate request:
+          hangarRequestsHandler.SwitchMechPart(session, request, now);
+          break;
+        case MechsOrderUpdate request:
+          hangarRequestsHandler.ReorderMechs(session, request);
+          break;
+        case CM_MECH_CHANGE_NAME request:
+          hangarRequestsHandler.RenameMech(session, request);
+          break;
+        case CM_MECH_PAINT request:
+          hangarRequestsHandler.PaintMech(session, request);
+          break;
+        case CM_ENHANCE_MECH_PART request:
+          hangarRequestsHandler.EnhanceMechPart(session, request);
+          break;
 
         // Requests of allies, mail and rankings.
 
