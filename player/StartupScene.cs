@@ -83,8 +83,7 @@ namespace Player
       GameObject go = new GameObject (name);
       go.layer = layer;
       go.transform.parent = uiRoot.transform;
-      // Each UI camera draws its own layer only, so the UI_3D camera that panels switch off is
-      // never one of them.
+      // A UI camera draws its own layer only.
       go.AddComponent<Camera> ().cullingMask = 1 << layer;
       go.AddComponent<UICamera> ();
     }
