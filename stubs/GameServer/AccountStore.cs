@@ -130,7 +130,7 @@ namespace GameServer
       };
     }
 
-    private MechPartState CreatePart (MechPartTemplate template)
+    internal MechPartState CreatePart (MechPartTemplate template)
     {
       return new MechPartState
       {

@@ -32,6 +32,7 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private ShopRequestsHandler shopRequestsHandler;
     private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
@@ -76,6 +77,11 @@ namespace GameServer
     public string PatchUrl { get; private set; }
 
     /// <summary>
+    /// The accounts, known once started.
+    /// </summary>
+    internal AccountStore Accounts { get; private set; }
+
+    /// <summary>
     /// Loads the static data, starts the patch file server and listens on 127.0.0.1 at the port
     /// (0: any free port; see Port).
     /// </summary>
@@ -99,6 +105,7 @@ namespace GameServer
       Accounts = accounts;
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
@@ -230,6 +237,18 @@ namespace GameServer
           break;
 
         // Requests of the shop and the research centre.
+        case CM_VENDOR_BUY request:
+          shopRequestsHandler.VendorBuy(session, request, now);
+          break;
+        case CM_REQUEST_REFUEL request:
+          shopRequestsHandler.Refuel(session, request, now);
+          break;
+        case CM_REQUEST_GACHA request:
+          shopRequestsHandler.Gacha(session, request, now);
+          break;
+        case CM_GOOGLE_IAB_VERIFY_TRANSACTION request:
+          shopRequestsHandler.VerifyGoogleTransaction(session, request);
+          break;
 
         // Requests of the hangar.
         case CM_ASSEMBLE_MECH request:
