@@ -83,7 +83,9 @@ namespace Player
       GameObject go = new GameObject (name);
       go.layer = layer;
       go.transform.parent = uiRoot.transform;
-      go.AddComponent<Camera> ();
+      // Each UI camera draws its own layer only, so switching off the camera of another layer
+      // (UI3DCameraControl) leaves it on.
+      go.AddComponent<Camera> ().cullingMask = 1 << layer;
       go.AddComponent<UICamera> ();
     }
 

@@ -175,17 +175,20 @@ public abstract class ViewController : InitializeDependency
     BindView();
   }
 
+  /// <summary>
+  /// The sub views are shown first: a controller's OnEnabled hands its sub controllers their data.
+  /// </summary>
   private void BindView ()
   {
     enabled = true;
     Update3duiCameraControl(false, false);
+    EnableSubViewsControllers();
     OnEnabled();
     if (!enabled)
     {
       // OnEnabled closed the view again.
       return;
     }
-    EnableSubViewsControllers();
     EnableDynamicViewControllers();
     RunLoadedActions();
   }

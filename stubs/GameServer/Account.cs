@@ -40,6 +40,8 @@ namespace GameServer
     internal readonly Dictionary<int, int> Inventory = new Dictionary<int, int>();
     internal readonly List<ShipState> Ships = new List<ShipState>();
     internal readonly List<MailState> Mails = new List<MailState>();
+    // The battle asked for and not yet over, or null.
+    internal BattleSession Battle;
 
     internal ShipState FindShip (long shipOid)
     {

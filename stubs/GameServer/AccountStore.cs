@@ -45,6 +45,11 @@ namespace GameServer
       return account;
     }
 
+    internal IEnumerable<Account> All
+    {
+      get { return accounts.Values; }
+    }
+
     internal Account Create (string playerName, long now)
     {
       Account account = new Account

@@ -20,6 +20,11 @@ namespace GameServer
       }
     }
 
+    internal int GetInt (ClientConfigKey key)
+    {
+      return values[key].GetValue<int>();
+    }
+
     internal int[] GetIntList (ClientConfigKey key)
     {
       JsonArray list = values[key].AsArray();

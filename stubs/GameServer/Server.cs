@@ -31,6 +31,7 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private BattleRequestsHandler battleRequestsHandler;
 
     /// <summary>
     /// Folder served over HTTP as the patch files (set before Start); null serves none.
@@ -76,6 +77,7 @@ namespace GameServer
       AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      battleRequestsHandler = new BattleRequestsHandler(this, accounts, statePackets, staticDataLoader, clientConfig);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -176,6 +178,39 @@ namespace GameServer
         // Requests of the galactic war.
 
         // Requests of battles.
+        case CM_REQUEST_BATTLE request:
+          battleRequestsHandler.RequestBattle(session, request, now);
+          break;
+        case CM_REQUEST_FRIENDLY_BATTLE request:
+          battleRequestsHandler.RequestFriendlyBattle(session, request);
+          break;
+        case CM_REQUEST_REVENGE_BATTLE request:
+          battleRequestsHandler.RequestRevengeBattle(session, request, now);
+          break;
+        case CM_REQUEST_MINIGAME_REWARD request:
+          battleRequestsHandler.RequestMinigameReward(session, request);
+          break;
+        case RequestMatchPacket request:
+          battleRequestsHandler.RequestMatch(session, request);
+          break;
+        case CM_REQUEST_PVP_BATTLE request:
+          battleRequestsHandler.RequestPvpBattle(session, request);
+          break;
+        case CM_REQUEST_NPC_BATTLE request:
+          battleRequestsHandler.RequestNpcBattle(session, request);
+          break;
+        case CM_MECH_FIGHT_START request:
+          battleRequestsHandler.MechFightStart(session, request, now);
+          break;
+        case CM_MECH_FIGHT_NEXT_TURN request:
+          battleRequestsHandler.MechFightNextTurn(session, request);
+          break;
+        case CM_REPORT_ACCURACY_GRADE request:
+          battleRequestsHandler.ReportAccuracyGrade(session, request);
+          break;
+        case CM_REQUEST_WITHDRAW_PVP_BATTLE request:
+          battleRequestsHandler.Withdraw(session, request);
+          break;
 
         // Requests of the main menu panels.
 

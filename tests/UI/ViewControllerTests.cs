@@ -156,13 +156,13 @@ namespace Mech.Tests.UI
     }
 
     [Fact]
-    public void SubViewControllersAreEnabledWithTheirSubViewAfterOnEnabled ()
+    public void SubViewControllersAreEnabledWithTheirSubViewBeforeOnEnabled ()
     {
       TestViewController screen = injector.Screen;
       screen.RegisterSub(null);
       RunUntilDone(screen.Enable());
 
-      Assert.Equal(0, screen.SubEnabledWhenOnEnabled);
+      Assert.Equal(1, screen.SubEnabledWhenOnEnabled);
       Assert.Equal(1, screen.Sub.Enabled);
       Assert.True(screen.Sub.IsEnabled);
       Assert.Same(screen.UIView, screen.Sub.UIView);
