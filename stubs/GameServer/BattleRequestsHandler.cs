@@ -41,6 +41,7 @@ namespace GameServer
     private readonly StatePackets statePackets;
     private readonly StaticData staticData;
     private readonly ClientConfigValues clientConfig;
+    private readonly ShipRules shipRules;
     private readonly MechPartFactory partFactory = new MechPartFactory();
 
     /// <summary>
@@ -55,6 +56,7 @@ namespace GameServer
       this.statePackets = statePackets;
       this.clientConfig = clientConfig;
       staticData = staticDataLoader.DATA;
+      shipRules = new ShipRules(staticData);
       // The game's injector hands the part factory its static data the same way.
       typeof(MechPartFactory).GetField("staticDataLoader", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(partFactory, staticDataLoader);
     }
@@ -77,7 +79,7 @@ namespace GameServer
       session.Send(new SM_REQUEST_BATTLE_RESPONSE { response = BattleResponse.SUCCESS, battleType = type });
       if (type == BattleType.TREASURE)
       {
-        int credits = AddGold(ship, TREASURE_CREDITS_PER_SHIP_LVL * ship.Lvl);
+        int credits = shipRules.StoreGold(ship, TREASURE_CREDITS_PER_SHIP_LVL * ship.Lvl, now);
         SendGold(session, ship);
         session.Send(new SM_TREASURE_RESULT { reward = new RewardInfo { rewardType = RewardType.CREDITS, rewardAmount = credits, targetShipOid = ship.Oid } });
       }
@@ -122,7 +124,7 @@ namespace GameServer
     /// <summary>
     /// The minigame's reward: credits for the score, once per minigame battle.
     /// </summary>
-    internal void RequestMinigameReward (ClientSession session, CM_REQUEST_MINIGAME_REWARD request)
+    internal void RequestMinigameReward (ClientSession session, CM_REQUEST_MINIGAME_REWARD request, long now)
     {
       Account account = session.Account;
       ShipState ship = account.FindShip(request.shipOid);
@@ -131,7 +133,7 @@ namespace GameServer
         return;
       }
       account.Battle = null;
-      int credits = AddGold(ship, request.score / MINIGAME_SCORE_PER_CREDIT);
+      int credits = shipRules.StoreGold(ship, request.score / MINIGAME_SCORE_PER_CREDIT, now);
       SendGold(session, ship);
       session.Send(new SM_MINIGAME_RESULT { rewardInfo = new RewardInfo { rewardType = RewardType.CREDITS, rewardAmount = credits, targetShipOid = ship.Oid } });
     }
@@ -159,7 +161,7 @@ namespace GameServer
         {
           response = MatchResponse.NO_OPPONENTS;
         }
-        else if (request.requestNewOpponent && battle.Opponent != null && ship.Storages.Sum(storage => storage.Gold) < cost)
+        else if (request.requestNewOpponent && battle.Opponent != null && ShipRules.Gold(ship) < cost)
         {
           response = MatchResponse.NOT_ENOUGH_GOLD;
         }
@@ -247,10 +249,10 @@ namespace GameServer
         opponentCrewQuarter.MaxFocus, opponentCrewQuarter.FocusRegenPerTurn, Random,
         index => PlayerSkill(account, ship, mech, index), index => UsePowerUp(session, ship, index));
       session.Send(new SM_MECH_FIGHT_START_RESPONSE { result = FightStartResult.OK });
-      NextTurn(session, battle);
+      NextTurn(session, battle, now);
     }
 
-    internal void MechFightNextTurn (ClientSession session, CM_MECH_FIGHT_NEXT_TURN request)
+    internal void MechFightNextTurn (ClientSession session, CM_MECH_FIGHT_NEXT_TURN request, long now)
     {
       BattleSession battle = session.Account.Battle;
       if (battle == null || battle.Oid != request.battleOid || battle.Fight == null)
@@ -261,7 +263,7 @@ namespace GameServer
       {
         battle.Fight.RequestedSkillIndex = request.useSkillIndex;
       }
-      NextTurn(session, battle);
+      NextTurn(session, battle, now);
     }
 
     internal void ReportAccuracyGrade (ClientSession session, CM_REPORT_ACCURACY_GRADE request)
@@ -298,7 +300,7 @@ namespace GameServer
     /// Sends the fight's next turn; after its last, the fight's end, and after the last fight of
     /// either side, the battle's result.
     /// </summary>
-    private void NextTurn (ClientSession session, BattleSession battle)
+    private void NextTurn (ClientSession session, BattleSession battle, long now)
     {
       MechFight fight = battle.Fight;
       session.Send(fight.NextTurn(battle.Oid));
@@ -316,7 +318,7 @@ namespace GameServer
       });
       if (battle.OpponentNextMech() < 0 || !battle.PlayerMechs.Any(mech => mech.Alive))
       {
-        FinishBattle(session, battle, battle.OpponentNextMech() < 0);
+        FinishBattle(session, battle, battle.OpponentNextMech() < 0, now);
       }
     }
 
@@ -325,7 +327,7 @@ namespace GameServer
     /// points and the credits of the fights' mean accuracy; ranking points and the win streak
     /// follow the result. A base assault leaves the defender a mail.
     /// </summary>
-    private void FinishBattle (ClientSession session, BattleSession battle, bool won)
+    private void FinishBattle (ClientSession session, BattleSession battle, bool won, long now)
     {
       Account account = session.Account;
       account.Battle = null;
@@ -334,10 +336,12 @@ namespace GameServer
       int loot = 0;
       if (won && !battle.Type.IsFreePvpType())
       {
-        loot = AddGold(ship, TakeGold(battle.Opponent.Ships[0], Loot(battle.Opponent)));
+        loot = shipRules.StoreGold(ship, TakeGold(battle.Opponent.Ships[0], Loot(battle.Opponent)), now);
         rewards.Add(new RewardInfo { rewardType = RewardType.CREDITS, rewardAmount = loot, targetShipOid = ship.Oid });
-        rewards.Add(new RewardInfo { rewardType = RewardType.FACTION_POINTS, rewardAmount = FACTION_POINTS_PER_MECH * battle.OpponentMechs.Count, targetShipOid = ship.Oid });
-        int accuracyCredits = AddGold(ship, AccuracyCredits(battle.AccuracyGrades));
+        int factionPoints = FACTION_POINTS_PER_MECH * battle.OpponentMechs.Count;
+        rewards.Add(new RewardInfo { rewardType = RewardType.FACTION_POINTS, rewardAmount = factionPoints, targetShipOid = ship.Oid });
+        server.GalacticWars.AddFactionPoints(account, ship.CurrentPlanetId, factionPoints);
+        int accuracyCredits = shipRules.StoreGold(ship, AccuracyCredits(battle.AccuracyGrades), now);
         rewards.Add(new RewardInfo { rewardType = RewardType.CREDITS, rewardAmount = accuracyCredits, targetShipOid = ship.Oid });
         SendGold(server.SessionOf(battle.Opponent), battle.Opponent.Ships[0]);
       }
@@ -352,7 +356,7 @@ namespace GameServer
         {
           Oid = accounts.NextOid(),
           Type = won ? MailType.BASE_ASSAULTED : MailType.BASE_ASSAULT_DEFENDED,
-          Timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+          Timestamp = now,
           Sender = account.PlayerName,
           Message = won ? account.PlayerName + "\t" + loot : account.PlayerName
         });
@@ -485,7 +489,7 @@ namespace GameServer
 
     private static int Loot (Account opponent)
     {
-      return opponent.Ships[0].Storages.Sum(storage => storage.Gold) * LOOT_PERCENT / 100;
+      return ShipRules.Gold(opponent.Ships[0]) * LOOT_PERCENT / 100;
     }
 
     private int AccuracyCredits (List<float> grades)
@@ -504,8 +508,7 @@ namespace GameServer
     /// </summary>
     private bool PayFuel (ClientSession session, ShipState ship, long now)
     {
-      FuelGeneratorTemplate generator = staticData.FuelGeneratorData.FuelGeneratorList[ship.FuelGeneratorLvl];
-      double fuel = Math.Max(ship.Fuel, Math.Min(generator.MaxFuel, ship.Fuel + generator.FuelRegenPerMin / 60000.0 * ship.FuelRegenMod * (now - ship.FuelTime)));
+      double fuel = shipRules.Fuel(ship, now);
       int cost = clientConfig.GetInt(ClientConfigKey.MECH_FIGHT_COST_FUEL);
       if (fuel < cost)
       {
@@ -513,44 +516,22 @@ namespace GameServer
       }
       ship.Fuel = fuel - cost;
       ship.FuelTime = now;
-      session.Send(ShipUpdate(ship));
+      session.Send(statePackets.ShipUpdate(ship));
       return true;
     }
 
-    /// <summary>
-    /// Into the ship's storages up to their capacity; returns what fitted.
-    /// </summary>
-    private int AddGold (ShipState ship, int amount)
-    {
-      int added = 0;
-      foreach (GoldStorageState storage in ship.Storages)
-      {
-        int put = Math.Min(amount - added, staticData.GoldStorageData.GoldStorageList[storage.Lvl].Capacity - storage.Gold);
-        if (put > 0)
-        {
-          storage.Gold += put;
-          added += put;
-        }
-      }
-      return added;
-    }
 
     /// <summary>
     /// Out of the ship's storages, at most what they hold; returns what was taken.
     /// </summary>
     private static int TakeGold (ShipState ship, int amount)
     {
-      int taken = 0;
-      foreach (GoldStorageState storage in ship.Storages)
-      {
-        int take = Math.Min(amount - taken, storage.Gold);
-        storage.Gold -= take;
-        taken += take;
-      }
+      int taken = Math.Min(amount, ShipRules.Gold(ship));
+      ShipRules.SpendGold(ship, taken);
       return taken;
     }
 
-    private static void SendGold (ClientSession session, ShipState ship)
+    private void SendGold (ClientSession session, ShipState ship)
     {
       if (session == null)
       {
@@ -558,39 +539,9 @@ namespace GameServer
       }
       foreach (GoldStorageState storage in ship.Storages)
       {
-        session.Send(new GoldStorageUpdatePacket { goldStorageOid = storage.Oid, lvl = storage.Lvl, gold = storage.Gold, buildEndTime = storage.BuildEndTime });
+        session.Send(statePackets.GoldStorageUpdate(storage));
       }
     }
 
-    private static ShipUpdatePacket ShipUpdate (ShipState ship)
-    {
-      return new ShipUpdatePacket
-      {
-        shipOid = ship.Oid,
-        name = ship.Name,
-        fuelData = new ProducedResourceData { currentValue = ship.Fuel, lastCalculationTime = ship.FuelTime },
-        smallTokens = ship.SmallTokens,
-        lvl = ship.Lvl,
-        shieldExpireTimeMs = ship.ShieldExpireTime,
-        buildEndTime = ship.BuildEndTime,
-        currentPlanetId = ship.CurrentPlanetId,
-        technologyPoints = ship.TechnologyPoints,
-        researchCenterLvl = ship.ResearchCenterLvl,
-        researchCenterBuildEnd = ship.ResearchCenterBuildEnd,
-        fuelGeneratorLvl = ship.FuelGeneratorLvl,
-        fuelGeneratorBuildEnd = ship.FuelGeneratorBuildEnd,
-        warehouseLvl = ship.WarehouseLvl,
-        warehouseBuildEnd = ship.WarehouseBuildEnd,
-        crewQuarterLvl = ship.CrewQuarterLvl,
-        crewQuarterBuildEnd = ship.CrewQuarterBuildEnd,
-        hangarLvl = ship.HangarLvl,
-        hangarBuildEnd = ship.HangarBuildEnd,
-        focusRegenMod = ship.FocusRegenMod,
-        fuelRegenMod = ship.FuelRegenMod,
-        goldProductionMod = ship.GoldProductionMod,
-        buildTimeMod = ship.BuildTimeMod,
-        additionalBuildDrones = ship.AdditionalBuildDrones
-      };
-    }
   }
 }

@@ -50,21 +50,23 @@ namespace Mech.Tests.Game
     }
 
     /// <summary>
-    /// A new player process with the data folder (default: DataPath) against the server.
+    /// A new player process with the data folder (default: DataPath) against the server; the
+    /// player's --tutorial option as given.
     /// </summary>
-    public void Start (string dataPath = null)
+    public void Start (string dataPath = null, bool tutorialEnabled = false)
     {
       ResetGame();
-      StartupScene.Build("127.0.0.1", Server.Port, dataPath ?? DataPath);
+      StartupScene.Build("127.0.0.1", Server.Port, dataPath ?? DataPath, tutorialEnabled);
     }
 
     /// <summary>
     /// Starts a new player process with an empty data folder (default: DataPath) and creates an
-    /// account of that name from the login screen, up to the main menu.
+    /// account of that name from the login screen, up to the main menu (and the first tutorial
+    /// step when tutorialEnabled).
     /// </summary>
-    public void StartAsNewPlayer (string playerName, string dataPath = null)
+    public void StartAsNewPlayer (string playerName, string dataPath = null, bool tutorialEnabled = false)
     {
-      Start(dataPath);
+      Start(dataPath, tutorialEnabled);
       WaitFor(() => Active("btn_new_account") != null);
       Click("btn_new_account");
       Assert.StartsWith("typed", Commands.Type("input_player_name", playerName));
@@ -115,7 +117,7 @@ namespace Mech.Tests.Game
     private static void ResetGame ()
     {
       EngineHost.Reset();
-      foreach (Type type in new[] { typeof(GameContainer), typeof(RalroVex), typeof(UIElement), typeof(ServerShutdownState), typeof(DateUtil), typeof(CacheUtil) })
+      foreach (Type type in new[] { typeof(GameContainer), typeof(RalroVex), typeof(UIElement), typeof(ServerShutdownState), typeof(DateUtil), typeof(CacheUtil), typeof(GoogleIAB), typeof(GoogleIABManager) })
       {
         foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
         {
