@@ -286,8 +286,9 @@ namespace GameServer
     /// The attackers take the planet when they reached the points to conquer it and have more than
     /// the owners; otherwise the owners keep it. A side that reached the points neutralizes the
     /// planet: it is out of conflict for the protection time; else the next conflict starts at once.
-    /// Each member is told the result, then sent the planet; the players who won points there get a
-    /// mail (rewards for the winners by their rank on the planet).
+    /// The planet is sent to every member after the result; the players who won points there get a
+    /// mail (rewards for the winners by their rank on the planet). The result goes to the members who
+    /// won points there or whose ship is on it.
     /// </summary>
     private void EndConflict (PlanetState planet, long now)
     {
@@ -301,7 +302,10 @@ namespace GameServer
       foreach (GalacticWarState.Member member in War.Members.Values)
       {
         int rank = GalacticWarState.PlanetRank(planet, member.Account.PlayerOid);
-        Send(member.Account, new SM_WAR_OVER_PLANET_FINISHED { planetId = planet.PlanetId, neutralized = neutralized, victoriousSide = victor, rank = rank });
+        if (rank != -1 || member.Account.Ships.Any(ship => ship.CurrentPlanetId == planet.PlanetId))
+        {
+          Send(member.Account, new SM_WAR_OVER_PLANET_FINISHED { planetId = planet.PlanetId, neutralized = neutralized, victoriousSide = victor, rank = rank });
+        }
         if (rank != -1)
         {
           bool won = member.Side == victor;

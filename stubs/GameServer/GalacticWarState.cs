@@ -93,11 +93,13 @@ namespace GameServer
     }
 
     /// <summary>
-    /// The player's rank in the war by the points he won (1 = most); -1 when he won none.
+    /// The member's rank in the war by the points he won (1 = most; members with equal points share
+    /// a rank).
     /// </summary>
     internal int WarRank (Account account)
     {
-      return Rank(Members.Values.ToDictionary(member => member.Account.PlayerOid, member => member.Points), account.PlayerOid);
+      int own = Members[account.PlayerOid].Points;
+      return 1 + Members.Values.Count(member => member.Points > own);
     }
 
     /// <summary>
@@ -106,17 +108,12 @@ namespace GameServer
     /// </summary>
     internal static int PlanetRank (PlanetState planet, long playerOid)
     {
-      return Rank(planet.PlayerPoints, playerOid);
-    }
-
-    private static int Rank (Dictionary<long, int> points, long playerOid)
-    {
       int own;
-      if (!points.TryGetValue(playerOid, out own) || own <= 0)
+      if (!planet.PlayerPoints.TryGetValue(playerOid, out own) || own <= 0)
       {
         return -1;
       }
-      return 1 + points.Values.Count(other => other > own);
+      return 1 + planet.PlayerPoints.Values.Count(other => other > own);
     }
   }
 }
