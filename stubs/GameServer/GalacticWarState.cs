@@ -35,7 +35,7 @@ namespace GameServer
 
     internal readonly long Oid;
     internal readonly long StartTime;
-    internal readonly long EndTime;
+    internal long EndTime;
     internal readonly SortedDictionary<int, PlanetState> Planets = new SortedDictionary<int, PlanetState>();
     // Player oid to member, in the order they joined.
     internal readonly Dictionary<long, Member> Members = new Dictionary<long, Member>();

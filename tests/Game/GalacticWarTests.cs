@@ -1,5 +1,6 @@
 using System.Linq;
 using Assets.Scripts.Mech.Model.Galaxy;
+using GameServer;
 using Mech.GameData;
 using Mech.Model.Galaxy;
 using Player;
@@ -11,7 +12,8 @@ namespace Mech.Tests.Game
 {
   /// <summary>
   /// The galactic war as a new player meets it: joining from the main menu, the galaxy map, a
-  /// planet's info and landing on it.
+  /// planet's info and landing on it, the bulletin board, and the results of a planet's conflict
+  /// and of the war (their end times set by the test).
   /// </summary>
   public class GalacticWarTests : IClassFixture<GameDriver>
   {
@@ -59,6 +61,96 @@ namespace Mech.Tests.Game
       WaitFor(MainMenuShown);
       Assert.NotNull(Active("btn_battle"));
       Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void PlayerPostsOnTheBulletinBoardReopensItAndRemovesThePost ()
+    {
+      JoinAsNewPlayer("Poster");
+      Click("btn_bulletin");
+      WaitFor(() => Active("grp_your_entry_not_present") != null);
+
+      // An empty message is refused.
+      Click("btn_post_msg");
+      WaitFor(() => Active("ErrorPopupView(Clone)") != null);
+      Assert.Equal("Error while posting message", Label("Message"));
+      CloseAllPopups();
+      WaitFor(() => Active("grp_your_entry_not_present") != null);
+
+      Planet planet = (Planet)Active("popup_planet_name").GetComponent<UIEnhancedPopupList>().selection;
+      Assert.StartsWith("typed", Commands.Type("input_message", "Hold the line"));
+      Click("btn_post_msg");
+      WaitFor(() => Active("grp_your_entry_present") != null && Active("Item_0000") != null);
+      Assert.Equal("Hold the line", Label("lbl_current_player_message"));
+      Assert.Equal(planet.GetName(), Label("lbl_current_player_planet_name"));
+      GalacticWarState.BulletinPost post = Assert.Single(game.Server.GalacticWars.War.Posts, p => p.Account.PlayerOid == GameContainer.Player.PlayerOid);
+      Assert.Equal(planet.PlanetId, post.PlanetId);
+
+      // Reopened, the board asks only for the changes and shows the same post.
+      Click("btn_hide");
+      WaitFor(() => Active("btn_bulletin") != null);
+      Click("btn_bulletin");
+      WaitFor(() => Active("grp_your_entry_present") != null);
+      Assert.Equal("Hold the line", Label("lbl_current_player_message"));
+
+      Click("btn_delete_msg");
+      WaitFor(() => Active("grp_your_entry_not_present") != null);
+      Assert.DoesNotContain(game.Server.GalacticWars.War.Posts, p => p.Account.PlayerOid == GameContainer.Player.PlayerOid);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ConqueredPlanetAndWonWarShowTheirResultsAndMailTheRewards ()
+    {
+      JoinAsNewPlayer("Conqueror");
+      GalacticWar war = GameContainer.Player.GalacticWar;
+      Planet planet = war.GetPlanetsInConflict().First(p => p.OwnedBy != war.Side);
+      ClickPlanet(planet);
+      WaitFor(() => Active("btn_planet_rewards") != null);
+      Click("btn_planet_rewards");
+      WaitFor(() => Active("PlanetRewardsInfoPopup(Clone)") != null);
+      CloseAllPopups();
+      Click("btn_planet_action");
+      WaitFor(() => GameContainer.Player.SelectedShip.CurrentPlanet == planet);
+
+      // A battle's points for the planet, enough to take it; then its conflict ends.
+      GalacticWarHandler wars = game.Server.GalacticWars;
+      GalacticWarState.Member member = wars.War.Members[GameContainer.Player.PlayerOid];
+      wars.AddFactionPoints(member.Account, planet.PlanetId, planet.RequiredPointsToConquer);
+      wars.War.Planets[planet.PlanetId].EndTime = 1;
+      game.Server.Tick();
+      WaitFor(() => Active("PlanetResultPopup(Clone)") != null);
+      Assert.NotNull(Active("grp_conquered"));
+      Assert.Equal("Your rank: 1", Label("lbl_rank"));
+      Assert.Equal("Protected for 24 hours", Label("lbl_protection_period"));
+      WaitFor(() => planet.OwnedBy == war.Side && planet.Status == GalacticPlanetsStatus.NOT_IN_CONFLICT);
+      Assert.Contains(GameContainer.Player.MailBox.Mails, mail => mail.type == Mech.Model.Mailbox.MailType.GW_PLANET_VICTORY && mail.creditsAttached == 1000);
+      CloseAllPopups();
+
+      // The war ends with the player's side holding more planets.
+      Click("btn_war_rewards");
+      WaitFor(() => Active("WarRewardsInfoPopup(Clone)") != null);
+      CloseAllPopups();
+      wars.War.EndTime = 1;
+      game.Server.Tick();
+      WaitFor(() => Active("WarResultPopup(Clone)") != null);
+      Assert.NotNull(Active("grp_you_won"));
+      Assert.Equal("Your rank: 1", Label("lbl_rank"));
+      WaitFor(() => GameContainer.Player.MailBox.Mails.Any(mail => mail.type == Mech.Model.Mailbox.MailType.GW_VICTORY && mail.diamondsAttached == 30));
+      Click("btn_continue");
+      WaitFor(MainMenuShown);
+      WaitFor(() => Active("btn_join_war") != null);
+      Assert.Equal(Faction.NONE, GameContainer.Player.GalacticWar.Side);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // A new player joins the war from the main menu and is on the galaxy map, popups closed.
+    private void JoinAsNewPlayer (string name)
+    {
+      game.StartAsNewPlayer(name, game.NewDataPath());
+      Click("btn_join_war");
+      WaitFor(() => Active("JoinedWarPopup(Clone)") != null);
+      CloseAllPopups();
     }
 
     private static void ClickPlanet (Planet planet)
