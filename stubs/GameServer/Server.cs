@@ -32,8 +32,11 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private ShopRequestsHandler shopRequestsHandler;
+    private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
+    private MailHandler mailHandler;
 
     /// <summary>
     /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
@@ -59,6 +62,11 @@ namespace GameServer
     public int PatchVersion;
 
     /// <summary>
+    /// The accounts, known once started.
+    /// </summary>
+    internal AccountStore Accounts { get; private set; }
+
+    /// <summary>
     /// The game port, known once started.
     /// </summary>
     public int Port { get; private set; }
@@ -67,6 +75,11 @@ namespace GameServer
     /// URL_FOR_PATCH as announced: the patch file server's address, {0} standing for the platform.
     /// </summary>
     public string PatchUrl { get; private set; }
+
+    /// <summary>
+    /// The accounts, known once started.
+    /// </summary>
+    internal AccountStore Accounts { get; private set; }
 
     /// <summary>
     /// Loads the static data, starts the patch file server and listens on 127.0.0.1 at the port
@@ -89,10 +102,14 @@ namespace GameServer
 
       StatePackets statePackets = new StatePackets(staticData);
       AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
+      Accounts = accounts;
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
+      hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+      mailHandler = new MailHandler(statePackets, staticData);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -220,10 +237,49 @@ namespace GameServer
           break;
 
         // Requests of the shop and the research centre.
+        case CM_VENDOR_BUY request:
+          shopRequestsHandler.VendorBuy(session, request, now);
+          break;
+        case CM_REQUEST_REFUEL request:
+          shopRequestsHandler.Refuel(session, request, now);
+          break;
+        case CM_REQUEST_GACHA request:
+          shopRequestsHandler.Gacha(session, request, now);
+          break;
+        case CM_GOOGLE_IAB_VERIFY_TRANSACTION request:
+          shopRequestsHandler.VerifyGoogleTransaction(session, request);
+          break;
 
         // Requests of the hangar.
+        case CM_ASSEMBLE_MECH request:
+          hangarRequestsHandler.AssembleMech(session, request, now);
+          break;
+        case CM_DISASSEMBLE_MECH request:
+          hangarRequestsHandler.DisassembleMech(session, request, now);
+          break;
+        case EquippedMechPartUpdate request:
+          hangarRequestsHandler.SwitchMechPart(session, request, now);
+          break;
+        case MechsOrderUpdate request:
+          hangarRequestsHandler.ReorderMechs(session, request);
+          break;
+        case CM_MECH_CHANGE_NAME request:
+          hangarRequestsHandler.RenameMech(session, request);
+          break;
+        case CM_MECH_PAINT request:
+          hangarRequestsHandler.PaintMech(session, request);
+          break;
+        case CM_ENHANCE_MECH_PART request:
+          hangarRequestsHandler.EnhanceMechPart(session, request);
+          break;
 
         // Requests of allies, mail and rankings.
+        case CM_MAIL_READ request:
+          mailHandler.ReadMails(session.Account, request);
+          break;
+        case CM_MAIL_REMOVE request:
+          mailHandler.RemoveMails(session, request, now);
+          break;
 
         // Requests of the galactic war.
         case CM_JOIN_GALACTIC_WAR _:

@@ -1,6 +1,7 @@
 // Stand-in for the game server: the rules of a ship's buildings and gold, from the static data and
 // as the client reckons them: the level in force (the one before while a construction runs), the
-// build drones, the gold a collector produces, the storages' capacity, storing and spending gold.
+// build drones, the gold a collector produces, the storages' capacity, storing and spending gold,
+// the fuel in the tank.
 using System;
 using System.Linq;
 using Mech.StaticData;
@@ -176,6 +177,28 @@ namespace GameServer
       double produced = (time - collector.GoldTime) * template.ProductionRatePerHr / 3600000d * ship.GoldProductionMod;
       collector.Gold = Math.Min(collector.Gold + produced, template.Capacity);
       collector.GoldTime = time;
+    }
+
+    internal int MaxFuel (ShipState ship, long now)
+    {
+      return FuelGeneratorInForce(ship, now).MaxFuel;
+    }
+
+    /// <summary>
+    /// The fuel in the tank now: the fuel counted at FuelTime plus what the generator has made
+    /// since, at its rate times the ship's fuel modifier, up to the tank's size (fuel above it, from
+    /// a gift, is kept but does not grow).
+    /// </summary>
+    internal double Fuel (ShipState ship, long now)
+    {
+      FuelGeneratorTemplate generator = FuelGeneratorInForce(ship, now);
+      double produced = Math.Max(0, now - ship.FuelTime) * generator.FuelRegenPerMin / 60000d * ship.FuelRegenMod;
+      return Math.Max(ship.Fuel, Math.Min(generator.MaxFuel, ship.Fuel + produced));
+    }
+
+    private FuelGeneratorTemplate FuelGeneratorInForce (ShipState ship, long now)
+    {
+      return (FuelGeneratorTemplate)Template(BuildingType.FUEL_GENERATOR, LevelInForce(ship.FuelGeneratorLvl, ship.FuelGeneratorBuildEnd, now));
     }
 
     private static BuildingTemplate Find<T> (System.Collections.Generic.Dictionary<int, T> templates, int lvl) where T : BuildingTemplate

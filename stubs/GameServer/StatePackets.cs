@@ -170,6 +170,17 @@ namespace GameServer
       };
     }
 
+    internal GoldStorageUpdatePacket GoldStorageUpdate (GoldStorageState storage)
+    {
+      return new GoldStorageUpdatePacket
+      {
+        goldStorageOid = storage.Oid,
+        lvl = storage.Lvl,
+        gold = storage.Gold,
+        buildEndTime = storage.BuildEndTime
+      };
+    }
+
     internal SM_SHIP_EXTRA_SKILLS ShipExtraSkills (ShipState ship)
     {
       return new SM_SHIP_EXTRA_SKILLS { shipOid = ship.Oid, itemId1 = ship.ExtraSkillItem1, itemId2 = ship.ExtraSkillItem2 };
@@ -259,7 +270,7 @@ namespace GameServer
     /// The highest level whose feed point threshold the part has reached (up to its max level),
     /// with the thresholds of that level and the next.
     /// </summary>
-    private MechPartEnhancementInfo EnhancementInfo (MechPartState part)
+    internal MechPartEnhancementInfo EnhancementInfo (MechPartState part)
     {
       int[] feedPointsForLevels = staticData.ItemEnhancementData.FeedPointsForLevels;
       int level = 1;
