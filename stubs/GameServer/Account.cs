@@ -40,6 +40,7 @@ namespace GameServer
     internal readonly Dictionary<int, int> Inventory = new Dictionary<int, int>();
     internal readonly List<ShipState> Ships = new List<ShipState>();
     internal readonly List<MailState> Mails = new List<MailState>();
+    internal readonly List<Mech.Network.Packets.CompletedAchievement> Achievements = new List<Mech.Network.Packets.CompletedAchievement>();
 
     internal ShipState FindShip (long shipOid)
     {

@@ -119,6 +119,7 @@ namespace GameServer
         {
           referrerSession.Send(statePackets.PlayerInfo(referrer));
         }
+        server.Achievements.Met<AcquireReferralAchievement>(referrer, now);
       }
       LogIn(session, account, now);
     }
@@ -233,7 +234,7 @@ namespace GameServer
       {
         session.Send(statePackets.Mail(mail));
       }
-      session.Send(statePackets.NoCompletedAchievements());
+      server.Achievements.SendCompleted(session, account);
       // The player is in no matching and no battle.
       session.Send(new SM_GAME_STATE { gameState = Mech.GameState.GameState.MAIN_MENU });
       session.Send(new SM_GAME_INITIALIZED());

@@ -67,6 +67,11 @@ namespace GameServer
     internal AccountStore Accounts { get; private set; }
 
     /// <summary>
+    /// Completes achievements as the players meet them.
+    /// </summary>
+    internal AchievementsHandler Achievements { get; private set; }
+
+    /// <summary>
     /// The game port, known once started.
     /// </summary>
     public int Port { get; private set; }
@@ -105,6 +110,7 @@ namespace GameServer
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
       mailHandler = new MailHandler(statePackets, staticData);
+      Achievements = new AchievementsHandler(this, statePackets, staticData);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -302,6 +308,15 @@ namespace GameServer
         // Requests of battles.
 
         // Requests of the main menu panels.
+        case CM_CONNECT_TO_FACEBOOK _:
+          Achievements.ConnectToFacebook(session);
+          break;
+        case CM_REPORT_FACEBOOK_POST request:
+          Achievements.ReportFacebookPost(session.Account, request, now);
+          break;
+        case CM_ACHIEVEMENT_FB_BRAG request:
+          Achievements.Brag(session.Account, request);
+          break;
 
         // Requests of the session.
 

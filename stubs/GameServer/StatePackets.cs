@@ -219,14 +219,6 @@ namespace GameServer
       };
     }
 
-    /// <summary>
-    /// The player has completed no achievement.
-    /// </summary>
-    internal SM_COMPLETED_ACHIEVEMENTS_INFO NoCompletedAchievements ()
-    {
-      return new SM_COMPLETED_ACHIEVEMENTS_INFO { completedAchievements = new CompletedAchievement[0] };
-    }
-
     internal FullMechInfoPacket FullMech (ShipState ship, MechState mech)
     {
       return new FullMechInfoPacket

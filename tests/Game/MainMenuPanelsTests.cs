@@ -1,4 +1,5 @@
 using System;
+using Mech.Facebook;
 using Mech.GameData;
 using Mech.Model.Player.Settings;
 using Mech.UI.Popup;
@@ -47,6 +48,15 @@ namespace Mech.Tests.Game
       Click("btn_close");
       WaitFor(() => Active("btn_collect") == null);
       return dataPath;
+    }
+
+    // As the player process ends: the server sees the player go offline.
+    private void QuitAndCloseTheConnection ()
+    {
+      GameServer.Account account = game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
+      Quit();
+      Service<Toolbox.Network.Connection>().Disconnect();
+      Assert.True(System.Threading.SpinWait.SpinUntil(() => game.Server.SessionOf(account) == null, 5000));
     }
 
     private static void OpenPanel (string button, string element)
@@ -211,6 +221,95 @@ namespace Mech.Tests.Game
       WaitFor(() => Active("Message") != null);
       Assert.Equal("Not implemented yet.", Label("Message"));
       Assert.Empty(EngineHost.Exceptions);
+    }
+  
+    [Fact]
+    public void AchievementsPanelMarksTheNewOnesAndAReferralCompletesRecruiterWithItsPopupAndReward ()
+    {
+      string dataPath = StartAtMainMenu("Achiever");
+      string userId = GameContainer.CurrentProfile.UserId;
+
+      // The first time, every achievement that needs no other is new, once.
+      OpenPanel("btn_achievements", "lbl_rank");
+      WaitFor(() => Active("lbl_name") != null);
+      Assert.Equal(19, Active("uilist_achievements").GetComponentsInChildren<HBLocalize>().Length);
+      Assert.NotNull(Active("lbl_new"));
+      Click("btn_hide");
+      WaitFor(() => Active("lbl_rank") == null);
+      OpenPanel("btn_achievements", "lbl_rank");
+      WaitFor(() => Active("lbl_name") != null);
+      Assert.Null(Active("lbl_new"));
+      QuitAndCloseTheConnection();
+
+      // Another player names this one as referrer: Recruiter (referral_achievement, 10 diamonds).
+      game.Start(game.NewDataPath());
+      WaitFor(() => Active("btn_new_account") != null);
+      Click("btn_new_account");
+      Commands.Type("input_player_name", "Referred");
+      Commands.Type("input_reffered_id", userId);
+      Click("btn_create");
+      WaitFor(MainMenuShown);
+      Quit();
+
+      game.Start(dataPath);
+      WaitFor(() => Active("lbl_achievement_name") != null);
+      Assert.Equal("Recruiter", Label("lbl_achievement_name"));
+      Assert.Equal("10", Label("lbl_reward_1"));
+      Assert.Null(Active("btn_fb_brag"));
+      Click("btn_close");
+      WaitFor(MainMenuShown);
+      Assert.Equal(new[] { 11 }, GameContainer.Player.PlayerAchievements.CompletedAchievementIds);
+      Assert.Equal("20", Label("lbl_diamonds"));
+
+      OpenPanel("btn_achievements", "lbl_rank");
+      Commands.Find("popup_achievement_type", 1).GetComponent<UIEnhancedPopupList>().selection = "Completed";
+      WaitFor(() => Active("lbl_name") != null);
+      Assert.Equal("Recruiter", Label("lbl_name"));
+      Assert.Equal("Completed", Label("lbl_state"));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void SignedInToFacebookTheConnectReachesTheServerWhichRefusesItAndAPostedWallPostIsReportedAndMeetsReporter ()
+    {
+      StartAtMainMenu("Poster");
+      GameContainer.Config.FacebookConfigs = new[] { new MechConfig.FacebookConfiguration { FbAppName = FBSettings.AppName, GameTitle = "", StaticContentLocation = "", OpenGraphObjectsLocation = "" } };
+      try
+      {
+        // Signed out, a wall post opens no feed dialog.
+        Service<FacebookService>().WallPost_BattleVictory();
+        Assert.Equal(0, UIElement.GlobalEnabledCounter);
+
+        FB.TestSetLoggedIn("test-token");
+        OpenPanel("btn_settings", "btn_connect_with_fb");
+        Click("btn_connect_with_fb");
+        WaitFor(() => Active("Message") != null);
+        Assert.Equal("Error while connecting to Facebook: Facebook sign-in is not available", Label("Message"));
+        Assert.Equal("test-token", GameContainer.GameStateInfo.AuthToken);
+        Click("Close");
+        Assert.NotNull(Active("grp_not_connected_with_fb"));
+        Click("btn_hide");
+        WaitFor(() => Active("btn_connect_with_fb") == null);
+
+        // A cancelled feed dialog gives the screen back and reports nothing.
+        Service<FacebookService>().WallPost_BattleVictory();
+        Assert.Equal(0, UIElement.GlobalEnabledCounter);
+        EngineHost.RunFor(0.3);
+        Assert.Null(Active("lbl_achievement_name"));
+
+        FB.TestPostFeeds = true;
+        Service<FacebookService>().WallPost_BattleVictory();
+        WaitFor(() => Active("lbl_achievement_name") != null);
+        Assert.Equal("Reporter", Label("lbl_achievement_name"));
+        Assert.Null(Active("btn_fb_brag"));
+        Assert.Equal(new[] { 19 }, GameContainer.Player.PlayerAchievements.CompletedAchievementIds);
+        Assert.Empty(EngineHost.Exceptions);
+      }
+      finally
+      {
+        FB.TestPostFeeds = false;
+        FB.TestSetLoggedIn(null);
+      }
     }
   }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Facebook SDK for Unity (the 2013-14 static FB facade). There is no Facebook
 // here: the user is not logged in, login reports failure (cancelled), Graph API calls, feeds and
-// payments fail. Only a test's own call (TestSetLoggedIn, Canvas.TestApprovePayments) may change
-// that.
+// payments fail. Only a test's own call (TestSetLoggedIn, TestPostFeeds, Canvas.TestApprovePayments)
+// may change that.
 using System.Collections.Generic;
 using Facebook;
 using UnityEngine;
@@ -56,10 +56,18 @@ public sealed class FB
     if (callback != null) callback(new FBResult("{\"cancelled\":true}", "Request cancelled"));
   }
 
+  // Test hook: only a test may let a signed-in user's wall posts through.
+  public static bool TestPostFeeds = false;
+
+  static int testPostCount = 0;
+
   public static void Feed (string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", string mediaSource = "", string actionName = "", string actionLink = "", string reference = "", Dictionary<string, string[]> properties = null, FacebookDelegate callback = null)
   {
-    Debug.Log("FB.Feed " + link + " (stand-in: cancelled)");
-    if (callback != null) callback(new FBResult("{\"cancelled\":true}", "Feed dialog cancelled"));
+    FBResult result = TestPostFeeds && IsLoggedIn
+      ? new FBResult("{\"id\":\"test_post_" + (++testPostCount) + "\"}")
+      : new FBResult("{\"cancelled\":true}", "Feed dialog cancelled");
+    Debug.Log("FB.Feed " + link + ": " + (result.Error ?? "posted"));
+    if (callback != null) callback(result);
   }
 
   public sealed class Canvas

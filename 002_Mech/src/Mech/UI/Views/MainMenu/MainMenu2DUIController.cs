@@ -713,9 +713,8 @@ namespace Mech.UI.Views.MainMenu
 
         private void OnClick_Achievements()
         {
-            // The new-achievement list is cleared before the panel opens.
-            achievementService.ClearNewAchievementIds();
-            panelsController.HideAllPanelsButTop(() => { mechGuiService.EnablePanel<AchievementsPanelUI2DController>(); });
+            // The new-achievement list is cleared once the panel has marked the new ones.
+            panelsController.HideAllPanelsButTop(() => { mechGuiService.EnablePanel<AchievementsPanelUI2DController>(_ => achievementService.ClearNewAchievementIds()); });
         }
 
         private void OnClick_Allies(AlliesPanel2DUIController.AlliesTab tab = AlliesPanel2DUIController.AlliesTab.ALLIES)
