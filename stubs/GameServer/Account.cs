@@ -41,6 +41,8 @@ namespace GameServer
     internal readonly List<ShipState> Ships = new List<ShipState>();
     internal readonly List<MailState> Mails = new List<MailState>();
     internal readonly List<Mech.Network.Packets.CompletedAchievement> Achievements = new List<Mech.Network.Packets.CompletedAchievement>();
+    // The battle asked for and not yet over, or null.
+    internal BattleSession Battle;
 
     internal ShipState FindShip (long shipOid)
     {
