@@ -119,6 +119,7 @@ namespace GameServer
         {
           referrerSession.Send(statePackets.PlayerInfo(referrer));
         }
+        server.Achievements.Met<AcquireReferralAchievement>(referrer, now);
       }
       LogIn(session, account, now);
     }
@@ -233,7 +234,7 @@ namespace GameServer
       {
         session.Send(statePackets.Mail(mail));
       }
-      session.Send(statePackets.NoCompletedAchievements());
+      server.Achievements.SendCompleted(session, account);
       if (server.ShuttingDown)
       {
         session.Send(new SM_SET_SHUTDOWN_STATE { isShuttingDown = true });
