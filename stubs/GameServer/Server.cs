@@ -57,6 +57,11 @@ namespace GameServer
     public string PatchUrl { get; private set; }
 
     /// <summary>
+    /// The accounts, known once started.
+    /// </summary>
+    internal AccountStore Accounts { get; private set; }
+
+    /// <summary>
     /// Loads the static data, starts the patch file server and listens on 127.0.0.1 at the port
     /// (0: any free port; see Port).
     /// </summary>
@@ -76,7 +81,7 @@ namespace GameServer
       configJson = clientConfig.ToJson();
 
       StatePackets statePackets = new StatePackets(staticData);
-      AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
+      AccountStore accounts = Accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
