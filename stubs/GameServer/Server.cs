@@ -32,8 +32,23 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private ShopRequestsHandler shopRequestsHandler;
+    private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
+    private MailHandler mailHandler;
+
+    /// <summary>
+    /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
+    /// in it. A change counts from the next war or conflict on.
+    /// </summary>
+    public long GalacticWarMillis = 7L * 24 * 60 * 60 * 1000;
+    public long PlanetWarMillis = 24L * 60 * 60 * 1000;
+
+    /// <summary>
+    /// The running galactic war, its players and bulletin board.
+    /// </summary>
+    internal GalacticWarHandler GalacticWars { get; private set; }
 
     /// <summary>
     /// Folder served over HTTP as the patch files (set before Start); null serves none.
@@ -47,6 +62,11 @@ namespace GameServer
     public int PatchVersion;
 
     /// <summary>
+    /// The accounts, known once started.
+    /// </summary>
+    internal AccountStore Accounts { get; private set; }
+
+    /// <summary>
     /// The game port, known once started.
     /// </summary>
     public int Port { get; private set; }
@@ -55,11 +75,6 @@ namespace GameServer
     /// URL_FOR_PATCH as announced: the patch file server's address, {0} standing for the platform.
     /// </summary>
     public string PatchUrl { get; private set; }
-
-    /// <summary>
-    /// The accounts, known once started.
-    /// </summary>
-    internal AccountStore Accounts { get; private set; }
 
     /// <summary>
     /// Loads the static data, starts the patch file server and listens on 127.0.0.1 at the port
@@ -81,10 +96,15 @@ namespace GameServer
       configJson = clientConfig.ToJson();
 
       StatePackets statePackets = new StatePackets(staticData);
-      AccountStore accounts = Accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
+      AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
+      Accounts = accounts;
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
+      hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
+      GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+      mailHandler = new MailHandler(statePackets, staticData);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -212,12 +232,72 @@ namespace GameServer
           break;
 
         // Requests of the shop and the research centre.
+        case CM_VENDOR_BUY request:
+          shopRequestsHandler.VendorBuy(session, request, now);
+          break;
+        case CM_REQUEST_REFUEL request:
+          shopRequestsHandler.Refuel(session, request, now);
+          break;
+        case CM_REQUEST_GACHA request:
+          shopRequestsHandler.Gacha(session, request, now);
+          break;
+        case CM_GOOGLE_IAB_VERIFY_TRANSACTION request:
+          shopRequestsHandler.VerifyGoogleTransaction(session, request);
+          break;
 
         // Requests of the hangar.
+        case CM_ASSEMBLE_MECH request:
+          hangarRequestsHandler.AssembleMech(session, request, now);
+          break;
+        case CM_DISASSEMBLE_MECH request:
+          hangarRequestsHandler.DisassembleMech(session, request, now);
+          break;
+        case EquippedMechPartUpdate request:
+          hangarRequestsHandler.SwitchMechPart(session, request, now);
+          break;
+        case MechsOrderUpdate request:
+          hangarRequestsHandler.ReorderMechs(session, request);
+          break;
+        case CM_MECH_CHANGE_NAME request:
+          hangarRequestsHandler.RenameMech(session, request);
+          break;
+        case CM_MECH_PAINT request:
+          hangarRequestsHandler.PaintMech(session, request);
+          break;
+        case CM_ENHANCE_MECH_PART request:
+          hangarRequestsHandler.EnhanceMechPart(session, request);
+          break;
 
         // Requests of allies, mail and rankings.
+        case CM_MAIL_READ request:
+          mailHandler.ReadMails(session.Account, request);
+          break;
+        case CM_MAIL_REMOVE request:
+          mailHandler.RemoveMails(session, request, now);
+          break;
 
         // Requests of the galactic war.
+        case CM_JOIN_GALACTIC_WAR _:
+          GalacticWars.Join(session);
+          break;
+        case CM_JOIN_ALLY_GALACTIC_WAR request:
+          GalacticWars.JoinAlly(session, request);
+          break;
+        case CM_LAND_ON_PLANET request:
+          GalacticWars.LandOnPlanet(session, request);
+          break;
+        case CM_BULLETIN_BOARD _:
+          GalacticWars.BulletinBoard(session);
+          break;
+        case CM_BULLETIN_BOARD_CHANGES _:
+          GalacticWars.BulletinBoardChanges(session);
+          break;
+        case CM_BULLETIN_POST request:
+          GalacticWars.BulletinPost(session, request, now);
+          break;
+        case CM_BULLETIN_REMOVE_POST request:
+          GalacticWars.BulletinRemovePost(session, request);
+          break;
 
         // Requests of battles.
 
@@ -233,13 +313,14 @@ namespace GameServer
 
     /// <summary>
     /// Once a second: what falls due with time for the logged-in players (the reward of a
-    /// finished ship upgrade).
+    /// finished ship upgrade), and the ends of the galactic war and its planets' conflicts.
     /// </summary>
-    private void Tick ()
+    internal void Tick ()
     {
       lock (sync)
       {
         long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        GalacticWars.Tick(now);
         foreach (ClientSession session in sessions)
         {
           if (session.Account != null)
