@@ -32,6 +32,7 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private BattleRequestsHandler battleRequestsHandler;
     private ShopRequestsHandler shopRequestsHandler;
     private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
@@ -67,6 +68,11 @@ namespace GameServer
     internal AccountStore Accounts { get; private set; }
 
     /// <summary>
+    /// Completes achievements as the players meet them.
+    /// </summary>
+    internal AchievementsHandler Achievements { get; private set; }
+
+    /// <summary>
     /// The game port, known once started.
     /// </summary>
     public int Port { get; private set; }
@@ -100,11 +106,13 @@ namespace GameServer
       Accounts = accounts;
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      battleRequestsHandler = new BattleRequestsHandler(this, accounts, statePackets, staticDataLoader, clientConfig);
       shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
       mailHandler = new MailHandler(statePackets, staticData);
+      Achievements = new AchievementsHandler(this, statePackets, staticData);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -300,8 +308,50 @@ namespace GameServer
           break;
 
         // Requests of battles.
+        case CM_REQUEST_BATTLE request:
+          battleRequestsHandler.RequestBattle(session, request, now);
+          break;
+        case CM_REQUEST_FRIENDLY_BATTLE request:
+          battleRequestsHandler.RequestFriendlyBattle(session, request);
+          break;
+        case CM_REQUEST_REVENGE_BATTLE request:
+          battleRequestsHandler.RequestRevengeBattle(session, request, now);
+          break;
+        case CM_REQUEST_MINIGAME_REWARD request:
+          battleRequestsHandler.RequestMinigameReward(session, request, now);
+          break;
+        case RequestMatchPacket request:
+          battleRequestsHandler.RequestMatch(session, request);
+          break;
+        case CM_REQUEST_PVP_BATTLE request:
+          battleRequestsHandler.RequestPvpBattle(session, request);
+          break;
+        case CM_REQUEST_NPC_BATTLE request:
+          battleRequestsHandler.RequestNpcBattle(session, request);
+          break;
+        case CM_MECH_FIGHT_START request:
+          battleRequestsHandler.MechFightStart(session, request, now);
+          break;
+        case CM_MECH_FIGHT_NEXT_TURN request:
+          battleRequestsHandler.MechFightNextTurn(session, request, now);
+          break;
+        case CM_REPORT_ACCURACY_GRADE request:
+          battleRequestsHandler.ReportAccuracyGrade(session, request);
+          break;
+        case CM_REQUEST_WITHDRAW_PVP_BATTLE request:
+          battleRequestsHandler.Withdraw(session, request);
+          break;
 
         // Requests of the main menu panels.
+        case CM_CONNECT_TO_FACEBOOK _:
+          Achievements.ConnectToFacebook(session);
+          break;
+        case CM_REPORT_FACEBOOK_POST request:
+          Achievements.ReportFacebookPost(session.Account, request, now);
+          break;
+        case CM_ACHIEVEMENT_FB_BRAG request:
+          Achievements.Brag(session.Account, request);
+          break;
 
         // Requests of the session.
 
