@@ -84,9 +84,23 @@ namespace Mech.Tests.Game
       PlayerPrefs.Save();
     }
 
+    /// <summary>
+    /// While true, WaitFor closes the tutorial assistance's hints as they come up, as a player
+    /// does who knows the game, so that they stand in no other job's way.
+    /// </summary>
+    public static bool DismissHints = true;
+
     public static void WaitFor (Func<bool> condition)
     {
-      Assert.True(EngineHost.RunUntil(condition, Timeout));
+      Assert.True(EngineHost.RunUntil(() =>
+      {
+        GameObject hintClose = GameObject.Find("/UI Root/PopupCamera/TutorialAssistancePopupView(Clone)/btn_close");
+        if (DismissHints && hintClose != null && hintClose.activeInHierarchy)
+        {
+          hintClose.SendMessage("OnClick");
+        }
+        return condition();
+      }, Timeout));
     }
 
     public static void Click (string element)

@@ -19,6 +19,7 @@ namespace Mech.Tests.Game
   /// </summary>
   public class SessionTests : IClassFixture<GameDriver>
   {
+    private const string DailyRewardsClose = "/UI Root/PopupCamera/DailyRewardsPopup(Clone)/btn_close";
     private const string UpdatePopupMessage = "/UI Root/PopupCamera/ErrorPopupView(Clone)/Message";
 
     private readonly GameDriver game;
@@ -177,6 +178,129 @@ namespace Mech.Tests.Game
       Assert.Equal("{\"value\":-1}", account.Settings[PlayerSettingKey.TUTORIAL_1]);
       Assert.Equal(-1, GameContainer.Player.GetTutorialStep(Mech.StaticData.TutorialKey.TUTORIAL_01));
       Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AHintShowsWhenTheStoragesFillAndItsCountGoesToTheServerOnce ()
+    {
+      string dataPath = game.NewDataPath();
+      DismissHints = false;
+      try
+      {
+        game.StartAsNewPlayer("Hinta", dataPath);
+        Account account = LoggedInAccount();
+        // Hints wait behind the daily rewards popup of the first login.
+        WaitFor(() => GameObject.Find(DailyRewardsClose) != null);
+        GameObject.Find(DailyRewardsClose).SendMessage("OnClick");
+        FillStorages(account);
+        WaitFor(() => Hint() != null);
+        Assert.Equal(RalroVex.instance.Get("ASSISTANCE_2"), Hint().transform.Find("lbl_desc").GetComponent<UILabel>().text);
+        WaitFor(() => account.Settings.ContainsKey(PlayerSettingKey.ASSISTANCE_2_1));
+        Assert.Equal("{\"value\":1}", account.Settings[PlayerSettingKey.ASSISTANCE_2_1]);
+        Hint().transform.Find("btn_close").gameObject.SendMessage("OnClick");
+        WaitFor(() => Hint() == null);
+
+        // Shown as often as its case allows (once): full storages at the next start bring no hint.
+        Quit();
+        account.Ships[0].Storages[0].Gold = 0;
+        game.Start(dataPath);
+        WaitFor(MainMenuShown);
+        FillStorages(account);
+        EngineHost.RunFor(1);
+        Assert.Null(Hint());
+      }
+      finally
+      {
+        DismissHints = true;
+      }
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AnAndroidDeviceRegisteredForPushNotificationsGivesTheServerItsId ()
+    {
+      game.StartAsNewPlayer("Droid", game.NewDataPath());
+      Account account = LoggedInAccount();
+
+      // The Java plugin answers the registration through UnitySendMessage.
+      GameObject.Find("_GameContainer").SendMessage("GcmRegistrationIdUpdated", "device-7");
+      WaitFor(() => account.GcmRegistrationId == "device-7");
+      Assert.Equal("device-7", GameContainer.GcmRegistrationId);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AKongregateSignInReachesTheServerWhichRefusesIt ()
+    {
+      GameObject page = StartWebPlayer();
+      WaitFor(() => PageAsked("kongregateUnitySupport.initAPI"));
+      page.SendMessage("OnKongregateAPILoaded", "7|Kong|token-7");
+      WaitFor(() => PageAsked("kongregate.services.isGuest()"));
+      page.SendMessage("OnKongregateUserLogIn", "7|Kong|token-7");
+      WaitFor(() => PageAsked("kv_inviter"));
+      page.SendMessage("OnKongregateInviterId", "");
+
+      WaitFor(() => Active("lbl_error_msg") != null && Label("lbl_error_msg") == "Auth failed: KONGREGATE_AUTH_ERROR");
+      Assert.Equal(NetworkPlatform.KONGREGATE, GameContainer.Config.NetworkPlatform);
+      Assert.Equal(7, GameContainer.GameStateInfo.KongregateUserId);
+      Assert.Equal("token-7", GameContainer.GameStateInfo.AuthToken);
+      Assert.Null(GameContainer.Player);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AKongregateGuestIsAskedToRegister ()
+    {
+      GameObject page = StartWebPlayer();
+      WaitFor(() => PageAsked("kongregateUnitySupport.initAPI"));
+      page.SendMessage("OnKongregateGuestUser", "");
+      WaitFor(() => Active("btn_play") != null);
+      Click("btn_play");
+      WaitFor(() => PageAsked("kongregate.services.showRegistrationBox()"));
+      Assert.Null(GameContainer.Player);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AFacebookCanvasSignInEndsAtTheFacebookLoginWhichIsNeverGiven ()
+    {
+      GameObject page = StartWebPlayer();
+      WaitFor(() => PageAsked("InitializeForFacebook"));
+      page.SendMessage("InitializeForFacebook", "https://apps.facebook.com/game/?feed_id=5");
+      WaitFor(() => Active("Message") != null);
+      Assert.StartsWith("Couldn't login to facebook: ", Label("Message"));
+      EngineHost.RunFor(1);
+      Assert.Null(GameContainer.Player);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // A TEST build in a web player: the page's script is the test.
+    private GameObject StartWebPlayer ()
+    {
+      game.Start(game.NewDataPath());
+      EngineHost.Platform = RuntimePlatform.WindowsWebPlayer;
+      GameContainer.Config.BuildType = BuildType.TEST;
+      return GameObject.Find("_GameContainer");
+    }
+
+    private static bool PageAsked (string script)
+    {
+      return System.Array.Exists(EngineHost.ExternalCalls, call => call.Contains(script));
+    }
+
+    private static GameObject Hint ()
+    {
+      return GameObject.Find("/UI Root/PopupCamera/TutorialAssistancePopupView(Clone)");
+    }
+
+    // The server fills the first ship's storages and tells the client, as collecting gold would.
+    private void FillStorages (Account account)
+    {
+      foreach (GoldStorageState storage in account.Ships[0].Storages)
+      {
+        storage.Gold = GameContainer.StaticData.GoldStorageData.GoldStorageList[storage.Lvl].Capacity;
+        game.Server.SessionOf(account).Send(new GoldStorageUpdatePacket { goldStorageOid = storage.Oid, lvl = storage.Lvl, gold = storage.Gold, buildEndTime = storage.BuildEndTime });
+      }
     }
 
     private Account LoggedInAccount ()
