@@ -262,6 +262,31 @@ namespace Mech.Tests.Game
       Assert.Empty(EngineHost.Exceptions);
     }
 
+    [Fact]
+    public void DailyRewardsPopupAtTheDaysFirstLoginLeadsToTheRewardMail ()
+    {
+      string dataPath = game.NewDataPath();
+      game.StartAsNewPlayer("Daily", dataPath);
+      WaitFor(() => Active("DailyRewardsPopup(Clone)") != null);
+      Assert.Equal("Day 2", Label("lbl_day"));
+      Assert.Equal("400", Label("lbl_count"));
+
+      // Collect opens the mailbox on its rewards, where the day's mail is accepted.
+      Tap("btn_collect");
+      WaitFor(() => Active("MailboxPanelUI2D(Clone)") != null && Active("lbl_msg") != null);
+      Assert.Equal("Daily bonus, day 1", Label("lbl_msg"));
+      Tap("btn_ok");
+      WaitFor(() => Label("lbl_credits") == "700/1500");
+      Quit();
+
+      // The next start of the same day shows no popup.
+      game.Start(dataPath);
+      WaitFor(MainMenuShown);
+      EngineHost.RunFor(1);
+      Assert.Null(Active("DailyRewardsPopup(Clone)"));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
     // Clicks the element once it is shown ("name n": the n-th of that name) and no request blocks
     // the screen.
     private static void Tap (string element)
