@@ -89,14 +89,15 @@ namespace Player
     }
 
     // The MechConfig as set in the Inspector: every server entry points at the given server;
-    // TutorialEnabled as given; the rest keep the values Unity gives unset fields.
+    // TutorialEnabled as given; the music clips of Resources/Sound; the rest keep the values Unity
+    // gives unset fields.
     static MechConfig Config (string host, int port, bool tutorialEnabled)
     {
       MechConfig config = new MechConfig ();
       config.TutorialEnabled = tutorialEnabled;
       config.TestFacebookAuthToken = "";
       config.ClientVersionName = "";
-      config.MusicConfig = new MusicConfig { MainMenuMusicSoundName = "", GalaxyMapMusicSoundName = "", BattleMusicSoundName = "" };
+      config.MusicConfig = new MusicConfig { MainMenuMusicSoundName = "MainMenuMusic", GalaxyMapMusicSoundName = "GalaxyMapMusic", BattleMusicSoundName = "BattleMusic" };
       config.EditorServerInfo = Server (host, port);
       config.DevServerInfo = Server (host, port);
       config.TestServerInfo = Server (host, port);

@@ -2,10 +2,13 @@ using System;
 using Mech.Facebook;
 using Mech.GameData;
 using Mech.Model.Player.Settings;
+using Mech.Model.Galaxy;
 using Mech.UI.Popup;
+using Mech.Util.Profiling.View;
 using Mech.UI.Views.Misc.Help;
 using Player;
 using Toolbox.DependencyInjection;
+using Toolbox.UI;
 using UnityEngine;
 using Xunit;
 using static Mech.Tests.Game.GameDriver;
@@ -310,6 +313,108 @@ namespace Mech.Tests.Game
         FB.TestPostFeeds = false;
         FB.TestSetLoggedIn(null);
       }
+    }
+  
+    [Fact]
+    public void PrologueShowsAtTheFirstLoginScreenOnly ()
+    {
+      string dataPath = game.NewDataPath();
+      game.Start(dataPath);
+      WaitFor(() => Active("btn_new_account") != null);
+      Assert.NotNull(GameObject.Find("/UI Root/Camera/Prologue_01(Clone)"));
+      Quit();
+
+      game.Start(dataPath);
+      WaitFor(() => Active("btn_new_account") != null);
+      Assert.Null(GameObject.Find("/UI Root/Camera/Prologue_01(Clone)"));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void MusicSwitchesBetweenTheMainMenuAndTheGalaxyMap ()
+    {
+      StartAtMainMenu("Listener");
+      AudioSource music = GameObject.Find("_AudioManager").GetComponent<AudioSource>();
+      WaitFor(() => music.clip != null);
+      Assert.Equal("MainMenuMusic", music.clip.name);
+      Assert.True(music.isPlaying);
+
+      Click("btn_join_war");
+      WaitFor(() => GameContainer.Player.GalacticWar.Side != Faction.NONE);
+      WaitFor(() => Active("grp_galactic_map") != null && music.clip.name == "GalaxyMapMusic");
+
+      // Back at the main menu, its music fades back in.
+      while (Active("Close") != null || Active("btn_close") != null)
+      {
+        Click(Active("Close") != null ? "Close" : "btn_close");
+      }
+      Click("btn_back");
+      WaitFor(() => MainMenuShown() && music.clip.name == "MainMenuMusic");
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void FourQuickTapsOpenTheProfilingViewWithItsLists ()
+    {
+      StartAtMainMenu("Profiler");
+
+      // Taps too slow are not counted.
+      for (int i = 0; i < 4; i++)
+      {
+        Click("btn_ship");
+        EngineHost.RunFor(0.3);
+      }
+      Assert.Null(Active("DetailsList"));
+
+      for (int i = 0; i < 4; i++)
+      {
+        Click("btn_ship");
+        EngineHost.RunFor(0.05);
+      }
+      WaitFor(() => Active("DetailsList") != null);
+      WaitFor(() => Label("FPS") != "FPS {0}");
+      Assert.StartsWith("FPS ", Label("FPS"));
+
+      // The second tab: the scene's game objects, largest first, the first hundred.
+      Click("TabButton 2");
+      string[] objects = Label("DetailsList").Split('\n', StringSplitOptions.RemoveEmptyEntries);
+      Assert.Equal(100, objects.Length);
+      Assert.All(objects, line => Assert.Matches(@"^\[00FF00\].+ \[\d+\] Memory: 0\.00MB\[-\]$", line));
+      Click("Close");
+      WaitFor(() => Active("DetailsList") == null);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void DevLoginLogsInWithAStoredProfileAndCreatesANewOne ()
+    {
+      game.StartAsNewPlayer("Stored", game.NewDataPath());
+      PlayerProfile stored = GameContainer.CurrentProfile;
+      Quit();
+
+      game.Start(game.NewDataPath());
+      WaitFor(() => Active("btn_new_account") != null);
+      Service<PlayerProfileService>().AddProfile(stored);
+      Service<MechGuiService>().EnableDevLoginGUI();
+      WaitFor(() => Active("UserList") != null);
+      UIEnhancedPopupList users = Active("UserList").GetComponent<UIEnhancedPopupList>();
+      Assert.Equal(new object[] { stored.UserId, "Create new profile" }, users.items);
+      users.selection = stored.UserId;
+      Click("Start");
+      WaitFor(MainMenuShown);
+      Assert.Equal("Stored", GameContainer.Player.PlayerName);
+      Quit();
+
+      game.Start(game.NewDataPath());
+      WaitFor(() => Active("btn_new_account") != null);
+      Service<MechGuiService>().EnableDevLoginGUI();
+      WaitFor(() => Active("UserList") != null);
+      Assert.Equal("Create new profile", Active("UserList").GetComponent<UIEnhancedPopupList>().selection);
+      Click("Start");
+      WaitFor(MainMenuShown);
+      Assert.Equal("Lazy Dev", GameContainer.Player.PlayerName);
+      Assert.Equal(GameContainer.CurrentProfile.UserId, PlayerPrefs.GetString("PlayerProfileId_0"));
+      Assert.Empty(EngineHost.Exceptions);
     }
   }
 }

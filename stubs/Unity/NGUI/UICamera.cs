@@ -101,10 +101,10 @@ public class UICamera : MonoBehaviour
   }
 
   // A tap on the given object, as UICamera processes one: OnPress(true), selection, OnPress(false),
-  // OnClick (and OnDoubleClick on a second tap within 0.25 s). Nothing is sent, and false is
-  // returned, when the tap could not reach the object: it is inactive, its collider or UIButton
-  // is disabled, or the UICameras that draw it are all disabled (as when a popup disables the
-  // cameras below it).
+  // OnClick (and OnDoubleClick on a second tap within 0.25 s); Input sees a touch end in the next
+  // frame. Nothing is sent, and false is returned, when the tap could not reach the object: it is
+  // inactive, its collider or UIButton is disabled, or the UICameras that draw it are all disabled
+  // (as when a popup disables the cameras below it).
   public static bool Click (GameObject go)
   {
     if (!CanReceive(go)) return false;
@@ -137,6 +137,7 @@ public class UICamera : MonoBehaviour
     mLastClickTime = time;
     currentTouch.clickTime = time;
     currentTouch = null;
+    Input.Tap(lastTouchPosition);
     return true;
   }
 

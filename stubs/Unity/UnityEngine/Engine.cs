@@ -345,6 +345,7 @@ namespace UnityEngine
     internal static void RunFrame ()
     {
       Time.BeginFrame ();
+      Input.BeginFrame ();
       RunStarts ();
       CallAll ("FixedUpdate");
       Coroutines.Run (Coroutines.Stage.FixedUpdate);

@@ -1,14 +1,16 @@
-// Stand-in for the Unity engine (UnityEngine.Input): there are no devices here, so nothing is pressed or
-// touched and the mouse rests at the origin.
+// Stand-in for the Unity engine (UnityEngine.Input): there are no devices here, so nothing is pressed and
+// the mouse rests at the origin; a tap (the host's click) is a touch that ends in the next frame.
 namespace UnityEngine
 {
   public static class Input
   {
     static readonly Touch[] noTouches = new Touch[0];
+    static readonly System.Collections.Generic.List<Touch> tapped = new System.Collections.Generic.List<Touch> ();
+    static Touch[] frameTouches = noTouches;
 
     public static Vector3 mousePosition { get; private set; }
-    public static Touch[] touches { get { return noTouches; } }
-    public static int touchCount { get { return 0; } }
+    public static Touch[] touches { get { return frameTouches; } }
+    public static int touchCount { get { return frameTouches.Length; } }
     public static bool multiTouchEnabled { get; set; } = true;
     public static bool anyKey { get { return false; } }
     public static bool anyKeyDown { get { return false; } }
@@ -20,7 +22,19 @@ namespace UnityEngine
 
     public static Touch GetTouch (int index)
     {
-      return noTouches[index];
+      return frameTouches[index];
+    }
+
+    internal static void Tap (Vector2 position)
+    {
+      tapped.Add (new Touch { fingerId = tapped.Count, position = position, tapCount = 1, phase = TouchPhase.Ended });
+    }
+
+    // The frame's touches are the taps since the last frame.
+    internal static void BeginFrame ()
+    {
+      frameTouches = tapped.Count == 0 ? noTouches : tapped.ToArray ();
+      tapped.Clear ();
     }
 
     public static bool GetKey (KeyCode key) { return false; }
@@ -45,6 +59,8 @@ namespace UnityEngine
     internal static void Reset ()
     {
       mousePosition = Vector3.zero;
+      tapped.Clear ();
+      frameTouches = noTouches;
     }
   }
 }
