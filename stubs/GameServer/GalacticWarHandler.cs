@@ -82,32 +82,32 @@ namespace GameServer
     /// A new member goes to the side with fewer players (A on a tie); a member is sent the war
     /// again.
     /// </summary>
-    internal void Join (ClientSession session)
+    internal void Join (Account account)
     {
-      if (War.SideOf(session.Account) == Faction.NONE)
+      if (War.SideOf(account) == Faction.NONE)
       {
         int sideA = War.Members.Values.Count(member => member.Side == Faction.FACTION_A);
-        AddMember(session.Account, sideA <= War.Members.Count - sideA ? Faction.FACTION_A : Faction.FACTION_B);
+        AddMember(account, sideA <= War.Members.Count - sideA ? Faction.FACTION_A : Faction.FACTION_B);
       }
-      session.Send(WarInfo(session.Account));
+      Send(account, WarInfo(account));
     }
 
     /// <summary>
     /// Joins the war on the side of the player named, who must be in it; refused for a player who
     /// is in the war already.
     /// </summary>
-    internal void JoinAlly (ClientSession session, CM_JOIN_ALLY_GALACTIC_WAR request)
+    internal void JoinAlly (Account account, CM_JOIN_ALLY_GALACTIC_WAR request)
     {
       GalacticWarState.Member ally;
-      bool joined = War.SideOf(session.Account) == Faction.NONE && War.Members.TryGetValue(request.playerOid, out ally);
+      bool joined = War.SideOf(account) == Faction.NONE && War.Members.TryGetValue(request.playerOid, out ally);
       if (joined)
       {
-        AddMember(session.Account, War.Members[request.playerOid].Side);
+        AddMember(account, War.Members[request.playerOid].Side);
       }
-      session.Send(new SM_JOIN_ALLY_GALACTIC_WAR { result = joined ? AllyJoinGalacticWarResult.OK : AllyJoinGalacticWarResult.ERROR });
+      Send(account, new SM_JOIN_ALLY_GALACTIC_WAR { result = joined ? AllyJoinGalacticWarResult.OK : AllyJoinGalacticWarResult.ERROR });
       if (joined)
       {
-        session.Send(WarInfo(session.Account));
+        Send(account, WarInfo(account));
       }
     }
 
@@ -116,12 +116,12 @@ namespace GameServer
     /// waits for a battle response after a landing: a landing is an encounter that finds nothing
     /// here (TREASURE with no treasure result); a refused landing is an ERROR.
     /// </summary>
-    internal void LandOnPlanet (ClientSession session, CM_LAND_ON_PLANET request)
+    internal void LandOnPlanet (Account account, CM_LAND_ON_PLANET request)
     {
-      ShipState ship = session.Account.FindShip(request.shipOid);
+      ShipState ship = account.FindShip(request.shipOid);
       PlanetState planet;
       War.Planets.TryGetValue(request.planetId, out planet);
-      bool landed = ship != null && War.SideOf(session.Account) != Faction.NONE
+      bool landed = ship != null && War.SideOf(account) != Faction.NONE
         && (request.planetId == 0 || (planet != null && planet.Status == GalacticPlanetsStatus.IN_CONFLICT));
       if (landed)
       {
@@ -129,9 +129,9 @@ namespace GameServer
       }
       if (ship != null)
       {
-        session.Send(statePackets.ShipUpdate(ship));
+        Send(account, statePackets.ShipUpdate(ship));
       }
-      session.Send(new SM_REQUEST_BATTLE_RESPONSE
+      Send(account, new SM_REQUEST_BATTLE_RESPONSE
       {
         response = landed ? BattleResponse.SUCCESS : BattleResponse.ERROR,
         battleType = BattleType.TREASURE
@@ -170,12 +170,12 @@ namespace GameServer
     /// <summary>
     /// The posts of the player's side, and his own post (an empty player name when he has none).
     /// </summary>
-    internal void BulletinBoard (ClientSession session)
+    internal void BulletinBoard (Account account)
     {
-      Faction side = War.SideOf(session.Account);
+      Faction side = War.SideOf(account);
       List<GalacticWarState.BulletinPost> posts = War.Posts.Where(post => side != Faction.NONE && War.SideOf(post.Account) == side).ToList();
-      GalacticWarState.BulletinPost own = posts.Find(post => post.Account == session.Account);
-      session.Send(new SM_BULLETIN_BOARD
+      GalacticWarState.BulletinPost own = posts.Find(post => post.Account == account);
+      Send(account, new SM_BULLETIN_BOARD
       {
         changesCount = War.BulletinChanges,
         messagesCount = posts.Count,
@@ -184,10 +184,10 @@ namespace GameServer
       });
     }
 
-    internal void BulletinBoardChanges (ClientSession session)
+    internal void BulletinBoardChanges (Account account)
     {
-      Faction side = War.SideOf(session.Account);
-      session.Send(new SM_BULLETIN_BOARD_CHANGES
+      Faction side = War.SideOf(account);
+      Send(account, new SM_BULLETIN_BOARD_CHANGES
       {
         changesCount = War.BulletinChanges,
         allMessagesCount = War.Posts.Count(post => side != Faction.NONE && War.SideOf(post.Account) == side)
@@ -198,39 +198,39 @@ namespace GameServer
     /// A member posts one message at a time, not empty and at most MAX_POST_LENGTH long, for a
     /// planet in conflict.
     /// </summary>
-    internal void BulletinPost (ClientSession session, CM_BULLETIN_POST request, long now)
+    internal void BulletinPost (Account account, CM_BULLETIN_POST request, long now)
     {
       PlanetState planet;
       string text = (request.text ?? "").Trim();
-      bool posted = War.SideOf(session.Account) != Faction.NONE && text.Length > 0 && text.Length <= MAX_POST_LENGTH
+      bool posted = War.SideOf(account) != Faction.NONE && text.Length > 0 && text.Length <= MAX_POST_LENGTH
         && War.Planets.TryGetValue(request.planetId, out planet) && planet.Status == GalacticPlanetsStatus.IN_CONFLICT
-        && !War.Posts.Any(post => post.Account == session.Account);
+        && !War.Posts.Any(post => post.Account == account);
       if (posted)
       {
         War.Posts.Add(new GalacticWarState.BulletinPost
         {
           MsgId = ++War.LastMsgId,
-          Account = session.Account,
+          Account = account,
           PlanetId = request.planetId,
           Text = text,
           Time = now
         });
         War.BulletinChanges++;
       }
-      session.Send(new SM_BULETIN_POST_RESPONSE { response = posted ? BulletinResponse.OK : BulletinResponse.ERROR });
+      Send(account, new SM_BULETIN_POST_RESPONSE { response = posted ? BulletinResponse.OK : BulletinResponse.ERROR });
     }
 
     /// <summary>
     /// Only the player's own post can be removed.
     /// </summary>
-    internal void BulletinRemovePost (ClientSession session, CM_BULLETIN_REMOVE_POST request)
+    internal void BulletinRemovePost (Account account, CM_BULLETIN_REMOVE_POST request)
     {
-      int removed = War.Posts.RemoveAll(post => post.MsgId == request.messageId && post.Account == session.Account);
+      int removed = War.Posts.RemoveAll(post => post.MsgId == request.messageId && post.Account == account);
       if (removed > 0)
       {
         War.BulletinChanges++;
       }
-      session.Send(new SM_BULLETIN_REMOVE_POST_RESPONSE { response = removed > 0 ? BulletinResponse.OK : BulletinResponse.ERROR });
+      Send(account, new SM_BULLETIN_REMOVE_POST_RESPONSE { response = removed > 0 ? BulletinResponse.OK : BulletinResponse.ERROR });
     }
 
     private BulletinMessagePacket Message (GalacticWarState.BulletinPost post)

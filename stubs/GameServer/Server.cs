@@ -280,25 +280,25 @@ namespace GameServer
 
         // Requests of the galactic war.
         case CM_JOIN_GALACTIC_WAR _:
-          GalacticWars.Join(session);
+          GalacticWars.Join(session.Account);
           break;
         case CM_JOIN_ALLY_GALACTIC_WAR request:
-          GalacticWars.JoinAlly(session, request);
+          GalacticWars.JoinAlly(session.Account, request);
           break;
         case CM_LAND_ON_PLANET request:
-          GalacticWars.LandOnPlanet(session, request);
+          GalacticWars.LandOnPlanet(session.Account, request);
           break;
         case CM_BULLETIN_BOARD _:
-          GalacticWars.BulletinBoard(session);
+          GalacticWars.BulletinBoard(session.Account);
           break;
         case CM_BULLETIN_BOARD_CHANGES _:
-          GalacticWars.BulletinBoardChanges(session);
+          GalacticWars.BulletinBoardChanges(session.Account);
           break;
         case CM_BULLETIN_POST request:
-          GalacticWars.BulletinPost(session, request, now);
+          GalacticWars.BulletinPost(session.Account, request, now);
           break;
         case CM_BULLETIN_REMOVE_POST request:
-          GalacticWars.BulletinRemovePost(session, request);
+          GalacticWars.BulletinRemovePost(session.Account, request);
           break;
 
         // Requests of battles.

@@ -3,14 +3,16 @@ using GameServer;
 using Mech.Config;
 using Mech.Model.Galaxy;
 using Mech.Model.Mailbox;
+using Mech.Network.Packets;
 using Mech.StaticData;
 using Xunit;
 
 namespace Mech.Tests.Game
 {
   /// <summary>
-  /// The server stand-in's rules for the ends of a planet's conflict and of the war: who keeps a
-  /// planet, its protection, the conflicts that follow, ranks and reward mails.
+  /// The server stand-in's rules of the galactic war: sides, landing, the bulletin board, and the
+  /// ends of a planet's conflict and of the war (who keeps a planet, its protection, the conflicts
+  /// that follow, ranks and reward mails).
   /// </summary>
   public class GalacticWarRulesTests
   {
@@ -114,6 +116,61 @@ namespace Mech.Tests.Game
       Assert.NotEqual(oid, wars.War.Oid);
       Assert.Empty(wars.War.Members);
       Assert.Equal(Faction.NONE, wars.War.SideOf(playerA));
+    }
+
+    [Fact]
+    public void PlayersJoinTheSideWithFewerPlayersOrTheSideOfTheirAllyAlreadyInTheWar ()
+    {
+      Account c = new Account { PlayerOid = 3 }, d = new Account { PlayerOid = 4 }, e = new Account { PlayerOid = 5 }, f = new Account { PlayerOid = 6 };
+      wars.Join(c);
+      wars.Join(d);
+      Assert.Equal(Faction.FACTION_A, wars.War.SideOf(c));
+      Assert.Equal(Faction.FACTION_B, wars.War.SideOf(d));
+      wars.JoinAlly(e, new CM_JOIN_ALLY_GALACTIC_WAR { playerOid = 3 });
+      Assert.Equal(Faction.FACTION_A, wars.War.SideOf(e));
+
+      // Refused: an ally who is not in the war, a player who already is.
+      wars.JoinAlly(f, new CM_JOIN_ALLY_GALACTIC_WAR { playerOid = 99 });
+      wars.JoinAlly(d, new CM_JOIN_ALLY_GALACTIC_WAR { playerOid = 3 });
+      Assert.Equal(Faction.NONE, wars.War.SideOf(f));
+      Assert.Equal(Faction.FACTION_B, wars.War.SideOf(d));
+    }
+
+    [Fact]
+    public void ShipsLandOnlyOnPlanetsInConflictOfTheirPlayersWar ()
+    {
+      ShipState ship = playerA.Ships[0];
+      wars.LandOnPlanet(playerA, new CM_LAND_ON_PLANET { shipOid = 10, planetId = 1 });
+      Assert.Equal(0, ship.CurrentPlanetId);
+      wars.LandOnPlanet(playerA, new CM_LAND_ON_PLANET { shipOid = 10, planetId = 3 });
+      Assert.Equal(3, ship.CurrentPlanetId);
+      wars.LandOnPlanet(playerA, new CM_LAND_ON_PLANET { shipOid = 10, planetId = 0 });
+      Assert.Equal(0, ship.CurrentPlanetId);
+
+      Account outsider = new Account { PlayerOid = 7 };
+      outsider.Ships.Add(new ShipState { Oid = 70 });
+      wars.LandOnPlanet(outsider, new CM_LAND_ON_PLANET { shipOid = 70, planetId = 3 });
+      Assert.Equal(0, outsider.Ships[0].CurrentPlanetId);
+    }
+
+    [Fact]
+    public void BulletinTakesOneNonEmptyPostAPlayerForAPlanetInConflictAndOnlyItsAuthorRemovesIt ()
+    {
+      wars.BulletinPost(playerA, new CM_BULLETIN_POST { text = "  ", planetId = 3 }, Now);
+      wars.BulletinPost(playerA, new CM_BULLETIN_POST { text = "Help", planetId = 1 }, Now);
+      wars.BulletinPost(playerA, new CM_BULLETIN_POST { text = new string('x', 141), planetId = 3 }, Now);
+      Assert.Empty(wars.War.Posts);
+
+      wars.BulletinPost(playerA, new CM_BULLETIN_POST { text = " Help ", planetId = 3 }, Now);
+      wars.BulletinPost(playerA, new CM_BULLETIN_POST { text = "Again", planetId = 4 }, Now);
+      GalacticWarState.BulletinPost post = Assert.Single(wars.War.Posts);
+      Assert.Equal("Help", post.Text);
+
+      wars.BulletinRemovePost(playerB, new CM_BULLETIN_REMOVE_POST { messageId = post.MsgId });
+      Assert.Single(wars.War.Posts);
+      wars.BulletinRemovePost(playerA, new CM_BULLETIN_REMOVE_POST { messageId = post.MsgId });
+      Assert.Empty(wars.War.Posts);
+      Assert.Equal(2, wars.War.BulletinChanges);
     }
 
     private void EndConflict (PlanetState planet, long now)
