@@ -32,7 +32,10 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
-    private BattleRequestsHandler battleRequestsHandler;
+    /// <summary>
+    /// The battles players ask for and fight.
+    /// </summary>
+    internal BattleRequestsHandler Battles { get; private set; }
     private ShopRequestsHandler shopRequestsHandler;
     private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
@@ -101,7 +104,7 @@ namespace GameServer
       Accounts = accounts;
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
-      battleRequestsHandler = new BattleRequestsHandler(this, accounts, statePackets, staticDataLoader, clientConfig);
+      Battles = new BattleRequestsHandler(this, accounts, statePackets, staticDataLoader, clientConfig);
       shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
@@ -303,37 +306,37 @@ namespace GameServer
 
         // Requests of battles.
         case CM_REQUEST_BATTLE request:
-          battleRequestsHandler.RequestBattle(session, request, now);
+          Battles.RequestBattle(session, request, now);
           break;
         case CM_REQUEST_FRIENDLY_BATTLE request:
-          battleRequestsHandler.RequestFriendlyBattle(session, request);
+          Battles.RequestFriendlyBattle(session, request);
           break;
         case CM_REQUEST_REVENGE_BATTLE request:
-          battleRequestsHandler.RequestRevengeBattle(session, request, now);
+          Battles.RequestRevengeBattle(session, request, now);
           break;
         case CM_REQUEST_MINIGAME_REWARD request:
-          battleRequestsHandler.RequestMinigameReward(session, request, now);
+          Battles.RequestMinigameReward(session, request, now);
           break;
         case RequestMatchPacket request:
-          battleRequestsHandler.RequestMatch(session, request);
+          Battles.RequestMatch(session, request);
           break;
         case CM_REQUEST_PVP_BATTLE request:
-          battleRequestsHandler.RequestPvpBattle(session, request);
+          Battles.RequestPvpBattle(session, request);
           break;
         case CM_REQUEST_NPC_BATTLE request:
-          battleRequestsHandler.RequestNpcBattle(session, request);
+          Battles.RequestNpcBattle(session, request);
           break;
         case CM_MECH_FIGHT_START request:
-          battleRequestsHandler.MechFightStart(session, request, now);
+          Battles.MechFightStart(session, request, now);
           break;
         case CM_MECH_FIGHT_NEXT_TURN request:
-          battleRequestsHandler.MechFightNextTurn(session, request, now);
+          Battles.MechFightNextTurn(session, request, now);
           break;
         case CM_REPORT_ACCURACY_GRADE request:
-          battleRequestsHandler.ReportAccuracyGrade(session, request);
+          Battles.ReportAccuracyGrade(session, request);
           break;
         case CM_REQUEST_WITHDRAW_PVP_BATTLE request:
-          battleRequestsHandler.Withdraw(session, request);
+          Battles.Withdraw(session, request);
           break;
 
         // Requests of the main menu panels.

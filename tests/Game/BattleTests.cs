@@ -3,6 +3,8 @@ using System.Reflection;
 using Mech.Battle;
 using Mech.Battle.Pvp;
 using Mech.GameData;
+using Assets.Scripts.Mech.Model.Galaxy;
+using GameServer;
 using Mech.Injection;
 using Player;
 using UnityEngine;
@@ -18,6 +20,8 @@ namespace Mech.Tests.Game
   /// </summary>
   public class BattleTests : IClassFixture<GameDriver>
   {
+    private const string MapPath = "/UI Root/Camera/GalacticWarUI2D(Clone)/GalacticMap/SlideableMap/";
+
     private readonly GameDriver game;
 
     public BattleTests (GameDriver game)
@@ -54,6 +58,130 @@ namespace Mech.Tests.Game
       Assert.True(turns > 1);
       Assert.Null(GameContainer.BattleState);
       Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void OnAPlanetBattlesBringTreasureMinigameAndABaseAssaultWonForItsRewardsUntilTheFuelRunsOut ()
+    {
+      StartWithRival();
+      game.StartAsNewPlayer("Second", game.NewDataPath());
+      Quit();
+      string dataPath = game.NewDataPath();
+      game.StartAsNewPlayer("Tester", dataPath);
+      Account account = game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
+      // Two Repair power-ups, which the player has at the next login.
+      account.Inventory[1] = 2;
+      Quit();
+      game.Start(dataPath);
+      WaitFor(MainMenuShown);
+      JoinWarAndLandOnAPlanet();
+      Rolls rolls = new Rolls();
+      game.Server.Battles.Random = rolls;
+
+      // A treasure: its credits in an information popup.
+      rolls.Value = 5;
+      BattleOnThePlanet();
+      WaitFor(() => Active("InformationPopupView(Clone)") != null);
+      Assert.Equal("You got a treasure CREDITS 150", Label("Message"));
+      Assert.Equal(15, GameContainer.Player.SelectedShip.Fuel);
+      Click("Btn_Close");
+
+      // The minigame: the client sends its score of 400 for 200 credits.
+      rolls.Value = 15;
+      BattleOnThePlanet();
+      WaitFor(() => Active("InformationPopupView(Clone)") != null);
+      Assert.Equal("Minigame reward itemId=0, reward_type=CREDITS, amount=200", Label("Message"));
+      Assert.Equal(850, GameContainer.Player.SelectedShip.GoldInStorages);
+      Click("Btn_Close");
+
+      // A base assault: an opponent with the credits he would lose, shuffled for another one.
+      rolls.Value = 30;
+      BattleOnThePlanet();
+      WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") != "");
+      Assert.Equal(BattleType.BASE_ASSAULT, GameContainer.BattleState.BattleType);
+      string first = Label("lbl_enemy_name");
+      Assert.Equal("50", Label("lbl_reward_credits"));
+      Assert.Equal("50", Label("lbl_shuffle_cost"));
+      ClickWhenEnabled("btn_shuffle");
+      WaitFor(() => Label("lbl_enemy_name") != first && Label("lbl_enemy_name") != "");
+      Assert.Equal(800, GameContainer.Player.SelectedShip.GoldInStorages);
+      Assert.Equal("100", Label("lbl_shuffle_cost"));
+
+      // A power-up for the first slot.
+      Click("btn_slot");
+      WaitFor(() => Active("ConsumableSlot(Clone)") != null);
+      Assert.True(UICamera.Click(Active("ConsumableSlot(Clone)").transform.FindChild("btn_slot").gameObject));
+      WaitFor(() => account.Ships[0].ExtraSkillItem1 == 1);
+
+      ClickWhenEnabled("btn_engage");
+      Time.timeScale = 20;
+      ClickWhenEnabled("btn_battle");
+      WaitFor(() => Active("subview_skill_panel") != null);
+      // The power-up in the fourth skill slot is used in the player's next turn.
+      ClickWhenEnabled("btn_action 4");
+      WaitFor(() => account.Inventory[1] == 1);
+      // The player's mech strikes first and every roll hits: the battle is won.
+      EngineHost.RunUntil(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "", 60);
+      Time.timeScale = 1;
+      Assert.Equal("You won the battle", Label("lbl_battle_won_result"));
+      Assert.Equal("50", Label("lbl_reward_1"));
+      Assert.Equal("10", Label("lbl_reward_2"));
+      Assert.NotNull(Active("btn_galaxy_map"));
+
+      // Battle again: a treasure spends the last fuel, then the refuel popup takes the request's place.
+      rolls.Value = 5;
+      Click("btn_continue");
+      WaitFor(() => Active("InformationPopupView(Clone)") != null);
+      Click("Btn_Close");
+      Assert.Equal(0, GameContainer.Player.SelectedShip.Fuel);
+      Click("btn_continue");
+      WaitFor(() => Active("RefuelPopupView(Clone)") != null);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    private void JoinWarAndLandOnAPlanet ()
+    {
+      while (Active("btn_close") != null)
+      {
+        Click("btn_close");
+        EngineHost.RunFor(0.1);
+      }
+      Click("btn_join_war");
+      WaitFor(() => Active("JoinedWarPopup(Clone)") != null);
+      Click(Active("btn_close") != null ? "btn_close" : "Close");
+      Planet planet = GameContainer.Player.GalacticWar.GetPlanetsInConflict().First();
+      WaitFor(() => GameObject.Find(MapPath + "Planet_" + planet.PlanetId) != null);
+      Assert.True(UICamera.Click(GameObject.Find(MapPath + "Planet_" + planet.PlanetId + "/btn_select_planet")));
+      ClickWhenEnabled("btn_planet_action");
+      WaitFor(() => GameContainer.Player.SelectedShip.CurrentPlanet == planet);
+    }
+
+    // The planet's action, now a battle request, from the planet's info on the galaxy map.
+    private static void BattleOnThePlanet ()
+    {
+      WaitFor(() => GameObject.Find("/UI Root/PopupCamera/LoadingMenu(Clone)") == null && Active("grp_galactic_map") != null);
+      Planet planet = GameContainer.Player.SelectedShip.CurrentPlanet;
+      if (Active("btn_planet_action") == null)
+      {
+        Assert.True(UICamera.Click(GameObject.Find(MapPath + "Planet_" + planet.PlanetId + "/btn_select_planet")));
+      }
+      ClickWhenEnabled("btn_planet_action");
+    }
+
+    // The server's draws: every roll gives the value (below the maximum).
+    private class Rolls : System.Random
+    {
+      internal int Value;
+
+      public override int Next (int maxValue)
+      {
+        return System.Math.Min(Value, maxValue - 1);
+      }
+
+      public override double NextDouble ()
+      {
+        return 0.99;
+      }
     }
 
     private long StartWithRival ()
