@@ -33,6 +33,7 @@ namespace GameServer
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
     private ShopRequestsHandler shopRequestsHandler;
+    private ResearchRequestsHandler researchRequestsHandler;
     private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
@@ -101,6 +102,7 @@ namespace GameServer
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
       shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
+      researchRequestsHandler = new ResearchRequestsHandler(statePackets, staticData, clientConfig);
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
@@ -243,6 +245,12 @@ namespace GameServer
           break;
         case CM_GOOGLE_IAB_VERIFY_TRANSACTION request:
           shopRequestsHandler.VerifyGoogleTransaction(session, request);
+          break;
+        case CM_BUY_TECHNOLOGY request:
+          researchRequestsHandler.BuyTechnology(session, request, now);
+          break;
+        case CM_RESET_TECHNOLOGIES request:
+          researchRequestsHandler.ResetTechnologies(session, request);
           break;
 
         // Requests of the hangar.

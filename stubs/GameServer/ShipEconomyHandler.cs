@@ -164,6 +164,12 @@ namespace GameServer
         {
           ShipRules.FacilityLvl(ship, request.type)++;
           ShipRules.FacilityBuildEnd(ship, request.type) = ShipRules.BuildEnd(ship, next, now);
+          if (request.type == BuildingType.RESEARCH_CENTER)
+          {
+            // Each research centre level gives a technology point, which the client counts as
+            // spent until the construction ends.
+            ship.TechnologyPoints++;
+          }
           session.Send(statePackets.ShipUpdate(ship));
           SendStorages(session, ship);
           result = BuildResult.SUCCESS;

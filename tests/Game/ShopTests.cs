@@ -10,8 +10,9 @@ using static Mech.Tests.Game.GameDriver;
 namespace Mech.Tests.Game
 {
   /// <summary>
-  /// The shop from the main menu, as a new player uses it: consumables for credits, refuelling and
-  /// diamonds (never paid for here), each answered by the game server stand-in.
+  /// The shop and the research centre from the main menu, as a new player uses them: credits,
+  /// drones and consumables, refuelling, diamonds (never paid for here), part packs and
+  /// technologies, each answered by the game server stand-in.
   /// </summary>
   public class ShopTests : IClassFixture<GameDriver>
   {
@@ -21,6 +22,53 @@ namespace Mech.Tests.Game
     public ShopTests (GameDriver game)
     {
       this.game = game;
+    }
+
+    [Fact]
+    public void CreditsAreBoughtForDiamondsFromTheCreditsButton ()
+    {
+      StartNewPlayer();
+      Ship ship = GameContainer.Player.SelectedShip;
+      int credits = ship.GoldInStorages;
+      VendorItemTemplate pack = GameContainer.StaticData.VendorData.ItemList.Values.First(item => item.Type == VendorItemType.CREDITS);
+
+      Click("btn_add_credits");
+      WaitFor(() => Active("Item_0000") != null);
+      Assert.Equal(pack.Price.ToString(), LabelIn("Item_0000", "lbl_diamond_price"));
+      Click("btn_purchase");
+      WaitFor(() => Active("btn_continue") != null);
+      Assert.Equal(pack.Price.ToString(), Label("lbl_cost"));
+      Click("btn_continue");
+
+      WaitFor(() => ship.GoldInStorages == credits + pack.Count);
+      Assert.Equal(0, GameContainer.Player.Diamonds);
+      WaitFor(() => Label("lbl_diamond_count") == "0");
+      Assert.Equal(ship.GoldInStorages + "/" + ship.GoldStoragesCapacity, Label("lbl_credits"));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ABuildDroneIsBoughtForDiamondsFromTheDroneButton ()
+    {
+      StartNewPlayer();
+      VendorItemTemplate drone = GameContainer.StaticData.VendorData.ItemList.Values.First(item => item.Type == VendorItemType.BUILD_DRONE);
+      Relogin(account => account.Diamonds = drone.Price);
+      Ship ship = GameContainer.Player.SelectedShip;
+      Assert.Equal("2/2", Label("lbl_active_drones"));
+
+      Click("btn_add_drone");
+      WaitFor(() => Active("btn_buy_drone") != null);
+      Assert.Equal(drone.Price.ToString(), Label("lbl_drone_price"));
+      Click("btn_buy_drone");
+      WaitFor(() => Active("btn_continue") != null);
+      Click("btn_continue");
+
+      WaitFor(() => ship.AdditionalDrones == 1);
+      Assert.Equal(0, GameContainer.Player.Diamonds);
+      Assert.Equal("3/3", Label("lbl_active_drones"));
+      // One more may be bought (SHIP_MAX_ADDITIONAL_DRONES is 2).
+      Assert.NotNull(Active("grp_drones"));
+      Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
@@ -143,6 +191,149 @@ namespace Mech.Tests.Game
       Assert.Empty(EngineHost.Exceptions);
     }
 
+    [Fact]
+    public void EveryPathShortOfDiamondsOffersTheDiamondPurchase ()
+    {
+      StartNewPlayer();
+      Relogin(account => account.Diamonds = 0);
+
+      // The credits shop, before any confirmation.
+      Click("btn_add_credits");
+      WaitFor(() => Active("Item_0000") != null);
+      Click("btn_purchase");
+      WaitFor(() => Active("btn_purchase_20") != null);
+      Assert.Null(Active("btn_continue"));
+      Click("btn_close");
+      WaitFor(() => Active("btn_purchase_20") == null);
+      Click("btn_close");
+
+      // A drone: the confirmation checks the diamonds when continued.
+      Click("btn_add_drone");
+      WaitFor(() => Active("btn_buy_drone") != null);
+      Click("btn_buy_drone");
+      WaitFor(() => Active("btn_continue") != null);
+      Click("btn_continue");
+      WaitFor(() => Active("btn_purchase_20") != null);
+      Click("btn_close");
+      WaitFor(() => Active("btn_purchase_20") == null);
+      Click("btn_close");
+
+      // The premium part pack.
+      Click("btn_shop");
+      WaitFor(() => Active("btn_parts") != null);
+      Click("btn_parts");
+      WaitFor(() => Active("btn_rare_diamond") != null);
+      Click("btn_rare_diamond");
+      WaitFor(() => Active("btn_purchase_20") != null);
+      Assert.Null(Active("btn_continue"));
+
+      EngineHost.RunFor(0.3);
+      Assert.Equal(2, GameContainer.Player.SelectedShip.TotalDrones);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void APartPackGivesOnePartATokenUpToTheFreeStorage ()
+    {
+      StartNewPlayer();
+      int free = 0;
+      Relogin(account =>
+      {
+        account.SmallTokens = 3;
+        // Two free slots in the parts storage.
+        while (account.StoredParts.Count < account.PartsBaseCapacity - 2)
+        {
+          account.StoredParts.Add(game.Server.Accounts.CreatePart(GameContainer.StaticData.MechPartsData.ItemList.Values.First()));
+        }
+        free = account.PartsBaseCapacity - account.StoredParts.Count;
+      });
+      Assert.Equal(2, free);
+      int stored = GameContainer.Player.MechPartsStorage.Items.Count;
+
+      Click("btn_shop");
+      WaitFor(() => Active("btn_parts") != null);
+      Click("btn_parts");
+      WaitFor(() => Active("btn_bronze") != null);
+      Assert.Equal("3", Label("lbl_small_cnt"));
+      Assert.False(Active("btn_silver").GetComponent<UIButton>().isEnabled);
+      Click("btn_bronze");
+      WaitFor(() => Active("btn_continue") != null);
+      Click("btn_max");
+      Assert.Equal("2", Label("lbl_count"));
+      Click("btn_continue");
+
+      WaitFor(() => Active("btn_next") != null);
+      Assert.Equal("1/2", Label("lbl_result_count"));
+      Assert.Equal(stored + 2, GameContainer.Player.MechPartsStorage.Items.Count);
+      Assert.Equal(1, GameContainer.Player.SmallTokens);
+      Click("btn_next");
+      WaitFor(() => Label("lbl_result_count") == "2/2");
+      Click("btn_next");
+      WaitFor(() => Active("btn_next") == null);
+      // The storage is full: no pack can be opened.
+      Assert.Equal("0/" + GameContainer.Player.GetMaxMechPartsStorageCapacity(), Label("lbl_inventory_space"));
+      Assert.False(Active("btn_bronze").GetComponent<UIButton>().isEnabled);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TechnologiesAreResearchedInTurnAndResetForDiamonds ()
+    {
+      StartNewPlayer();
+      Relogin(account =>
+      {
+        account.Ships[0].ResearchCenterLvl = 1;
+        account.Ships[0].TechnologyPoints = 2;
+        account.Diamonds = ResetCost();
+      });
+      Ship ship = GameContainer.Player.SelectedShip;
+
+      Click("btn_research_center");
+      WaitFor(() => Active("Item_0004") != null);
+      Assert.Equal("Research points available: 2", Label("lbl_research_points"));
+      // Speed Boost (the fourth technology) needs HP Boost (the first) at level 1.
+      Assert.Equal("Lv. 0/3", LabelIn("Item_0000", "lbl_technology_lvl"));
+      Assert.Equal("Requires HP Boost level 1", LabelIn("Item_0003", "lbl_required_skill_name"));
+      Assert.False(ButtonIn("Item_0003", "btn_research").isEnabled);
+
+      Click("btn_research");
+      WaitFor(() => ship.ShipTechnologies.Technologies.ContainsKey(1));
+      WaitFor(() => Label("lbl_research_points") == "Research points available: 1");
+      Assert.Equal("Lv. 1/3", LabelIn("Item_0000", "lbl_technology_lvl"));
+      Assert.True(ButtonIn("Item_0003", "btn_research").isEnabled);
+
+      Click("btn_reset_research");
+      WaitFor(() => Active("btn_continue") != null);
+      Assert.Equal(ResetCost().ToString(), Label("lbl_cost"));
+      Click("btn_continue");
+      WaitFor(() => Active("Message") != null);
+      Assert.Equal("The technology tree has been reset.", Label("Message"));
+      Assert.Empty(ship.ShipTechnologies.Technologies);
+      Assert.Equal(2, ship.TechnologyPoints);
+      Assert.Equal(0, GameContainer.Player.Diamonds);
+      Click("Btn_Close");
+      WaitFor(() => Label("lbl_research_points") == "Research points available: 2");
+      // The list is built again.
+      WaitFor(() => Active("Item_0000") != null && LabelIn("Item_0000", "lbl_technology_lvl") == "Lv. 0/3");
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ATreeWithNoTechnologyIsNotReset ()
+    {
+      StartNewPlayer();
+      Relogin(account => account.Ships[0].TechnologyPoints = 1);
+
+      Click("btn_research_center");
+      WaitFor(() => Active("btn_reset_research") != null);
+      Click("btn_reset_research");
+
+      WaitFor(() => Active("Message") != null);
+      Assert.Equal("No need to reset tree", Label("Message"));
+      Assert.Null(Active("btn_continue"));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
     private void StartNewPlayer ()
     {
       dataPath = game.NewDataPath();
@@ -181,9 +372,24 @@ namespace Mech.Tests.Game
       return GameContainer.ClientConfig.Get<int>(Mech.Config.ClientConfigKey.REFUEL_DIAMOND_COST);
     }
 
+    private static int ResetCost ()
+    {
+      return GameContainer.ClientConfig.Get<int>(Mech.Config.ClientConfigKey.TECHNOLOGY_RESET_COST_DIAMONDS);
+    }
+
     private static string LabelIn (string parent, string element)
     {
-      return Active(parent).GetComponentsInChildren<UIElement>().First(e => e.ElementId == element).GetComponent<UILabel>().text;
+      return ElementIn(parent, element).GetComponent<UILabel>().text;
+    }
+
+    private static UIButton ButtonIn (string parent, string element)
+    {
+      return ElementIn(parent, element).GetComponent<UIButton>();
+    }
+
+    private static UIElement ElementIn (string parent, string element)
+    {
+      return Active(parent).GetComponentsInChildren<UIElement>(true).First(e => e.ElementId == element);
     }
   }
 }
