@@ -32,6 +32,7 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private BattleRequestsHandler battleRequestsHandler;
     private ShopRequestsHandler shopRequestsHandler;
     private ResearchRequestsHandler researchRequestsHandler;
     private HangarRequestsHandler hangarRequestsHandler;
@@ -101,6 +102,7 @@ namespace GameServer
       Accounts = accounts;
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      battleRequestsHandler = new BattleRequestsHandler(this, accounts, statePackets, staticDataLoader, clientConfig);
       shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
       researchRequestsHandler = new ResearchRequestsHandler(statePackets, staticData, clientConfig);
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
@@ -308,6 +310,39 @@ namespace GameServer
           break;
 
         // Requests of battles.
+        case CM_REQUEST_BATTLE request:
+          battleRequestsHandler.RequestBattle(session, request, now);
+          break;
+        case CM_REQUEST_FRIENDLY_BATTLE request:
+          battleRequestsHandler.RequestFriendlyBattle(session, request);
+          break;
+        case CM_REQUEST_REVENGE_BATTLE request:
+          battleRequestsHandler.RequestRevengeBattle(session, request, now);
+          break;
+        case CM_REQUEST_MINIGAME_REWARD request:
+          battleRequestsHandler.RequestMinigameReward(session, request, now);
+          break;
+        case RequestMatchPacket request:
+          battleRequestsHandler.RequestMatch(session, request);
+          break;
+        case CM_REQUEST_PVP_BATTLE request:
+          battleRequestsHandler.RequestPvpBattle(session, request);
+          break;
+        case CM_REQUEST_NPC_BATTLE request:
+          battleRequestsHandler.RequestNpcBattle(session, request);
+          break;
+        case CM_MECH_FIGHT_START request:
+          battleRequestsHandler.MechFightStart(session, request, now);
+          break;
+        case CM_MECH_FIGHT_NEXT_TURN request:
+          battleRequestsHandler.MechFightNextTurn(session, request, now);
+          break;
+        case CM_REPORT_ACCURACY_GRADE request:
+          battleRequestsHandler.ReportAccuracyGrade(session, request);
+          break;
+        case CM_REQUEST_WITHDRAW_PVP_BATTLE request:
+          battleRequestsHandler.Withdraw(session, request);
+          break;
 
         // Requests of the main menu panels.
 
