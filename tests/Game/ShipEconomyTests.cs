@@ -246,8 +246,8 @@ namespace Mech.Tests.Game
       // The ship's tokens of the day (2 at level 1).
       Assert.Equal("2", Label("lbl_collect_small_tokens_cnt"));
       Tap("btn_collect_small_tokens");
-      WaitFor(() => Active("btn_collect_small_tokens") == null);
-      Assert.Equal(2, GameContainer.Player.SmallTokens);
+      // The button goes with the ship's update, the tokens come with the player's.
+      WaitFor(() => Active("btn_collect_small_tokens") == null && GameContainer.Player.SmallTokens == 2);
       Assert.Equal("2", Label("lbl_token_cnt"));
 
       // 650 friend points make two tokens; 50 stay.
@@ -256,8 +256,7 @@ namespace Mech.Tests.Game
       WaitFor(() => Active("btn_collect_friendship_tokens") != null);
       Assert.Equal("2", Label("lbl_friendship_tokens_cnt"));
       Tap("btn_collect_friendship_tokens");
-      WaitFor(() => Active("btn_collect_friendship_tokens") == null);
-      Assert.Equal(4, GameContainer.Player.SmallTokens);
+      WaitFor(() => Active("btn_collect_friendship_tokens") == null && GameContainer.Player.SmallTokens == 4);
       Assert.Equal("50", Label("lbl_friend_points"));
       Assert.Empty(EngineHost.Exceptions);
     }
