@@ -36,6 +36,7 @@ namespace GameServer
     /// </summary>
     internal BattleRequestsHandler Battles { get; private set; }
     private ShopRequestsHandler shopRequestsHandler;
+    private ResearchRequestsHandler researchRequestsHandler;
     private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
@@ -124,6 +125,7 @@ namespace GameServer
       playerRequestsHandler = new PlayerRequestsHandler();
       Battles = new BattleRequestsHandler(this, accounts, statePackets, staticDataLoader, clientConfig);
       shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
+      researchRequestsHandler = new ResearchRequestsHandler(statePackets, staticData, clientConfig);
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
@@ -313,6 +315,12 @@ namespace GameServer
           break;
         case CM_GOOGLE_IAB_VERIFY_TRANSACTION request:
           shopRequestsHandler.VerifyGoogleTransaction(session, request);
+          break;
+        case CM_BUY_TECHNOLOGY request:
+          researchRequestsHandler.BuyTechnology(session, request, now);
+          break;
+        case CM_RESET_TECHNOLOGIES request:
+          researchRequestsHandler.ResetTechnologies(session, request);
           break;
 
         // Requests of the hangar.
