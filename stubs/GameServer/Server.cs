@@ -77,11 +77,6 @@ namespace GameServer
     public string PatchUrl { get; private set; }
 
     /// <summary>
-    /// The accounts, known once started.
-    /// </summary>
-    internal AccountStore Accounts { get; private set; }
-
-    /// <summary>
     /// Loads the static data, starts the patch file server and listens on 127.0.0.1 at the port
     /// (0: any free port; see Port).
     /// </summary>
