@@ -40,6 +40,10 @@ namespace GameServer
     internal readonly Dictionary<int, int> Inventory = new Dictionary<int, int>();
     internal readonly List<ShipState> Ships = new List<ShipState>();
     internal readonly List<MailState> Mails = new List<MailState>();
+    // Other accounts: the allies, those this one has invited and those that have invited it.
+    internal readonly List<Account> Allies = new List<Account>();
+    internal readonly List<Account> SentInvitations = new List<Account>();
+    internal readonly List<Account> ReceivedInvitations = new List<Account>();
 
     internal ShipState FindShip (long shipOid)
     {

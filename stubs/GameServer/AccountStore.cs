@@ -45,6 +45,14 @@ namespace GameServer
       return account;
     }
 
+    /// <summary>
+    /// Null when no account has this player oid.
+    /// </summary>
+    internal Account FindByOid (long playerOid)
+    {
+      return accounts.Values.FirstOrDefault(account => account.PlayerOid == playerOid);
+    }
+
     internal Account Create (string playerName, long now)
     {
       Account account = new Account

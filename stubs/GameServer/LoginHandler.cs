@@ -228,7 +228,7 @@ namespace GameServer
       {
         session.Send(statePackets.ShipExtraSkills(ship));
       }
-      session.Send(statePackets.NoAllies());
+      session.Send(statePackets.Allies(account));
       foreach (MailState mail in account.Mails)
       {
         session.Send(statePackets.Mail(mail));

@@ -37,6 +37,7 @@ namespace GameServer
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
     private MailHandler mailHandler;
+    private AlliesHandler alliesHandler;
 
     /// <summary>
     /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
@@ -105,6 +106,7 @@ namespace GameServer
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
       mailHandler = new MailHandler(statePackets, staticData);
+      alliesHandler = new AlliesHandler(this, accounts, statePackets);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -274,6 +276,18 @@ namespace GameServer
           break;
         case CM_MAIL_REMOVE request:
           mailHandler.RemoveMails(session, request, now);
+          break;
+        case CM_ALLY_INVITE_REQUEST request:
+          alliesHandler.Invite(session, request);
+          break;
+        case CM_ALLY_INVITE_RESPONSE request:
+          alliesHandler.Respond(session, request);
+          break;
+        case CM_ALLY_INVITE_CANCEL request:
+          alliesHandler.Cancel(session, request);
+          break;
+        case CM_DETAILED_OTHER_PLAYER_INFO request:
+          alliesHandler.Details(session, request);
           break;
 
         // Requests of the galactic war.

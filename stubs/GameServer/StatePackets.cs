@@ -186,16 +186,28 @@ namespace GameServer
       return new SM_SHIP_EXTRA_SKILLS { shipOid = ship.Oid, itemId1 = ship.ExtraSkillItem1, itemId2 = ship.ExtraSkillItem2 };
     }
 
-    /// <summary>
-    /// The player has no allies and no pending invitations.
-    /// </summary>
-    internal SM_ALLIES_INFO NoAllies ()
+    internal SM_ALLIES_INFO Allies (Account account)
     {
       return new SM_ALLIES_INFO
       {
-        allies = new ExAllyInfoPacketData[0],
-        requestSent = new AllyInfoPacketData[0],
-        requestReceived = new AllyInfoPacketData[0]
+        allies = account.Allies.Select(AllyInfo).ToArray(),
+        requestSent = account.SentInvitations.Select(AllyInfo).ToArray(),
+        requestReceived = account.ReceivedInvitations.Select(AllyInfo).ToArray()
+      };
+    }
+
+    /// <summary>
+    /// Another player as an ally row shows it: its ships and mechs, and when it last logged in.
+    /// </summary>
+    internal ExAllyInfoPacketData AllyInfo (Account other)
+    {
+      return new ExAllyInfoPacketData
+      {
+        playerOid = other.PlayerOid,
+        playerName = other.PlayerName,
+        ships = other.Ships.Count,
+        mechs = other.Ships.Sum(ship => ship.Mechs.Count),
+        lastOnlineTime = other.LoginTime
       };
     }
 

@@ -2,6 +2,7 @@ using System.Linq;
 using GameServer;
 using Mech.GameData;
 using Mech.Model.Mailbox;
+using Player;
 using UnityEngine;
 using Xunit;
 using static Mech.Tests.Game.GameDriver;
@@ -63,6 +64,121 @@ namespace Mech.Tests.Game
       Assert.Single(GameContainer.Player.MailBox.Mails);
       Assert.NotNull(Active("btn_ok"));
       Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void InvitedPlayerAcceptsTheInvitationAndViewsTheAllysDetails ()
+    {
+      string alicePath = game.NewDataPath();
+      string aliceId = NewPlayer("Alice", alicePath);
+      Quit();
+
+      game.StartAsNewPlayer("Bob", game.NewDataPath());
+      OpenAllies("btn_allies");
+      // A name that no account has is refused.
+      Invite("Nobody");
+      WaitFor(() => Active("Close") != null);
+      Assert.Equal("Error while inviting ally ERROR", Label("Message"));
+      Click("Close");
+      Assert.Empty(GameContainer.Player.PlayerAllies.AlliesSent);
+
+      Click("btn_pending");
+      Invite("\b\b\b\b\b\b" + aliceId);
+      WaitFor(() => Active("lbl_ally_name") != null);
+      Assert.Equal("Alice", Label("lbl_ally_name"));
+      Assert.NotNull(Active("btn_cancel"));
+      Quit();
+
+      // Alice sees the invitation on the main menu's badge and accepts it.
+      game.Start(alicePath);
+      WaitFor(() => MainMenuShown() && Active("btn_ally_notification") != null);
+      Assert.Equal("1", Label("lbl_allies_notifications"));
+      OpenAllies("btn_ally_notification");
+      WaitFor(() => Active("btn_accept") != null);
+      Assert.Equal("Bob", Label("lbl_ally_name"));
+      Click("btn_accept");
+      WaitFor(() => GameContainer.Player.PlayerAllies.Allies.Count == 1);
+      Assert.Empty(GameContainer.Player.PlayerAllies.AlliesReceived);
+      Assert.Null(Active("btn_ally_notification"));
+
+      Click("btn_allies");
+      WaitFor(() => Active("btn_details") != null);
+      Assert.Equal("Bob", Label("lbl_ally_name"));
+      Click("btn_details");
+      WaitFor(() => Active("lbl_mech_name") != null);
+      Assert.Null(Active("grp_loading_details"));
+      Assert.Equal("Bob", Label("lbl_ally_name"));
+      Assert.Equal("Mech 1", Label("lbl_mech_name"));
+      Assert.Equal("Mech 1/1", Label("lbl_mech_number"));
+      Click("btn_back");
+      WaitFor(() => Active("grp_details_loaded") == null);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void CancelledAndDeclinedInvitationsLeaveBothPlayersLists ()
+    {
+      string carolPath = game.NewDataPath();
+      string carolId = NewPlayer("Carol", carolPath);
+      Quit();
+      string davePath = game.NewDataPath();
+      string daveId = NewPlayer("Dave", davePath);
+      Account dave = game.Server.Accounts.Find(daveId);
+      Account carol = game.Server.Accounts.Find(carolId);
+
+      // Dave invites Carol and takes the invitation back.
+      OpenAllies("btn_allies");
+      Click("btn_pending");
+      Invite(carolId);
+      WaitFor(() => Active("btn_cancel") != null);
+      Click("btn_cancel");
+      WaitFor(() => Active("btn_cancel") == null);
+      Assert.Empty(GameContainer.Player.PlayerAllies.AlliesSent);
+      Assert.Empty(carol.ReceivedInvitations);
+      Quit();
+
+      // Carol invites Dave, who declines.
+      game.Start(carolPath);
+      WaitFor(MainMenuShown);
+      OpenAllies("btn_allies");
+      Invite(daveId);
+      WaitFor(() => carol.SentInvitations.Count == 1);
+      Quit();
+      game.Start(davePath);
+      WaitFor(MainMenuShown);
+      OpenAllies("btn_ally_notification");
+      WaitFor(() => Active("btn_decline") != null);
+      Click("btn_decline");
+      WaitFor(() => Active("btn_decline") == null);
+      Assert.Empty(GameContainer.Player.PlayerAllies.AlliesReceived);
+      Assert.Empty(GameContainer.Player.PlayerAllies.Allies);
+      Assert.Empty(carol.SentInvitations);
+      Assert.Empty(carol.Allies);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    /// <summary>
+    /// A new player on the main menu, its daily rewards popup closed; returns its account id.
+    /// </summary>
+    private string NewPlayer (string playerName, string dataPath)
+    {
+      game.StartAsNewPlayer(playerName, dataPath);
+      WaitFor(() => Active("btn_close") != null);
+      Click("btn_close");
+      return GameContainer.CurrentProfile.UserId;
+    }
+
+    private static void OpenAllies (string button)
+    {
+      Click(button);
+      WaitFor(() => Active("input_ally_acc_id") != null);
+      EngineHost.RunFor(0.2);
+    }
+
+    private static void Invite (string accountId)
+    {
+      Assert.StartsWith("typed", Commands.Type("input_ally_acc_id", accountId));
+      Click("btn_invite");
     }
 
     /// <summary>

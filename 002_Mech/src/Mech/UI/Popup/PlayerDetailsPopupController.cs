@@ -19,6 +19,7 @@ namespace Mech.UI.Popup
         [Inject] private Model.MechParts.MechFactory mechFactory = null;
         [Inject] private Toolbox.Network.Connection connection = null;
         [Inject] private GameData.AlliesService AlliesService = null;
+        [Inject] private Toolbox.Network.Packets.DefaultPacketReceivedService packetReceivedService = null;
         private long playerOid = 0;
 
         private bool hasDetails = false;
@@ -48,6 +49,14 @@ namespace Mech.UI.Popup
         protected override void InitializeController()
         {
             this.RegisterSubViewController(this.mechUIController, PlayerDetailsPopupElement.subview_mech_card);
+            // The factory creates this popup, so its listener is not among the injector's.
+            this.packetReceivedService.RegisterPacketListeners(this);
+        }
+
+        public override void Destroy()
+        {
+            this.packetReceivedService.UnregisterPacketListeners(this);
+            base.Destroy();
         }
 
         public void SetPlayerId(long playerOid)
