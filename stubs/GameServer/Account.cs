@@ -44,6 +44,8 @@ namespace GameServer
     internal readonly List<Account> Allies = new List<Account>();
     internal readonly List<Account> SentInvitations = new List<Account>();
     internal readonly List<Account> ReceivedInvitations = new List<Account>();
+    // The battle asked for and not yet over, or null.
+    internal BattleSession Battle;
 
     internal ShipState FindShip (long shipOid)
     {

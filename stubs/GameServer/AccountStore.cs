@@ -53,6 +53,11 @@ namespace GameServer
       return accounts.Values.FirstOrDefault(account => account.PlayerOid == playerOid);
     }
 
+    internal IEnumerable<Account> All
+    {
+      get { return accounts.Values; }
+    }
+
     internal Account Create (string playerName, long now)
     {
       Account account = new Account
