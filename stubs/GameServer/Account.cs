@@ -44,6 +44,7 @@ namespace GameServer
     internal readonly List<Account> Allies = new List<Account>();
     internal readonly List<Account> SentInvitations = new List<Account>();
     internal readonly List<Account> ReceivedInvitations = new List<Account>();
+    internal readonly List<Mech.Network.Packets.CompletedAchievement> Achievements = new List<Mech.Network.Packets.CompletedAchievement>();
     // The battle asked for and not yet over, or null.
     internal BattleSession Battle;
 
