@@ -103,11 +103,12 @@ namespace GameServer
     }
 
     /// <summary>
-    /// The template's build time, scaled by the ship's build time modifier.
+    /// The template's build time, scaled by the ship's build time modifier; a build of no time has
+    /// no end time (0), so no client clock behind the server's sees it running.
     /// </summary>
     internal static long BuildEnd (ShipState ship, BuildingTemplate template, long now)
     {
-      return now + (long)(template.BuildTimeMins * 60000d * ship.BuildTimeMod);
+      return template.BuildTimeMins > 0 ? now + (long)(template.BuildTimeMins * 60000d * ship.BuildTimeMod) : 0;
     }
 
     internal static int Gold (ShipState ship)
