@@ -135,6 +135,16 @@ namespace Mech.Tests.Game
       ShipState ship = ShipState();
       Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { ship.ResearchCenterLvl, ship.CrewQuarterLvl, ship.FuelGeneratorLvl, ship.WarehouseLvl, ship.HangarLvl });
       Assert.Equal(60, Ship().Hangar.GetMaxPower());
+
+      // The server refuses a build that its storages cannot pay, whatever the screen showed.
+      Fill();
+      ship.Storages[0].Gold = 100;
+      Tap("CollectorButton1");
+      Tap("btn_credits_build");
+      WaitFor(() => Active("ErrorPopupView(Clone)") != null);
+      Assert.Equal("ERROR", Label("Message"));
+      Assert.Single(ship.Collectors);
+      Assert.Equal(100, ship.Storages[0].Gold);
       Assert.Empty(EngineHost.Exceptions);
     }
 
