@@ -37,10 +37,12 @@ namespace GameServer
     /// </summary>
     internal BattleRequestsHandler Battles { get; private set; }
     private ShopRequestsHandler shopRequestsHandler;
+    private ResearchRequestsHandler researchRequestsHandler;
     private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
     private MailHandler mailHandler;
+    private AlliesHandler alliesHandler;
 
     /// <summary>
     /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
@@ -111,10 +113,12 @@ namespace GameServer
       playerRequestsHandler = new PlayerRequestsHandler();
       Battles = new BattleRequestsHandler(this, accounts, statePackets, staticDataLoader, clientConfig);
       shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
+      researchRequestsHandler = new ResearchRequestsHandler(statePackets, staticData, clientConfig);
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
       mailHandler = new MailHandler(statePackets, staticData);
+      alliesHandler = new AlliesHandler(this, accounts, statePackets);
       Achievements = new AchievementsHandler(this, statePackets, staticData);
 
       listener = new TcpListener(IPAddress.Loopback, port);
@@ -255,6 +259,12 @@ namespace GameServer
         case CM_GOOGLE_IAB_VERIFY_TRANSACTION request:
           shopRequestsHandler.VerifyGoogleTransaction(session, request);
           break;
+        case CM_BUY_TECHNOLOGY request:
+          researchRequestsHandler.BuyTechnology(session, request, now);
+          break;
+        case CM_RESET_TECHNOLOGIES request:
+          researchRequestsHandler.ResetTechnologies(session, request);
+          break;
 
         // Requests of the hangar.
         case CM_ASSEMBLE_MECH request:
@@ -285,6 +295,18 @@ namespace GameServer
           break;
         case CM_MAIL_REMOVE request:
           mailHandler.RemoveMails(session, request, now);
+          break;
+        case CM_ALLY_INVITE_REQUEST request:
+          alliesHandler.Invite(session, request);
+          break;
+        case CM_ALLY_INVITE_RESPONSE request:
+          alliesHandler.Respond(session, request);
+          break;
+        case CM_ALLY_INVITE_CANCEL request:
+          alliesHandler.Cancel(session, request);
+          break;
+        case CM_DETAILED_OTHER_PLAYER_INFO request:
+          alliesHandler.Details(session, request);
           break;
 
         // Requests of the galactic war.
