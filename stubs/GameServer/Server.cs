@@ -43,6 +43,7 @@ namespace GameServer
     private Timer tickTimer;
     private MailHandler mailHandler;
     private AlliesHandler alliesHandler;
+    private RankingHandler rankingHandler;
 
     /// <summary>
     /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
@@ -119,6 +120,7 @@ namespace GameServer
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
       mailHandler = new MailHandler(statePackets, staticData);
       alliesHandler = new AlliesHandler(this, accounts, statePackets);
+      rankingHandler = new RankingHandler(this);
       Achievements = new AchievementsHandler(this, statePackets, staticData);
 
       listener = new TcpListener(IPAddress.Loopback, port);
@@ -307,6 +309,9 @@ namespace GameServer
           break;
         case CM_DETAILED_OTHER_PLAYER_INFO request:
           alliesHandler.Details(session, request);
+          break;
+        case CM_REQUEST_RANKING request:
+          rankingHandler.Ranking(session, request);
           break;
 
         // Requests of the galactic war.

@@ -1,6 +1,7 @@
 using System.Linq;
 using GameServer;
 using Mech.GameData;
+using Mech.Model.Galaxy;
 using Mech.Model.Mailbox;
 using Player;
 using UnityEngine;
@@ -154,6 +155,27 @@ namespace Mech.Tests.Game
       Assert.Empty(GameContainer.Player.PlayerAllies.Allies);
       Assert.Empty(carol.SentInvitations);
       Assert.Empty(carol.Allies);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void PlanetLeaderboardRanksOnlyThePointsWonOnThatPlanet ()
+    {
+      Account carol = LeaderboardTests.JoinWar(game, "Carol");
+      Quit();
+      Account dave = LeaderboardTests.JoinWar(game, "Dave");
+      GalacticWarHandler wars = game.Server.GalacticWars;
+      int[] planetIds = wars.War.Planets.Values.Where(planet => planet.Status == GalacticPlanetsStatus.IN_CONFLICT).Select(planet => planet.PlanetId).ToArray();
+      wars.AddFactionPoints(carol, planetIds[0], 20);
+      wars.AddFactionPoints(dave, planetIds[1], 40);
+
+      Assert.True(UICamera.Click(GameObject.Find(LeaderboardTests.MapPath + "SlideableMap/Planet_" + planetIds[0] + "/btn_select_planet")));
+      WaitFor(() => Active("subview_planet_info") != null);
+      Assert.True(UICamera.Click(GameObject.Find("/UI Root/Camera/GalacticWarUI2D(Clone)/subview_planet_info/btn_rankings")));
+      WaitFor(() => LeaderboardTests.Rows().Length == 1);
+      Assert.Equal(new[] { "1 Carol 20" }, LeaderboardTests.Rows());
+      Assert.Equal("-", LeaderboardTests.Label("grp_your_ranking/lbl_rank_yellow"));
+      Assert.Equal("Planet", LeaderboardTests.Label("popup_leaderboard_type"));
       Assert.Empty(EngineHost.Exceptions);
     }
 

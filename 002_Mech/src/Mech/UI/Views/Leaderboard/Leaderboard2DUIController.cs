@@ -106,7 +106,8 @@ namespace Mech.UI.Views.Leaderboard
         {
             if (Initialized)
             {
-                var selectedEnum = (LocalizedString)System.Enum.Parse(typeof(LocalizedString), selectedValue.ToString());
+                // The items are the options' phrases (SetPopupItems localizes them).
+                var selectedEnum = (LocalizedString)Array.Find(GetLeaderboardOptions(), option => RalroVex.instance.Get(option.ToString()) == selectedValue.ToString());
                 LoadLeaderBoard(selectedEnum);
             }
         }
