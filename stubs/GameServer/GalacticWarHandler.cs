@@ -93,13 +93,13 @@ namespace GameServer
     }
 
     /// <summary>
-    /// Joins the war on the side of the player named, who must be in it; refused for a player who
-    /// is in the war already.
+    /// Joins the war on the side of the ally named, who must be in it; refused for a player who is
+    /// in the war already.
     /// </summary>
     internal void JoinAlly (Account account, CM_JOIN_ALLY_GALACTIC_WAR request)
     {
-      GalacticWarState.Member ally;
-      bool joined = War.SideOf(account) == Faction.NONE && War.Members.TryGetValue(request.playerOid, out ally);
+      bool joined = War.SideOf(account) == Faction.NONE && War.Members.ContainsKey(request.playerOid)
+        && account.Allies.Any(ally => ally.PlayerOid == request.playerOid);
       if (joined)
       {
         AddMember(account, War.Members[request.playerOid].Side);

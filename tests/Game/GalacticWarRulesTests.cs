@@ -126,11 +126,16 @@ namespace Mech.Tests.Game
       wars.Join(d);
       Assert.Equal(Faction.FACTION_A, wars.War.SideOf(c));
       Assert.Equal(Faction.FACTION_B, wars.War.SideOf(d));
+      e.Allies.Add(c);
       wars.JoinAlly(e, new CM_JOIN_ALLY_GALACTIC_WAR { playerOid = 3 });
       Assert.Equal(Faction.FACTION_A, wars.War.SideOf(e));
 
-      // Refused: an ally who is not in the war, a player who already is.
+      // Refused: a player in the war who is no ally, an ally who is not in the war, a player who
+      // already is.
+      f.Allies.Add(new Account { PlayerOid = 99 });
+      wars.JoinAlly(f, new CM_JOIN_ALLY_GALACTIC_WAR { playerOid = 3 });
       wars.JoinAlly(f, new CM_JOIN_ALLY_GALACTIC_WAR { playerOid = 99 });
+      d.Allies.Add(c);
       wars.JoinAlly(d, new CM_JOIN_ALLY_GALACTIC_WAR { playerOid = 3 });
       Assert.Equal(Faction.NONE, wars.War.SideOf(f));
       Assert.Equal(Faction.FACTION_B, wars.War.SideOf(d));
