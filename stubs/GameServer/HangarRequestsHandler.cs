@@ -29,6 +29,9 @@ namespace GameServer
     private readonly int paintCostDiamonds;
     private readonly int enhanceCostPerSacrifice;
 
+    // Completes the mech achievements (set by the server).
+    internal AchievementsHandler Achievements;
+
     internal HangarRequestsHandler (AccountStore accounts, StatePackets statePackets, StaticData staticData, ClientConfigValues clientConfig)
     {
       this.accounts = accounts;
@@ -69,6 +72,7 @@ namespace GameServer
       ship.Mechs.Add(mech);
       session.Send(statePackets.FullMech(ship, mech));
       session.Send(new SM_ASSEMBLE_MECH { shipOId = ship.Oid, mechOid = mech.Oid, slot = mech.Slot, result = BuildResult.SUCCESS });
+      Achievements.Met<NewMechAchievement>(account, now, ship);
     }
 
     /// <summary>
@@ -115,6 +119,10 @@ namespace GameServer
         mechOid = request.mechOid,
         equipSlot = request.equipSlot
       });
+      if (allowed)
+      {
+        Achievements.Met<EquipMechAchievement>(account, now, ship);
+      }
     }
 
     /// <summary>

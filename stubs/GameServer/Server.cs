@@ -113,6 +113,7 @@ namespace GameServer
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
       mailHandler = new MailHandler(statePackets, staticData);
       Achievements = new AchievementsHandler(this, statePackets, staticData);
+      hangarRequestsHandler.Achievements = Achievements;
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
