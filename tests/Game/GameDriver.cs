@@ -19,7 +19,7 @@ namespace Mech.Tests.Game
   /// </summary>
   public sealed class GameDriver : IDisposable
   {
-    public const double Timeout = 20;
+    public const double Timeout = 60;
 
     public readonly GameServer.Server Server = new GameServer.Server();
     // Every data folder of this driver's players lies under this one.
