@@ -147,16 +147,37 @@ namespace Mech.Tests.Game
     }
 
     [Fact]
-    public void ANewPlayerGetsTheFirstTutorial ()
+    public void ANewPlayerIsTakenThroughTheFirstTutorialAndItsNpcFight ()
     {
       game.StartAsNewPlayer("Tutu", game.NewDataPath(), true);
+      Account account = LoggedInAccount();
       WaitFor(() => Active("Step_0") != null);
       Assert.Equal(RalroVex.instance.Get("LBL_TUTORIAL_1_STEP_0"), Label("Step_0"));
 
       Click("btn_next");
       WaitFor(() => Active("Step_1") != null);
       Assert.Null(Active("Step_0"));
-      Assert.Equal(0, GameContainer.Player.GetTutorialStep(Mech.StaticData.TutorialKey.TUTORIAL_01));
+      Click("btn_next");
+
+      // The NPC fight: only the battle button is open to the player.
+      WaitFor(() => Active("Step_2") != null && Active("btn_battle") != null && GameObject.Find("/UI Root/PopupCamera/LoadingMenu(Clone)") == null);
+      Assert.Contains("lbl_mech_name \"Training Drone\"", Player.ScreenPrinter.Describe());
+      Assert.Contains("btn_withdraw [button, disabled]", Player.ScreenPrinter.Describe());
+      Click("btn_battle");
+      WaitFor(() => Active("Step_3") != null);
+      Time.timeScale = 20;
+      try
+      {
+        // Back in the main menu the checkpoint step is saved on the server.
+        Assert.True(EngineHost.RunUntil(() => Active("Step_4") != null, 90));
+      }
+      finally
+      {
+        Time.timeScale = 1;
+      }
+      WaitFor(() => account.Settings.ContainsKey(PlayerSettingKey.TUTORIAL_1));
+      Assert.Equal("{\"value\":4}", account.Settings[PlayerSettingKey.TUTORIAL_1]);
+      WaitFor(MainMenuShown);
       Assert.Empty(EngineHost.Exceptions);
     }
 
