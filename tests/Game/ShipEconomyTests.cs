@@ -230,7 +230,7 @@ namespace Mech.Tests.Game
       Tap("btn_credits_build");
       WaitFor(() => GameContainer.Player.Ships.Count == 2);
       ClosePopup();
-      Assert.Equal("60000/80000", Label("lbl_credits"));
+      WaitFor(() => Label("lbl_credits") == "60000/80000");
       WaitFor(() => Label("lbl_ship_lvl_2") == "Lv. 1");
 
       Tap("btn_select_ship_3");
