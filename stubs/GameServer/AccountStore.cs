@@ -45,6 +45,11 @@ namespace GameServer
       return account;
     }
 
+    internal IEnumerable<Account> All
+    {
+      get { return accounts.Values; }
+    }
+
     internal Account Create (string playerName, long now)
     {
       Account account = new Account
@@ -130,7 +135,7 @@ namespace GameServer
       };
     }
 
-    private MechPartState CreatePart (MechPartTemplate template)
+    internal MechPartState CreatePart (MechPartTemplate template)
     {
       return new MechPartState
       {

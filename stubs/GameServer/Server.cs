@@ -32,9 +32,12 @@ namespace GameServer
     private string configJson;
     private LoginHandler loginHandler;
     private PlayerRequestsHandler playerRequestsHandler;
+    private BattleRequestsHandler battleRequestsHandler;
+    private ShopRequestsHandler shopRequestsHandler;
     private HangarRequestsHandler hangarRequestsHandler;
     private ShipEconomyHandler shipEconomyHandler;
     private Timer tickTimer;
+    private MailHandler mailHandler;
 
     /// <summary>
     /// How long a galactic war lasts (ms; a new war starts when it ends) and each planet's conflict
@@ -58,6 +61,11 @@ namespace GameServer
     /// there is nothing to patch.
     /// </summary>
     public int PatchVersion;
+
+    /// <summary>
+    /// The accounts, known once started.
+    /// </summary>
+    internal AccountStore Accounts { get; private set; }
 
     /// <summary>
     /// The game port, known once started.
@@ -90,11 +98,15 @@ namespace GameServer
 
       StatePackets statePackets = new StatePackets(staticData);
       AccountStore accounts = new AccountStore(staticData, clientConfig.GetIntList(ClientConfigKey.MECH_COLOR_PALETTE)[0]);
+      Accounts = accounts;
       loginHandler = new LoginHandler(this, accounts, statePackets, staticData);
       playerRequestsHandler = new PlayerRequestsHandler();
+      battleRequestsHandler = new BattleRequestsHandler(this, accounts, statePackets, staticDataLoader, clientConfig);
+      shopRequestsHandler = new ShopRequestsHandler(accounts, statePackets, staticData, clientConfig);
       hangarRequestsHandler = new HangarRequestsHandler(accounts, statePackets, staticData, clientConfig);
       shipEconomyHandler = new ShipEconomyHandler(staticData, accounts, statePackets, clientConfig);
       GalacticWars = new GalacticWarHandler(this, accounts, statePackets, staticData, clientConfig, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+      mailHandler = new MailHandler(statePackets, staticData);
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -222,6 +234,18 @@ namespace GameServer
           break;
 
         // Requests of the shop and the research centre.
+        case CM_VENDOR_BUY request:
+          shopRequestsHandler.VendorBuy(session, request, now);
+          break;
+        case CM_REQUEST_REFUEL request:
+          shopRequestsHandler.Refuel(session, request, now);
+          break;
+        case CM_REQUEST_GACHA request:
+          shopRequestsHandler.Gacha(session, request, now);
+          break;
+        case CM_GOOGLE_IAB_VERIFY_TRANSACTION request:
+          shopRequestsHandler.VerifyGoogleTransaction(session, request);
+          break;
 
         // Requests of the hangar.
         case CM_ASSEMBLE_MECH request:
@@ -247,6 +271,12 @@ namespace GameServer
           break;
 
         // Requests of allies, mail and rankings.
+        case CM_MAIL_READ request:
+          mailHandler.ReadMails(session.Account, request);
+          break;
+        case CM_MAIL_REMOVE request:
+          mailHandler.RemoveMails(session, request, now);
+          break;
 
         // Requests of the galactic war.
         case CM_JOIN_GALACTIC_WAR _:
@@ -272,6 +302,39 @@ namespace GameServer
           break;
 
         // Requests of battles.
+        case CM_REQUEST_BATTLE request:
+          battleRequestsHandler.RequestBattle(session, request, now);
+          break;
+        case CM_REQUEST_FRIENDLY_BATTLE request:
+          battleRequestsHandler.RequestFriendlyBattle(session, request);
+          break;
+        case CM_REQUEST_REVENGE_BATTLE request:
+          battleRequestsHandler.RequestRevengeBattle(session, request, now);
+          break;
+        case CM_REQUEST_MINIGAME_REWARD request:
+          battleRequestsHandler.RequestMinigameReward(session, request, now);
+          break;
+        case RequestMatchPacket request:
+          battleRequestsHandler.RequestMatch(session, request);
+          break;
+        case CM_REQUEST_PVP_BATTLE request:
+          battleRequestsHandler.RequestPvpBattle(session, request);
+          break;
+        case CM_REQUEST_NPC_BATTLE request:
+          battleRequestsHandler.RequestNpcBattle(session, request);
+          break;
+        case CM_MECH_FIGHT_START request:
+          battleRequestsHandler.MechFightStart(session, request, now);
+          break;
+        case CM_MECH_FIGHT_NEXT_TURN request:
+          battleRequestsHandler.MechFightNextTurn(session, request, now);
+          break;
+        case CM_REPORT_ACCURACY_GRADE request:
+          battleRequestsHandler.ReportAccuracyGrade(session, request);
+          break;
+        case CM_REQUEST_WITHDRAW_PVP_BATTLE request:
+          battleRequestsHandler.Withdraw(session, request);
+          break;
 
         // Requests of the main menu panels.
 
