@@ -122,6 +122,7 @@ namespace GameServer
       alliesHandler = new AlliesHandler(this, accounts, statePackets);
       rankingHandler = new RankingHandler(this);
       Achievements = new AchievementsHandler(this, statePackets, staticData);
+      hangarRequestsHandler.Achievements = Achievements;
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
