@@ -6,6 +6,7 @@ using Mech.GameData;
 using Assets.Scripts.Mech.Model.Galaxy;
 using GameServer;
 using Mech.Injection;
+using Mech.Model.Mailbox;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -57,6 +58,85 @@ namespace Mech.Tests.Game
       // Each turn after the first was asked for with CM_MECH_FIGHT_NEXT_TURN.
       Assert.True(turns > 1);
       Assert.Null(GameContainer.BattleState);
+
+      // Another one, withdrawn before its first fight after the confirmation: back to the main menu.
+      Service<LeaderboardService>().FriendlyBattle(rivalOid);
+      ClickWhenEnabled("btn_engage");
+      ClickWhenEnabled("btn_withdraw");
+      ClickWhenEnabled("Yes");
+      WaitFor(MainMenuShown);
+      Assert.Null(GameContainer.BattleState);
+      Assert.Null(game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId).Battle);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TutorialsNpcFightIsFoughtAgainstTheStaticNpcMech ()
+    {
+      game.Start(game.NewDataPath(), true);
+      ClickWhenEnabled("btn_new_account");
+      Assert.StartsWith("typed", Commands.Type("input_player_name", "Cadet"));
+      Click("btn_create");
+      ClickWhenEnabled("btn_next");
+      // The second step starts the NPC battle.
+      ClickWhenEnabled("btn_next");
+      ClickWhenEnabled("btn_battle");
+      Assert.Equal(BattleType.NPC_SKIRMISH, GameContainer.BattleState.BattleType);
+      Time.timeScale = 20;
+      WaitFor(() => Active("subview_enemy_info") != null);
+      Assert.Equal("Training Drone", Active("subview_enemy_info").transform.FindChild("lbl_name").GetComponent<UILabel>().text);
+      // The battle over, the tutorial goes on in the main menu.
+      EngineHost.RunUntil(() => GameContainer.BattleState == null && GameObject.Find("/UI Root/Camera/MainMenuUI2D(Clone)") != null, 60);
+      Time.timeScale = 1;
+      Assert.NotNull(GameObject.Find("/UI Root/Camera/MainMenuUI2D(Clone)"));
+      Assert.Null(GameContainer.BattleState);
+      Assert.Null(game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId).Battle);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void RevengeOnTheAssaulterFromTheBaseAssaultMail ()
+    {
+      string avengerData = game.NewDataPath();
+      game.StartAsNewPlayer("Avenger", avengerData);
+      JoinWarAndLandOnAPlanet();
+      Quit();
+      game.StartAsNewPlayer("Raider", game.NewDataPath());
+      JoinWarAndLandOnAPlanet();
+      game.Server.Battles.Random = new Rolls { Value = 30 };
+      BattleOnThePlanet();
+      WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Avenger");
+      ClickWhenEnabled("btn_engage");
+      Time.timeScale = 20;
+      ClickWhenEnabled("btn_battle");
+      EngineHost.RunUntil(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "", 60);
+      Time.timeScale = 1;
+      Quit();
+
+      // The assaulted player's mailbox holds the base assault mail, whose revenge matches the raider.
+      game.Start(avengerData);
+      WaitFor(MainMenuShown);
+      Account avenger = game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
+      Assert.Equal("Raider", avenger.Mails.Single(mail => mail.Type == MailType.BASE_ASSAULTED).Sender);
+      while (Active("btn_close") != null)
+      {
+        Click("btn_close");
+        EngineHost.RunFor(0.1);
+      }
+      Click("btn_more_mail");
+      ClickWhenEnabled("btn_revenge");
+      WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
+      Assert.Equal(BattleType.BASE_ASSAULT_REVENGE, GameContainer.BattleState.BattleType);
+      ClickWhenEnabled("btn_engage");
+      Time.timeScale = 20;
+      ClickWhenEnabled("btn_battle");
+      EngineHost.RunUntil(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "", 60);
+      Time.timeScale = 1;
+      Assert.Equal("You won the battle", Label("lbl_battle_won_result"));
+      // Revenged: the mail says so now.
+      Assert.Equal(MailType.REVENGE, avenger.Mails.Single(mail => mail.Sender == "Raider").Type);
+      Click("btn_home");
+      WaitFor(MainMenuShown);
       Assert.Empty(EngineHost.Exceptions);
     }
 
