@@ -420,7 +420,7 @@ namespace GameServer
     /// A mech of a ship as it fights: the game's own mech of its parts, with their passive
     /// skills and the ship's technologies.
     /// </summary>
-    private BattleFighter Fighter (MechState state, ShipState ship)
+    internal BattleFighter Fighter (MechState state, ShipState ship)
     {
       Mech.Model.MechParts.Mech mech = new Mech.Model.MechParts.Mech(state.Slot, state.Name);
       mech.MechStats = new MechStats(mech);
