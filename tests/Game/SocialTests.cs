@@ -1,6 +1,7 @@
 using System.Linq;
 using GameServer;
 using Mech.GameData;
+using Mech.Model.Galaxy;
 using Mech.Model.Mailbox;
 using Player;
 using UnityEngine;
@@ -63,6 +64,31 @@ namespace Mech.Tests.Game
       Assert.Same(mail, account.Mails.Single());
       Assert.Single(GameContainer.Player.MailBox.Mails);
       Assert.NotNull(Active("btn_ok"));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void RevengeButtonOfABaseAssaultMailStartsTheRevengeBattle ()
+    {
+      NewPlayer("Raider", game.NewDataPath());
+      Quit();
+      string victimPath = game.NewDataPath();
+      Account victim = game.Server.Accounts.Find(NewPlayer("Victim", victimPath));
+      Quit();
+      // Raider assaulted the victim's base while the victim was away.
+      victim.Mails.Add(new MailState { Oid = game.Server.Accounts.NextOid(), Type = MailType.BASE_ASSAULTED, Sender = "Raider", Message = "Raider\t120" });
+
+      game.Start(victimPath);
+      WaitFor(() => MainMenuShown() && Active("btn_mailbox") != null);
+      Click("btn_mailbox");
+      WaitFor(() => Active("btn_revenge") != null);
+      Assert.NotNull(Active("grp_base_assaulted"));
+      Assert.Equal("Raider", Label("lbl_msg"));
+      Assert.Equal("120", Label("lbl_reward"));
+
+      Click("btn_revenge");
+      WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
+      Assert.Equal(Mech.Battle.BattleType.BASE_ASSAULT_REVENGE, GameContainer.BattleState.BattleType);
       Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -154,6 +180,27 @@ namespace Mech.Tests.Game
       Assert.Empty(GameContainer.Player.PlayerAllies.Allies);
       Assert.Empty(carol.SentInvitations);
       Assert.Empty(carol.Allies);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void PlanetLeaderboardRanksOnlyThePointsWonOnThatPlanet ()
+    {
+      Account carol = LeaderboardTests.JoinWar(game, "Carol");
+      Quit();
+      Account dave = LeaderboardTests.JoinWar(game, "Dave");
+      GalacticWarHandler wars = game.Server.GalacticWars;
+      int[] planetIds = wars.War.Planets.Values.Where(planet => planet.Status == GalacticPlanetsStatus.IN_CONFLICT).Select(planet => planet.PlanetId).ToArray();
+      wars.AddFactionPoints(carol, planetIds[0], 20);
+      wars.AddFactionPoints(dave, planetIds[1], 40);
+
+      Assert.True(UICamera.Click(GameObject.Find(LeaderboardTests.MapPath + "SlideableMap/Planet_" + planetIds[0] + "/btn_select_planet")));
+      WaitFor(() => Active("subview_planet_info") != null);
+      Assert.True(UICamera.Click(GameObject.Find("/UI Root/Camera/GalacticWarUI2D(Clone)/subview_planet_info/btn_rankings")));
+      WaitFor(() => LeaderboardTests.Rows().Length == 1);
+      Assert.Equal(new[] { "1 Carol 20" }, LeaderboardTests.Rows());
+      Assert.Equal("-", LeaderboardTests.Label("grp_your_ranking/lbl_rank_yellow"));
+      Assert.Equal("Planet", LeaderboardTests.Label("popup_leaderboard_type"));
       Assert.Empty(EngineHost.Exceptions);
     }
 
