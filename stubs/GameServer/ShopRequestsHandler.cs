@@ -56,6 +56,8 @@ namespace GameServer
         // update that follows.
         Receive(account, ship, item, item.Count * request.countMultiply, now, updates);
         Pay(account, ship, item.PriceType, item.Price * request.countMultiply, updates);
+        // The ship's drones or storages have changed (the credits rows redraw on it).
+        updates.Add(statePackets.ShipUpdate(ship));
         result = VendorBuyResult.SUCCESS;
       }
       foreach (Packet update in updates)
@@ -167,7 +169,6 @@ namespace GameServer
           break;
         case VendorItemType.BUILD_DRONE:
           ship.AdditionalBuildDrones += count;
-          updates.Add(statePackets.ShipUpdate(ship));
           break;
         case VendorItemType.ITEMS:
           int owned;

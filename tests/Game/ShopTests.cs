@@ -44,6 +44,8 @@ namespace Mech.Tests.Game
       Assert.Equal(0, GameContainer.Player.Diamonds);
       WaitFor(() => Label("lbl_diamond_count") == "0");
       Assert.Equal(ship.GoldInStorages + "/" + ship.GoldStoragesCapacity, Label("lbl_credits"));
+      // The storages are full now.
+      Assert.False(ButtonIn("Item_0000", "btn_purchase").isEnabled);
       Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -96,6 +98,8 @@ namespace Mech.Tests.Game
       Assert.Equal(credits - repairKit.Price, ship.GoldInStorages);
       Assert.Equal(ship.GoldInStorages + "/" + ship.GoldStoragesCapacity, Label("lbl_credits"));
       Assert.Equal("1", LabelIn("Item_0000", "lbl_state"));
+      Click("btn_close");
+      WaitFor(() => Active("uilist_shopitems") == null);
       Assert.Empty(EngineHost.Exceptions);
     }
 

@@ -55,9 +55,9 @@ namespace Mech.UI.Views.GalacticWar {
             slot2.OnSlotClicked += (controller) => OnSlotSelected(controller, 1);
 
             // When the shop panel closes, owned counts may have changed, so both slots and every
-            // list entry refresh.
+            // list entry of a shown chooser refresh (a hidden one redraws when it is enabled).
             consumablesShopController.OnControllerDisabled += (a) => {
-                UpdateAllSlotsView();
+                if (IsEnabled) UpdateAllSlotsView();
             };
         }
 
