@@ -6,6 +6,7 @@ using System.Linq;
 using Mech.Model.Allies;
 using Mech.Model.Galaxy;
 using Mech.Network.Packets;
+using Mech.StaticData;
 using Toolbox.Network.Packets;
 
 namespace GameServer
@@ -48,7 +49,7 @@ namespace GameServer
     /// The invitation goes on both sides; accepted, the two become allies. An invitation the
     /// player did not receive is ignored.
     /// </summary>
-    internal void Respond (ClientSession session, CM_ALLY_INVITE_RESPONSE request)
+    internal void Respond (ClientSession session, CM_ALLY_INVITE_RESPONSE request, long now)
     {
       Account account = session.Account;
       Account inviter = account.ReceivedInvitations.Find(other => other.PlayerOid == request.requestorOid);
@@ -66,6 +67,8 @@ namespace GameServer
         inviter.Allies.Add(account);
         session.Send(new SM_ALLIES_ADD { type = AlliesType.ALLIED, ally = statePackets.AllyInfo(inviter) });
         SendTo(inviter, new SM_ALLIES_ADD { type = AlliesType.ALLIED, ally = statePackets.AllyInfo(account) });
+        server.Achievements.Met<AcquireAllyAchievement>(account, now);
+        server.Achievements.Met<AcquireAllyAchievement>(inviter, now);
       }
     }
 

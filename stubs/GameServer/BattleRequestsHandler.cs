@@ -266,13 +266,18 @@ namespace GameServer
       NextTurn(session, battle, now);
     }
 
-    internal void ReportAccuracyGrade (ClientSession session, CM_REPORT_ACCURACY_GRADE request)
+    internal void ReportAccuracyGrade (ClientSession session, CM_REPORT_ACCURACY_GRADE request, long now)
     {
       BattleSession battle = session.Account.Battle;
       // NaN: no crosshair was shown in that fight.
       if (battle != null && battle.Oid == request.battleOid && !float.IsNaN(request.grade))
       {
         battle.AccuracyGrades.Add(Math.Clamp(request.grade, 0f, 1f));
+        if (request.grade >= 0.95f)
+        {
+          // An ace rating, as the client grades the fight.
+          server.Achievements.Met<AccuracyAchievement>(session.Account, now, session.Account.FindShip(battle.ShipOid));
+        }
       }
     }
 
@@ -316,6 +321,10 @@ namespace GameServer
         result = fight.Winner == fight.Player ? MechFightResult.Victory : MechFightResult.Defeat,
         opponentNextMech = battle.OpponentNextMech()
       });
+      if (fight.Winner == fight.Player)
+      {
+        server.Achievements.Met<DestroyerAchievement>(session.Account, now, session.Account.FindShip(battle.ShipOid));
+      }
       if (battle.OpponentNextMech() < 0 || !battle.PlayerMechs.Any(mech => mech.Alive))
       {
         FinishBattle(session, battle, battle.OpponentNextMech() < 0, now);
@@ -370,6 +379,18 @@ namespace GameServer
       SendGold(session, ship);
       session.Send(statePackets.PlayerInfo(account));
       session.Send(new SM_PVP_BATTLE_RESULT { battleOid = battle.Oid, result = won ? BattleResult.WIN : BattleResult.LOSE, rewards = rewards.ToArray() });
+      if (won && !battle.Type.IsFreePvpType() && account.WinStreak > 1)
+      {
+        server.Achievements.Met<WinStreakAchievement>(account, now, ship);
+      }
+      if (won && battle.PlayerMechs.Count(mech => !mech.Alive) >= 2)
+      {
+        server.Achievements.Met<ResurgenceAchievement>(account, now, ship);
+      }
+      if (!won && battle.Type == BattleType.BASE_ASSAULT)
+      {
+        server.Achievements.Met<DefendedShipAchievement>(battle.Opponent, now);
+      }
     }
 
     private void Mail (Account account, MailState mail)

@@ -311,6 +311,7 @@ namespace GameServer
           bool won = member.Side == victor;
           SendMail(member.Account, won ? MailType.GW_PLANET_VICTORY : MailType.GW_PLANET_LOSE, planetName + "\t" + rank, now,
             won ? PLANET_WIN_CREDITS[Tier(rank)] : 0, 0);
+          server.Achievements.Met<EndPlanetWarAchievement>(member.Account, now);
         }
       }
 
@@ -354,6 +355,7 @@ namespace GameServer
         MailType type = victor == Faction.NONE ? MailType.GW_TIE : member.Side == victor ? MailType.GW_VICTORY : MailType.GW_LOOSE;
         int[] diamonds = type == MailType.GW_VICTORY ? WAR_WIN_DIAMONDS : WAR_LOSE_DIAMONDS;
         SendMail(member.Account, type, rank.ToString(), now, 0, diamonds[Tier(rank)]);
+        server.Achievements.Met<EndGalacticWarAchievement>(member.Account, now);
         Send(member.Account, WarInfo(member.Account));
         foreach (ShipState ship in member.Account.Ships.Where(ship => ship.CurrentPlanetId != 0))
         {

@@ -198,7 +198,7 @@ namespace GameServer
     /// ENHANCEMENT_COST_PER_SACRIFICED_ITEM gold from the ship's storages. The removals, the gold
     /// and the new enhancement go before the reply.
     /// </summary>
-    internal void EnhanceMechPart (ClientSession session, CM_ENHANCE_MECH_PART request)
+    internal void EnhanceMechPart (ClientSession session, CM_ENHANCE_MECH_PART request, long now)
     {
       Account account = session.Account;
       ShipState ship = account.FindShip(request.shipOid);
@@ -231,6 +231,10 @@ namespace GameServer
       }
       session.Send(new MechPartEnhanceInfoUpdatePacket { itemOid = target.Oid, enhanceInfo = statePackets.EnhancementInfo(target) });
       session.Send(new SM_MECH_PART_ENHANCE_RESULT { result = MechPartEnhanceResult.SUCCESS });
+      if (statePackets.EnhancementInfo(target).enhanceLevel >= target.MaxLvl)
+      {
+        Achievements.Met<MaxEnhanceAchievement>(account, now, ship);
+      }
     }
 
     private bool IsValidName (string name)

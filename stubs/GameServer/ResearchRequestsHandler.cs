@@ -17,6 +17,9 @@ namespace GameServer
     private readonly StaticData staticData;
     private readonly ClientConfigValues clientConfig;
 
+    // Completes the maxed technology achievements (set by the server).
+    internal AchievementsHandler Achievements;
+
     internal ResearchRequestsHandler (StatePackets statePackets, StaticData staticData, ClientConfigValues clientConfig)
     {
       this.statePackets = statePackets;
@@ -58,6 +61,10 @@ namespace GameServer
         result = result,
         technology = new TechnologyInfo { technologyId = request.technologyId, lvl = lvl }
       });
+      if (result == TechnologyBuyResult.SUCCESS && staticData.TechnologyData.GetTechnologyTemplate(request.technologyId, lvl + 1) == null)
+      {
+        Achievements.Met<MaxedTechnologyAchievement>(session.Account, now, ship);
+      }
     }
 
     /// <summary>

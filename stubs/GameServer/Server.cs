@@ -86,7 +86,7 @@ namespace GameServer
     /// <summary>
     /// Completes achievements as the players meet them.
     /// </summary>
-    internal AchievementsHandler Achievements { get; private set; }
+    internal AchievementsHandler Achievements { get; set; }
 
     /// <summary>
     /// The game port, known once started.
@@ -136,6 +136,9 @@ namespace GameServer
       rankingHandler = new RankingHandler(this);
       Achievements = new AchievementsHandler(this, statePackets, staticData);
       hangarRequestsHandler.Achievements = Achievements;
+      shipEconomyHandler.Achievements = Achievements;
+      researchRequestsHandler.Achievements = Achievements;
+      shopRequestsHandler.Achievements = Achievements;
 
       listener = new TcpListener(IPAddress.Loopback, port);
       listener.Start();
@@ -348,7 +351,7 @@ namespace GameServer
           hangarRequestsHandler.PaintMech(session, request);
           break;
         case CM_ENHANCE_MECH_PART request:
-          hangarRequestsHandler.EnhanceMechPart(session, request);
+          hangarRequestsHandler.EnhanceMechPart(session, request, now);
           break;
 
         // Requests of allies, mail and rankings.
@@ -362,7 +365,7 @@ namespace GameServer
           alliesHandler.Invite(session, request);
           break;
         case CM_ALLY_INVITE_RESPONSE request:
-          alliesHandler.Respond(session, request);
+          alliesHandler.Respond(session, request, now);
           break;
         case CM_ALLY_INVITE_CANCEL request:
           alliesHandler.Cancel(session, request);
@@ -426,7 +429,7 @@ namespace GameServer
           Battles.MechFightNextTurn(session, request, now);
           break;
         case CM_REPORT_ACCURACY_GRADE request:
-          Battles.ReportAccuracyGrade(session, request);
+          Battles.ReportAccuracyGrade(session, request, now);
           break;
         case CM_REQUEST_WITHDRAW_PVP_BATTLE request:
           Battles.Withdraw(session, request);

@@ -26,6 +26,9 @@ namespace GameServer
     private readonly StatePackets statePackets;
     private readonly ClientConfigValues config;
 
+    // Completes the building and ship achievements (set by the server).
+    internal AchievementsHandler Achievements;
+
     internal ShipEconomyHandler (StaticData staticData, AccountStore accounts, StatePackets statePackets, ClientConfigValues config)
     {
       this.staticData = staticData;
@@ -80,6 +83,7 @@ namespace GameServer
       });
       SendStorages(session, ship);
       session.Send(new SM_BUILD_RESULT { oId = collector.Oid, type = BuildingType.GOLD_COLLECTOR, result = BuildResult.SUCCESS });
+      Achievements.Met<BuildAchievement>(session.Account, now, ship);
     }
 
     internal void BuildGoldStorage (ClientSession session, CM_BUILD_GOLD_STORAGE request, long now)
@@ -103,6 +107,7 @@ namespace GameServer
       });
       SendStorages(session, ship);
       session.Send(new SM_BUILD_RESULT { oId = storage.Oid, type = BuildingType.GOLD_STORAGE, result = BuildResult.SUCCESS });
+      Achievements.Met<BuildAchievement>(session.Account, now, ship);
     }
 
     /// <summary>
@@ -246,6 +251,7 @@ namespace GameServer
       SendStorages(session, ship);
       session.Send(statePackets.PlayerInfo(account));
       session.Send(new SM_BUILD_RESULT { oId = newShip.Oid, type = BuildingType.SHIP, result = BuildResult.SUCCESS });
+      Achievements.Met<BuyShipAchievement>(account, now, ship);
     }
 
     /// <summary>

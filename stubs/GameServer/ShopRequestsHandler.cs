@@ -26,6 +26,9 @@ namespace GameServer
     private readonly ShipRules shipRules;
     private readonly Random random = new Random();
 
+    // Completes the item achievements (set by the server).
+    internal AchievementsHandler Achievements;
+
     internal ShopRequestsHandler (AccountStore accounts, StatePackets statePackets, StaticData staticData, ClientConfigValues clientConfig)
     {
       this.accounts = accounts;
@@ -124,6 +127,7 @@ namespace GameServer
       }
       session.Send(statePackets.PlayerInfo(account));
       session.Send(new SM_GACHA_SUCCEES { itemIds = partOids });
+      Achievements.Met<AcquireItemAchievement>(account, now);
     }
 
     private bool CanPay (Account account, ShipState ship, PriceType priceType, int price)

@@ -201,7 +201,7 @@ namespace Mech.Tests.Game
       ClickWhenEnabled("btn_action 4");
       WaitFor(() => account.Inventory[1] == 1);
       // The player's mech strikes first and every roll hits: the battle is won.
-      EngineHost.RunUntil(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "", 60);
+      WaitFor(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "");
       Time.timeScale = 1;
       Assert.Equal("You won the battle", Label("lbl_battle_won_result"));
       Assert.Equal("50", Label("lbl_reward_1"));

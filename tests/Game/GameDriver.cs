@@ -90,6 +90,12 @@ namespace Mech.Tests.Game
     /// </summary>
     public static bool DismissHints = true;
 
+    /// <summary>
+    /// While true, WaitFor also closes the popup of a completed achievement, as a player does who
+    /// has read it.
+    /// </summary>
+    public static bool DismissAchievements = true;
+
     public static void WaitFor (Func<bool> condition)
     {
       Assert.True(EngineHost.RunUntil(() =>
@@ -98,6 +104,11 @@ namespace Mech.Tests.Game
         if (DismissHints && hintClose != null && hintClose.activeInHierarchy)
         {
           hintClose.SendMessage("OnClick");
+        }
+        GameObject achievementClose = GameObject.Find("/UI Root/PopupCamera/AchievementPopup(Clone)/btn_close");
+        if (DismissAchievements && achievementClose != null && achievementClose.activeInHierarchy)
+        {
+          achievementClose.SendMessage("OnClick");
         }
         return condition();
       }, Timeout));

@@ -19,13 +19,20 @@ namespace Mech.Tests.Game
   /// The main menu's panels and popups (settings, log out, FAQ, help, invite, achievements,
   /// Facebook, prologue, music, profiling, dev login), run as a new player runs them.
   /// </summary>
-  public class MainMenuPanelsTests : IClassFixture<GameDriver>
+  public class MainMenuPanelsTests : IClassFixture<GameDriver>, IDisposable
   {
     private readonly GameDriver game;
 
+    // These tests read the achievement popups themselves.
     public MainMenuPanelsTests (GameDriver game)
     {
       this.game = game;
+      DismissAchievements = false;
+    }
+
+    public void Dispose ()
+    {
+      DismissAchievements = true;
     }
 
     private class Holder<T>
@@ -269,6 +276,28 @@ namespace Mech.Tests.Game
       WaitFor(() => Active("lbl_name") != null);
       Assert.Equal("Recruiter", Label("lbl_name"));
       Assert.Equal("Completed", Label("lbl_state"));
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void BuildingANewCollectorCompletesBuilderWhosePopupFollowsTheBuildAndWhoseRewardIsPaid ()
+    {
+      StartAtMainMenu("Constructor");
+      int gold = GameContainer.Player.Ships[0].GoldInStorages;
+      Click("CollectorButton1");
+      WaitFor(() => Active("btn_credits_build") != null);
+      Click("btn_credits_build");
+      WaitFor(() => GameContainer.Player.Ships[0].GoldCollectors.Count == 2 && UIElement.GlobalEnabledCounter == 0);
+      // Builder (build_achievement, 500 credits) waits for the facility's popup to close.
+      Assert.Null(Active("lbl_achievement_name"));
+      Click("btn_close");
+      WaitFor(() => Active("lbl_achievement_name") != null);
+      Assert.Equal("Builder", Label("lbl_achievement_name"));
+      Assert.Equal("500", Label("lbl_reward_1"));
+      Click("btn_close");
+      WaitFor(() => Active("lbl_achievement_name") == null);
+      Assert.Equal(new[] { 1 }, GameContainer.Player.PlayerAchievements.CompletedAchievementIds);
+      Assert.Equal(gold - 150 + 500, GameContainer.Player.Ships[0].GoldInStorages);
       Assert.Empty(EngineHost.Exceptions);
     }
 

@@ -78,7 +78,9 @@ namespace Mech.Tests.Game
       WaitFor(() => Label("lbl_credits") == "900/4000" && PopupLabel("lbl_lvl") == "Lv. 2");
       ClosePopup();
 
-      // Build a second collector (150), then upgrade it (800).
+      // Build a second collector (150), then upgrade it (800). Builder (build_achievement) was
+      // earned before, so its reward stays out of the storages.
+      Account().Achievements.Add(new CompletedAchievement { achievementId = 1 });
       Fill();
       BuildsTakeTwoSeconds(1);
       Tap("CollectorButton1");

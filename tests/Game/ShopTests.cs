@@ -269,7 +269,8 @@ namespace Mech.Tests.Game
       WaitFor(() => Active("btn_next") != null);
       Assert.Equal("1/2", Label("lbl_result_count"));
       Assert.Equal(stored + 2, GameContainer.Player.MechPartsStorage.Items.Count);
-      Assert.Equal(1, GameContainer.Player.SmallTokens);
+      // Collector (item_achievement) pays 3 small tokens for the first parts.
+      Assert.Equal(1 + 3, GameContainer.Player.SmallTokens);
       Click("btn_next");
       WaitFor(() => Label("lbl_result_count") == "2/2");
       Click("btn_next");
