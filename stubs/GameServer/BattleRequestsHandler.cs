@@ -321,13 +321,14 @@ namespace GameServer
         result = fight.Winner == fight.Player ? MechFightResult.Victory : MechFightResult.Defeat,
         opponentNextMech = battle.OpponentNextMech()
       });
-      if (fight.Winner == fight.Player)
-      {
-        server.Achievements.Met<DestroyerAchievement>(session.Account, now, session.Account.FindShip(battle.ShipOid));
-      }
       if (battle.OpponentNextMech() < 0 || !battle.PlayerMechs.Any(mech => mech.Alive))
       {
         FinishBattle(session, battle, battle.OpponentNextMech() < 0, now);
+      }
+      if (fight.Winner == fight.Player)
+      {
+        // After the battle's result, so that its loot is stored before the achievement's reward.
+        server.Achievements.Met<DestroyerAchievement>(session.Account, now, session.Account.FindShip(battle.ShipOid));
       }
     }
 
