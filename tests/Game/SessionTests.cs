@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net.Sockets;
 using GameServer;
 using Mech.GameData;
@@ -199,6 +200,58 @@ namespace Mech.Tests.Game
       Assert.Equal("{\"value\":-1}", account.Settings[PlayerSettingKey.TUTORIAL_1]);
       Assert.Equal(-1, GameContainer.Player.GetTutorialStep(Mech.StaticData.TutorialKey.TUTORIAL_01));
       Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void TheResearchCenterAndWarTutorialsLeadThroughTheirViewsToAPlanetBattle ()
+    {
+      string dataPath = game.NewDataPath();
+      game.StartAsNewPlayer("Vera", dataPath);
+      Account account = LoggedInAccount();
+      Quit();
+      foreach (PlayerSettingKey key in new[] { PlayerSettingKey.TUTORIAL_1, PlayerSettingKey.TUTORIAL_2, PlayerSettingKey.TUTORIAL_3 })
+      {
+        account.Settings[key] = "{\"value\":-1}";
+      }
+
+      // The fourth: the ship menu's research center button opens the research center.
+      game.Start(dataPath, true);
+      ClickWhenShown("Tutorial_04", "Step_0", "btn_research_center");
+      ClickWhenShown("Tutorial_04", "Step_1", "btn_next");
+      Assert.NotNull(GameObject.Find("/UI Root/Camera/ResearchCenterPanelUI2D(Clone)"));
+
+      // The fifth joins the war and shows the galaxy map; the sixth waits for the main menu.
+      ClickWhenShown("Tutorial_05", "Step_0", "btn_next");
+      WaitFor(() => GameContainer.Player.GalacticWar.Side != Mech.Model.Galaxy.Faction.NONE);
+      Click("btn_galactic_map");
+      ClickWhenShown("Tutorial_05", "Step_2", "btn_next");
+      ClickWhenShown("Tutorial_05", "Step_3", "btn_next");
+      Assert.Equal("{\"value\":-1}", account.Settings[PlayerSettingKey.TUTORIAL_5]);
+      Click("btn_back");
+
+      // The sixth: landing on a planet in conflict, then its battle, to the opponent matching.
+      ClickWhenShown("Tutorial_06", "Step_0", "btn_land_on_planet");
+      Assets.Scripts.Mech.Model.Galaxy.Planet planet = GameContainer.Player.GalacticWar.GetPlanetsInConflict().First();
+      string planetButton = "/UI Root/Camera/GalacticWarUI2D(Clone)/GalacticMap/SlideableMap/Planet_" + planet.PlanetId + "/btn_select_planet";
+      for (int i = 0; i < 2; i++)
+      {
+        WaitFor(() => GameObject.Find(planetButton) != null && UICamera.Click(GameObject.Find(planetButton)));
+        WaitFor(() => Player.Commands.Click("btn_planet_action").StartsWith("clicked"));
+        WaitFor(() => GameContainer.Player.SelectedShip.CurrentPlanet == planet);
+      }
+      ClickWhenShown("Tutorial_06", "Step_1", "btn_next");
+      Assert.NotNull(GameObject.Find("/UI Root/Camera/OpponentMatchingUI2D(Clone)"));
+      Assert.Equal("{\"value\":-1}", account.Settings[PlayerSettingKey.TUTORIAL_4]);
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Waits for that step of that tutorial, then clicks the element it leads on by.
+    private static void ClickWhenShown (string tutorial, string step, string element)
+    {
+      WaitFor(() => GameObject.Find("/UI Root/PopupCamera/" + tutorial + "(Clone)/" + step) != null
+        && GameObject.Find("/UI Root/PopupCamera/" + tutorial + "(Clone)/" + step).activeInHierarchy
+        && GameObject.Find("/UI Root/PopupCamera/LoadingMenu(Clone)") == null);
+      Click(element);
     }
 
     [Fact]
