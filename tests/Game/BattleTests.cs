@@ -249,7 +249,7 @@ namespace Mech.Tests.Game
     }
 
     // The server's draws: every roll gives the value (below the maximum).
-    private class Rolls : System.Random
+    internal class Rolls : System.Random
     {
       internal int Value;
 

@@ -54,7 +54,8 @@ namespace Mech.Tests.Game
 
       Click("btn_planet_action");
       WaitFor(() => GameContainer.Player.SelectedShip.CurrentPlanet == planet);
-      WaitFor(() => Active("grp_galactic_map") != null && Active("sprt_selected_planet_highlight") != null);
+      // The landing blocks the UI until the server answers the planet's battle request.
+      WaitFor(() => Active("grp_galactic_map") != null && Active("sprt_selected_planet_highlight") != null && UIElement.GlobalEnabledCounter >= 0);
       Assert.Same(GameObject.Find(MapPath + "Planet_" + planet.PlanetId), Active("sprt_selected_planet_highlight").transform.parent.gameObject);
 
       Click("btn_back");

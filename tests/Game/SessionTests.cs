@@ -226,13 +226,15 @@ namespace Mech.Tests.Game
       Click("btn_galactic_map");
       ClickWhenShown("Tutorial_05", "Step_2", "btn_next");
       ClickWhenShown("Tutorial_05", "Step_3", "btn_next");
-      Assert.Equal("{\"value\":-1}", account.Settings[PlayerSettingKey.TUTORIAL_5]);
+      WaitFor(() => account.Settings.TryGetValue(PlayerSettingKey.TUTORIAL_5, out string value) && value == "{\"value\":-1}");
       Click("btn_back");
 
       // The sixth: landing on a planet in conflict, then its battle, to the opponent matching.
       ClickWhenShown("Tutorial_06", "Step_0", "btn_land_on_planet");
       Assets.Scripts.Mech.Model.Galaxy.Planet planet = GameContainer.Player.GalacticWar.GetPlanetsInConflict().First();
       string planetButton = "/UI Root/Camera/GalacticWarUI2D(Clone)/GalacticMap/SlideableMap/Planet_" + planet.PlanetId + "/btn_select_planet";
+      // The battle after the landing is a skirmish, which goes to the opponent matching.
+      game.Server.Battles.Random = new BattleTests.Rolls { Value = 99 };
       for (int i = 0; i < 2; i++)
       {
         WaitFor(() => GameObject.Find(planetButton) != null && UICamera.Click(GameObject.Find(planetButton)));
