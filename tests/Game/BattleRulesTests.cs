@@ -101,7 +101,7 @@ namespace Mech.Tests.Game
     private MechFight Fight (BattleFighter player, BattleFighter opponent, int focusRegen)
     {
       // Every roll hits and none is critical.
-      return new MechFight(player, 10, focusRegen, opponent, 10, focusRegen, new Rolls(), index => player.Skills.ElementAtOrDefault(index), index => { });
+      return new MechFight(player, 10, focusRegen, opponent, 10, focusRegen, new BattleTests.Rolls(), index => player.Skills.ElementAtOrDefault(index), index => { });
     }
 
     // A new account's mech (blade and pistol arms) on the given legs, with the pilot's first skill.
@@ -113,19 +113,6 @@ namespace Mech.Tests.Game
       mech.Parts[MechPartsEquipSlot.LEGS].ItemId = legsId;
       mech.Parts[MechPartsEquipSlot.PILOT].ActiveSkillId0 = pilotSkill;
       return battles.Fighter(mech, ship);
-    }
-
-    private class Rolls : System.Random
-    {
-      public override int Next (int maxValue)
-      {
-        return 0;
-      }
-
-      public override double NextDouble ()
-      {
-        return 0.99;
-      }
     }
   }
 }

@@ -66,7 +66,7 @@ namespace Mech.Tests.Game
       ClickWhenEnabled("Yes");
       WaitFor(MainMenuShown);
       Assert.Null(GameContainer.BattleState);
-      Assert.Null(game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId).Battle);
+      Assert.Null(game.LoggedInAccount().Battle);
       Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -90,7 +90,7 @@ namespace Mech.Tests.Game
       Time.timeScale = 1;
       Assert.NotNull(GameObject.Find("/UI Root/Camera/MainMenuUI2D(Clone)"));
       Assert.Null(GameContainer.BattleState);
-      Assert.Null(game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId).Battle);
+      Assert.Null(game.LoggedInAccount().Battle);
       Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -116,13 +116,9 @@ namespace Mech.Tests.Game
       // The assaulted player's mailbox holds the base assault mail, whose revenge matches the raider.
       game.Start(avengerData);
       WaitFor(MainMenuShown);
-      Account avenger = game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
+      Account avenger = game.LoggedInAccount();
       Assert.Equal("Raider", avenger.Mails.Single(mail => mail.Type == MailType.BASE_ASSAULTED).Sender);
-      while (Active("btn_close") != null)
-      {
-        Click("btn_close");
-        EngineHost.RunFor(0.1);
-      }
+      CloseAllPopups();
       Click("btn_more_mail");
       ClickWhenEnabled("btn_revenge");
       WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
@@ -148,7 +144,7 @@ namespace Mech.Tests.Game
       Quit();
       string dataPath = game.NewDataPath();
       game.StartAsNewPlayer("Tester", dataPath);
-      Account account = game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
+      Account account = game.LoggedInAccount();
       // Two Repair power-ups, which the player has at the next login.
       account.Inventory[1] = 2;
       Quit();
@@ -221,11 +217,7 @@ namespace Mech.Tests.Game
 
     private void JoinWarAndLandOnAPlanet ()
     {
-      while (Active("btn_close") != null)
-      {
-        Click("btn_close");
-        EngineHost.RunFor(0.1);
-      }
+      CloseAllPopups();
       Click("btn_join_war");
       WaitFor(() => Active("JoinedWarPopup(Clone)") != null);
       Click(Active("btn_close") != null ? "btn_close" : "Close");

@@ -67,7 +67,7 @@ namespace Mech.Tests.Game
     [Fact]
     public void PlayerPostsOnTheBulletinBoardReopensItAndRemovesThePost ()
     {
-      JoinAsNewPlayer("Poster");
+      LeaderboardTests.JoinWar(game, "Poster");
       Click("btn_bulletin");
       WaitFor(() => Active("grp_your_entry_not_present") != null);
 
@@ -103,7 +103,7 @@ namespace Mech.Tests.Game
     [Fact]
     public void ConqueredPlanetAndWonWarShowTheirResultsAndMailTheRewards ()
     {
-      JoinAsNewPlayer("Conqueror");
+      LeaderboardTests.JoinWar(game, "Conqueror");
       GalacticWar war = GameContainer.Player.GalacticWar;
       Planet planet = war.GetPlanetsInConflict().First(p => p.OwnedBy != war.Side);
       ClickPlanet(planet);
@@ -146,26 +146,9 @@ namespace Mech.Tests.Game
     }
 
     // A new player joins the war from the main menu and is on the galaxy map, popups closed.
-    private void JoinAsNewPlayer (string name)
-    {
-      game.StartAsNewPlayer(name, game.NewDataPath());
-      Click("btn_join_war");
-      WaitFor(() => Active("JoinedWarPopup(Clone)") != null);
-      CloseAllPopups();
-    }
-
     private static void ClickPlanet (Planet planet)
     {
       Assert.True(UICamera.Click(GameObject.Find(MapPath + "Planet_" + planet.PlanetId + "/btn_select_planet")));
-    }
-
-    private static void CloseAllPopups ()
-    {
-      while (Active("btn_close") != null || Active("Close") != null)
-      {
-        Click(Active("btn_close") != null ? "btn_close" : "Close");
-        EngineHost.RunFor(0.1);
-      }
     }
   }
 }

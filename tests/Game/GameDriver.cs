@@ -114,6 +114,40 @@ namespace Mech.Tests.Game
       }, Timeout));
     }
 
+    /// <summary>
+    /// The server's account of the player logged in now.
+    /// </summary>
+    internal GameServer.Account LoggedInAccount ()
+    {
+      GameServer.Account account = Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
+      Assert.NotNull(account);
+      return account;
+    }
+
+    /// <summary>
+    /// Fills the storages of the account's first ship on the server and tells its player.
+    /// </summary>
+    internal void FillStorages (GameServer.Account account)
+    {
+      foreach (GameServer.GoldStorageState storage in account.Ships[0].Storages)
+      {
+        storage.Gold = GameContainer.StaticData.GoldStorageData.GoldStorageList[storage.Lvl].Capacity;
+        Server.SessionOf(account).Send(new Mech.Network.Packets.GoldStorageUpdatePacket { goldStorageOid = storage.Oid, lvl = storage.Lvl, gold = storage.Gold, buildEndTime = storage.BuildEndTime });
+      }
+    }
+
+    /// <summary>
+    /// Closes the popups that stand open, one after another.
+    /// </summary>
+    public static void CloseAllPopups ()
+    {
+      while (Active("btn_close") != null || Active("Close") != null)
+      {
+        Click(Active("btn_close") != null ? "btn_close" : "Close");
+        EngineHost.RunFor(0.1);
+      }
+    }
+
     public static void Click (string element)
     {
       Assert.StartsWith("clicked", Commands.Click(element));

@@ -63,12 +63,8 @@ namespace Mech.Tests.Game
       game.StartAsNewPlayer(playerName, game.NewDataPath());
       Click("btn_join_war");
       WaitFor(() => Active("JoinedWarPopup(Clone)") != null);
-      while (Active("btn_close") != null || Active("Close") != null)
-      {
-        Click(Active("btn_close") != null ? "btn_close" : "Close");
-        EngineHost.RunFor(0.1);
-      }
-      return game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
+      CloseAllPopups();
+      return game.LoggedInAccount();
     }
 
     // The leaderboard's rows in order (once the list has named them): rank, name and points.

@@ -63,7 +63,7 @@ namespace Mech.Tests.Game
     // As the player process ends: the server sees the player go offline.
     private void QuitAndCloseTheConnection ()
     {
-      GameServer.Account account = game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
+      GameServer.Account account = game.LoggedInAccount();
       Quit();
       Service<Toolbox.Network.Connection>().Disconnect();
       Assert.True(System.Threading.SpinWait.SpinUntil(() => game.Server.SessionOf(account) == null, 5000));

@@ -34,7 +34,7 @@ namespace Mech.Tests.Game
     public void TheDisconnectionPopupShowsWhenTheConnectionDropsAndTheGameLogsInAgain ()
     {
       game.StartAsNewPlayer("Rita", game.NewDataPath());
-      Account account = LoggedInAccount();
+      Account account = game.LoggedInAccount();
       Mech.Model.Player.Player player = GameContainer.Player;
 
       game.Server.DropConnections();
@@ -51,7 +51,7 @@ namespace Mech.Tests.Game
     public void TheSameAccountLoggingInOnASecondPlayerClosesTheFirstForGood ()
     {
       game.StartAsNewPlayer("Sam", game.NewDataPath());
-      Account account = LoggedInAccount();
+      Account account = game.LoggedInAccount();
 
       using (TcpClient secondPlayer = new TcpClient("127.0.0.1", game.Server.Port))
       {
@@ -77,7 +77,7 @@ namespace Mech.Tests.Game
     {
       string dataPath = game.NewDataPath();
       game.StartAsNewPlayer("Kim", dataPath);
-      Account account = LoggedInAccount();
+      Account account = game.LoggedInAccount();
 
       game.Server.CloseConnections(ConnectionCloseReason.KICK);
       WaitFor(() => Active("grp_auto_reconnection_blocked") != null);
@@ -105,7 +105,7 @@ namespace Mech.Tests.Game
       try
       {
         game.StartAsNewPlayer("Shu", game.NewDataPath());
-        Account account = LoggedInAccount();
+        Account account = game.LoggedInAccount();
         Assert.True(ServerShutdownState.IsInShutdown);
 
         // The server comes back without a shutdown: the new connection drops the notice.
@@ -151,7 +151,7 @@ namespace Mech.Tests.Game
     public void ANewPlayerIsTakenThroughTheFirstTutorialAndItsNpcFight ()
     {
       game.StartAsNewPlayer("Tutu", game.NewDataPath(), true);
-      Account account = LoggedInAccount();
+      Account account = game.LoggedInAccount();
       WaitFor(() => Active("Step_0") != null);
       Assert.Equal(RalroVex.instance.Get("LBL_TUTORIAL_1_STEP_0"), Label("Step_0"));
 
@@ -187,7 +187,7 @@ namespace Mech.Tests.Game
     {
       string dataPath = game.NewDataPath();
       game.StartAsNewPlayer("Resa", dataPath);
-      Account account = LoggedInAccount();
+      Account account = game.LoggedInAccount();
       Quit();
       account.Settings[PlayerSettingKey.TUTORIAL_1] = "{\"value\":4}";
 
@@ -207,7 +207,7 @@ namespace Mech.Tests.Game
     {
       string dataPath = game.NewDataPath();
       game.StartAsNewPlayer("Vera", dataPath);
-      Account account = LoggedInAccount();
+      Account account = game.LoggedInAccount();
       Quit();
       foreach (PlayerSettingKey key in new[] { PlayerSettingKey.TUTORIAL_1, PlayerSettingKey.TUTORIAL_2, PlayerSettingKey.TUTORIAL_3 })
       {
@@ -264,11 +264,11 @@ namespace Mech.Tests.Game
       try
       {
         game.StartAsNewPlayer("Hinta", dataPath);
-        Account account = LoggedInAccount();
+        Account account = game.LoggedInAccount();
         // Hints wait behind the daily rewards popup of the first login.
         WaitFor(() => GameObject.Find(DailyRewardsClose) != null);
         GameObject.Find(DailyRewardsClose).SendMessage("OnClick");
-        FillStorages(account);
+        game.FillStorages(account);
         WaitFor(() => Hint() != null);
         Assert.Equal(RalroVex.instance.Get("ASSISTANCE_2"), Hint().transform.Find("lbl_desc").GetComponent<UILabel>().text);
         WaitFor(() => account.Settings.ContainsKey(PlayerSettingKey.ASSISTANCE_2_1));
@@ -281,7 +281,7 @@ namespace Mech.Tests.Game
         account.Ships[0].Storages[0].Gold = 0;
         game.Start(dataPath);
         WaitFor(MainMenuShown);
-        FillStorages(account);
+        game.FillStorages(account);
         EngineHost.RunFor(1);
         Assert.Null(Hint());
       }
@@ -296,7 +296,7 @@ namespace Mech.Tests.Game
     public void AnAndroidDeviceRegisteredForPushNotificationsGivesTheServerItsId ()
     {
       game.StartAsNewPlayer("Droid", game.NewDataPath());
-      Account account = LoggedInAccount();
+      Account account = game.LoggedInAccount();
 
       // The Java plugin answers the registration through UnitySendMessage.
       GameObject.Find("_GameContainer").SendMessage("GcmRegistrationIdUpdated", "device-7");
@@ -370,22 +370,6 @@ namespace Mech.Tests.Game
     }
 
     // The server fills the first ship's storages and tells the client, as collecting gold would.
-    private void FillStorages (Account account)
-    {
-      foreach (GoldStorageState storage in account.Ships[0].Storages)
-      {
-        storage.Gold = GameContainer.StaticData.GoldStorageData.GoldStorageList[storage.Lvl].Capacity;
-        game.Server.SessionOf(account).Send(new GoldStorageUpdatePacket { goldStorageOid = storage.Oid, lvl = storage.Lvl, gold = storage.Gold, buildEndTime = storage.BuildEndTime });
-      }
-    }
-
-    private Account LoggedInAccount ()
-    {
-      Account account = game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
-      Assert.NotNull(account);
-      return account;
-    }
-
     // Sends a packet as another game client would.
     private static void Send (TcpClient client, Toolbox.Network.Packets.Packet packet)
     {

@@ -80,7 +80,7 @@ namespace Mech.Tests.Game
 
       // Build a second collector (150), then upgrade it (800). Builder (build_achievement) was
       // earned before, so its reward stays out of the storages.
-      Account().Achievements.Add(new CompletedAchievement { achievementId = 1 });
+      game.LoggedInAccount().Achievements.Add(new CompletedAchievement { achievementId = 1 });
       Fill();
       BuildsTakeTwoSeconds(1);
       Tap("CollectorButton1");
@@ -242,7 +242,7 @@ namespace Mech.Tests.Game
       Tap("btn_continue");
       WaitFor(() => GameContainer.Player.Ships.Count == 3 && Label("lbl_diamonds") == "0");
       ClosePopup();
-      Assert.Equal(new[] { "Ship 1", "Ship-2", "Ship-3" }, Account().Ships.ConvertAll(ship => ship.Name));
+      Assert.Equal(new[] { "Ship 1", "Ship-2", "Ship-3" }, game.LoggedInAccount().Ships.ConvertAll(ship => ship.Name));
 
       // Selecting the second ship shows its own (empty) storage.
       Tap("btn_select_ship_2");
@@ -263,8 +263,8 @@ namespace Mech.Tests.Game
       Assert.Equal("2", Label("lbl_token_cnt"));
 
       // 650 friend points make two tokens; 50 stay.
-      Account().FriendPoints = 650;
-      Session().Send(Packets().PlayerInfo(Account()));
+      game.LoggedInAccount().FriendPoints = 650;
+      Session().Send(Packets().PlayerInfo(game.LoggedInAccount()));
       WaitFor(() => Active("btn_collect_friendship_tokens") != null);
       Assert.Equal("2", Label("lbl_friendship_tokens_cnt"));
       Tap("btn_collect_friendship_tokens");
@@ -324,19 +324,14 @@ namespace Mech.Tests.Game
       ClosePopup();
     }
 
-    private Account Account ()
-    {
-      return game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
-    }
-
     private ClientSession Session ()
     {
-      return game.Server.SessionOf(Account());
+      return game.Server.SessionOf(game.LoggedInAccount());
     }
 
     private ShipState ShipState ()
     {
-      return Account().Ships[0];
+      return game.LoggedInAccount().Ships[0];
     }
 
     private static Ship Ship ()
@@ -365,11 +360,7 @@ namespace Mech.Tests.Game
     // The first ship's storages full, as collecting would leave them.
     private void Fill ()
     {
-      foreach (GoldStorageState storage in ShipState().Storages)
-      {
-        storage.Gold = GameContainer.StaticData.GoldStorageData.GoldStorageList[storage.Lvl].Capacity;
-        Session().Send(new GoldStorageUpdatePacket { goldStorageOid = storage.Oid, lvl = storage.Lvl, gold = storage.Gold, buildEndTime = storage.BuildEndTime });
-      }
+      game.FillStorages(game.LoggedInAccount());
       int gold = ShipRules.Gold(ShipState());
       WaitFor(() => Ship().GoldInStorages == gold);
     }
@@ -399,8 +390,8 @@ namespace Mech.Tests.Game
 
     private void SetDiamonds (int diamonds)
     {
-      Account().Diamonds = diamonds;
-      Session().Send(Packets().PlayerInfo(Account()));
+      game.LoggedInAccount().Diamonds = diamonds;
+      Session().Send(Packets().PlayerInfo(game.LoggedInAccount()));
       WaitFor(() => GameContainer.Player.Diamonds == diamonds);
     }
   }

@@ -151,7 +151,7 @@ namespace Mech.Tests.Game
       WaitFor(() => Active("btn_purchase_20") != null);
       EngineHost.RunFor(0.3);
       Assert.Equal(5, GameContainer.Player.SelectedShip.Fuel);
-      Assert.Equal(RefuelCost() - 1, game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId).Diamonds);
+      Assert.Equal(RefuelCost() - 1, game.LoggedInAccount().Diamonds);
       Assert.Empty(EngineHost.Exceptions);
     }
 

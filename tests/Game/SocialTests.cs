@@ -235,7 +235,7 @@ namespace Mech.Tests.Game
     private Account StartWithMailbox (string playerName)
     {
       game.StartAsNewPlayer(playerName, game.NewDataPath());
-      Account account = game.Server.Accounts.Find(GameContainer.CurrentProfile.UserId);
+      Account account = game.LoggedInAccount();
       WaitFor(() => Active("btn_close") != null);
       Click("btn_close");
       Click("btn_more_mail");
