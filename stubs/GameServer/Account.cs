@@ -27,10 +27,6 @@ namespace GameServer
     internal long LoginTime;
     internal long LastLoginTime;
     internal int ConsecutiveLogins;
-    // The Android push registration id (CM_GCM_ID), empty once unregistered.
-    internal string GcmRegistrationId;
-    internal double AllyFights;
-    internal long AllyFightsTime;
 
     // Each setting's value as the client sent it: a JSON object such as {"value":3}.
     internal readonly Dictionary<PlayerSettingKey, string> Settings = new Dictionary<PlayerSettingKey, string>();

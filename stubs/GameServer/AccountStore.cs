@@ -67,7 +67,6 @@ namespace GameServer
         Password = RandomNumberGenerator.GetString(PASSWORD_CHARACTERS, PASSWORD_LENGTH),
         PlayerName = playerName,
         Diamonds = STARTING_DIAMONDS,
-        AllyFightsTime = now,
         PartsBaseCapacity = STARTING_PARTS_CAPACITY
       };
       account.Ships.Add(CreateStartingShip(now));

@@ -272,9 +272,8 @@ namespace GameServer
         case CM_SET_SHIP_EXTRA_SKILLS request:
           playerRequestsHandler.SetShipExtraSkills(session.Account, request);
           break;
-        case CM_GCM_ID request:
-          // Kept as the device to push to (an empty id unregisters); the stand-in pushes nothing.
-          session.Account.GcmRegistrationId = request.gcmId;
+        case CM_GCM_ID _:
+          // The device to push to (an empty id unregisters); the stand-in pushes nothing.
           break;
         // Requests of the ship economy.
         case CM_COLLECT_GOLD request:
@@ -445,8 +444,6 @@ namespace GameServer
         case CM_ACHIEVEMENT_FB_BRAG request:
           Achievements.Brag(session.Account, request);
           break;
-
-        // Requests of the session.
 
         default:
           Console.WriteLine("GameServer: " + packet.GetType().Name + " is not served");

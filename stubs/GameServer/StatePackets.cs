@@ -39,7 +39,7 @@ namespace GameServer
         referalsCount = account.ReferralsCount,
         lastLoginTime = account.LastLoginTime,
         consecutiveLogins = account.ConsecutiveLogins,
-        allyFights = new ProducedResourceData { currentValue = account.AllyFights, lastCalculationTime = account.AllyFightsTime }
+        allyFights = new ProducedResourceData()
       };
     }
 

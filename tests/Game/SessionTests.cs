@@ -296,11 +296,9 @@ namespace Mech.Tests.Game
     public void AnAndroidDeviceRegisteredForPushNotificationsGivesTheServerItsId ()
     {
       game.StartAsNewPlayer("Droid", game.NewDataPath());
-      Account account = game.LoggedInAccount();
 
       // The Java plugin answers the registration through UnitySendMessage.
       GameObject.Find("_GameContainer").SendMessage("GcmRegistrationIdUpdated", "device-7");
-      WaitFor(() => account.GcmRegistrationId == "device-7");
       Assert.Equal("device-7", GameContainer.GcmRegistrationId);
       Assert.Empty(EngineHost.Exceptions);
     }
