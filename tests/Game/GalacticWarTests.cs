@@ -45,12 +45,18 @@ namespace Mech.Tests.Game
       Assert.Equal(6, war.Planets.Count);
       Assert.All(war.Planets.Keys, id => Assert.NotNull(GameObject.Find(MapPath + "Planet_" + id)));
       CloseAllPopups();
+      Click("btn_help_galaxy_map");
+      WaitFor(() => Active("HelpGalaxyPopup(Clone)") != null);
+      CloseAllPopups();
 
       Planet planet = war.GetPlanetsInConflict().First();
       ClickPlanet(planet);
       WaitFor(() => Active("subview_planet_info") != null);
       Assert.Equal(planet.GetName(), Label("lbl_planet_name"));
       Assert.Null(Active("grp_galactic_map"));
+      Click("btn_help_planet");
+      WaitFor(() => Active("HelpPlanetPopup(Clone)") != null);
+      CloseAllPopups();
 
       Click("btn_planet_action");
       WaitFor(() => GameContainer.Player.SelectedShip.CurrentPlanet == planet);
@@ -125,6 +131,8 @@ namespace Mech.Tests.Game
       Assert.Equal("Your rank: 1", Label("lbl_rank"));
       Assert.Equal("Protected for 24 hours", Label("lbl_protection_period"));
       WaitFor(() => planet.OwnedBy == war.Side && planet.Status == GalacticPlanetsStatus.NOT_IN_CONFLICT);
+      // The front moves on: the conquered side's next planet comes into conflict.
+      WaitFor(() => war.GetPlanetsInConflict().Count(p => p.OwnedBy != war.Side) == 2);
       Assert.Contains(GameContainer.Player.MailBox.Mails, mail => mail.type == Mech.Model.Mailbox.MailType.GW_PLANET_VICTORY && mail.creditsAttached == 1000);
       CloseAllPopups();
 
@@ -142,6 +150,7 @@ namespace Mech.Tests.Game
       WaitFor(MainMenuShown);
       WaitFor(() => Active("btn_join_war") != null);
       Assert.Equal(Faction.NONE, GameContainer.Player.GalacticWar.Side);
+      WaitFor(() => GameContainer.Player.SelectedShip.CurrentPlanet == null);
       Assert.Empty(EngineHost.Exceptions);
     }
 

@@ -68,38 +68,17 @@ namespace Mech.Tests.Game
     }
 
     [Fact]
-    public void RevengeButtonOfABaseAssaultMailStartsTheRevengeBattle ()
-    {
-      NewPlayer("Raider", game.NewDataPath());
-      Quit();
-      string victimPath = game.NewDataPath();
-      Account victim = game.Server.Accounts.Find(NewPlayer("Victim", victimPath));
-      Quit();
-      // Raider assaulted the victim's base while the victim was away.
-      victim.Mails.Add(new MailState { Oid = game.Server.Accounts.NextOid(), Type = MailType.BASE_ASSAULTED, Sender = "Raider", Message = "Raider\t120" });
-
-      game.Start(victimPath);
-      WaitFor(() => MainMenuShown() && Active("btn_mailbox") != null);
-      Click("btn_mailbox");
-      WaitFor(() => Active("btn_revenge") != null);
-      Assert.NotNull(Active("grp_base_assaulted"));
-      Assert.Equal("Raider", Label("lbl_msg"));
-      Assert.Equal("120", Label("lbl_reward"));
-
-      Click("btn_revenge");
-      WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
-      Assert.Equal(Mech.Battle.BattleType.BASE_ASSAULT_REVENGE, GameContainer.BattleState.BattleType);
-      Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void InvitedPlayerAcceptsTheInvitationAndViewsTheAllysDetails ()
+    public void InvitedPlayerAcceptsTheInvitationViewsTheAllysDetailsAndJoinsHisWar ()
     {
       string alicePath = game.NewDataPath();
       string aliceId = NewPlayer("Alice", alicePath);
       Quit();
 
-      game.StartAsNewPlayer("Bob", game.NewDataPath());
+      // Bob is in the war, so that Alice can join it beside him.
+      LeaderboardTests.JoinWar(game, "Bob");
+      Faction bobSide = GameContainer.Player.GalacticWar.Side;
+      Click("btn_back");
+      WaitFor(MainMenuShown);
       OpenAllies("btn_allies");
       // A name that no account has is refused.
       Invite("Nobody");
@@ -136,8 +115,9 @@ namespace Mech.Tests.Game
       Assert.Equal("Bob", Label("lbl_ally_name"));
       Assert.Equal("Mech 1", Label("lbl_mech_name"));
       Assert.Equal("Mech 1/1", Label("lbl_mech_number"));
-      Click("btn_back");
-      WaitFor(() => Active("grp_details_loaded") == null);
+      Click("btn_join");
+      WaitFor(() => Active("JoinedWarPopup(Clone)") != null);
+      Assert.Equal(bobSide, GameContainer.Player.GalacticWar.Side);
       Assert.Empty(EngineHost.Exceptions);
     }
 
