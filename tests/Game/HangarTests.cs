@@ -190,6 +190,9 @@ namespace Mech.Tests.Game
       EngineHost.RunFor(0.5);
       Click("TorsoButton");
       Click("btn_enhance_part");
+      Click("btn_help_enhance");
+      WaitFor(() => Active("HelpEnhancementPopup(Clone)") != null);
+      Click("btn_close");
       TorsoMechPart torso = mech.Torso;
       int gold = Ship.GoldInStorages;
       MechPart first = TapInventoryItem();
@@ -251,6 +254,9 @@ namespace Mech.Tests.Game
       PlayerMech mech = Ship.Mechs[0];
       Assert.Equal("Power " + mech.MechStats.TotalPower, Label("lbl_power"));
       Assert.Equal("HP " + mech.MechStats.TotalHp, Label("lbl_hp"));
+      Click("btn_help_hangarslot");
+      WaitFor(() => Active("HelpHangarSlotsPopup(Clone)") != null);
+      Click("btn_close");
 
       Click("btn_mech_select 1");
       Click("LegsButton");

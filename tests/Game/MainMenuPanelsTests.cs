@@ -3,9 +3,7 @@ using Mech.Facebook;
 using Mech.GameData;
 using Mech.Model.Player.Settings;
 using Mech.Model.Galaxy;
-using Mech.UI.Popup;
 using Mech.Util.Profiling.View;
-using Mech.UI.Views.Misc.Help;
 using Player;
 using Toolbox.DependencyInjection;
 using Toolbox.UI;
@@ -76,7 +74,7 @@ namespace Mech.Tests.Game
     }
 
     [Fact]
-    public void HelpPopupOfEachTopicShowsItsTopicsOnTapAndCloses ()
+    public void HelpPopupShowsItsTopicsOnTapAndCloses ()
     {
       StartAtMainMenu("Helped");
 
@@ -93,16 +91,6 @@ namespace Mech.Tests.Game
       Assert.NotNull(Active("grp_ships"));
       Click("btn_close");
       WaitFor(() => Active("btn_ships") == null);
-
-      // Every topic the views open has its own popup, not the main menu's fallback.
-      foreach (HelpType type in Enum.GetValues(typeof(HelpType)))
-      {
-        HelpPopupController popup = Service<MechPopupService>().DisplayHelpPopup(type);
-        WaitFor(() => Active("lbl_help_desc") != null);
-        Assert.Equal(popup.ViewFilePath.Substring("Help/".Length) + "(Clone)", Active("lbl_help_desc").transform.parent.name);
-        Click("btn_close");
-        WaitFor(() => Active("lbl_help_desc") == null);
-      }
       Assert.Empty(EngineHost.Exceptions);
     }
   

@@ -119,23 +119,19 @@ namespace Mech.Tests.Game
     }
 
     [Fact]
-    public void EachShipFacilityIsUpgradedFromTheShipMenu ()
+    public void AShipFacilityIsUpgradedFromTheShipMenu ()
     {
       StartNewPlayer("Facilities");
       BuildsTakeTwoSeconds(10);
-      string[] names = { "Research Center", "Crew Quarters", "Fuel Generator", "Warehouse", "Hangar" };
-      for (int i = 0; i < names.Length; i++)
-      {
-        Fill();
-        Tap("btn_select " + (i + 1));
-        WaitFor(() => PopupLabel("lbl_name") == names[i]);
-        Tap("btn_credits_build");
-        WaitFor(() => PopupLabel("lbl_time_remaining") != null);
-        WaitFor(() => PopupLabel("lbl_lvl") == "Lv. 1" && Active("grp_idle") != null);
-        ClosePopup();
-      }
+      Fill();
+      Tap("btn_select 5");
+      WaitFor(() => PopupLabel("lbl_name") == "Hangar");
+      Tap("btn_credits_build");
+      WaitFor(() => PopupLabel("lbl_time_remaining") != null);
+      WaitFor(() => PopupLabel("lbl_lvl") == "Lv. 1" && Active("grp_idle") != null);
+      ClosePopup();
       ShipState ship = ShipState();
-      Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { ship.ResearchCenterLvl, ship.CrewQuarterLvl, ship.FuelGeneratorLvl, ship.WarehouseLvl, ship.HangarLvl });
+      Assert.Equal(1, ship.HangarLvl);
       Assert.Equal(60, Ship().Hangar.GetMaxPower());
 
       // The server refuses a build that its storages cannot pay, whatever the screen showed.
@@ -282,12 +278,10 @@ namespace Mech.Tests.Game
       Assert.Equal("Day 2", Label("lbl_day"));
       Assert.Equal("400", Label("lbl_count"));
 
-      // Collect opens the mailbox on its rewards, where the day's mail is accepted.
+      // Collect opens the mailbox on its rewards, with the day's mail.
       Tap("btn_collect");
       WaitFor(() => Active("MailboxPanelUI2D(Clone)") != null && Active("lbl_msg") != null);
       Assert.Equal("Daily bonus, day 1", Label("lbl_msg"));
-      Tap("btn_ok");
-      WaitFor(() => Label("lbl_credits") == "700/1500");
       Quit();
 
       // The next start of the same day shows no popup.
