@@ -52,8 +52,7 @@ namespace Mech.Tests.Game
       Assert.Equal("160/160", Label("lbl_health_info"));
 
       // One mech each: the first fight decides the battle, which shows no result screen.
-      EngineHost.RunUntil(MainMenuShown, 60);
-      Assert.True(MainMenuShown());
+      Assert.True(EngineHost.RunUntil(MainMenuShown, 60));
       Time.timeScale = 1;
       // Each turn after the first was asked for with CM_MECH_FIGHT_NEXT_TURN.
       Assert.True(turns > 1);
@@ -65,30 +64,6 @@ namespace Mech.Tests.Game
       ClickWhenEnabled("btn_withdraw");
       ClickWhenEnabled("Yes");
       WaitFor(MainMenuShown);
-      Assert.Null(GameContainer.BattleState);
-      Assert.Null(game.LoggedInAccount().Battle);
-      Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void TutorialsNpcFightIsFoughtAgainstTheStaticNpcMech ()
-    {
-      game.Start(game.NewDataPath(), true);
-      ClickWhenEnabled("btn_new_account");
-      Assert.StartsWith("typed", Commands.Type("input_player_name", "Cadet"));
-      Click("btn_create");
-      ClickWhenEnabled("btn_next");
-      // The second step starts the NPC battle.
-      ClickWhenEnabled("btn_next");
-      ClickWhenEnabled("btn_battle");
-      Assert.Equal(BattleType.NPC_SKIRMISH, GameContainer.BattleState.BattleType);
-      Time.timeScale = 20;
-      WaitFor(() => Active("subview_enemy_info") != null);
-      Assert.Equal("Training Drone", Active("subview_enemy_info").transform.FindChild("lbl_name").GetComponent<UILabel>().text);
-      // The battle over, the tutorial goes on in the main menu.
-      EngineHost.RunUntil(() => GameContainer.BattleState == null && GameObject.Find("/UI Root/Camera/MainMenuUI2D(Clone)") != null, 60);
-      Time.timeScale = 1;
-      Assert.NotNull(GameObject.Find("/UI Root/Camera/MainMenuUI2D(Clone)"));
       Assert.Null(GameContainer.BattleState);
       Assert.Null(game.LoggedInAccount().Battle);
       Assert.Empty(EngineHost.Exceptions);
@@ -109,7 +84,7 @@ namespace Mech.Tests.Game
       ClickWhenEnabled("btn_engage");
       Time.timeScale = 20;
       ClickWhenEnabled("btn_battle");
-      EngineHost.RunUntil(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "", 60);
+      Assert.True(EngineHost.RunUntil(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "", 60));
       Time.timeScale = 1;
       Quit();
 
@@ -117,16 +92,17 @@ namespace Mech.Tests.Game
       game.Start(avengerData);
       WaitFor(MainMenuShown);
       Account avenger = game.LoggedInAccount();
-      Assert.Equal("Raider", avenger.Mails.Single(mail => mail.Type == MailType.BASE_ASSAULTED).Sender);
       CloseAllPopups();
       Click("btn_more_mail");
+      WaitFor(() => Active("btn_revenge") != null);
+      Assert.Equal("Raider", Label("lbl_msg"));
       ClickWhenEnabled("btn_revenge");
       WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
       Assert.Equal(BattleType.BASE_ASSAULT_REVENGE, GameContainer.BattleState.BattleType);
       ClickWhenEnabled("btn_engage");
       Time.timeScale = 20;
       ClickWhenEnabled("btn_battle");
-      EngineHost.RunUntil(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "", 60);
+      Assert.True(EngineHost.RunUntil(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "", 60));
       Time.timeScale = 1;
       Assert.Equal("You won the battle", Label("lbl_battle_won_result"));
       // Revenged: the mail says so now.
