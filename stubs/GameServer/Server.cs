@@ -86,7 +86,7 @@ namespace GameServer
     /// <summary>
     /// Completes achievements as the players meet them.
     /// </summary>
-    internal AchievementsHandler Achievements { get; set; }
+    internal AchievementsHandler Achievements { get; private set; }
 
     /// <summary>
     /// The game port, known once started.

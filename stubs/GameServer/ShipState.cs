@@ -12,7 +12,6 @@ namespace GameServer
     internal double Fuel;
     internal long FuelTime;
     internal int SmallTokens;
-    internal long ShieldExpireTime;
     internal int CurrentPlanetId;
     internal int TechnologyPoints;
     internal int AdditionalBuildDrones;
