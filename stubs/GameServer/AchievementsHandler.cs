@@ -2,26 +2,32 @@
 // achievement of a kind (its element in achievementData: referral_achievement, facebook_post_
 // achievement, ...) is met when what it stands for happens, and completed if its requirements held
 // (the achievement it needs completed, the ship level it needs): its rewards are paid and it is
-// pushed (SM_COMPLETED_ACHIEVEMENT) to the player online, or told at the next login. A Facebook
-// connection is never approved.
+// pushed (SM_COMPLETED_ACHIEVEMENT) to the player online, or told at the next login. Each rank the
+// completions reach (AchievementRank) mails its credit reward. A Facebook connection is never
+// approved.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Mech.Model.Achievements;
+using Mech.Model.Mailbox;
 using Mech.Network.Packets;
 using Mech.StaticData;
+using Mech.Util;
 
 namespace GameServer
 {
   internal class AchievementsHandler
   {
     private readonly Server server;
+    private readonly AccountStore accounts;
     private readonly StatePackets statePackets;
     private readonly StaticData staticData;
     private readonly ShipRules rules;
 
-    internal AchievementsHandler (Server server, StatePackets statePackets, StaticData staticData)
+    internal AchievementsHandler (Server server, AccountStore accounts, StatePackets statePackets, StaticData staticData)
     {
       this.server = server;
+      this.accounts = accounts;
       this.statePackets = statePackets;
       this.staticData = staticData;
       rules = new ShipRules(staticData);
@@ -47,6 +53,7 @@ namespace GameServer
         return;
       }
       ClientSession session = server.SessionOf(account);
+      AchievementRank rankBefore = Rank(account.Achievements.Count);
       foreach (T template in met)
       {
         account.Achievements.Add(new CompletedAchievement { achievementId = template.AchievementId, hasBeenNotified = session != null });
@@ -55,6 +62,19 @@ namespace GameServer
           Pay(account, ship, reward, now);
         }
       }
+      List<MailState> rankMails = new List<MailState>();
+      for (AchievementRank rank = rankBefore + 1; rank <= Rank(account.Achievements.Count); rank++)
+      {
+        rankMails.Add(new MailState
+        {
+          Oid = accounts.NextOid(),
+          Type = MailType.ACHIEVEMENT_RANK_REWARD,
+          Timestamp = now,
+          Message = "Rank reached: " + rank.EnumToString(),
+          Credits = AchievementRankHelper.GetCreditReward(rank)
+        });
+      }
+      account.Mails.AddRange(rankMails);
       if (session == null)
       {
         return;
@@ -68,6 +88,10 @@ namespace GameServer
       foreach (T template in met)
       {
         session.Send(new SM_COMPLETED_ACHIEVEMENT { achievementId = template.AchievementId });
+      }
+      foreach (MailState mail in rankMails)
+      {
+        session.Send(statePackets.Mail(mail));
       }
     }
 
@@ -108,6 +132,26 @@ namespace GameServer
       }
     }
 
+    /// <summary>
+    /// The rank of this many completions, as the client counts it: each rank's value is the number
+    /// of completions it needs on top of the previous rank's.
+    /// </summary>
+    private static AchievementRank Rank (int completed)
+    {
+      AchievementRank reached = AchievementRank.CAPTAIN;
+      int needed = 0;
+      foreach (AchievementRank rank in Enum.GetValues(typeof(AchievementRank)))
+      {
+        needed += (int)rank;
+        if (completed < needed)
+        {
+          break;
+        }
+        reached = rank;
+      }
+      return reached;
+    }
+
     private static bool IsCompleted (Account account, int achievementId)
     {
       return account.Achievements.Exists(a => a.achievementId == achievementId);
@@ -129,8 +173,9 @@ namespace GameServer
           ship.Fuel = reward.RewardType == RewardType.FUEL ? Math.Min(rules.Fuel(ship, now) + reward.RewardAmount, maxFuel) : maxFuel;
           ship.FuelTime = now;
           break;
+        case RewardType.FACTION_POINTS: server.GalacticWars.AddMemberPoints(account, reward.RewardAmount); break;
         default:
-          // Faction points, HP and focus refills belong to a war or a battle the stand-in does not keep.
+          // HP and focus refills belong to a battle the stand-in does not keep.
           Console.WriteLine("GameServer: achievement reward " + reward.RewardType + " is not kept");
           break;
       }

@@ -165,6 +165,19 @@ namespace GameServer
       SendToMembers(PlanetUpdate(planet));
     }
 
+    /// <summary>
+    /// Points a member won for his side on no planet (an achievement's reward): they count for his
+    /// rank in the war only.
+    /// </summary>
+    internal void AddMemberPoints (Account account, int points)
+    {
+      GalacticWarState.Member member;
+      if (War.Members.TryGetValue(account.PlayerOid, out member))
+      {
+        member.Points += points;
+      }
+    }
+
     #region Bulletin board
 
     /// <summary>

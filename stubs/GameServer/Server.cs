@@ -134,7 +134,7 @@ namespace GameServer
       mailHandler = new MailHandler(statePackets, staticData);
       alliesHandler = new AlliesHandler(this, accounts, statePackets);
       rankingHandler = new RankingHandler(this);
-      Achievements = new AchievementsHandler(this, statePackets, staticData);
+      Achievements = new AchievementsHandler(this, accounts, statePackets, staticData);
       hangarRequestsHandler.Achievements = Achievements;
       shipEconomyHandler.Achievements = Achievements;
       researchRequestsHandler.Achievements = Achievements;

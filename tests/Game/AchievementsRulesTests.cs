@@ -21,7 +21,7 @@ namespace Mech.Tests.Game
       StaticDataLoader staticDataLoader = new StaticDataLoader();
       staticDataLoader.Initialize();
       Mech.StaticData.StaticData staticData = staticDataLoader.DATA;
-      achievements = new AchievementsHandler(new Server(), new StatePackets(staticData), staticData);
+      achievements = new AchievementsHandler(new Server(), new AccountStore(staticData, 0), new StatePackets(staticData), staticData);
       account.Ships.Add(new ShipState { Oid = 10, Lvl = 1 });
     }
 

@@ -31,7 +31,7 @@ namespace Mech.Tests.Game
       Mech.StaticData.StaticData staticData = staticDataLoader.DATA;
       wars = new GalacticWarHandler(server, new AccountStore(staticData, 0), new StatePackets(staticData), staticData, new ClientConfigValues("", 0), Now);
       // The war's ends meet the war achievements, as the started server's handler does.
-      server.Achievements = new AchievementsHandler(server, new StatePackets(staticData), staticData);
+      server.Achievements = new AchievementsHandler(server, new AccountStore(staticData, 0), new StatePackets(staticData), staticData);
       wars.War.Members[1] = new GalacticWarState.Member { Account = playerA, Side = Faction.FACTION_A };
       wars.War.Members[2] = new GalacticWarState.Member { Account = playerB, Side = Faction.FACTION_B };
       playerA.Ships.Add(new ShipState { Oid = 10 });

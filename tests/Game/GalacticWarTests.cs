@@ -114,9 +114,11 @@ namespace Mech.Tests.Game
       Click("btn_planet_action");
       WaitFor(() => GameContainer.Player.SelectedShip.CurrentPlanet == planet);
 
-      // A battle's points for the planet, enough to take it; then its conflict ends.
+      // A battle's points for the planet, enough to take it; then its conflict ends. Conqueror
+      // (50 faction points) needs a ship of level 2.
       GalacticWarHandler wars = game.Server.GalacticWars;
       GalacticWarState.Member member = wars.War.Members[GameContainer.Player.PlayerOid];
+      member.Account.Ships[0].Lvl = 2;
       wars.AddFactionPoints(member.Account, planet.PlanetId, planet.RequiredPointsToConquer);
       wars.War.Planets[planet.PlanetId].EndTime = 1;
       game.Server.Tick();
@@ -126,6 +128,8 @@ namespace Mech.Tests.Game
       Assert.Equal("Protected for 24 hours", Label("lbl_protection_period"));
       WaitFor(() => planet.OwnedBy == war.Side && planet.Status == GalacticPlanetsStatus.NOT_IN_CONFLICT);
       Assert.Contains(GameContainer.Player.MailBox.Mails, mail => mail.type == Mech.Model.Mailbox.MailType.GW_PLANET_VICTORY && mail.creditsAttached == 1000);
+      WaitFor(() => GameContainer.Player.PlayerAchievements.CompletedAchievementIds.Contains(13));
+      Assert.Equal(planet.RequiredPointsToConquer + 50, member.Points);
       CloseAllPopups();
 
       // The war ends with the player's side holding more planets.

@@ -91,8 +91,8 @@ namespace Mech.Tests.Game
     public static bool DismissHints = true;
 
     /// <summary>
-    /// While true, WaitFor also closes the popup of a completed achievement, as a player does who
-    /// has read it.
+    /// While true, WaitFor also closes the popups of a completed achievement and of a rank reached,
+    /// as a player does who has read them.
     /// </summary>
     public static bool DismissAchievements = true;
 
@@ -105,10 +105,13 @@ namespace Mech.Tests.Game
         {
           hintClose.SendMessage("OnClick");
         }
-        GameObject achievementClose = GameObject.Find("/UI Root/PopupCamera/AchievementPopup(Clone)/btn_close");
-        if (DismissAchievements && achievementClose != null && achievementClose.activeInHierarchy)
+        foreach (string popup in new[] { "AchievementPopup", "AchievementRankPopup" })
         {
-          achievementClose.SendMessage("OnClick");
+          GameObject achievementClose = GameObject.Find("/UI Root/PopupCamera/" + popup + "(Clone)/btn_close");
+          if (DismissAchievements && achievementClose != null && achievementClose.activeInHierarchy)
+          {
+            achievementClose.SendMessage("OnClick");
+          }
         }
         return condition();
       }, Timeout));

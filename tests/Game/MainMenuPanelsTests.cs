@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using Mech.Facebook;
 using Mech.GameData;
 using Mech.Model.Player.Settings;
 using Mech.Model.Galaxy;
+using Mech.Model.Mailbox;
 using Mech.UI.Popup;
 using Mech.Util.Profiling.View;
 using Mech.UI.Views.Misc.Help;
@@ -298,6 +300,14 @@ namespace Mech.Tests.Game
       WaitFor(() => Active("lbl_achievement_name") == null);
       Assert.Equal(new[] { 1 }, GameContainer.Player.PlayerAchievements.CompletedAchievementIds);
       Assert.Equal(gold - 150 + 500, GameContainer.Player.Ships[0].GoldInStorages);
+
+      // The first completion reaches the next rank, whose credits come by mail.
+      WaitFor(() => Active("lbl_rank_name") != null);
+      Assert.Equal("MAJOR", Label("lbl_rank_name"));
+      Assert.Equal("125", Label("lbl_credit_reward"));
+      WaitFor(() => GameContainer.Player.MailBox.Mails.Any(mail => mail.type == MailType.ACHIEVEMENT_RANK_REWARD && mail.creditsAttached == 125));
+      Click("btn_close");
+      WaitFor(() => Active("lbl_rank_name") == null);
       Assert.Empty(EngineHost.Exceptions);
     }
 

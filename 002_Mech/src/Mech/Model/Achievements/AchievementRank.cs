@@ -8,6 +8,14 @@ namespace Mech.Model.Achievements
     /// </summary>
     public enum AchievementRank
     {
-        CAPTAIN = 0
+        CAPTAIN = 0,
+        MAJOR = 1,
+        LIEUTENANT_COLONEL = 2,
+        COLONEL = 3,
+        BRIGADIER_GENERAL = 4,
+        MAJOR_GENERAL = 5,
+        LIEUTENANT_GENERAL = 6,
+        GENERAL = 7,
+        FIELD_MARSHAL = 8
     }
 }
