@@ -89,8 +89,8 @@ namespace GameServer
         case ClientConfigKey.FB_FUEL_GIFT_AMOUNT: return 5;
         case ClientConfigKey.FB_FUEL_GIFT_EXPIRE_HOURS: return 24;
         case ClientConfigKey.EXAMPLE_STRING_VALUE: return "";
-        // 3 to 10 letters, digits, spaces, dots or dashes, as the client's error message says.
-        case ClientConfigKey.MECH_NAME: return "^[A-Za-z0-9 .-]{3,10}$";
+        // 3 to 10 letters, digits, dots or dashes, as the client's error message says.
+        case ClientConfigKey.MECH_NAME: return "^[A-Za-z0-9.-]{3,10}$";
         // {0} is the client's platform name.
         case ClientConfigKey.URL_FOR_PATCH: return urlForPatch;
         // No store key: the stand-in approves no purchase.

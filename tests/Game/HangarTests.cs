@@ -158,7 +158,11 @@ namespace Mech.Tests.Game
       Click("btn_mech_select 2");
       Click("btn_mech_rename");
       WaitFor(() => Active("btn_rename") != null);
-      Assert.StartsWith("typed", Commands.Type("lbl_mech_name", "Zed-1"));
+      // The server's rule, as the refusal says: letters, numbers and . - only.
+      Assert.StartsWith("typed", Commands.Type("lbl_mech_name", "Zed 1"));
+      Click("btn_rename");
+      Assert.StartsWith("Invalid Mech Name", Label("lbl_error"));
+      Assert.StartsWith("typed", Commands.Type("lbl_mech_name", "\b\b-1"));
       Click("btn_rename");
       WaitFor(() => mech.Name == "Zed-1");
       Assert.Equal("Zed-1", HangarLabel(Hangar2DUIElement.lbl_mech_name));
