@@ -129,6 +129,7 @@ namespace Mech.Tests.Game
         Fill();
         Tap("btn_select " + (i + 1));
         WaitFor(() => PopupLabel("lbl_name") == names[i]);
+        Assert.DoesNotContain("{", PopupLabel("lbl_description"));
         Tap("btn_credits_build");
         WaitFor(() => PopupLabel("lbl_time_remaining") != null);
         WaitFor(() => PopupLabel("lbl_lvl") == "Lv. 1" && Active("grp_idle") != null);
