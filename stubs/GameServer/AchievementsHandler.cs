@@ -79,6 +79,11 @@ namespace GameServer
       {
         return;
       }
+      // The mails before the player's info, on which the main menu counts its new mails.
+      foreach (MailState mail in rankMails)
+      {
+        session.Send(statePackets.Mail(mail));
+      }
       session.Send(statePackets.PlayerInfo(account));
       session.Send(statePackets.ShipUpdate(ship));
       foreach (GoldStorageState storage in ship.Storages)
@@ -88,10 +93,6 @@ namespace GameServer
       foreach (T template in met)
       {
         session.Send(new SM_COMPLETED_ACHIEVEMENT { achievementId = template.AchievementId });
-      }
-      foreach (MailState mail in rankMails)
-      {
-        session.Send(statePackets.Mail(mail));
       }
     }
 
