@@ -120,9 +120,11 @@ namespace Mech.Tests.Game
       Click("btn_planet_action");
       WaitFor(() => GameContainer.Player.SelectedShip.CurrentPlanet == planet);
 
-      // A battle's points for the planet, enough to take it; then its conflict ends.
+      // A battle's points for the planet, enough to take it; then its conflict ends. Conqueror
+      // (50 faction points) needs a ship of level 2.
       GalacticWarHandler wars = game.Server.GalacticWars;
       GalacticWarState.Member member = wars.War.Members[GameContainer.Player.PlayerOid];
+      member.Account.Ships[0].Lvl = 2;
       wars.AddFactionPoints(member.Account, planet.PlanetId, planet.RequiredPointsToConquer);
       wars.War.Planets[planet.PlanetId].EndTime = 1;
       game.Server.Tick();
@@ -134,6 +136,8 @@ namespace Mech.Tests.Game
       // The front moves on: the conquered side's next planet comes into conflict.
       WaitFor(() => war.GetPlanetsInConflict().Count(p => p.OwnedBy != war.Side) == 2);
       Assert.Contains(GameContainer.Player.MailBox.Mails, mail => mail.type == Mech.Model.Mailbox.MailType.GW_PLANET_VICTORY && mail.creditsAttached == 1000);
+      WaitFor(() => GameContainer.Player.PlayerAchievements.CompletedAchievementIds.Contains(13));
+      Assert.Equal(planet.RequiredPointsToConquer + 50, member.Points);
       CloseAllPopups();
 
       // The war ends with the player's side holding more planets.
