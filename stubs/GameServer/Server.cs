@@ -236,6 +236,12 @@ namespace GameServer
       lock (sync)
       {
         sessions.Remove(session);
+        // The player's open battle ends with his connection, as with a lost link (a connection whose
+        // account another login took has none).
+        if (session.Account != null)
+        {
+          session.Account.Battle = null;
+        }
       }
     }
 

@@ -50,6 +50,8 @@ namespace Mech.Tests.Game
       ClickWhenEnabled("btn_battle");
       WaitFor(() => Active("subview_skill_panel") != null);
       Assert.Equal("160/160", Label("lbl_health_info"));
+      // The battle's result is not shown while it is fought.
+      Assert.Null(Active("btn_home"));
 
       // One mech each: the first fight decides the battle, which shows no result screen.
       EngineHost.RunUntil(MainMenuShown, 60);
@@ -129,6 +131,7 @@ namespace Mech.Tests.Game
       EngineHost.RunUntil(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "", 60);
       Time.timeScale = 1;
       Assert.Equal("You won the battle", Label("lbl_battle_won_result"));
+      Assert.Null(Active("lbl_round_won_result"));
       // Revenged: the mail says so now.
       Assert.Equal(MailType.REVENGE, avenger.Mails.Single(mail => mail.Sender == "Raider").Type);
       Click("btn_home");

@@ -211,6 +211,7 @@ namespace Mech.UI.Views.Battle
             SetRewardScreenActive(true);
             SetBattleScreenActive(false);
             UIView.SetElementActive(PvPBattleUI2DElement.grp_end_battle_result, false);
+            UIView.SetElementActive(PvPBattleUI2DElement.grp_end_round_result, true);
 
             // Accuracy
             var accuracyText = BattleService.ConstructAccuracyRewardString(crosshairGrade);
@@ -236,6 +237,7 @@ namespace Mech.UI.Views.Battle
             SetRewardScreenActive(true);
             SetBattleScreenActive(false);
             UIView.SetElementActive(PvPBattleUI2DElement.grp_end_round_result, false);
+            UIView.SetElementActive(PvPBattleUI2DElement.grp_end_battle_result, true);
             
             // Rewards
             List<RewardData> rewardsData = new List<RewardData>();
