@@ -23,11 +23,18 @@ namespace GameServer
     private const int STARTING_PARTS_CAPACITY = 20;
     private const string STARTING_SHIP_NAME = "Ship 1";
     private const string STARTING_MECH_NAME = "Mech 1";
+    // A pilot's skill slots.
+    private const int PILOT_SKILLS = 3;
 
     private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
     private readonly StaticData staticData;
     private readonly int startingColorRgb;
     private long lastOid;
+
+    /// <summary>
+    /// Draws the skills of the parts it creates.
+    /// </summary>
+    internal Random Random = new Random();
 
     internal AccountStore (StaticData staticData, int startingColorRgb)
     {
@@ -143,15 +150,39 @@ namespace GameServer
       };
     }
 
+    /// <summary>
+    /// A new part with the skills of its kind drawn from the static data: a pilot's three active
+    /// skills (not those of the consumable items), another part's passive skill.
+    /// </summary>
     internal MechPartState CreatePart (MechPartTemplate template)
     {
-      return new MechPartState
+      MechPartState part = new MechPartState
       {
         Oid = NextOid(),
         ItemId = template.ItemId,
         ColorRgb = startingColorRgb,
         MaxLvl = template.MaxLevel
       };
+      if (template is PilotTemplate)
+      {
+        List<int> skills = staticData.ActiveSkillData.SkillList.Keys
+          .Except(staticData.ItemsData.ItemList.Values.OfType<ConsumableItemTemplate>().Select(item => item.SkillId)).ToList();
+        int[] drawn = new int[PILOT_SKILLS];
+        for (int i = 0; i < drawn.Length; i++)
+        {
+          drawn[i] = skills[Random.Next(skills.Count)];
+          skills.Remove(drawn[i]);
+        }
+        part.ActiveSkillId0 = drawn[0];
+        part.ActiveSkillId1 = drawn[1];
+        part.ActiveSkillId2 = drawn[2];
+      }
+      else
+      {
+        List<int> skills = staticData.PassiveSkillData.SkillList.Keys.ToList();
+        part.PassiveSkillId = skills[Random.Next(skills.Count)];
+      }
+      return part;
     }
   }
 }

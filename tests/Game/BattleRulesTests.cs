@@ -25,7 +25,7 @@ namespace Mech.Tests.Game
       StaticDataLoader staticDataLoader = new StaticDataLoader();
       staticDataLoader.Initialize();
       staticData = staticDataLoader.DATA;
-      accounts = new AccountStore(staticData, 0);
+      accounts = new AccountStore(staticData, 0) { Random = new BattleTests.Rolls { Value = 3 } };
       battles = new BattleRequestsHandler(new Server(), accounts, new StatePackets(staticData), staticDataLoader, new ClientConfigValues("", 0));
     }
 

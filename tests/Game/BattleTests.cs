@@ -28,6 +28,9 @@ namespace Mech.Tests.Game
     public BattleTests (GameDriver game)
     {
       this.game = game;
+      // The parts of new accounts draw the same skills: the pilot's Shield, Repair and Burn, and
+      // Marksman on the others.
+      game.Server.Accounts.Random = new Rolls { Value = 3 };
     }
 
     [Fact]
@@ -36,6 +39,14 @@ namespace Mech.Tests.Game
       long rivalOid = StartWithRival();
       int turns = 0;
       Service<GlobalEventDispatcher>().OnFightTurnStarted += turn => turns = turn;
+      int castSkill = 0;
+      Service<GlobalEventDispatcher>().OnFightSkillCastResult += (mech, cast) =>
+      {
+        if (mech == GameContainer.BattleState.GetPlayerMech())
+        {
+          castSkill = cast.Skill.SkillId;
+        }
+      };
 
       Service<LeaderboardService>().FriendlyBattle(rivalOid);
       WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Rival");
@@ -52,6 +63,11 @@ namespace Mech.Tests.Game
       Assert.Equal("160/160", Label("lbl_health_info"));
       // The battle's result is not shown while it is fought.
       Assert.Null(Active("btn_home"));
+      // The pilot's third skill, Burn, from the skill panel once the focus pays for it.
+      WaitFor(() => GameContainer.BattleState.PlayerFocus >= 5);
+      ClickWhenEnabled("btn_action 3");
+      Assert.Equal("Burn", Label("lbl_preparing_for_execution"));
+      WaitFor(() => castSkill == 6);
 
       // One mech each: the first fight decides the battle, which shows no result screen.
       EngineHost.RunUntil(MainMenuShown, 60);
