@@ -104,7 +104,7 @@ namespace GameServer
     }
 
     /// <summary>
-    /// A revenge on the sender of a base-assault mail, for the fuel of a battle.
+    /// A revenge on the sender of a base-assault mail, for the fuel of a battle, from a planet.
     /// </summary>
     internal void RequestRevengeBattle (ClientSession session, CM_REQUEST_REVENGE_BATTLE request, long now)
     {
@@ -112,7 +112,8 @@ namespace GameServer
       ShipState ship = account.FindShip(request.shipOid);
       MailState mail = account.Mails.Find(candidate => candidate.Oid == request.mailOid && candidate.Type == MailType.BASE_ASSAULTED);
       Account opponent = mail == null ? null : accounts.All.FirstOrDefault(other => other.PlayerName == mail.Sender && other != account);
-      if (ship == null || opponent == null || !HasMech(opponent) || account.Battle != null && account.Battle.Engaged || !PayFuel(session, ship, now))
+      if (ship == null || ship.CurrentPlanetId == 0 || opponent == null || !HasMech(opponent) || account.Battle != null && account.Battle.Engaged
+        || !PayFuel(session, ship, now))
       {
         session.Send(new SM_REQUEST_BATTLE_RESPONSE { response = BattleResponse.ERROR, battleType = BattleType.BASE_ASSAULT_REVENGE });
         return;
@@ -374,7 +375,9 @@ namespace GameServer
       MailState revenged = account.Mails.Find(mail => mail.Oid == battle.RevengeMailOid);
       if (won && revenged != null)
       {
+        // The client keeps the first mail of an id: the base assault mail goes, the revenged one comes.
         revenged.Type = MailType.REVENGE;
+        session.Send(new SM_MAIL_REMOVE { mailOids = new[] { revenged.Oid }, result = MailRemoveResult.SUCCESS });
         session.Send(statePackets.Mail(revenged));
       }
       SendGold(session, ship);

@@ -117,7 +117,6 @@ namespace Mech.Tests.Game
     {
       string avengerData = game.NewDataPath();
       game.StartAsNewPlayer("Avenger", avengerData);
-      JoinWarAndLandOnAPlanet();
       Quit();
       game.StartAsNewPlayer("Raider", game.NewDataPath());
       JoinWarAndLandOnAPlanet();
@@ -137,6 +136,21 @@ namespace Mech.Tests.Game
       Account avenger = game.LoggedInAccount();
       Assert.Equal("Raider", avenger.Mails.Single(mail => mail.Type == MailType.BASE_ASSAULTED).Sender);
       CloseAllPopups();
+      // On no planet the revenge is refused before its fuel is paid.
+      Click("btn_more_mail");
+      WaitFor(() => Active("grp_base_assaulted") != null);
+      Assert.Equal("Raider", Label("lbl_msg"));
+      Assert.Equal("50", Label("lbl_reward"));
+      ClickWhenEnabled("btn_revenge");
+      WaitFor(() => Active("ErrorPopupView(Clone)") != null);
+      Assert.Equal("ERROR", Label("Message"));
+      Assert.Equal(20, GameContainer.Player.SelectedShip.Fuel);
+      Assert.Null(avenger.Battle);
+      CloseAllPopups();
+
+      JoinWarAndLandOnAPlanet();
+      Click("btn_back");
+      WaitFor(MainMenuShown);
       Click("btn_more_mail");
       ClickWhenEnabled("btn_revenge");
       WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
@@ -148,10 +162,13 @@ namespace Mech.Tests.Game
       Time.timeScale = 1;
       Assert.Equal("You won the battle", Label("lbl_battle_won_result"));
       Assert.Null(Active("lbl_round_won_result"));
-      // Revenged: the mail says so now.
-      Assert.Equal(MailType.REVENGE, avenger.Mails.Single(mail => mail.Sender == "Raider").Type);
       Click("btn_home");
       WaitFor(MainMenuShown);
+      // Revenged: the mail says so now, and offers no more revenge.
+      Assert.Equal(MailType.REVENGE, GameContainer.Player.MailBox.Mails.Single(mail => mail.sender == "Raider").type);
+      Click("btn_more_mail");
+      WaitFor(() => Active("grp_revenged") != null);
+      Assert.Null(Active("btn_revenge"));
       Assert.Empty(EngineHost.Exceptions);
     }
 

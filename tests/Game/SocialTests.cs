@@ -68,31 +68,6 @@ namespace Mech.Tests.Game
     }
 
     [Fact]
-    public void RevengeButtonOfABaseAssaultMailStartsTheRevengeBattle ()
-    {
-      NewPlayer("Raider", game.NewDataPath());
-      Quit();
-      string victimPath = game.NewDataPath();
-      Account victim = game.Server.Accounts.Find(NewPlayer("Victim", victimPath));
-      Quit();
-      // Raider assaulted the victim's base while the victim was away.
-      victim.Mails.Add(new MailState { Oid = game.Server.Accounts.NextOid(), Type = MailType.BASE_ASSAULTED, Sender = "Raider", Message = "Raider\t120" });
-
-      game.Start(victimPath);
-      WaitFor(() => MainMenuShown() && Active("btn_mailbox") != null);
-      Click("btn_mailbox");
-      WaitFor(() => Active("btn_revenge") != null);
-      Assert.NotNull(Active("grp_base_assaulted"));
-      Assert.Equal("Raider", Label("lbl_msg"));
-      Assert.Equal("120", Label("lbl_reward"));
-
-      Click("btn_revenge");
-      WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
-      Assert.Equal(Mech.Battle.BattleType.BASE_ASSAULT_REVENGE, GameContainer.BattleState.BattleType);
-      Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
     public void InvitedPlayerAcceptsTheInvitationAndViewsTheAllysDetails ()
     {
       string alicePath = game.NewDataPath();
