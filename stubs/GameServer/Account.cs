@@ -18,6 +18,7 @@ namespace GameServer
     internal int UltraTokens;
     internal int Diamonds;
     internal int RankingPoints;
+    // The rank in the running galactic war, -1 out of it.
     internal int Rank;
     internal int WinStreak;
     internal int FriendPoints;

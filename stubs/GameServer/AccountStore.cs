@@ -73,6 +73,8 @@ namespace GameServer
         UniqueIdentifier = (FIRST_ACCOUNT_NUMBER + accounts.Count).ToString(),
         Password = RandomNumberGenerator.GetString(PASSWORD_CHARACTERS, PASSWORD_LENGTH),
         PlayerName = playerName,
+        // In no war yet.
+        Rank = -1,
         Diamonds = STARTING_DIAMONDS,
         AllyFightsTime = now,
         PartsBaseCapacity = STARTING_PARTS_CAPACITY

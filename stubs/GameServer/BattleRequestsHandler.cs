@@ -421,7 +421,7 @@ namespace GameServer
         findAnotherMatchCount = battle.FindAnotherMatchCount,
         opponentName = opponent.PlayerName,
         rankingPoints = opponent.RankingPoints,
-        ranking = opponent.Rank == 0 ? -1 : opponent.Rank,
+        ranking = opponent.Rank,
         maxFocus = staticData.CrewQuarterData.CrewQuarterList[opponentShip.CrewQuarterLvl].MaxFocus,
         mechs = opponentShip.Mechs.Select(mech =>
         {

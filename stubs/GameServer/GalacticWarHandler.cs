@@ -162,6 +162,7 @@ namespace GameServer
       planet.PlayerPoints.TryGetValue(account.PlayerOid, out playerPoints);
       planet.PlayerPoints[account.PlayerOid] = playerPoints + points;
       member.Points += points;
+      UpdateRanks();
       SendToMembers(PlanetUpdate(planet));
     }
 
@@ -368,7 +369,24 @@ namespace GameServer
     private void StartWar (long now)
     {
       War = new GalacticWarState(accounts.NextOid(), now, server.GalacticWarMillis, staticData);
+      UpdateRanks();
       StartConflicts(now);
+    }
+
+    /// <summary>
+    /// Each player's rank in the war (-1 out of it), sent to those whose rank has changed.
+    /// </summary>
+    private void UpdateRanks ()
+    {
+      foreach (Account account in accounts.All)
+      {
+        int rank = War.Members.ContainsKey(account.PlayerOid) ? War.WarRank(account) : -1;
+        if (rank != account.Rank)
+        {
+          account.Rank = rank;
+          Send(account, statePackets.PlayerInfo(account));
+        }
+      }
     }
 
     /// <summary>
@@ -427,6 +445,7 @@ namespace GameServer
     private void AddMember (Account account, Faction side)
     {
       War.Members[account.PlayerOid] = new GalacticWarState.Member { Account = account, Side = side };
+      UpdateRanks();
     }
 
     private void SendToMembers (Toolbox.Network.Packets.Packet packet)

@@ -51,6 +51,9 @@ namespace Mech.Tests.Game
       Service<LeaderboardService>().FriendlyBattle(rivalOid);
       WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Rival");
       Assert.Equal(BattleType.FRIENDLY_PVP, GameContainer.BattleState.BattleType);
+      // Neither is in the war: no rank.
+      Assert.Equal("-", Label("lbl_ranking"));
+      Assert.Equal("-", Label("lbl_enemy_ranking"));
       // A free battle offers no shuffle and no rewards.
       Assert.Null(Active("btn_shuffle"));
       Assert.Null(Active("lbl_reward_credits"));
@@ -155,6 +158,10 @@ namespace Mech.Tests.Game
       ClickWhenEnabled("btn_revenge");
       WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
       Assert.Equal(BattleType.BASE_ASSAULT_REVENGE, GameContainer.BattleState.BattleType);
+      // Both ranked in the war as the server ranks them.
+      GalacticWarState war = game.Server.GalacticWars.War;
+      Assert.Equal(war.WarRank(avenger).ToString(), Label("lbl_ranking"));
+      Assert.Equal(war.WarRank(war.Members.Values.Single(member => member.Account.PlayerName == "Raider").Account).ToString(), Label("lbl_enemy_ranking"));
       ClickWhenEnabled("btn_engage");
       Time.timeScale = 20;
       ClickWhenEnabled("btn_battle");
