@@ -76,7 +76,6 @@ namespace GameServer
         // In no war yet.
         Rank = -1,
         Diamonds = STARTING_DIAMONDS,
-        AllyFightsTime = now,
         PartsBaseCapacity = STARTING_PARTS_CAPACITY
       };
       account.Ships.Add(CreateStartingShip(now));

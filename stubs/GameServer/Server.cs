@@ -134,7 +134,7 @@ namespace GameServer
       mailHandler = new MailHandler(statePackets, staticData);
       alliesHandler = new AlliesHandler(this, accounts, statePackets);
       rankingHandler = new RankingHandler(this);
-      Achievements = new AchievementsHandler(this, statePackets, staticData);
+      Achievements = new AchievementsHandler(this, accounts, statePackets, staticData);
       hangarRequestsHandler.Achievements = Achievements;
       shipEconomyHandler.Achievements = Achievements;
       researchRequestsHandler.Achievements = Achievements;
@@ -278,9 +278,8 @@ namespace GameServer
         case CM_SET_SHIP_EXTRA_SKILLS request:
           playerRequestsHandler.SetShipExtraSkills(session.Account, request);
           break;
-        case CM_GCM_ID request:
-          // Kept as the device to push to (an empty id unregisters); the stand-in pushes nothing.
-          session.Account.GcmRegistrationId = request.gcmId;
+        case CM_GCM_ID _:
+          // The device to push to (an empty id unregisters); the stand-in pushes nothing.
           break;
         // Requests of the ship economy.
         case CM_COLLECT_GOLD request:
@@ -451,8 +450,6 @@ namespace GameServer
         case CM_ACHIEVEMENT_FB_BRAG request:
           Achievements.Brag(session.Account, request);
           break;
-
-        // Requests of the session.
 
         default:
           Console.WriteLine("GameServer: " + packet.GetType().Name + " is not served");

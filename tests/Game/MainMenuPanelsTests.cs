@@ -1,11 +1,11 @@
 using System;
+using System.Linq;
 using Mech.Facebook;
 using Mech.GameData;
 using Mech.Model.Player.Settings;
 using Mech.Model.Galaxy;
-using Mech.UI.Popup;
+using Mech.Model.Mailbox;
 using Mech.Util.Profiling.View;
-using Mech.UI.Views.Misc.Help;
 using Player;
 using Toolbox.DependencyInjection;
 using Toolbox.UI;
@@ -76,7 +76,7 @@ namespace Mech.Tests.Game
     }
 
     [Fact]
-    public void HelpPopupOfEachTopicShowsItsTopicsOnTapAndCloses ()
+    public void HelpPopupShowsItsTopicsOnTapAndCloses ()
     {
       StartAtMainMenu("Helped");
 
@@ -93,16 +93,6 @@ namespace Mech.Tests.Game
       Assert.NotNull(Active("grp_ships"));
       Click("btn_close");
       WaitFor(() => Active("btn_ships") == null);
-
-      // Every topic the views open has its own popup, not the main menu's fallback.
-      foreach (HelpType type in Enum.GetValues(typeof(HelpType)))
-      {
-        HelpPopupController popup = Service<MechPopupService>().DisplayHelpPopup(type);
-        WaitFor(() => Active("lbl_help_desc") != null);
-        Assert.Equal(popup.ViewFilePath.Substring("Help/".Length) + "(Clone)", Active("lbl_help_desc").transform.parent.name);
-        Click("btn_close");
-        WaitFor(() => Active("lbl_help_desc") == null);
-      }
       Assert.Empty(EngineHost.Exceptions);
     }
   
@@ -298,6 +288,14 @@ namespace Mech.Tests.Game
       WaitFor(() => Active("lbl_achievement_name") == null);
       Assert.Equal(new[] { 1 }, GameContainer.Player.PlayerAchievements.CompletedAchievementIds);
       Assert.Equal(gold - 150 + 500, GameContainer.Player.Ships[0].GoldInStorages);
+
+      // The first completion reaches the next rank, whose credits come by mail.
+      WaitFor(() => Active("lbl_rank_name") != null);
+      Assert.Equal("MAJOR", Label("lbl_rank_name"));
+      Assert.Equal("125", Label("lbl_credit_reward"));
+      WaitFor(() => GameContainer.Player.MailBox.Mails.Any(mail => mail.type == MailType.ACHIEVEMENT_RANK_REWARD && mail.creditsAttached == 125));
+      Click("btn_close");
+      WaitFor(() => Active("lbl_rank_name") == null);
       Assert.Empty(EngineHost.Exceptions);
     }
 

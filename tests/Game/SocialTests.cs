@@ -68,13 +68,17 @@ namespace Mech.Tests.Game
     }
 
     [Fact]
-    public void InvitedPlayerAcceptsTheInvitationAndViewsTheAllysDetails ()
+    public void InvitedPlayerAcceptsTheInvitationViewsTheAllysDetailsAndJoinsHisWar ()
     {
       string alicePath = game.NewDataPath();
       string aliceId = NewPlayer("Alice", alicePath);
       Quit();
 
-      game.StartAsNewPlayer("Bob", game.NewDataPath());
+      // Bob is in the war, so that Alice can join it beside him.
+      LeaderboardTests.JoinWar(game, "Bob");
+      Faction bobSide = GameContainer.Player.GalacticWar.Side;
+      Click("btn_back");
+      WaitFor(MainMenuShown);
       OpenAllies("btn_allies");
       // A name that no account has is refused.
       Invite("Nobody");
@@ -111,8 +115,9 @@ namespace Mech.Tests.Game
       Assert.Equal("Bob", Label("lbl_ally_name"));
       Assert.Equal("Mech 1", Label("lbl_mech_name"));
       Assert.Equal("Mech 1/1", Label("lbl_mech_number"));
-      Click("btn_back");
-      WaitFor(() => Active("grp_details_loaded") == null);
+      Click("btn_join");
+      WaitFor(() => Active("JoinedWarPopup(Clone)") != null);
+      Assert.Equal(bobSide, GameContainer.Player.GalacticWar.Side);
       Assert.Empty(EngineHost.Exceptions);
     }
 
