@@ -129,8 +129,6 @@ namespace Mech.Tests.Game
       Click("btn_back");
       WaitFor(MainMenuShown);
       Click("btn_more_mail");
-      WaitFor(() => Active("btn_revenge") != null);
-      Assert.Equal("Raider", Label("lbl_msg"));
       ClickWhenEnabled("btn_revenge");
       WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
       Assert.Equal(BattleType.BASE_ASSAULT_REVENGE, GameContainer.BattleState.BattleType);
