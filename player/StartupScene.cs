@@ -21,13 +21,6 @@ namespace Player
       EngineHost.Platform = RuntimePlatform.Android;
       EngineHost.IsEditor = false;
       EngineHost.PersistentDataPath = dataPath;
-      EngineHost.Levels.Clear ();
-      EngineHost.Levels.Add (Name);
-      EngineHost.SceneLoader = level =>
-      {
-        if (level == Name)
-          BuildObjects (host, port, tutorialEnabled);
-      };
       EngineHost.LoadedLevelName = Name;
       BuildObjects (host, port, tutorialEnabled);
     }

@@ -6,11 +6,7 @@ public class UIButtonSound : MonoBehaviour
 {
   public enum Trigger
   {
-    OnClick,
-    OnMouseOver,
-    OnMouseOut,
-    OnPress,
-    OnRelease,
+    OnClick
   }
 
   public AudioClip audioClip;

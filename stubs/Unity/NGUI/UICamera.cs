@@ -7,21 +7,10 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-  public class MouseOrTouch
-  {
-    public Vector2 pos;
-    public GameObject current;
-    public GameObject pressed;
-    public float clickTime;
-  }
-
   static List<UICamera> mList = new List<UICamera>();
 
   public static Camera currentCamera;
   public static Vector2 lastTouchPosition = Vector2.zero;
-  public static int currentTouchID = -1;
-  public static MouseOrTouch currentTouch;
-  public static GameObject hoveredObject;
 
   static GameObject mSel;
   static GameObject mLastClicked;
@@ -116,12 +105,6 @@ public class UICamera : MonoBehaviour
       Vector3 screen = currentCamera.WorldToScreenPoint(go.transform.position);
       lastTouchPosition = new Vector2(screen.x, screen.y);
     }
-    currentTouchID = -1;
-    currentTouch = new MouseOrTouch();
-    currentTouch.pos = lastTouchPosition;
-    currentTouch.current = go;
-    currentTouch.pressed = go;
-    hoveredObject = go;
 
     Notify(go, "OnPress", true);
     selectedObject = go;
@@ -135,8 +118,6 @@ public class UICamera : MonoBehaviour
     }
     mLastClicked = go;
     mLastClickTime = time;
-    currentTouch.clickTime = time;
-    currentTouch = null;
     Input.Tap(lastTouchPosition);
     return true;
   }

@@ -7,8 +7,7 @@ public class UISprite : UIWidget
   {
     Simple,
     Sliced,
-    Tiled,
-    Filled,
+    Tiled
   }
 
   [SerializeField] UIAtlas mAtlas;

@@ -5,7 +5,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
   [SerializeField] protected Color mColor = Color.white;
-  [SerializeField] protected int mDepth = 0;
   [SerializeField] protected string mColorScheme;
 
   public Color color
@@ -18,12 +17,6 @@ public class UIWidget : MonoBehaviour
   {
     get { return mColor.a; }
     set { Color c = mColor; c.a = value; color = c; }
-  }
-
-  public int depth
-  {
-    get { return mDepth; }
-    set { mDepth = value; }
   }
 
   // Project addition to its NGUI copy: the name of the colour scheme the widget is drawn in

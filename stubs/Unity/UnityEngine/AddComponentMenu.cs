@@ -8,9 +8,6 @@ namespace UnityEngine
   {
     public AddComponentMenu (string menuName)
     {
-      componentMenu = menuName;
     }
-
-    public string componentMenu { get; private set; }
   }
 }

@@ -11,10 +11,7 @@ namespace UnityEngine
     readonly List<AnimationState> states = new List<AnimationState> ();
 
     public AnimationClip clip;
-    public bool playAutomatically = true;
     public WrapMode wrapMode;
-    public bool animatePhysics;
-    public AnimationCullingType cullingType;
 
     public AnimationState this[string name]
     {
@@ -24,11 +21,6 @@ namespace UnityEngine
     public IEnumerator GetEnumerator ()
     {
       return states.ToArray ().GetEnumerator ();
-    }
-
-    public int GetClipCount ()
-    {
-      return states.Count;
     }
 
     public AnimationClip GetClip (string name)
@@ -43,24 +35,9 @@ namespace UnityEngine
       states.Add (new AnimationState (this, clip, newName));
     }
 
-    public void AddClip (AnimationClip clip, string newName, int firstFrame, int lastFrame)
-    {
-      AddClip (clip, newName);
-    }
-
-    public void AddClip (AnimationClip clip, string newName, int firstFrame, int lastFrame, bool addLoopFrame)
-    {
-      AddClip (clip, newName);
-    }
-
     public void RemoveClip (string clipName)
     {
       states.RemoveAll (s => s.name == clipName);
-    }
-
-    public void RemoveClip (AnimationClip clip)
-    {
-      states.RemoveAll (s => s.clip == clip);
     }
 
     public bool isPlaying
@@ -85,16 +62,6 @@ namespace UnityEngine
       return s;
     }
 
-    public bool Play ()
-    {
-      return clip != null && Play (clip.name);
-    }
-
-    public bool Play (PlayMode mode)
-    {
-      return Play ();
-    }
-
     public bool Play (string animation)
     {
       return Play (animation, PlayMode.StopSameLayer);
@@ -112,24 +79,9 @@ namespace UnityEngine
       return true;
     }
 
-    public void CrossFade (string animation)
-    {
-      Play (animation);
-    }
-
     public void CrossFade (string animation, float fadeLength)
     {
       Play (animation);
-    }
-
-    public void CrossFade (string animation, float fadeLength, PlayMode mode)
-    {
-      Play (animation, mode);
-    }
-
-    public void Blend (string animation)
-    {
-      Blend (animation, 1f);
     }
 
     public void Blend (string animation, float targetWeight)
@@ -139,47 +91,10 @@ namespace UnityEngine
         s.Start (targetWeight);
     }
 
-    public void Blend (string animation, float targetWeight, float fadeLength)
-    {
-      Blend (animation, targetWeight);
-    }
-
-    public AnimationState PlayQueued (string animation)
-    {
-      AnimationState s = StateFor (animation);
-      if (s != null)
-        s.Start (1f);
-      return s;
-    }
-
     public void Stop ()
     {
       foreach (AnimationState s in states)
         s.Stop ();
-    }
-
-    public void Stop (string name)
-    {
-      AnimationState s = this[name];
-      if (s != null)
-        s.Stop ();
-    }
-
-    public void Rewind ()
-    {
-      foreach (AnimationState s in states)
-        s.time = 0f;
-    }
-
-    public void Rewind (string name)
-    {
-      AnimationState s = this[name];
-      if (s != null)
-        s.time = 0f;
-    }
-
-    public void Sample ()
-    {
     }
   }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
     public float weight { get; set; }
     public int layer { get; set; }
     public WrapMode wrapMode { get; set; }
-    public AnimationBlendMode blendMode { get; set; }
 
     public float length
     {
@@ -78,18 +77,6 @@ namespace UnityEngine
       }
     }
 
-    public float normalizedTime
-    {
-      get { return length > 0f ? time / length : 1f; }
-      set { time = value * length; }
-    }
-
-    public float normalizedSpeed
-    {
-      get { return length > 0f ? speed / length : speed; }
-      set { speed = value * length; }
-    }
-
     internal void Start (float targetWeight)
     {
       enabledFlag = true;
@@ -102,14 +89,6 @@ namespace UnityEngine
     {
       enabledFlag = false;
       timeAtStart = 0f;
-    }
-
-    public void AddMixingTransform (Transform mix)
-    {
-    }
-
-    public void AddMixingTransform (Transform mix, bool recursive)
-    {
     }
   }
 }

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -15,7 +14,6 @@ namespace UnityEngine
     // entry name without extension -> (extension, bytes)
     readonly List<KeyValuePair<string, KeyValuePair<string, byte[]>>> entries = new List<KeyValuePair<string, KeyValuePair<string, byte[]>>> ();
     readonly Dictionary<string, Object> loaded = new Dictionary<string, Object> ();
-    string bundleName;
 
     AssetBundle ()
     {
@@ -31,26 +29,11 @@ namespace UnityEngine
       return CreateFromMemoryImmediate (File.ReadAllBytes (path), Path.GetFileNameWithoutExtension (path));
     }
 
-    public static AssetBundle LoadFromFile (string path)
-    {
-      return CreateFromFile (path);
-    }
-
-    public static AssetBundleCreateRequest CreateFromMemory (byte[] binary)
-    {
-      return new AssetBundleCreateRequest (CreateFromMemoryImmediate (binary));
-    }
-
-    public static AssetBundle CreateFromMemoryImmediate (byte[] binary)
-    {
-      return CreateFromMemoryImmediate (binary, "bundle");
-    }
-
     internal static AssetBundle CreateFromMemoryImmediate (byte[] binary, string bundleName)
     {
       if (binary == null || binary.Length == 0)
         return null;
-      AssetBundle bundle = new AssetBundle { bundleName = bundleName, name = bundleName };
+      AssetBundle bundle = new AssetBundle { name = bundleName };
       if (binary.Length > 4 && binary[0] == 'P' && binary[1] == 'K')
       {
         using (ZipArchive zip = new ZipArchive (new MemoryStream (binary), ZipArchiveMode.Read))
@@ -77,52 +60,6 @@ namespace UnityEngine
       get { return entries.Count == 0 ? null : LoadEntry (entries[0], typeof (Object)); }
     }
 
-    public bool Contains (string name)
-    {
-      return Find (name, typeof (Object)).Key != null;
-    }
-
-    public Object Load (string name)
-    {
-      return Load (name, typeof (Object));
-    }
-
-    public Object Load (string name, Type type)
-    {
-      KeyValuePair<string, KeyValuePair<string, byte[]>> e = Find (name, type);
-      return e.Key == null ? null : LoadEntry (e, type);
-    }
-
-    public T Load<T> (string name) where T : Object
-    {
-      return Load (name, typeof (T)) as T;
-    }
-
-    public Object LoadAsset (string name, Type type)
-    {
-      return Load (name, type);
-    }
-
-    public AssetBundleRequest LoadAsync (string name, Type type)
-    {
-      return new AssetBundleRequest (Load (name, type));
-    }
-
-    public Object[] LoadAll ()
-    {
-      return LoadAll (typeof (Object));
-    }
-
-    public Object[] LoadAll (Type type)
-    {
-      return entries.Select (e => LoadEntry (e, type)).Where (o => o != null).ToArray ();
-    }
-
-    public string[] GetAllAssetNames ()
-    {
-      return entries.Select (e => e.Key).ToArray ();
-    }
-
     public void Unload (bool unloadAllLoadedObjects)
     {
       if (unloadAllLoadedObjects)
@@ -131,15 +68,6 @@ namespace UnityEngine
       loaded.Clear ();
       entries.Clear ();
       destroyed = true;
-    }
-
-    KeyValuePair<string, KeyValuePair<string, byte[]>> Find (string name, Type type)
-    {
-      foreach (var e in entries)
-        if (string.Equals (e.Key, name, StringComparison.OrdinalIgnoreCase) || string.Equals (Path.GetFileName (e.Key), name, StringComparison.OrdinalIgnoreCase))
-          if (LoadEntry (e, type) != null)
-            return e;
-      return default (KeyValuePair<string, KeyValuePair<string, byte[]>>);
     }
 
     Object LoadEntry (KeyValuePair<string, KeyValuePair<string, byte[]>> e, Type type)

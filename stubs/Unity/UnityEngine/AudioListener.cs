@@ -4,6 +4,5 @@ namespace UnityEngine
   public class AudioListener : Behaviour
   {
     public static float volume { get; set; } = 1f;
-    public static bool pause { get; set; }
   }
 }

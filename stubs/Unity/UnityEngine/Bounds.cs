@@ -12,9 +12,6 @@ namespace UnityEngine
       m_Extents = size * 0.5f;
     }
 
-    public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-    public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-    public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
     public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax (value, max); } }
     public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax (min, value); } }
 
@@ -22,39 +19,6 @@ namespace UnityEngine
     {
       m_Extents = (max - min) * 0.5f;
       m_Center = min + m_Extents;
-    }
-
-    public void Encapsulate (Vector3 point)
-    {
-      SetMinMax (Vector3.Min (min, point), Vector3.Max (max, point));
-    }
-
-    public void Encapsulate (Bounds bounds)
-    {
-      Encapsulate (bounds.min);
-      Encapsulate (bounds.max);
-    }
-
-    public void Expand (float amount)
-    {
-      m_Extents += new Vector3 (amount, amount, amount) * 0.5f;
-    }
-
-    public bool Contains (Vector3 point)
-    {
-      Vector3 a = min, b = max;
-      return point.x >= a.x && point.y >= a.y && point.z >= a.z && point.x <= b.x && point.y <= b.y && point.z <= b.z;
-    }
-
-    public bool Intersects (Bounds bounds)
-    {
-      return min.x <= bounds.max.x && max.x >= bounds.min.x && min.y <= bounds.max.y && max.y >= bounds.min.y && min.z <= bounds.max.z && max.z >= bounds.min.z;
-    }
-
-    public bool IntersectRay (Ray ray)
-    {
-      float d;
-      return IntersectRay (ray, out d);
     }
 
     public bool IntersectRay (Ray ray, out float distance)

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Camera): keeps its settings and does the projection maths
 // (world/screen/viewport points, rays); nothing is rendered. The camera looks along its transform's +z.
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -8,19 +7,11 @@ namespace UnityEngine
   {
     public float fieldOfView { get; set; } = 60f;
     public float nearClipPlane { get; set; } = 0.3f;
-    public float farClipPlane { get; set; } = 1000f;
     public bool orthographic { get; set; }
     public float orthographicSize { get; set; } = 5f;
-    public float depth { get; set; }
     public int cullingMask { get; set; } = -1;
-    public int eventMask { get; set; } = -1;
-    public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-    public Color backgroundColor { get; set; } = new Color (0.19f, 0.3f, 0.47f, 0f);
     public Rect rect { get; set; } = new Rect (0f, 0f, 1f, 1f);
     public RenderTexture targetTexture { get; set; }
-    public DepthTextureMode depthTextureMode { get; set; }
-    public bool useOcclusionCulling { get; set; } = true;
-    public bool hdr { get; set; }
 
     public static Camera main
     {
@@ -35,21 +26,6 @@ namespace UnityEngine
           }
         return null;
       }
-    }
-
-    public static Camera current
-    {
-      get { return null; }
-    }
-
-    public static Camera[] allCameras
-    {
-      get { return Engine.SceneObjects ().Where (go => go.activeInHierarchy).SelectMany (go => go.GetComponents<Camera> ()).Where (c => c.enabled).ToArray (); }
-    }
-
-    public static int allCamerasCount
-    {
-      get { return allCameras.Length; }
     }
 
     public Rect pixelRect
@@ -118,11 +94,6 @@ namespace UnityEngine
       return ViewportToScreenPoint (WorldToViewportPoint (position));
     }
 
-    public Vector3 ScreenToWorldPoint (Vector3 position)
-    {
-      return ViewportToWorldPoint (ScreenToViewportPoint (position));
-    }
-
     public Ray ViewportPointToRay (Vector3 position)
     {
       Vector3 near = ViewportToWorldPoint (new Vector3 (position.x, position.y, nearClipPlane));
@@ -133,15 +104,6 @@ namespace UnityEngine
     public Ray ScreenPointToRay (Vector3 position)
     {
       return ViewportPointToRay (ScreenToViewportPoint (position));
-    }
-
-    public void Render ()
-    {
-    }
-
-    public void ResetAspect ()
-    {
-      aspectSet = 0f;
     }
   }
 }

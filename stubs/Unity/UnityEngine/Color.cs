@@ -26,30 +26,10 @@ namespace UnityEngine
 
     public static Color red { get { return new Color (1f, 0f, 0f, 1f); } }
     public static Color green { get { return new Color (0f, 1f, 0f, 1f); } }
-    public static Color blue { get { return new Color (0f, 0f, 1f, 1f); } }
     public static Color white { get { return new Color (1f, 1f, 1f, 1f); } }
     public static Color black { get { return new Color (0f, 0f, 0f, 1f); } }
     public static Color yellow { get { return new Color (1f, 0.921568632f, 0.0156862754f, 1f); } }
-    public static Color cyan { get { return new Color (0f, 1f, 1f, 1f); } }
-    public static Color magenta { get { return new Color (1f, 0f, 1f, 1f); } }
-    public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f, 1f); } }
-    public static Color grey { get { return new Color (0.5f, 0.5f, 0.5f, 1f); } }
     public static Color clear { get { return new Color (0f, 0f, 0f, 0f); } }
-
-    public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
-
-    public float this[int index]
-    {
-      get { return index == 0 ? r : index == 1 ? g : index == 2 ? b : index == 3 ? a : throw new IndexOutOfRangeException (); }
-      set
-      {
-        if (index == 0) r = value;
-        else if (index == 1) g = value;
-        else if (index == 2) b = value;
-        else if (index == 3) a = value;
-        else throw new IndexOutOfRangeException ();
-      }
-    }
 
     public static Color Lerp (Color a, Color b, float t)
     {
@@ -58,15 +38,7 @@ namespace UnityEngine
     }
 
     public static Color operator + (Color a, Color b) { return new Color (a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-    public static Color operator - (Color a, Color b) { return new Color (a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-    public static Color operator * (Color a, Color b) { return new Color (a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
     public static Color operator * (Color a, float b) { return new Color (a.r * b, a.g * b, a.b * b, a.a * b); }
-    public static Color operator * (float b, Color a) { return new Color (a.r * b, a.g * b, a.b * b, a.a * b); }
-    public static Color operator / (Color a, float b) { return new Color (a.r / b, a.g / b, a.b / b, a.a / b); }
-    public static bool operator == (Color lhs, Color rhs) { return (Vector4)lhs == (Vector4)rhs; }
-    public static bool operator != (Color lhs, Color rhs) { return !(lhs == rhs); }
-    public static implicit operator Vector4 (Color c) { return new Vector4 (c.r, c.g, c.b, c.a); }
-    public static implicit operator Color (Vector4 v) { return new Color (v.x, v.y, v.z, v.w); }
 
     public override bool Equals (object other)
     {
@@ -75,7 +47,7 @@ namespace UnityEngine
       return r.Equals (c.r) && g.Equals (c.g) && b.Equals (c.b) && a.Equals (c.a);
     }
 
-    public override int GetHashCode () { return ((Vector4)this).GetHashCode (); }
+    public override int GetHashCode () { return r.GetHashCode () ^ (g.GetHashCode () << 2) ^ (b.GetHashCode () >> 2) ^ (a.GetHashCode () >> 1); }
     public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
   }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
 
     static readonly List<Coroutine> running = new List<Coroutine> ();
 
-    internal static Coroutine Start (MonoBehaviour owner, IEnumerator routine, string methodName)
+    internal static Coroutine Start (MonoBehaviour owner, IEnumerator routine)
     {
       if (routine == null)
         return null;
@@ -20,7 +20,7 @@ namespace UnityEngine
         Debug.LogError ("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
         return null;
       }
-      Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+      Coroutine c = new Coroutine { owner = owner, routine = routine };
       running.Add (c);
       Step (c);
       return c;
@@ -71,7 +71,7 @@ namespace UnityEngine
       object y = c.routine.Current;
       IEnumerator nested = y as IEnumerator;
       if (nested != null)
-        y = Start (c.owner, nested, null);
+        y = Start (c.owner, nested);
       c.waitFor = y;
       if (y is WaitForSeconds)
         c.resumeTime = Time.time + ((WaitForSeconds)y).seconds;

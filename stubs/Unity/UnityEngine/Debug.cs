@@ -7,8 +7,6 @@ namespace UnityEngine
   {
     static readonly object sync = new object ();
 
-    public static bool isDebugBuild { get; set; } = true;
-
     static void Write (LogType type, object message, Object context)
     {
       string text = message == null ? "Null" : message.ToString ();
@@ -29,23 +27,12 @@ namespace UnityEngine
     }
 
     public static void Log (object message) { Write (LogType.Log, message, null); }
-    public static void Log (object message, Object context) { Write (LogType.Log, message, context); }
     public static void LogWarning (object message) { Write (LogType.Warning, message, null); }
-    public static void LogWarning (object message, Object context) { Write (LogType.Warning, message, context); }
     public static void LogError (object message) { Write (LogType.Error, message, null); }
-    public static void LogError (object message, Object context) { Write (LogType.Error, message, context); }
-    public static void LogException (Exception exception) { Write (LogType.Exception, exception, null); }
     public static void LogException (Exception exception, Object context) { Write (LogType.Exception, exception, context); }
 
     public static void Break ()
     {
     }
-
-    public static void DrawLine (Vector3 start, Vector3 end) { }
-    public static void DrawLine (Vector3 start, Vector3 end, Color color) { }
-    public static void DrawLine (Vector3 start, Vector3 end, Color color, float duration) { }
-    public static void DrawRay (Vector3 start, Vector3 dir) { }
-    public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
-    public static void DrawRay (Vector3 start, Vector3 dir, Color color, float duration) { }
   }
 }

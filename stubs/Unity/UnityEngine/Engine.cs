@@ -11,17 +11,11 @@ namespace UnityEngine
     static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour> ();
     static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>> ();
     internal static readonly List<Exception> exceptions = new List<Exception> ();
-    static string pendingLevel;
-    static bool pendingAdditive;
-    static AsyncOperation pendingOperation;
     internal static bool quitPending;
     internal static bool quitCancelled;
     // Set by a plugin stand-in whose own quit (after its submit) no script may cancel.
     internal static bool quitUncancellable;
     internal static bool quitRequested;
-    static int buildDepth;
-    static bool levelLoaded;   // OnLevelWasLoaded is not sent for the first scene, as in Unity
-    static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour> ();
 
     internal static void Register (GameObject go)
     {
@@ -53,31 +47,8 @@ namespace UnityEngine
         Activate (mb);
     }
 
-    // While a scene is being built, Awake/OnEnable wait until every object of it exists (as a scene load).
-    internal static void BeginBuild ()
-    {
-      buildDepth++;
-    }
-
-    internal static void EndBuild ()
-    {
-      if (--buildDepth > 0)
-        return;
-      MonoBehaviour[] list = deferred.ToArray ();
-      deferred.Clear ();
-      foreach (MonoBehaviour mb in list)
-        if (!mb.destroyed && !mb.gameObject.isTemplate && mb.gameObject.activeState)
-          Activate (mb);
-    }
-
     static void Activate (MonoBehaviour mb)
     {
-      if (buildDepth > 0)
-      {
-        if (!deferred.Contains (mb))
-          deferred.Add (mb);
-        return;
-      }
       if (!mb.awoken)
       {
         mb.awoken = true;
@@ -202,7 +173,6 @@ namespace UnityEngine
           Deactivate (mb, true);
           if (mb.awoken)
             Messages.Call (mb, "OnDestroy");
-          Invokes.Cancel (mb, null);
           behaviours.Remove (mb);
         }
         c.gameObject.components.Remove (c);
@@ -226,10 +196,7 @@ namespace UnityEngine
           if (mb.awoken)
             Messages.Call (mb, "OnDestroy");
         foreach (MonoBehaviour mb in mbs)
-        {
-          Invokes.Cancel (mb, null);
           behaviours.Remove (mb);
-        }
       }
       go.transform.DetachFromParent ();
       foreach (Transform t in all)
@@ -249,64 +216,6 @@ namespace UnityEngine
       destroyQueue.RemoveAll (e => e.Value <= now);
       foreach (KeyValuePair<Object, float> e in due)
         DestroyNow (e.Key);
-    }
-
-    // ---- levels ----
-
-    internal static AsyncOperation RequestLevel (string name, bool additive)
-    {
-      pendingLevel = name;
-      pendingAdditive = additive;
-      pendingOperation = new AsyncOperation ();
-      return pendingOperation;
-    }
-
-    internal static void LoadPendingLevelNow ()
-    {
-      if (pendingLevel != null)
-        LoadPendingLevel ();
-    }
-
-    static void LoadPendingLevel ()
-    {
-      string name = pendingLevel;
-      bool additive = pendingAdditive;
-      AsyncOperation op = pendingOperation;
-      pendingLevel = null;
-      pendingOperation = null;
-      if (!additive)
-      {
-        foreach (GameObject go in SceneObjects ())
-          if ((object)go.transform.parentTransform == null && !go.dontDestroyOnLoad && !go.destroyed)
-            DestroyNow (go);
-        Application.loadedLevelNameValue = name;
-        Application.loadedLevelValue = EngineHost.LevelIndex (name);
-      }
-      if (EngineHost.SceneLoader != null)
-      {
-        BeginBuild ();
-        try
-        {
-          EngineHost.SceneLoader (name);
-        }
-        catch (Exception e)
-        {
-          ReportException (e, null);
-        }
-        finally
-        {
-          EndBuild ();
-        }
-      }
-      else
-        Debug.LogError ("Level '" + name + "' couldn't be loaded: no scene loader is registered");
-      if (levelLoaded)
-        foreach (MonoBehaviour mb in behaviours.ToArray ())
-          if (Object.IsAlive (mb) && mb.gameObject.activeState)
-            Messages.Call (mb, "OnLevelWasLoaded", Application.loadedLevelValue);
-      levelLoaded = true;
-      op.isDoneValue = true;
-      op.progressValue = 1f;
     }
 
     // ---- frame ----
@@ -351,12 +260,9 @@ namespace UnityEngine
       Coroutines.Run (Coroutines.Stage.FixedUpdate);
       CallAll ("Update");
       Coroutines.Run (Coroutines.Stage.Update);
-      Invokes.Run ();
       CallAll ("LateUpdate");
       Coroutines.Run (Coroutines.Stage.EndOfFrame);
       ProcessDestroyQueue ();
-      if (pendingLevel != null)
-        LoadPendingLevel ();
       if (quitPending)
         ProcessQuit ();
     }
@@ -393,14 +299,8 @@ namespace UnityEngine
       behaviours.Clear ();
       destroyQueue.Clear ();
       Coroutines.Clear ();
-      Invokes.Clear ();
       lock (exceptions)
         exceptions.Clear ();
-      pendingLevel = null;
-      pendingOperation = null;
-      buildDepth = 0;
-      levelLoaded = false;
-      deferred.Clear ();
       quitPending = false;
       quitCancelled = false;
       quitRequested = false;

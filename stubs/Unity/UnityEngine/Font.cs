@@ -3,6 +3,5 @@ namespace UnityEngine
 {
   public class Font : Object
   {
-    public Material material { get; set; }
   }
 }

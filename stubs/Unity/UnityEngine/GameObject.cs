@@ -10,7 +10,6 @@ namespace UnityEngine
     internal readonly List<Component> components = new List<Component> ();
     internal bool activeSelfFlag = true;
     internal bool isTemplate;
-    internal bool dontDestroyOnLoad;
     internal bool activeState;   // activeInHierarchy as last propagated to the components
     Transform trans;
     string tagName = "Untagged";
@@ -21,12 +20,6 @@ namespace UnityEngine
 
     public GameObject (string name) : this (name, false)
     {
-    }
-
-    public GameObject (string name, params Type[] components) : this (name, false)
-    {
-      foreach (Type t in components)
-        AddComponent (t);
     }
 
     internal GameObject (string name, bool template)
@@ -46,11 +39,6 @@ namespace UnityEngine
     public Transform transform
     {
       get { return trans; }
-    }
-
-    public GameObject gameObject
-    {
-      get { return this; }
     }
 
     public string tag
@@ -81,30 +69,12 @@ namespace UnityEngine
       }
     }
 
-    [Obsolete ("use activeSelf/activeInHierarchy/SetActive")]
-    public bool active
-    {
-      get { return activeInHierarchy; }
-      set { SetActive (value); }
-    }
-
     public void SetActive (bool value)
     {
       if (activeSelfFlag == value)
         return;
       activeSelfFlag = value;
       Engine.RefreshActive (this);
-    }
-
-    public void SetActiveRecursively (bool state)
-    {
-      foreach (Transform t in trans.GetComponentsInChildren<Transform> (true))
-        t.gameObject.SetActive (state);
-    }
-
-    public bool CompareTag (string tag)
-    {
-      return tagName == tag;
     }
 
     // ---- components ----
@@ -119,20 +89,13 @@ namespace UnityEngine
       if (componentType == typeof (Transform))
         return trans;
       foreach (RequireComponent req in componentType.GetCustomAttributes (typeof (RequireComponent), true))
-        foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-          if (t != null && (object)GetComponent (t) == null)
-            AddComponent (t);
+        if (req.m_Type0 != null && (object)GetComponent (req.m_Type0) == null)
+          AddComponent (req.m_Type0);
       Component c = (Component)Activator.CreateInstance (componentType, true);
       c.AttachTo (this);
       components.Add (c);
       Engine.ComponentAdded (c);
       return c;
-    }
-
-    public Component AddComponent (string className)
-    {
-      Type t = TypeResolver.Find (className);
-      return t == null ? null : AddComponent (t);
     }
 
     public Component GetComponent (Type type)
@@ -151,37 +114,14 @@ namespace UnityEngine
       return default (T);
     }
 
-    public Component GetComponent (string type)
-    {
-      foreach (Component c in components)
-        if (c.GetType ().Name == type && !c.destroyed)
-          return c;
-      return null;
-    }
-
-    public Component[] GetComponents (Type type)
-    {
-      return components.Where (c => type.IsInstanceOfType (c) && !c.destroyed).ToArray ();
-    }
-
     public T[] GetComponents<T> ()
     {
       return components.Where (c => c is T && !c.destroyed).Cast<T> ().ToArray ();
     }
 
-    public Component GetComponentInChildren (Type type)
-    {
-      return GetComponentsInChildren (type, false).FirstOrDefault ();
-    }
-
     public T GetComponentInChildren<T> ()
     {
       return GetComponentsInChildren<T> (false).FirstOrDefault ();
-    }
-
-    public Component[] GetComponentsInChildren (Type type)
-    {
-      return GetComponentsInChildren (type, false);
     }
 
     public Component[] GetComponentsInChildren (Type type, bool includeInactive)
@@ -203,19 +143,6 @@ namespace UnityEngine
       return list.Cast<T> ().ToArray ();
     }
 
-    public Component GetComponentInParent (Type type)
-    {
-      for (Transform t = trans; (object)t != null; t = t.parentTransform)
-      {
-        if (!t.gameObject.activeInHierarchy && !isTemplate)
-          continue;
-        Component c = t.gameObject.GetComponent (type);
-        if ((object)c != null)
-          return c;
-      }
-      return null;
-    }
-
     public T GetComponentInParent<T> ()
     {
       for (Transform t = trans; (object)t != null; t = t.parentTransform)
@@ -227,24 +154,6 @@ namespace UnityEngine
           return c;
       }
       return default (T);
-    }
-
-    public Component[] GetComponentsInParent (Type type, bool includeInactive = false)
-    {
-      List<Component> list = new List<Component> ();
-      for (Transform t = trans; (object)t != null; t = t.parentTransform)
-        if (includeInactive || isTemplate || t.gameObject.activeInHierarchy)
-          list.AddRange (t.gameObject.GetComponents (type));
-      return list.ToArray ();
-    }
-
-    public T[] GetComponentsInParent<T> (bool includeInactive = false)
-    {
-      List<T> list = new List<T> ();
-      for (Transform t = trans; (object)t != null; t = t.parentTransform)
-        if (includeInactive || isTemplate || t.gameObject.activeInHierarchy)
-          list.AddRange (t.gameObject.GetComponents<T> ());
-      return list.ToArray ();
     }
 
     internal static void CollectInChildren (GameObject go, bool includeInactive, Func<Component, bool> match, List<Component> list)
@@ -265,10 +174,6 @@ namespace UnityEngine
     public Renderer renderer { get { return GetComponent<Renderer> (); } }
     public Camera camera { get { return GetComponent<Camera> (); } }
     public Collider collider { get { return GetComponent<Collider> (); } }
-    public Rigidbody rigidbody { get { return GetComponent<Rigidbody> (); } }
-    public AudioSource audio { get { return GetComponent<AudioSource> (); } }
-    public Light light { get { return GetComponent<Light> (); } }
-    public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem> (); } }
 
     // ---- messages ----
 
@@ -290,40 +195,6 @@ namespace UnityEngine
     public void SendMessage (string methodName, object value, SendMessageOptions options)
     {
       Messages.Send (this, methodName, value, true, options);
-    }
-
-    public void SendMessageUpwards (string methodName)
-    {
-      SendMessageUpwards (methodName, null, SendMessageOptions.RequireReceiver);
-    }
-
-    public void SendMessageUpwards (string methodName, object value)
-    {
-      SendMessageUpwards (methodName, value, SendMessageOptions.RequireReceiver);
-    }
-
-    public void SendMessageUpwards (string methodName, SendMessageOptions options)
-    {
-      SendMessageUpwards (methodName, null, options);
-    }
-
-    public void SendMessageUpwards (string methodName, object value, SendMessageOptions options)
-    {
-      bool any = false;
-      for (Transform t = trans; (object)t != null; t = t.parentTransform)
-        any |= Messages.Send (t.gameObject, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-      if (!any && options == SendMessageOptions.RequireReceiver)
-        Debug.LogError ("SendMessage " + methodName + " has no receiver!");
-    }
-
-    public void BroadcastMessage (string methodName)
-    {
-      BroadcastMessage (methodName, null, SendMessageOptions.RequireReceiver);
-    }
-
-    public void BroadcastMessage (string methodName, object parameter)
-    {
-      BroadcastMessage (methodName, parameter, SendMessageOptions.RequireReceiver);
     }
 
     public void BroadcastMessage (string methodName, SendMessageOptions options)
@@ -379,19 +250,6 @@ namespace UnityEngine
         if (go.tagName == tag && go.activeInHierarchy)
           return go;
       return null;
-    }
-
-    public static GameObject[] FindGameObjectsWithTag (string tag)
-    {
-      return Engine.SceneObjects ().Where (go => go.tagName == tag && go.activeInHierarchy).ToArray ();
-    }
-
-    public static GameObject CreatePrimitive (PrimitiveType type)
-    {
-      GameObject go = new GameObject (type.ToString ());
-      go.AddComponent<MeshFilter> ();
-      go.AddComponent<MeshRenderer> ();
-      return go;
     }
   }
 }

@@ -8,17 +8,6 @@ namespace UnityEngine
   {
     static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
 
-    int m_Mask;
-
-    public int value
-    {
-      get { return m_Mask; }
-      set { m_Mask = value; }
-    }
-
-    public static implicit operator int (LayerMask mask) { return mask.m_Mask; }
-    public static implicit operator LayerMask (int intVal) { return new LayerMask { m_Mask = intVal }; }
-
     public static int NameToLayer (string layerName)
     {
       if (string.IsNullOrEmpty (layerName))
@@ -33,24 +22,6 @@ namespace UnityEngine
         names.Add (layerName);
         return names.Count - 1;
       }
-    }
-
-    public static string LayerToName (int layer)
-    {
-      lock (names)
-        return layer >= 0 && layer < names.Count ? names[layer] : "";
-    }
-
-    public static int GetMask (params string[] layerNames)
-    {
-      int mask = 0;
-      foreach (string n in layerNames)
-      {
-        int l = NameToLayer (n);
-        if (l >= 0)
-          mask |= 1 << l;
-      }
-      return mask;
     }
   }
 }

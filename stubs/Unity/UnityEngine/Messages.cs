@@ -30,11 +30,6 @@ namespace UnityEngine
       }
     }
 
-    internal static MethodInfo FindMethod (Type type, string name, bool hasArg)
-    {
-      return Pick (Candidates (type, name), null, hasArg);
-    }
-
     static MethodInfo Pick (List<MethodInfo> list, object arg, bool hasArg)
     {
       MethodInfo zero = null;
@@ -78,11 +73,6 @@ namespace UnityEngine
       return true;
     }
 
-    internal static bool Has (Type type, string name)
-    {
-      return Candidates (type, name).Count > 0;
-    }
-
     static void Invoke (MonoBehaviour mb, MethodInfo m, object arg, bool hasArg)
     {
       ParameterInfo[] ps = m.GetParameters ();
@@ -101,7 +91,7 @@ namespace UnityEngine
       }
       IEnumerator routine = result as IEnumerator;
       if (routine != null)
-        Coroutines.Start (mb, routine, m.Name);
+        Coroutines.Start (mb, routine);
     }
 
     internal static bool Send (GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)

@@ -25,13 +25,6 @@ namespace UnityEngine
       set { objName = value; }
     }
 
-    public HideFlags hideFlags { get; set; }
-
-    public int GetInstanceID ()
-    {
-      return instanceId;
-    }
-
     public override int GetHashCode ()
     {
       return instanceId;
@@ -78,21 +71,11 @@ namespace UnityEngine
       return !(x == y);
     }
 
-    public static implicit operator bool (Object o)
-    {
-      return IsAlive (o);
-    }
-
     // ---- Instantiate ----
 
     public static Object Instantiate (Object original)
     {
       return Cloner.Clone (original, null, null);
-    }
-
-    public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
-    {
-      return Cloner.Clone (original, position, rotation);
     }
 
     public static T Instantiate<T> (T original) where T : Object
@@ -119,28 +102,9 @@ namespace UnityEngine
       Engine.DestroyNow (obj);
     }
 
-    public static void DestroyImmediate (Object obj, bool allowDestroyingAssets)
-    {
-      Engine.DestroyNow (obj);
-    }
-
-    public static void DestroyObject (Object obj)
-    {
-      Destroy (obj);
-    }
-
-    public static void DestroyObject (Object obj, float t)
-    {
-      Destroy (obj, t);
-    }
-
+    // No level is loaded here, so every object lives on as it is.
     public static void DontDestroyOnLoad (Object target)
     {
-      GameObject go = target as GameObject;
-      if ((object)go == null && target is Component)
-        go = ((Component)target).gameObject;
-      if ((object)go != null)
-        go.transform.root.gameObject.dontDestroyOnLoad = true;
     }
 
     // ---- Find ----
@@ -148,11 +112,6 @@ namespace UnityEngine
     public static Object FindObjectOfType (Type type)
     {
       return FindObjectsOfType (type).FirstOrDefault ();
-    }
-
-    public static T FindObjectOfType<T> () where T : Object
-    {
-      return (T)FindObjectOfType (typeof (T));
     }
 
     public static Object[] FindObjectsOfType (Type type)

@@ -70,12 +70,9 @@ namespace UnityEngine
 
     public static int GetInt (string key) { return Get (key, 0); }
     public static int GetInt (string key, int defaultValue) { return Get (key, defaultValue); }
-    public static float GetFloat (string key) { return Get (key, 0f); }
-    public static float GetFloat (string key, float defaultValue) { return Get (key, defaultValue); }
     public static string GetString (string key) { return Get (key, ""); }
     public static string GetString (string key, string defaultValue) { return Get (key, defaultValue); }
     public static void SetInt (string key, int value) { Set (key, value); }
-    public static void SetFloat (string key, float value) { Set (key, value); }
     public static void SetString (string key, string value) { Set (key, value ?? ""); }
 
     public static bool HasKey (string key)
@@ -88,12 +85,6 @@ namespace UnityEngine
     {
       lock (sync)
         Values.Remove (key);
-    }
-
-    public static void DeleteAll ()
-    {
-      lock (sync)
-        Values.Clear ();
     }
 
     public static void Save ()

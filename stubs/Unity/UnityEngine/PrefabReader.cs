@@ -6,7 +6,7 @@
 //   <GameObject name="Child"> ... </GameObject>                  children
 // </GameObject>
 // Attributes set the component's public or [SerializeField] fields (inherited ones too) or settable properties:
-// strings, numbers, bools, enum names ("A, B" for flags), Vector2/3/4, Quaternion, Rect and Color as
+// strings, numbers, bools, enum names ("A, B" for flags), Vector2/3, Quaternion, Rect and Color as
 // comma-separated numbers ("r,g,b,a"), Color32 as 0-255 numbers, arrays/lists as ';'-separated items.
 // An object-typed field takes "#" (the prefab root), "#Child/Grandchild" (an object inside this prefab;
 // the field's component type is looked up there) or a Resources path loaded with the field's type.
@@ -98,13 +98,15 @@ namespace UnityEngine
       // The editor keeps [RequireComponent] types on a prefab; a file that leaves one out gets it here.
       foreach (Component c in go.components.ToArray ())
         foreach (RequireComponent req in c.GetType ().GetCustomAttributes (typeof (RequireComponent), true))
-          foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-            if (t != null && (object)go.GetComponent (t) == null && !t.IsAbstract)
-            {
-              Component added = (Component)Activator.CreateInstance (t, true);
-              added.AttachTo (go);
-              go.components.Add (added);
-            }
+        {
+          Type t = req.m_Type0;
+          if (t != null && (object)go.GetComponent (t) == null && !t.IsAbstract)
+          {
+            Component added = (Component)Activator.CreateInstance (t, true);
+            added.AttachTo (go);
+            go.components.Add (added);
+          }
+        }
       return go;
     }
 
@@ -345,11 +347,6 @@ namespace UnityEngine
       {
         float[] f = Floats (value);
         return new Vector3 (At (f, 0, 0f), At (f, 1, 0f), At (f, 2, 0f));
-      }
-      if (type == typeof (Vector4))
-      {
-        float[] f = Floats (value);
-        return new Vector4 (At (f, 0, 0f), At (f, 1, 0f), At (f, 2, 0f), At (f, 3, 0f));
       }
       if (type == typeof (Quaternion))
       {

@@ -6,20 +6,8 @@ namespace UnityEngine
 {
   public static class Profiler
   {
-    public static bool supported { get { return false; } }
     public static bool enabled { get; set; }
     public static string logFile { get; set; }
-    public static bool enableBinaryLog { get; set; }
-
-    public static uint usedHeapSize
-    {
-      get { return GetMonoUsedSize (); }
-    }
-
-    public static void BeginSample (string name) { }
-    public static void BeginSample (string name, Object targetObject) { }
-    public static void EndSample () { }
-    public static void AddFramesFromFile (string file) { }
 
     public static int GetRuntimeMemorySize (Object o)
     {

@@ -28,9 +28,7 @@ namespace UnityEngine
       set { this = Euler (value); }
     }
 
-    public void Set (float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
     public void SetLookRotation (Vector3 view) { this = LookRotation (view); }
-    public void SetLookRotation (Vector3 view, Vector3 up) { this = LookRotation (view, up); }
 
     public static Quaternion Euler (float x, float y, float z)
     {
@@ -45,14 +43,6 @@ namespace UnityEngine
       float half = angle * Mathf.Deg2Rad * 0.5f;
       float s = Mathf.Sin (half);
       return new Quaternion (axis.x * s, axis.y * s, axis.z * s, Mathf.Cos (half));
-    }
-
-    public void ToAngleAxis (out float angle, out Vector3 axis)
-    {
-      Quaternion q = Normalize (this);
-      angle = 2f * Mathf.Acos (Mathf.Clamp (q.w, -1f, 1f)) * Mathf.Rad2Deg;
-      float s = Mathf.Sqrt (1f - q.w * q.w);
-      axis = s < 0.0001f ? Vector3.right : new Vector3 (q.x / s, q.y / s, q.z / s);
     }
 
     static Vector3 ToEuler (Quaternion q)
@@ -125,24 +115,6 @@ namespace UnityEngine
       return Normalize (q);
     }
 
-    public static Quaternion FromToRotation (Vector3 fromDirection, Vector3 toDirection)
-    {
-      Vector3 a = fromDirection.normalized;
-      Vector3 b = toDirection.normalized;
-      float d = Vector3.Dot (a, b);
-      if (d > 0.999999f)
-        return identity;
-      if (d < -0.999999f)
-      {
-        Vector3 axis = Vector3.Cross (Vector3.right, a);
-        if (axis.sqrMagnitude < 1E-06f)
-          axis = Vector3.Cross (Vector3.up, a);
-        return AngleAxis (180f, axis);
-      }
-      Vector3 c = Vector3.Cross (a, b);
-      return Normalize (new Quaternion (c.x, c.y, c.z, 1f + d));
-    }
-
     static Quaternion Normalize (Quaternion q)
     {
       float m = Mathf.Sqrt (Dot (q, q));
@@ -150,12 +122,6 @@ namespace UnityEngine
     }
 
     public static float Dot (Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-    public static float Angle (Quaternion a, Quaternion b)
-    {
-      float d = Mathf.Min (Mathf.Abs (Dot (a, b)), 1f);
-      return Mathf.Acos (d) * 2f * Mathf.Rad2Deg;
-    }
 
     public static Quaternion Inverse (Quaternion q)
     {
@@ -193,14 +159,6 @@ namespace UnityEngine
       return new Quaternion (from.x * a + to.x * b, from.y * a + to.y * b, from.z * a + to.z * b, from.w * a + to.w * b);
     }
 
-    public static Quaternion RotateTowards (Quaternion from, Quaternion to, float maxDegreesDelta)
-    {
-      float angle = Angle (from, to);
-      if (angle == 0f)
-        return to;
-      return Slerp (from, to, Mathf.Min (1f, maxDegreesDelta / angle));
-    }
-
     public static Quaternion operator * (Quaternion a, Quaternion b)
     {
       return new Quaternion (
@@ -221,9 +179,6 @@ namespace UnityEngine
         (xy + wz) * v.x + (1f - (xx + zz)) * v.y + (yz - wx) * v.z,
         (xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
     }
-
-    public static bool operator == (Quaternion lhs, Quaternion rhs) { return Dot (lhs, rhs) > 0.999999f; }
-    public static bool operator != (Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
 
     public override bool Equals (object other)
     {

@@ -7,21 +7,6 @@ namespace UnityEngine
     bool ownMaterials;
 
     public bool enabled { get; set; } = true;
-    public bool castShadows { get; set; } = true;
-    public bool receiveShadows { get; set; } = true;
-    public int sortingOrder { get; set; }
-    public string sortingLayerName { get; set; } = "Default";
-    public int lightmapIndex { get; set; } = -1;
-
-    public bool isVisible
-    {
-      get { return enabled && (object)gameObject != null && gameObject.activeInHierarchy; }
-    }
-
-    public Bounds bounds
-    {
-      get { return new Bounds (transform.position, Vector3.zero); }
-    }
 
     public Material sharedMaterial
     {

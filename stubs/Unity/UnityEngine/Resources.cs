@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Resources): loads assets from the resources folder
-// (default: 002_Mech/Resources found above the working directory or the program's folder).
+// (002_Mech/Resources found above the working directory or the program's folder).
 // A path names a file without its extension: .prefab files give GameObject templates (see PrefabReader),
 // .xml/.txt/.bytes/.json files give TextAssets, and any file of that name gives a blank AudioClip,
 // Texture2D, AnimationClip, Material or Font when that type is asked for. No file gives null.
@@ -25,14 +25,6 @@ namespace UnityEngine
           if (root == null)
             root = FindDefaultRoot ();
           return root;
-        }
-      }
-      set
-      {
-        lock (sync)
-        {
-          root = value;
-          cache.Clear ();
         }
       }
     }
@@ -81,11 +73,6 @@ namespace UnityEngine
       return Load (path, typeof (Object));
     }
 
-    public static T Load<T> (string path) where T : Object
-    {
-      return Load (path, typeof (T)) as T;
-    }
-
     public static Object Load (string path, Type systemTypeInstance)
     {
       if (string.IsNullOrEmpty (path))
@@ -105,40 +92,6 @@ namespace UnityEngine
           return asset;
       }
       return null;
-    }
-
-    public static Object[] LoadAll (string path)
-    {
-      return LoadAll (path, typeof (Object));
-    }
-
-    public static T[] LoadAll<T> (string path) where T : Object
-    {
-      return LoadAll (path, typeof (T)).Cast<T> ().ToArray ();
-    }
-
-    public static Object[] LoadAll (string path, Type systemTypeInstance)
-    {
-      List<Object> found = new List<Object> ();
-      string dir = FindDirectory ((path ?? "").Replace ('\\', '/').Trim ('/'));
-      if (dir != null)
-      {
-        foreach (string file in Directory.GetFiles (dir, "*", SearchOption.AllDirectories).OrderBy (f => f, StringComparer.Ordinal))
-        {
-          if (file.EndsWith (".meta"))
-            continue;
-          Object asset = LoadFile (file, systemTypeInstance);
-          if (asset != null)
-            found.Add (asset);
-        }
-      }
-      else
-      {
-        Object single = Load (path, systemTypeInstance);
-        if (single != null)
-          found.Add (single);
-      }
-      return found.ToArray ();
     }
 
     // One asset from one file, of the asked type (or the file's natural type for Object); cached per file and type.
@@ -202,7 +155,7 @@ namespace UnityEngine
 
     public static AsyncOperation UnloadUnusedAssets ()
     {
-      return new AsyncOperation { isDoneValue = true, progressValue = 1f };
+      return new AsyncOperation { isDoneValue = true };
     }
 
     public static void UnloadAsset (Object assetToUnload)
@@ -232,11 +185,6 @@ namespace UnityEngine
             found.AddRange (((GameObject)asset).GetComponentsInChildren (typeof (Component), true).Where (c => type.IsInstanceOfType (c)));
         }
       return found.Distinct ().ToArray ();
-    }
-
-    public static T[] FindObjectsOfTypeAll<T> () where T : Object
-    {
-      return FindObjectsOfTypeAll (typeof (T)).Cast<T> ().ToArray ();
     }
   }
 }

@@ -8,10 +8,5 @@ namespace UnityEngine
     {
       return true;
     }
-
-    public static bool PrefetchSocketPolicy (string ip, int atPort, int timeout)
-    {
-      return true;
-    }
   }
 }

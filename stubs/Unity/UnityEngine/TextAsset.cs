@@ -16,11 +16,6 @@ namespace UnityEngine
       this.data = data ?? new byte[0];
     }
 
-    public byte[] bytes
-    {
-      get { return (byte[])data.Clone (); }
-    }
-
     public string text
     {
       get

@@ -4,7 +4,6 @@ namespace UnityEngine
   public class Texture2D : Texture
   {
     Color[] pixels = new Color[0];
-    byte[] encoded;
 
     public Texture2D () : this (2, 2)
     {
@@ -17,11 +16,7 @@ namespace UnityEngine
     public Texture2D (int width, int height, TextureFormat format, bool mipmap)
     {
       Resize (width, height);
-      this.format = format;
     }
-
-    public TextureFormat format { get; private set; }
-    public int mipmapCount { get { return 1; } }
 
     public bool Resize (int width, int height)
     {
@@ -40,45 +35,10 @@ namespace UnityEngine
       return pixels[y * width + x];
     }
 
-    public void SetPixel (int x, int y, Color color)
-    {
-      if (x >= 0 && y >= 0 && x < width && y < height)
-        pixels[y * width + x] = color;
-    }
-
-    public Color GetPixelBilinear (float u, float v)
-    {
-      return GetPixel ((int)(u * width), (int)(v * height));
-    }
-
-    public Color[] GetPixels ()
-    {
-      return (Color[])pixels.Clone ();
-    }
-
-    public void SetPixels (Color[] colors)
-    {
-      if (colors != null && colors.Length == pixels.Length)
-        pixels = (Color[])colors.Clone ();
-    }
-
-    public void Apply ()
-    {
-    }
-
-    public void Apply (bool updateMipmaps)
-    {
-    }
-
-    public void Apply (bool updateMipmaps, bool makeNoLongerReadable)
-    {
-    }
-
     public bool LoadImage (byte[] data)
     {
       if (data == null)
         return false;
-      encoded = data;
       int w, h;
       if (ImageSize (data, out w, out h))
       {
@@ -87,11 +47,6 @@ namespace UnityEngine
       }
       Resize (8, 8);
       return false;
-    }
-
-    public byte[] EncodeToPNG ()
-    {
-      return encoded ?? new byte[0];
     }
 
     static bool ImageSize (byte[] d, out int w, out int h)

@@ -41,20 +41,13 @@ namespace UnityEngine
     public static Vector3 zero { get { return new Vector3 (0f, 0f, 0f); } }
     public static Vector3 one { get { return new Vector3 (1f, 1f, 1f); } }
     public static Vector3 forward { get { return new Vector3 (0f, 0f, 1f); } }
-    public static Vector3 back { get { return new Vector3 (0f, 0f, -1f); } }
     public static Vector3 up { get { return new Vector3 (0f, 1f, 0f); } }
-    public static Vector3 down { get { return new Vector3 (0f, -1f, 0f); } }
-    public static Vector3 left { get { return new Vector3 (-1f, 0f, 0f); } }
     public static Vector3 right { get { return new Vector3 (1f, 0f, 0f); } }
 
     public float magnitude { get { return Mathf.Sqrt (x * x + y * y + z * z); } }
     public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 
     public Vector3 normalized { get { return Normalize (this); } }
-
-    public void Normalize () { this = Normalize (this); }
-    public void Set (float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
-    public void Scale (Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
 
     public static Vector3 Normalize (Vector3 value)
     {
@@ -68,72 +61,13 @@ namespace UnityEngine
       return new Vector3 (from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t, from.z + (to.z - from.z) * t);
     }
 
-    public static Vector3 LerpUnclamped (Vector3 from, Vector3 to, float t)
-    {
-      return new Vector3 (from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t, from.z + (to.z - from.z) * t);
-    }
-
-    public static Vector3 Slerp (Vector3 from, Vector3 to, float t)
-    {
-      return Lerp (from, to, t);
-    }
-
-    public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta)
-    {
-      Vector3 d = target - current;
-      float m = d.magnitude;
-      if (m <= maxDistanceDelta || m == 0f) return target;
-      return current + d / m * maxDistanceDelta;
-    }
-
-    public static Vector3 SmoothDamp (Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
-    {
-      return SmoothDamp (current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
-    }
-
-    public static Vector3 SmoothDamp (Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed)
-    {
-      return SmoothDamp (current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-    }
-
-    public static Vector3 SmoothDamp (Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-    {
-      float vx = currentVelocity.x, vy = currentVelocity.y, vz = currentVelocity.z;
-      Vector3 r = new Vector3 (
-        Mathf.SmoothDamp (current.x, target.x, ref vx, smoothTime, maxSpeed, deltaTime),
-        Mathf.SmoothDamp (current.y, target.y, ref vy, smoothTime, maxSpeed, deltaTime),
-        Mathf.SmoothDamp (current.z, target.z, ref vz, smoothTime, maxSpeed, deltaTime));
-      currentVelocity = new Vector3 (vx, vy, vz);
-      return r;
-    }
-
     public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
     public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-    public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
     public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
-    public static float Magnitude (Vector3 a) { return a.magnitude; }
-    public static float SqrMagnitude (Vector3 a) { return a.sqrMagnitude; }
-    public static float Angle (Vector3 from, Vector3 to) { return Mathf.Acos (Mathf.Clamp (Dot (from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg; }
-    public static Vector3 ClampMagnitude (Vector3 v, float maxLength) { return v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v; }
-    public static Vector3 Min (Vector3 a, Vector3 b) { return new Vector3 (Mathf.Min (a.x, b.x), Mathf.Min (a.y, b.y), Mathf.Min (a.z, b.z)); }
-    public static Vector3 Max (Vector3 a, Vector3 b) { return new Vector3 (Mathf.Max (a.x, b.x), Mathf.Max (a.y, b.y), Mathf.Max (a.z, b.z)); }
-
-    public static Vector3 Project (Vector3 vector, Vector3 onNormal)
-    {
-      float d = Dot (onNormal, onNormal);
-      return d < float.Epsilon ? zero : onNormal * Dot (vector, onNormal) / d;
-    }
-
-    public static Vector3 Reflect (Vector3 inDirection, Vector3 inNormal)
-    {
-      return -2f * Dot (inNormal, inDirection) * inNormal + inDirection;
-    }
 
     public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
     public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
-    public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
     public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
-    public static Vector3 operator * (float d, Vector3 a) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
     public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
     public static bool operator == (Vector3 lhs, Vector3 rhs) { return (lhs - rhs).sqrMagnitude < 9.99999944E-11f; }
     public static bool operator != (Vector3 lhs, Vector3 rhs) { return !(lhs == rhs); }
@@ -147,6 +81,5 @@ namespace UnityEngine
 
     public override int GetHashCode () { return x.GetHashCode () ^ (y.GetHashCode () << 2) ^ (z.GetHashCode () >> 2); }
     public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
-    public string ToString (string format) { return "(" + x.ToString (format, CultureInfo.InvariantCulture) + ", " + y.ToString (format, CultureInfo.InvariantCulture) + ", " + z.ToString (format, CultureInfo.InvariantCulture) + ")"; }
   }
 }

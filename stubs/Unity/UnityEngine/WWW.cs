@@ -20,46 +20,15 @@ namespace UnityEngine
     float progressValue;
     byte[] data;
     string errorText;
-    Dictionary<string, string> headers = new Dictionary<string, string> ();
-    AssetBundle bundle;
-    readonly Action<WWW> onDone;
 
     public WWW (string url) : this (url, null, null)
     {
     }
 
-    public WWW (string url, byte[] postData) : this (url, postData, null)
-    {
-    }
-
     public WWW (string url, byte[] postData, Dictionary<string, string> headers)
     {
-      this.url = url;
       Task.Run (() => Fetch (url, postData, headers));
     }
-
-    // A download that calls onDone (on the download's thread) when it completes.
-    internal WWW (string url, Action<WWW> onDone)
-    {
-      this.url = url;
-      this.onDone = onDone;
-      Task.Run (() => Fetch (url, null, null));
-    }
-
-    // An already completed request holding cached bytes.
-    internal static WWW FromCache (string url, byte[] cached)
-    {
-      WWW www = new WWW (url, (Action<WWW>)null, true);
-      www.Complete (cached, null);
-      return www;
-    }
-
-    WWW (string url, Action<WWW> onDone, bool noFetch)
-    {
-      this.url = url;
-    }
-
-    public string url { get; private set; }
 
     public bool isDone
     {
@@ -69,11 +38,6 @@ namespace UnityEngine
     public float progress
     {
       get { lock (sync) return progressValue; }
-    }
-
-    public float uploadProgress
-    {
-      get { return done ? 1f : 0f; }
     }
 
     public string error
@@ -86,11 +50,6 @@ namespace UnityEngine
       get { lock (sync) return data ?? new byte[0]; }
     }
 
-    public int size
-    {
-      get { return bytes.Length; }
-    }
-
     public string text
     {
       get
@@ -99,11 +58,6 @@ namespace UnityEngine
         int skip = d.Length >= 3 && d[0] == 0xEF && d[1] == 0xBB && d[2] == 0xBF ? 3 : 0;
         return Encoding.UTF8.GetString (d, skip, d.Length - skip);
       }
-    }
-
-    public Dictionary<string, string> responseHeaders
-    {
-      get { lock (sync) return new Dictionary<string, string> (headers); }
     }
 
     public Texture2D texture
@@ -115,34 +69,6 @@ namespace UnityEngine
           t.LoadImage (bytes);
         return t;
       }
-    }
-
-    public Texture2D textureNonReadable
-    {
-      get { return texture; }
-    }
-
-    public AudioClip audioClip
-    {
-      get { return new AudioClip { name = Path.GetFileNameWithoutExtension (url) }; }
-    }
-
-    public AssetBundle assetBundle
-    {
-      get
-      {
-        if (!done || error != null)
-          return null;
-        if ((object)bundle == null)
-          bundle = AssetBundle.CreateFromMemoryImmediate (bytes, Path.GetFileNameWithoutExtension (new Uri (url, UriKind.RelativeOrAbsolute).IsAbsoluteUri ? new Uri (url).AbsolutePath : url));
-        return bundle;
-      }
-    }
-
-    public void LoadImageIntoTexture (Texture2D tex)
-    {
-      if (done && error == null)
-        tex.LoadImage (bytes);
     }
 
     async Task Fetch (string url, byte[] postData, Dictionary<string, string> requestHeaders)
@@ -166,13 +92,6 @@ namespace UnityEngine
                 request.Content.Headers.TryAddWithoutValidation (h.Key, h.Value);
           using (HttpResponseMessage response = await client.SendAsync (request, HttpCompletionOption.ResponseHeadersRead, cancel.Token))
           {
-            lock (sync)
-            {
-              foreach (var h in response.Headers)
-                headers[h.Key.ToUpperInvariant ()] = string.Join (",", h.Value);
-              foreach (var h in response.Content.Headers)
-                headers[h.Key.ToUpperInvariant ()] = string.Join (",", h.Value);
-            }
             long? total = response.Content.Headers.ContentLength;
             MemoryStream ms = new MemoryStream ();
             using (Stream s = await response.Content.ReadAsStreamAsync (cancel.Token))
@@ -211,9 +130,6 @@ namespace UnityEngine
         progressValue = 1f;
       }
       done = true;
-      Action<WWW> callback = onDone;
-      if (callback != null)
-        callback (this);
     }
 
     public void Dispose ()
@@ -222,24 +138,9 @@ namespace UnityEngine
         cancel.Cancel ();
     }
 
-    public static string EscapeURL (string s)
-    {
-      return s == null ? null : Uri.EscapeDataString (s).Replace ("%20", "+");
-    }
-
     public static string UnEscapeURL (string s)
     {
       return s == null ? null : Uri.UnescapeDataString (s.Replace ('+', ' '));
-    }
-
-    public static WWW LoadFromCacheOrDownload (string url, int version)
-    {
-      return Caching.LoadOrDownload (url, version);
-    }
-
-    public static WWW LoadFromCacheOrDownload (string url, int version, uint crc)
-    {
-      return Caching.LoadOrDownload (url, version);
     }
   }
 }

@@ -1,9 +1,0 @@
-// Stand-in for the Unity engine (UnityEngine.SpriteRenderer).
-namespace UnityEngine
-{
-  public sealed class SpriteRenderer : Renderer
-  {
-    public Sprite sprite { get; set; }
-    public Color color { get; set; } = Color.white;
-  }
-}

@@ -1,9 +1,0 @@
-// Stand-in for the Unity engine (UnityEngine.TextureWrapMode).
-namespace UnityEngine
-{
-  public enum TextureWrapMode
-  {
-    Repeat = 0,
-    Clamp = 1
-  }
-}
