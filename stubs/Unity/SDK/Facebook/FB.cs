@@ -1,17 +1,13 @@
 // Stand-in for the Facebook SDK for Unity (the 2013-14 static FB facade). There is no Facebook
 // here: the user is not logged in, login reports failure (cancelled), Graph API calls, feeds and
-// payments fail. Only a test's own call (TestSetLoggedIn, TestPostFeeds, Canvas.TestApprovePayments)
-// may change that.
+// payments fail. Only a test's own call (TestSetLoggedIn, TestPostFeeds) may change that.
 using System.Collections.Generic;
 using Facebook;
 using UnityEngine;
 
 public sealed class FB
 {
-  static bool isInitDone = false;
   static string accessToken = "";
-
-  public static bool IsInitialized { get { return isInitDone; } }
 
   public static bool IsLoggedIn { get { return !string.IsNullOrEmpty(accessToken); } }
 
@@ -25,7 +21,6 @@ public sealed class FB
 
   public static void Init (InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
   {
-    isInitDone = true;
     Debug.Log("FB.Init (stand-in: no Facebook connection)");
     if (onInitComplete != null) onInitComplete();
   }
@@ -72,24 +67,10 @@ public sealed class FB
 
   public sealed class Canvas
   {
-    // Test hook: only a test may let payments through.
-    public static bool TestApprovePayments = false;
-
-    static int testPaymentCount = 0;
-
     public static void Pay (string product, string action = "purchaseitem", int quantity = 1, int? quantityMin = null, int? quantityMax = null, string requestId = null, string pricepointId = null, string testCurrency = null, FacebookDelegate callback = null)
     {
-      FBResult result;
-      if (TestApprovePayments)
-      {
-        testPaymentCount++;
-        result = new FBResult("{\"payment_id\":\"test_" + testPaymentCount + "\",\"quantity\":\"" + quantity + "\",\"status\":\"completed\"}");
-      }
-      else
-      {
-        result = new FBResult("{\"error_code\":1383010,\"error_message\":\"User canceled the order.\"}", "User canceled the order.");
-      }
-      Debug.Log("FB.Canvas.Pay " + product + ": " + (result.Error ?? "completed"));
+      FBResult result = new FBResult("{\"error_code\":1383010,\"error_message\":\"User canceled the order.\"}", "User canceled the order.");
+      Debug.Log("FB.Canvas.Pay " + product + ": " + result.Error);
       if (callback != null) callback(result);
     }
   }

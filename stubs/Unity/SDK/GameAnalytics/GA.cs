@@ -1,5 +1,5 @@
 // Stand-in for the GameAnalytics Unity SDK (the old "GA_" API): GA, the entry point.
-// Events are only recorded in GA_Queue and logged; nothing is sent.
+// Events are only queued in GA_Queue and logged; nothing is sent.
 public static class GA
 {
   static readonly GA_API api = new GA_API();

@@ -1,22 +1,17 @@
 // Stand-in for the GameAnalytics Unity SDK: GA_Queue, the queue of events waiting to be sent.
-// The stand-in records every event (Recorded, for tests to read) and logs it; nothing is sent.
+// The stand-in logs every event; nothing is sent.
 // ForceSubmit with QUITONSUBMIT set quits the application, as the SDK does once its submit is
 // done; that quit is not cancelled again.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class GA_Queue
 {
   public static bool QUITONSUBMIT = false;
 
-  static readonly List<string> recorded = new List<string>();
   static int pending = 0;
-
-  public static IList<string> Recorded { get { return recorded.AsReadOnly(); } }
 
   public static void AddItem (string item)
   {
-    recorded.Add(item);
     pending++;
     Debug.Log("GA " + item);
   }

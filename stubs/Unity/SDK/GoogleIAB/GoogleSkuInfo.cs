@@ -2,5 +2,4 @@
 // store lists.
 public class GoogleSkuInfo
 {
-  public string productId { get; set; }
 }
