@@ -158,7 +158,11 @@ namespace Mech.Tests.Game
       Click("btn_mech_select 2");
       Click("btn_mech_rename");
       WaitFor(() => Active("btn_rename") != null);
-      Assert.StartsWith("typed", Commands.Type("lbl_mech_name", "Zed-1"));
+      // The server's rule, as the refusal says: letters, numbers and . - only.
+      Assert.StartsWith("typed", Commands.Type("lbl_mech_name", "Zed 1"));
+      Click("btn_rename");
+      Assert.StartsWith("Invalid Mech Name", Label("lbl_error"));
+      Assert.StartsWith("typed", Commands.Type("lbl_mech_name", "\b\b-1"));
       Click("btn_rename");
       WaitFor(() => mech.Name == "Zed-1");
       Assert.Equal("Zed-1", HangarLabel(Hangar2DUIElement.lbl_mech_name));
@@ -190,6 +194,9 @@ namespace Mech.Tests.Game
       EngineHost.RunFor(0.5);
       Click("TorsoButton");
       Click("btn_enhance_part");
+      Click("btn_help_enhance");
+      WaitFor(() => Active("HelpEnhancementPopup(Clone)") != null);
+      Click("btn_close");
       TorsoMechPart torso = mech.Torso;
       int gold = Ship.GoldInStorages;
       MechPart first = TapInventoryItem();
@@ -251,6 +258,9 @@ namespace Mech.Tests.Game
       PlayerMech mech = Ship.Mechs[0];
       Assert.Equal("Power " + mech.MechStats.TotalPower, Label("lbl_power"));
       Assert.Equal("HP " + mech.MechStats.TotalHp, Label("lbl_hp"));
+      Click("btn_help_hangarslot");
+      WaitFor(() => Active("HelpHangarSlotsPopup(Clone)") != null);
+      Click("btn_close");
 
       Click("btn_mech_select 1");
       Click("LegsButton");
