@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: finds a type by its simple or full name across the loaded assemblies
-// (for AddComponent(string), GetComponent(string) and prefab files).
+// (for the prefab files' component names).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
