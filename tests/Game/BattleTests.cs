@@ -28,6 +28,9 @@ namespace Mech.Tests.Game
     public BattleTests (GameDriver game)
     {
       this.game = game;
+      // The parts of new accounts draw the same skills: the pilot's Shield, Repair and Burn, and
+      // Marksman on the others.
+      game.Server.Accounts.Random = new Rolls { Value = 3 };
     }
 
     [Fact]
@@ -36,10 +39,21 @@ namespace Mech.Tests.Game
       long rivalOid = StartWithRival();
       int turns = 0;
       Service<GlobalEventDispatcher>().OnFightTurnStarted += turn => turns = turn;
+      int castSkill = 0;
+      Service<GlobalEventDispatcher>().OnFightSkillCastResult += (mech, cast) =>
+      {
+        if (mech == GameContainer.BattleState.GetPlayerMech())
+        {
+          castSkill = cast.Skill.SkillId;
+        }
+      };
 
       Service<LeaderboardService>().FriendlyBattle(rivalOid);
       WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Rival");
       Assert.Equal(BattleType.FRIENDLY_PVP, GameContainer.BattleState.BattleType);
+      // Neither is in the war: no rank.
+      Assert.Equal("-", Label("lbl_ranking"));
+      Assert.Equal("-", Label("lbl_enemy_ranking"));
       // A free battle offers no shuffle and no rewards.
       Assert.Null(Active("btn_shuffle"));
       Assert.Null(Active("lbl_reward_credits"));
@@ -50,6 +64,13 @@ namespace Mech.Tests.Game
       ClickWhenEnabled("btn_battle");
       WaitFor(() => Active("subview_skill_panel") != null);
       Assert.Equal("160/160", Label("lbl_health_info"));
+      // The battle's result is not shown while it is fought.
+      Assert.Null(Active("btn_home"));
+      // The pilot's third skill, Burn, from the skill panel once the focus pays for it.
+      WaitFor(() => GameContainer.BattleState.PlayerFocus >= 5);
+      ClickWhenEnabled("btn_action 3");
+      Assert.Equal("Burn", Label("lbl_preparing_for_execution"));
+      WaitFor(() => castSkill == 6);
 
       // One mech each: the first fight decides the battle, which shows no result screen.
       Assert.True(EngineHost.RunUntil(MainMenuShown, 60));
@@ -74,7 +95,6 @@ namespace Mech.Tests.Game
     {
       string avengerData = game.NewDataPath();
       game.StartAsNewPlayer("Avenger", avengerData);
-      JoinWarAndLandOnAPlanet();
       Quit();
       game.StartAsNewPlayer("Raider", game.NewDataPath());
       JoinWarAndLandOnAPlanet();
@@ -93,22 +113,43 @@ namespace Mech.Tests.Game
       WaitFor(MainMenuShown);
       Account avenger = game.LoggedInAccount();
       CloseAllPopups();
+      // On no planet the revenge is refused before its fuel is paid.
       Click("btn_more_mail");
-      WaitFor(() => Active("btn_revenge") != null);
+      WaitFor(() => Active("grp_base_assaulted") != null);
       Assert.Equal("Raider", Label("lbl_msg"));
+      Assert.Equal("50", Label("lbl_reward"));
+      ClickWhenEnabled("btn_revenge");
+      WaitFor(() => Active("ErrorPopupView(Clone)") != null);
+      Assert.Equal("ERROR", Label("Message"));
+      Assert.Equal(20, GameContainer.Player.SelectedShip.Fuel);
+      Assert.Null(avenger.Battle);
+      CloseAllPopups();
+
+      JoinWarAndLandOnAPlanet();
+      Click("btn_back");
+      WaitFor(MainMenuShown);
+      Click("btn_more_mail");
       ClickWhenEnabled("btn_revenge");
       WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
       Assert.Equal(BattleType.BASE_ASSAULT_REVENGE, GameContainer.BattleState.BattleType);
+      // Both ranked in the war as the server ranks them.
+      GalacticWarState war = game.Server.GalacticWars.War;
+      Assert.Equal(war.WarRank(avenger).ToString(), Label("lbl_ranking"));
+      Assert.Equal(war.WarRank(war.Members.Values.Single(member => member.Account.PlayerName == "Raider").Account).ToString(), Label("lbl_enemy_ranking"));
       ClickWhenEnabled("btn_engage");
       Time.timeScale = 20;
       ClickWhenEnabled("btn_battle");
       Assert.True(EngineHost.RunUntil(() => Active("lbl_battle_won_result") != null && Label("lbl_battle_won_result") != "", 60));
       Time.timeScale = 1;
       Assert.Equal("You won the battle", Label("lbl_battle_won_result"));
-      // Revenged: the mail says so now.
-      Assert.Equal(MailType.REVENGE, avenger.Mails.Single(mail => mail.Sender == "Raider").Type);
+      Assert.Null(Active("lbl_round_won_result"));
       Click("btn_home");
       WaitFor(MainMenuShown);
+      // Revenged: the mail says so now, and offers no more revenge.
+      Assert.Equal(MailType.REVENGE, GameContainer.Player.MailBox.Mails.Single(mail => mail.sender == "Raider").type);
+      Click("btn_more_mail");
+      WaitFor(() => Active("grp_revenged") != null);
+      Assert.Null(Active("btn_revenge"));
       Assert.Empty(EngineHost.Exceptions);
     }
 
