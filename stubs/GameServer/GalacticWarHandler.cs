@@ -176,6 +176,7 @@ namespace GameServer
       if (War.Members.TryGetValue(account.PlayerOid, out member))
       {
         member.Points += points;
+        UpdateRanks();
       }
     }
 
