@@ -41,7 +41,7 @@ namespace GameServer
     internal void Met<T> (Account account, long now, ShipState ship = null) where T : AchievementTemplate
     {
       ship = ship ?? account.Ships[0];
-      int maxShipLvl = account.Ships.Max(s => s.Lvl);
+      int maxShipLvl = account.Ships.Max(s => ShipRules.LevelInForce(s.Lvl, s.BuildEndTime, now));
       List<T> met = staticData.AchievementData.Achievements.Values.OfType<T>()
         .Where(template => !IsCompleted(account, template.AchievementId)
           && (template.RequiredCompletedAchievementId == 0 || IsCompleted(account, template.RequiredCompletedAchievementId))

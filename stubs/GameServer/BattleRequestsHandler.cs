@@ -79,7 +79,7 @@ namespace GameServer
       session.Send(new SM_REQUEST_BATTLE_RESPONSE { response = BattleResponse.SUCCESS, battleType = type });
       if (type == BattleType.TREASURE)
       {
-        int credits = shipRules.StoreGold(ship, TREASURE_CREDITS_PER_SHIP_LVL * ship.Lvl, now);
+        int credits = shipRules.StoreGold(ship, TREASURE_CREDITS_PER_SHIP_LVL * ShipRules.LevelInForce(ship.Lvl, ship.BuildEndTime, now), now);
         SendGold(session, ship);
         session.Send(new SM_TREASURE_RESULT { reward = new RewardInfo { rewardType = RewardType.CREDITS, rewardAmount = credits, targetShipOid = ship.Oid } });
       }
@@ -143,7 +143,7 @@ namespace GameServer
     /// NORMAL matching picks another account holding a mech (a shuffle: one not shown yet in this
     /// matching, for its cost in gold); DESIRED keeps the opponent the battle was asked for.
     /// </summary>
-    internal void RequestMatch (ClientSession session, RequestMatchPacket request)
+    internal void RequestMatch (ClientSession session, RequestMatchPacket request, long now)
     {
       Account account = session.Account;
       BattleSession battle = account.Battle;
@@ -179,7 +179,7 @@ namespace GameServer
       }
       if (response == MatchResponse.SUCCESS)
       {
-        session.Send(MatchInfo(battle));
+        session.Send(MatchInfo(battle, now));
       }
       session.Send(new MatchResponsePacket { matchResponse = response });
     }
@@ -244,8 +244,8 @@ namespace GameServer
       }
       mech.Used = true;
       BattleFighter opponent = battle.OpponentMechs.Find(candidate => candidate.Slot == battle.OpponentNextMech());
-      CrewQuarterTemplate crewQuarter = staticData.CrewQuarterData.CrewQuarterList[ship.CrewQuarterLvl];
-      CrewQuarterTemplate opponentCrewQuarter = battle.Opponent == null ? crewQuarter : staticData.CrewQuarterData.CrewQuarterList[battle.Opponent.Ships[0].CrewQuarterLvl];
+      CrewQuarterTemplate crewQuarter = shipRules.CrewQuarterInForce(ship, now);
+      CrewQuarterTemplate opponentCrewQuarter = battle.Opponent == null ? crewQuarter : shipRules.CrewQuarterInForce(battle.Opponent.Ships[0], now);
       battle.Fight = new MechFight(mech, crewQuarter.MaxFocus, (int)(crewQuarter.FocusRegenPerTurn * ship.FocusRegenMod), opponent,
         opponentCrewQuarter.MaxFocus, opponentCrewQuarter.FocusRegenPerTurn, Random,
         index => PlayerSkill(account, ship, mech, index), index => UsePowerUp(session, ship, index));
@@ -407,7 +407,7 @@ namespace GameServer
       }
     }
 
-    private MatchInfoPacket MatchInfo (BattleSession battle)
+    private MatchInfoPacket MatchInfo (BattleSession battle, long now)
     {
       Account opponent = battle.Opponent;
       ShipState opponentShip = opponent.Ships[0];
@@ -422,7 +422,7 @@ namespace GameServer
         opponentName = opponent.PlayerName,
         rankingPoints = opponent.RankingPoints,
         ranking = opponent.Rank,
-        maxFocus = staticData.CrewQuarterData.CrewQuarterList[opponentShip.CrewQuarterLvl].MaxFocus,
+        maxFocus = shipRules.CrewQuarterInForce(opponentShip, now).MaxFocus,
         mechs = opponentShip.Mechs.Select(mech =>
         {
           BattleFighter fighter = Fighter(mech, opponentShip);

@@ -2,6 +2,7 @@
 // planets (planetData), laid out left to right on the client's 250 x 100 map, each linked to the
 // next two; the first half belongs to side A, the rest to side B, with a headquarters at each end.
 // It keeps the players who joined, their side and points, and the war's bulletin board.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Mech.Model.Galaxy;
@@ -93,13 +94,20 @@ namespace GameServer
     }
 
     /// <summary>
-    /// The member's rank in the war by the points he won (1 = most; members with equal points share
-    /// a rank).
+    /// The member's rank in the war by the points he won, as the leaderboard numbers it.
     /// </summary>
     internal int WarRank (Account account)
     {
-      int own = Members[account.PlayerOid].Points;
-      return 1 + Members.Values.Count(member => member.Points > own);
+      return 1 + RankOrder(Members.Values, member => member.Points, member => member.Account.PlayerName)
+        .TakeWhile(member => member.Account != account).Count();
+    }
+
+    /// <summary>
+    /// The order of every ranking in the war: most points first, equal points by name.
+    /// </summary>
+    internal static IOrderedEnumerable<T> RankOrder<T> (IEnumerable<T> players, Func<T, int> points, Func<T, string> name)
+    {
+      return players.OrderByDescending(points).ThenBy(name);
     }
 
     /// <summary>

@@ -47,7 +47,7 @@ namespace GameServer
         players = players.Where(player => planet.PlayerPoints.ContainsKey(player.PlayerOid));
       }
 
-      List<RankingInfo> ranking = players
+      List<RankingInfo> ranking = GalacticWarState.RankOrder(players
         .Select(player => new RankingInfo
         {
           playerOid = player.PlayerOid,
@@ -55,9 +55,7 @@ namespace GameServer
           winstreak = player.WinStreak,
           points = Points(war, planet, player),
           side = war.SideOf(player)
-        })
-        .OrderByDescending(info => info.points)
-        .ThenBy(info => info.playerName)
+        }), info => info.points, info => info.playerName)
         .ToList();
       for (int i = 0; i < ranking.Count; i++)
       {

@@ -419,7 +419,7 @@ namespace GameServer
           Battles.RequestMinigameReward(session, request, now);
           break;
         case RequestMatchPacket request:
-          Battles.RequestMatch(session, request);
+          Battles.RequestMatch(session, request, now);
           break;
         case CM_REQUEST_PVP_BATTLE request:
           Battles.RequestPvpBattle(session, request);

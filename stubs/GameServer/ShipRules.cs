@@ -51,6 +51,11 @@ namespace GameServer
       return (ShipTemplate)Template(BuildingType.SHIP, LevelInForce(ship.Lvl, ship.BuildEndTime, now));
     }
 
+    internal CrewQuarterTemplate CrewQuarterInForce (ShipState ship, long now)
+    {
+      return (CrewQuarterTemplate)Template(BuildingType.CREW_QUATER, LevelInForce(ship.CrewQuarterLvl, ship.CrewQuarterBuildEnd, now));
+    }
+
     /// <summary>
     /// The level and construction end of one of the ship's single facilities (research centre,
     /// fuel generator, crew quarters, warehouse, hangar).

@@ -37,6 +37,10 @@ namespace Mech.Tests.Game
     public void FriendlyBattleIsFoughtTurnByTurnAndEndsInTheMainMenu ()
     {
       long rivalOid = StartWithRival();
+      // The rival's crew quarters are being built: he fights with the focus of the level before.
+      ShipState rivalShip = game.Server.Accounts.FindByOid(rivalOid).Ships[0];
+      rivalShip.CrewQuarterLvl = 1;
+      rivalShip.CrewQuarterBuildEnd = long.MaxValue;
       int turns = 0;
       Service<GlobalEventDispatcher>().OnFightTurnStarted += turn => turns = turn;
       int castSkill = 0;
@@ -64,6 +68,7 @@ namespace Mech.Tests.Game
       ClickWhenEnabled("btn_battle");
       WaitFor(() => Active("subview_skill_panel") != null);
       Assert.Equal("160/160", Label("lbl_health_info"));
+      Assert.EndsWith("/10", Label("lbl_focus_info"));
       // The battle's result is not shown while it is fought.
       Assert.Null(Active("btn_home"));
       // The pilot's third skill, Burn, from the skill panel once the focus pays for it.
@@ -126,16 +131,17 @@ namespace Mech.Tests.Game
       CloseAllPopups();
 
       JoinWarAndLandOnAPlanet();
+      GalacticWarState war = game.Server.GalacticWars.War;
+      game.Server.GalacticWars.AddMemberPoints(avenger, war.Members.Values.Single(member => member.Account.PlayerName == "Raider").Points);
       Click("btn_back");
       WaitFor(MainMenuShown);
       Click("btn_more_mail");
       ClickWhenEnabled("btn_revenge");
       WaitFor(() => Active("lbl_enemy_name") != null && Label("lbl_enemy_name") == "Raider");
       Assert.Equal(BattleType.BASE_ASSAULT_REVENGE, GameContainer.BattleState.BattleType);
-      // Both ranked in the war as the server ranks them.
-      GalacticWarState war = game.Server.GalacticWars.War;
-      Assert.Equal(war.WarRank(avenger).ToString(), Label("lbl_ranking"));
-      Assert.Equal(war.WarRank(war.Members.Values.Single(member => member.Account.PlayerName == "Raider").Account).ToString(), Label("lbl_enemy_ranking"));
+      // Tied in the war, both are ranked as the leaderboard ranks them: equal points by name.
+      Assert.Equal("1", Label("lbl_ranking"));
+      Assert.Equal("2", Label("lbl_enemy_ranking"));
       ClickWhenEnabled("btn_engage");
       Time.timeScale = 20;
       ClickWhenEnabled("btn_battle");
@@ -171,7 +177,10 @@ namespace Mech.Tests.Game
       Rolls rolls = new Rolls();
       game.Server.Battles.Random = rolls;
 
-      // A treasure: its credits in an information popup.
+      // A treasure: its credits in an information popup, by the ship's level in force while its
+      // upgrade to level 2 is under way.
+      account.Ships[0].Lvl = 2;
+      account.Ships[0].BuildEndTime = long.MaxValue;
       rolls.Value = 5;
       BattleOnThePlanet();
       WaitFor(() => Active("InformationPopupView(Clone)") != null);
@@ -219,6 +228,9 @@ namespace Mech.Tests.Game
       Assert.Equal("You won the battle", Label("lbl_battle_won_result"));
       Assert.Equal("50", Label("lbl_reward_1"));
       Assert.Equal("10", Label("lbl_reward_2"));
+      // The accuracy's credits in the third slot; the fourth and fifth, empty, are hidden.
+      Assert.Equal("10", Label("lbl_reward_3"));
+      Assert.Null(Active("lbl_reward_4"));
       Assert.NotNull(Active("btn_galaxy_map"));
 
       // Battle again: a treasure spends the last fuel, then the refuel popup takes the request's place.

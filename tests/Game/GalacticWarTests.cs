@@ -121,10 +121,11 @@ namespace Mech.Tests.Game
       WaitFor(() => GameContainer.Player.SelectedShip.CurrentPlanet == planet);
 
       // A battle's points for the planet, enough to take it; then its conflict ends. Conqueror
-      // (50 faction points) needs a ship of level 2.
+      // (50 faction points) needs a ship of level 2, not one whose upgrade to it is under way.
       GalacticWarHandler wars = game.Server.GalacticWars;
       GalacticWarState.Member member = wars.War.Members[GameContainer.Player.PlayerOid];
       member.Account.Ships[0].Lvl = 2;
+      member.Account.Ships[0].BuildEndTime = long.MaxValue;
       wars.AddFactionPoints(member.Account, planet.PlanetId, planet.RequiredPointsToConquer);
       wars.War.Planets[planet.PlanetId].EndTime = 1;
       game.Server.Tick();
@@ -136,8 +137,18 @@ namespace Mech.Tests.Game
       // The front moves on: the conquered side's next planet comes into conflict.
       WaitFor(() => war.GetPlanetsInConflict().Count(p => p.OwnedBy != war.Side) == 2);
       Assert.Contains(GameContainer.Player.MailBox.Mails, mail => mail.type == Mech.Model.Mailbox.MailType.GW_PLANET_VICTORY && mail.creditsAttached == 1000);
+      Assert.DoesNotContain(member.Account.Achievements, done => done.achievementId == 13);
+      CloseAllPopups();
+
+      // The upgrade done, the next planet taken completes it.
+      member.Account.Ships[0].BuildEndTime = 0;
+      Planet next = war.GetPlanetsInConflict().First(p => p.OwnedBy != war.Side);
+      wars.AddFactionPoints(member.Account, next.PlanetId, next.RequiredPointsToConquer);
+      wars.War.Planets[next.PlanetId].EndTime = 1;
+      game.Server.Tick();
+      WaitFor(() => Active("PlanetResultPopup(Clone)") != null);
       WaitFor(() => GameContainer.Player.PlayerAchievements.CompletedAchievementIds.Contains(13));
-      Assert.Equal(planet.RequiredPointsToConquer + 50, member.Points);
+      Assert.Equal(planet.RequiredPointsToConquer + next.RequiredPointsToConquer + 50, member.Points);
       CloseAllPopups();
 
       // The war ends with the player's side holding more planets.
