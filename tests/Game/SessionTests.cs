@@ -237,7 +237,8 @@ namespace Mech.Tests.Game
       game.Server.Battles.Random = new BattleTests.Rolls { Value = 99 };
       for (int i = 0; i < 2; i++)
       {
-        WaitFor(() => GameObject.Find(planetButton) != null && UICamera.Click(GameObject.Find(planetButton)));
+        // A click while a request still blocks the GUI is lost (the landing's answer comes after the ship's update).
+        WaitFor(() => UIElement.GlobalEnabledCounter >= 0 && GameObject.Find(planetButton) != null && UICamera.Click(GameObject.Find(planetButton)));
         WaitFor(() => Player.Commands.Click("btn_planet_action").StartsWith("clicked"));
         WaitFor(() => GameContainer.Player.SelectedShip.CurrentPlanet == planet);
       }
