@@ -260,7 +260,7 @@ namespace Mech.Tests.Game
     // The planet's action, now a battle request, from the planet's info on the galaxy map.
     private static void BattleOnThePlanet ()
     {
-      WaitFor(() => GameObject.Find("/UI Root/PopupCamera/LoadingMenu(Clone)") == null && Active("grp_galactic_map") != null);
+      WaitFor(() => GameObject.Find("/UI Root/PopupCamera/LoadingMenu(Clone)") == null && Active("grp_galactic_map") != null && UIElement.GlobalEnabledCounter >= 0);
       Planet planet = GameContainer.Player.SelectedShip.CurrentPlanet;
       if (Active("btn_planet_action") == null)
       {
