@@ -255,7 +255,7 @@ namespace GameServer
         msgId = post.MsgId,
         playerOid = post.Account.PlayerOid,
         playerName = post.Account.PlayerName,
-        playerRank = War.WarRank(post.Account),
+        playerRank = post.Account.Rank,
         planetId = post.PlanetId,
         msg = post.Text,
         type = BulletinMessageType.MESSAGE,
@@ -360,7 +360,7 @@ namespace GameServer
       int planetsB = War.Planets.Count - planetsA;
       Faction victor = planetsA > planetsB ? Faction.FACTION_A : planetsB > planetsA ? Faction.FACTION_B : Faction.NONE;
       List<GalacticWarState.Member> members = War.Members.Values.ToList();
-      Dictionary<Account, int> ranks = members.ToDictionary(member => member.Account, member => War.WarRank(member.Account));
+      Dictionary<Account, int> ranks = War.WarRanks();
       StartWar(now);
 
       foreach (GalacticWarState.Member member in members)
@@ -392,9 +392,14 @@ namespace GameServer
     /// </summary>
     private void UpdateRanks ()
     {
+      Dictionary<Account, int> ranks = War.WarRanks();
       foreach (Account account in accounts.All)
       {
-        int rank = War.Members.ContainsKey(account.PlayerOid) ? War.WarRank(account) : -1;
+        int rank;
+        if (!ranks.TryGetValue(account, out rank))
+        {
+          rank = -1;
+        }
         if (rank != account.Rank)
         {
           account.Rank = rank;

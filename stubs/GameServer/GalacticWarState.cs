@@ -94,12 +94,13 @@ namespace GameServer
     }
 
     /// <summary>
-    /// The member's rank in the war by the points he won, as the leaderboard numbers it.
+    /// Each member's rank in the war by the points he won, as the leaderboard numbers it.
     /// </summary>
-    internal int WarRank (Account account)
+    internal Dictionary<Account, int> WarRanks ()
     {
-      return 1 + RankOrder(Members.Values, member => member.Points, member => member.Account.PlayerName)
-        .TakeWhile(member => member.Account != account).Count();
+      return RankOrder(Members.Values, member => member.Points, member => member.Account.PlayerName)
+        .Select((member, index) => new { member.Account, Rank = index + 1 })
+        .ToDictionary(entry => entry.Account, entry => entry.Rank);
     }
 
     /// <summary>
