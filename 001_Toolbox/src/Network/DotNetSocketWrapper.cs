@@ -21,6 +21,7 @@ namespace Toolbox.Network
 
     private bool active;
     private bool initializedSyncronousSockets;
+    private ReadStateObject syncReadStateObject;
 
     public DotNetSocketWrapper (System.Net.Sockets.Socket socket,
                                 PacketReceivedService packetReceivedService,
@@ -41,12 +42,16 @@ namespace Toolbox.Network
     {
       if(socket!=null && socket.Connected && socket.Available > 0)
       {
-        // A fresh read state each poll means a packet split across two polls is not joined with
+        // The read state is kept across polls so a packet split across two polls is joined with
         // the bytes read earlier.
-        ReadStateObject readStateObject = new ReadStateObject();
+        if (syncReadStateObject == null)
+        {
+          syncReadStateObject = new ReadStateObject();
+        }
+        ReadStateObject readStateObject = syncReadStateObject;
         var readBuffer = readStateObject.ReadBuffer;
-        // Reads into the backing array from index 0 up to the full capacity of 32768 bytes.
-        int bytesRead = socket.Receive(readBuffer.array(), 0, readBuffer.Capacity, 0);
+        // Appends after the bytes already held, up to the full capacity of the buffer.
+        int bytesRead = socket.Receive(readBuffer.array(), readBuffer.Limit, readBuffer.Capacity - readBuffer.Limit, 0);
         ReadByteBuffer(bytesRead, readBuffer, readStateObject);
       }
     }
@@ -79,7 +84,14 @@ namespace Toolbox.Network
 
     private void SendCallback(IAsyncResult result)
     {
-      socket.EndSend(result);
+      try
+      {
+        socket.EndSend(result);
+      }
+      catch (System.Exception e)
+      {
+        Debug.LogWarning("Error while executing socket.EndSend: " + e);
+      }
     }
 
     public void BeginConnect (IPEndPoint ipEndPoint, Action<bool> OnConnectedResult)
@@ -110,7 +122,7 @@ namespace Toolbox.Network
       }
 
       // Runs even when the connect throws, so the callback is always invoked, with active set to
-      // true.
+      // whether the socket connected.
       OnConnected(OnConnectedResult);
     }
 
@@ -178,8 +190,8 @@ namespace Toolbox.Network
     private void OnConnected (System.Action<bool> ConnectedCallbacked)
     {
       Debug.Log("Connected "+ socket.Connected+" "+socket.GetHashCode());
-      // Set to true on every path, including a failed or timed-out connect.
-      this.active = true;
+      // Reflects whether the socket actually connected.
+      this.active = socket.Connected;
 
       if (ConnectedCallbacked != null)
       {
@@ -198,7 +210,17 @@ namespace Toolbox.Network
     {
       ReadStateObject readStateObject = (ReadStateObject) ar.AsyncState;
       var readBuffer = readStateObject.ReadBuffer;
-      int bytesRead = socket.EndReceive(ar);
+      int bytesRead;
+      try
+      {
+        bytesRead = socket.EndReceive(ar);
+      }
+      catch (System.Exception e)
+      {
+        Debug.LogWarning("Error while executing socket.EndReceive: " + e);
+        this.active = false;
+        return;
+      }
 
       ReadByteBuffer(bytesRead, readBuffer, readStateObject);
 
