@@ -50,6 +50,8 @@ namespace Assets.Scripts.Mech.UI.Views.GalacticWar {
 		private Planet planet;
 
 		private bool IsLandedPlanet = false;
+
+		private Vector3? baseLocalScale;
 		
 		public Action<Planet> OnPlanetClicked;
 
@@ -99,9 +101,12 @@ namespace Assets.Scripts.Mech.UI.Views.GalacticWar {
 
 			UIView.gameObject.layer = parent.gameObject.layer;
 			UIView.gameObject.transform.parent = parent;
-			// Scaling multiplies the current scale, so enabling the view again shrinks it again by
-			// 0.2.
-			UIView.gameObject.transform.localScale = UIView.gameObject.transform.localScale * 0.2f;
+			// Scaling uses the scale remembered on first enable, so enabling the view again keeps the
+			// same size.
+			if(baseLocalScale == null) {
+				baseLocalScale = UIView.gameObject.transform.localScale;
+			}
+			UIView.gameObject.transform.localScale = baseLocalScale.Value * 0.2f;
 			UIView.gameObject.transform.localPosition = translatedPosition;
 			UIView.gameObject.name =  string.Format(PLANET_OBJECT_NAME, planet.PlanetId);
 
