@@ -30,12 +30,12 @@ public class GameObjectConstantRotator : MonoBehaviour
 	void Start()
 	{
 		//Record the initial angle of the object
-		OriAngleX = RandomRotationX ? UnityEngine.Random.Range(0, 360) : transform.rotation.x;
-		// Random mode picks a whole number from 0 to 359; otherwise the quaternion component of
-		// the current rotation is taken, not an Euler angle.
-		OriAngleY = RandomRotationY ? UnityEngine.Random.Range(0, 360) : transform.rotation.y;
-		OriAngleZ = RandomRotationZ ? UnityEngine.Random.Range(0, 360) : transform.rotation.z;
-		transform.rotation = new Quaternion(OriAngleX, OriAngleY, OriAngleZ, 0);
+		OriAngleX = RandomRotationX ? UnityEngine.Random.Range(0, 360) : transform.eulerAngles.x;
+		// Random mode picks a whole number from 0 to 359; otherwise the Euler angle of
+		// the current rotation is taken.
+		OriAngleY = RandomRotationY ? UnityEngine.Random.Range(0, 360) : transform.eulerAngles.y;
+		OriAngleZ = RandomRotationZ ? UnityEngine.Random.Range(0, 360) : transform.eulerAngles.z;
+		transform.rotation = Quaternion.Euler(OriAngleX, OriAngleY, OriAngleZ);
 	}
 	
 	void Update()
