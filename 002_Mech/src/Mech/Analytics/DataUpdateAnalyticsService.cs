@@ -22,6 +22,8 @@ namespace Mech.Analytics
 		[Inject]
 		private MonoBehaviourWrapper monoBehaviourWrapper;
 
+		private bool quitSubmitted;
+
 		public void Initialize() {
 			globalEventDispatcher.OnGoldCollectorUpgradeFinished += OnGoldCollectorUpgradeFinished;
 			globalEventDispatcher.OnGoldStorageUpgradeFinished += OnGoldStorageUpgradeFinished;
@@ -37,6 +39,11 @@ namespace Mech.Analytics
 		/// </summary>
 		private void OnApplicationQuit()
 		{
+			if (quitSubmitted)
+			{
+				return;
+			}
+			quitSubmitted = true;
 			var shipIndex = 0;
 			if (GameContainer.Player != null)
 			{
