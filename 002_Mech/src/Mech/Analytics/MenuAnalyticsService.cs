@@ -23,8 +23,8 @@ namespace Mech.Analytics
         private readonly HashSet<string> viewsToLog;
         private string currentMenuInView;
         /// <summary>
-        /// Starts at DateTime's default value, so the first reported duration is measured from that
-        /// default and is very large.
+        /// Set when the service is initialized, so the first reported duration is measured from
+        /// startup.
         /// </summary>
         private DateTime lastMenuChangeTime;
 
@@ -51,6 +51,7 @@ namespace Mech.Analytics
         /// </summary>
         public void Initialize()
         {
+            lastMenuChangeTime = DateTime.Now;
             mechGuiService.OnUIEnabled += OnUIEnabled;
             monoBehaviourWrapper.OnApplicationQuitEvent += OnApplicationQuit;
         }
