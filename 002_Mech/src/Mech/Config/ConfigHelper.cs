@@ -100,8 +100,8 @@ namespace Mech.Config
         {
             List<object> list = (List<object>)value;
             
-            // The tag here is "Value" with a capital V, while DeserializeSimpleList reads "value".
-            output.List("Value");
+            // The tag here is "value", the same one DeserializeSimpleList reads.
+            output.List("value");
             foreach (var element in list)
             {
                 serializer(element, output);
