@@ -115,7 +115,7 @@ namespace Mech.Facebook {
 					Dictionary<string, object> data = global::Facebook.MiniJSON.Json.Deserialize(response.Text) as Dictionary<string, object>;
 					object val = String.Empty;
 					//check if its our invite
-					if(data.TryGetValue("message", out val) && (val as string) == JOIN_ALLY_MSG) {
+					if(data != null && data.TryGetValue("message", out val) && (val as string) == JOIN_ALLY_MSG) {
 						inviterUserName = data["data"] as string;
 					}
 					// The requests are deleted once read, so the same invite is not processed
@@ -136,10 +136,10 @@ namespace Mech.Facebook {
 		public void ConnectWithFacebook() {
 			LoginFacebook(() => connection.SendPacket(new CM_CONNECT_TO_FACEBOOK {
 				authenticationToken = GameContainer.GameStateInfo.AuthToken
-			}));
+			}), null, true);
 		}
 		
-		public void LoginFacebook(Action onLogIn = null, Action onFailure = null) {
+		public void LoginFacebook(Action onLogIn = null, Action onFailure = null, bool reopenLogin = false) {
 			Action onSuccessCallback = () => {
 				// On Kongregate the auth token comes from that portal, so the Facebook token must
 				// not overwrite it.
@@ -160,35 +160,42 @@ namespace Mech.Facebook {
 				}
 			};
 			
-			// FB.Init runs once per session; later calls only check FB.IsLoggedIn and never reopen
-			// the login dialog.
+			Action openLogin = () => {
+				FB.Login("email,publish_actions", result => {
+					if(result.Error == null) {
+						onSuccessCallback();
+					} else {
+						popupService.DisplayErrorPopupController("Couldn't login to facebook: " + result.Error);
+						onFailureCallback();
+					}
+				});
+			};
+			
+			// FB.Init runs once per session; later calls check FB.IsLoggedIn and reopen the login
+			// dialog only when the player asked to connect.
 			if(FacebookSDKInitialized) {
 				//already initialized
 				if(FB.IsLoggedIn) {
 					onSuccessCallback();
 				}
-				else {
+				else if(!reopenLogin) {
 					onFailureCallback();
+				}
+				else {
+					openLogin();
 				}
 				
 			}
 			else {
 				// Set before FB.Init completes, so a second call during init takes the initialized
-				// branch and reports failure.
+				// branch.
 				FacebookSDKInitialized = true;
 				FB.Init(() => {
 					if(FB.IsLoggedIn) {
 						onSuccessCallback();
 					}
 					else {
-					  FB.Login("email,publish_actions", result => {
-						if(result.Error == null) {
-							onSuccessCallback();
-						} else {
-						  	popupService.DisplayErrorPopupController("Couldn't login to facebook: " + result.Error);
-						  	onFailureCallback();
-						}
-					  });
+					  openLogin();
 					}
 				});
 				
@@ -346,7 +353,7 @@ namespace Mech.Facebook {
 						var dict = global::Facebook.MiniJSON.Json.Deserialize(response.Text) as Dictionary<string, object>;
 						// The post is reported only when the response has an id, meaning it was
 						// actually published; fbFeedId stays empty unless tracking was asked for.
-						if(dict.ContainsKey("id")) {
+						if(dict != null && dict.ContainsKey("id")) {
 							ReportWallPost(postType, fbFeedId);
 						}
 					}
