@@ -216,9 +216,13 @@ namespace Mech.GameState
 				{
 					// The build is queued right after the instant build, with no wait for the
 					// server's reply. The server has to handle the two packets in order.
+					bool canAfford = GameContainer.Player.Diamonds >= buildingToFinish.InstantFinishCost;
 					InstantBuildNoPrompt(buildingToFinish.BuildingType, buildingToFinish.CurrentTemplate.Lvl,
 						buildingToFinish.ShipUniqueId, buildingToFinish.InstantFinishCost, buildingToFinish.UniqueId);
-					buildAction();
+					if (canAfford)
+					{
+						buildAction();
+					}
 				}
 			});
 		}
