@@ -337,7 +337,7 @@ namespace Mech.MechGenerator
 
         /// <summary>
         /// Plays the alias on every part's animator at the same time and returns the first
-        /// instance's clip length. It returns 0 if no parts are registered. The alias must exist on
+        /// instance's clip play time at the launched speed. It returns 0 if no parts are registered. The alias must exist on
         /// every instance, or the indexer returns null.
         /// </summary>
         internal float LaunchAnimation(string animationAlias, float fadeTime, float speed = 1)
@@ -362,7 +362,7 @@ namespace Mech.MechGenerator
                 }
                 if (animationLength == 0)
                 {
-                    animationLength = animationState.length * ANIMATION_SPEED_TRANSFOMRATION;
+                    animationLength = animationState.length / (speed * ANIMATION_SPEED_TRANSFOMRATION);
                 }
             }
             // Lets task executors anywhere under the mech react to the alias, including those on
