@@ -60,12 +60,12 @@ namespace Mech.SceneControllers
 
 		protected override void OnDisable()
 		{
-			// The list is not cleared here, so a later enable adds new controllers after the
-			// destroyed ones.
+			// The list is cleared here, so a later enable starts from an empty list.
 			foreach(var controller in planetControllers)
 			{
 				controller.Destroy();
 			}
+			planetControllers.Clear();
 		}
 	}
 }
