@@ -10,6 +10,7 @@ namespace UnityEngine
 
     public static Vector3 mousePosition { get; private set; }
     public static Touch[] touches { get { return frameTouches; } }
+    public static int touchCount { get { return frameTouches.Length; } }
 
     internal static void Tap (Vector2 position)
     {

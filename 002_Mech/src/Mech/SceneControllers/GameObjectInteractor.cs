@@ -80,6 +80,10 @@ namespace Mech.SceneControllers
 		protected virtual void ProcessMovementEvents()
 		{
 			HandleTouchMomentumUpdate();
+			if (Input.touchCount == 0)
+			{
+				HandleMouseMomentumUpdate();
+			}
 			
 			bool xMomentumLargeEnoughMovementBool = Mathf.Abs(currentMomentumX) > MIN_MOVEMENT_FOR_ROTATION;
 			bool yMomentumLargeEnoughMovementBool = Mathf.Abs(currentMomentumY) > MIN_MOVEMENT_FOR_ROTATION;
