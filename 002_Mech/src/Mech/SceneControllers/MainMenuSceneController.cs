@@ -91,6 +91,7 @@ namespace Mech.SceneControllers {
 					subTaskLoadingStatus.SetChildLoadingStatus(OnMainMenuSceneCreated(go));
 					subTaskLoadingStatus.Progress = LoadingStatus.COMPLETED_PROGRESS;
 				});
+				loadingStatus.SetChildLoadingStatus(subTaskLoadingStatus);
 			}
 			else {
 				// The scene object survives from an earlier enable only if OnDisable did not
@@ -393,6 +394,7 @@ namespace Mech.SceneControllers {
 							OnShipSpawned(o, ship.Template.Prefab, shipPartsLoadingStatus);
 							shipPartsLoadingStatus.Progress = LoadingStatus.COMPLETED_PROGRESS;
 						});
+						loadingStatus.SetChildLoadingStatus(shipPartsLoadingStatus);
 					}
 				}
 			}
