@@ -61,7 +61,7 @@ namespace Mech.SceneControllers.TaskExecution {
 		}
 
 		public FrameTaskTemplate [] FrameTaskTemplates;
-		private FrameTask [] FrameTasks;
+		private FrameTask [] FrameTasks = new FrameTask[0];
 		public DelayedTaskTemplate [] DelayedTaskTemplates;
 
 		private readonly Dictionary<string, TaskTemplate> taskTemplateMap = new Dictionary<string, TaskTemplate>();
@@ -98,7 +98,7 @@ namespace Mech.SceneControllers.TaskExecution {
 			foreach(FrameTaskTemplate template in FrameTaskTemplates) {
 				// Matching is by suffix, so a template name is compared against the end of the
 				// played animation name.
-				if(template.AnimationName.EndsWith(animationName)) {
+				if(animationName.EndsWith(template.AnimationName)) {
 					hasFrameTasks = true;
 					break;
 				}
@@ -217,7 +217,9 @@ namespace Mech.SceneControllers.TaskExecution {
 		
 		public void LaunchDelayedTasks() {
 			foreach(DelayedTaskTemplate delayedTaskTemplate in DelayedTaskTemplates) {
-				StartCoroutine(StartDelayedTask(delayedTaskTemplate, CreateTask(taskTemplateMap[delayedTaskTemplate.TaskTemplateName])));
+				if (!delayedTaskTemplate.Disabled) {
+					StartCoroutine(StartDelayedTask(delayedTaskTemplate, CreateTask(taskTemplateMap[delayedTaskTemplate.TaskTemplateName])));
+				}
 			}
 		}
 		
