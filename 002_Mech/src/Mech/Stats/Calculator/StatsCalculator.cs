@@ -119,10 +119,11 @@ namespace Mech.Stats.Calculator
                     : new StatModifierProxy(modOwner, mod);
 
                 // The sorted set throws on a key it already holds, so a modifier already active
-                // only reaches the log and then the Add below raises.
+                // is only logged and skipped.
                 if (debMods.Contains(proxy))
                 {
                     Debug.Log("Modifier of " + modOwner + "is already active " + mod + " mods size " + debMods.Count);
+                    continue;
                 }
 
                 debMods.Add(proxy);
