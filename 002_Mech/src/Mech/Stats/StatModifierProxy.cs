@@ -52,13 +52,13 @@ namespace Mech.Stats
 
         /// <summary>
         /// Sorts by priority first, then by hash. Two proxies with equal priority and hash count as
-        /// one key, and the set will not hold both. The subtraction can overflow for large hash
-        /// values and flip the sign.
+        /// one key, and the set will not hold both. Priorities and hash values are compared
+        /// directly, without subtraction.
         /// </summary>
         private int CompareTo(StatModifierProxy other)
         {
-            int statPrio = GetPriority - other.GetPriority;
-            return statPrio == 0 ? GetHashCode() - other.GetHashCode() : statPrio;
+            int statPrio = GetPriority.CompareTo(other.GetPriority);
+            return statPrio == 0 ? GetHashCode().CompareTo(other.GetHashCode()) : statPrio;
         }
 
         /// <summary>
