@@ -335,7 +335,7 @@ namespace Mech.Tutorial
 						// button is not registered on that controller.
 						foreach (String parentName in button.GetParentNames())
 						{
-							parentViewController = parentViewController.GetSubViewControllerByViewElement(parentName);
+							parentViewController = parentViewController?.GetSubViewControllerByViewElement(parentName);
 						}
 
 						if (parentViewController != null && parentViewController.TryRegisterButtonHandler(ButtonName, delegate(UIElement a) { action(); }))
