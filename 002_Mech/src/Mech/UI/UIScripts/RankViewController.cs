@@ -16,8 +16,9 @@ namespace Mech.UI.UIScripts
 
         public void SetEmpty()
         {
-            // UI is not refreshed here, so the sprites keep showing until the next SetRarity call.
+            // UI is refreshed here, so all sprites are hidden until the next SetRarity call.
             this.empty = true;
+            UpdateUI();
         }
 
         public void SetRarity(Rarity rarity)
