@@ -183,10 +183,10 @@ namespace Mech.UI.Views.Battle
             int i = 0;
             foreach(MechPart part in mech.GetEquippedItems())
             {
-                if (part.PassiveSkillTemplate != null)
+                if (part.PassiveSkillTemplate != null && i < MAX_ABILITY_BONUS_COUNT)
                 {
-                    // More than MAX_ABILITY_BONUS_COUNT parts with passive skills overruns the
-                    // four slot views.
+                    // Parts beyond MAX_ABILITY_BONUS_COUNT with passive skills are not shown,
+                    // as there are only four slot views.
                     UIView abilityInfoView = AbilityBonusInfoViews[i++];
                     abilityInfoView.gameObject.SetActive(true);
                     abilityInfoView.SetLabel(AbilityInfoElement.lbl_ability_name, part.PassiveSkillTemplate.Name.ToLocalizedString());
