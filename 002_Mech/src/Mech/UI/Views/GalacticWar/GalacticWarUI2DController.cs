@@ -45,9 +45,9 @@ namespace Mech.UI.Views.GalacticWar {
         protected override void OnEnabled() {
             base.OnEnabled();
 
-            // Each enable starts on the map with planet info hidden. isInPlanetView is not reset
+            // Each enable starts on the map with planet info hidden. isInPlanetView is reset
             // here.
-            this.UIView.SetElementActive(GalacticWarUI2DElement.subview_planet_info, false);
+            EnablePlanetInfo(false);
 
             this.UIView.SetButtonHandler(GalacticWarUI2DElement.btn_back, BackButtonClicked)
                 .SetButtonHandler(GalacticWarUI2DElement.btn_log, (a) => {
