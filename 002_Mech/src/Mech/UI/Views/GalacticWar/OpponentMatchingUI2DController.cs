@@ -140,7 +140,7 @@ namespace Mech.UI.Views.GalacticWar
 			{
 				var enemyMechCount = GetEnemyMechCount ();
 				UIView.SetLabel(PreBattle2DUIElement.lbl_enemy_mech_number, enemyMechIndex + 1, enemyMechCount);
-                // enemyMechIndex is not reset when a new opponent arrives, and GetEnemyMechCount
+                // enemyMechIndex is reset to 0 whenever a new match is requested, and GetEnemyMechCount
                 // counts only non-null entries, so the index is assumed to stay within Mechs.
                 enemyMechDetailsController.MechInBattle = opponentInfo.Mechs[enemyMechIndex];
 			}
@@ -509,6 +509,7 @@ namespace Mech.UI.Views.GalacticWar
 			// UpdateUI until a response arrives, so neither can be pressed twice for the same
 			// match.
 			GameContainer.BattleState.MatchedOpponentInfo = null;
+			enemyMechIndex = 0;
 			UpdateUI();
 			
 			connection.SendPacket(new RequestMatchPacket()
