@@ -37,6 +37,8 @@ namespace Mech.UI.Views.Hangar {
 		/// from the saved part colour, so Count is the number of billable parts.
 		/// </summary>
 		private Dictionary<MechPartsEquipSlot, Color32> SetColors = new Dictionary<MechPartsEquipSlot, Color32>();
+		private Dictionary<MechPartsEquipSlot, Color32> SentColors = new Dictionary<MechPartsEquipSlot, Color32>();
+		private PlayerMech SentMech;
 
 		protected override void OnEnabled() {
 			UIView.SetButtonHandler(MechColorViewElement.btn_hide_color_panel, a => OnHidePanelClicked());
@@ -211,15 +213,14 @@ namespace Mech.UI.Views.Hangar {
 
 		[PacketListener]
 		private void On_SM_MECH_PAINT_RESULT(SM_MECH_PAINT_RESULT packet) {
-			// Results that arrive after the panel has closed are ignored. OnHidePanelClicked has
-			// already reverted and cleared the pending colours.
-			if (!IsActive) return;
-
-			PlayerMech mech = hangarController.displayedMech.mech;
+			// Results that arrive after the panel has closed still update the colours that were
+			// sent. OnHidePanelClicked has already reverted and cleared the pending colours.
+			PlayerMech mech = SentMech ?? hangarController.displayedMech.mech;
 			// Saved part colours are updated only on OK. On any other result the pending colours
 			// and the preview stay, so the player can try again.
 			if (packet.result == MechPaintResult.OK) {
-				foreach (var e in SetColors) {
+				foreach (var e in SentColors) {
+					mech.Mech3D.SetColor(e.Key, e.Value);
 					switch (e.Key) {
 						case MechPartsEquipSlot.LEGS:
 							mech.Legs.Color = e.Value;
@@ -237,12 +238,15 @@ namespace Mech.UI.Views.Hangar {
 				}
 				SetColors.Clear();
 			}
+			if (!IsActive) return;
 			UpdateUI();
 		}
 
 		private void ColorChange() {
 			// Sends one entry per pending slot, each with a packed RGB int, in dictionary
 			// enumeration order.
+			SentColors = new Dictionary<MechPartsEquipSlot, Color32>(SetColors);
+			SentMech = hangarController.displayedMech.mech;
 			MechPartColorInfoPacket[] colorInfos = new MechPartColorInfoPacket[SetColors.Count];
 			int i = 0;
 			foreach(var colorSet in SetColors) {
