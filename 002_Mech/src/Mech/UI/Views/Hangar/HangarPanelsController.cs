@@ -109,11 +109,11 @@ namespace Mech.UI.Views.Hangar {
 		}
 
 		/// <summary>
-		/// Returns the configuration that is current after the pop. An empty stack returns
-		/// MECH_SELECTION without changing any panels.
+		/// Returns the configuration that is current after the pop. A stack with at most one
+		/// configuration returns MECH_SELECTION without changing any panels.
 		/// </summary>
 		public PanelConfig GoBack() {
-			if (configStack.Count == 0) {
+			if (configStack.Count <= 1) {
 				return PanelConfig.MECH_SELECTION;
 			}
 
@@ -179,8 +179,7 @@ namespace Mech.UI.Views.Hangar {
 				UIView.SetElementEnabled(Hangar2DUIElement.btn_back, true)
 			, 500);
 
-			// Peek throws if the pop emptied the stack, for example when GoBack runs with only
-			// MECH_SELECTION left.
+			// The early return keeps at least one configuration on the stack, so Peek has a value.
 			return configStack.Peek();
 		}
 
