@@ -102,6 +102,11 @@ namespace Mech.UI.Views.Hangar
 		/// </summary>
 		void DisplaySkillInfo(int skillSlot)
 		{
+			if (itemStatsOwner == null)
+			{
+				return;
+			}
+
 			//Toggle between the two main grps + selected interactables
 			UIView.SetElementActive(ItemUI2DElement.lbl_tap_skill_to_view, false);
 			UIView.SetElementActive(ItemUI2DElement.grp_skill_info, true);
