@@ -126,6 +126,10 @@ namespace Mech.UI.Views
 
         private void UpdateSelectedGUI()
         {
+            if (UIView == null)
+            {
+                return;
+            }
             UIView.ShowElement(ItemViewElement.BackgroundNormal, !selected);
             UIView.ShowElement(ItemViewElement.BackgroundSelected, selected);
         }
