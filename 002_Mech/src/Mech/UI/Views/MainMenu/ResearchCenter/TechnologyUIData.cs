@@ -99,7 +99,7 @@ namespace Mech.UI.Views.MainMenu.ResearchCenter
 			get
 			{
 			    TechnologyTemplate upgradedTechTemplate = TechnologyToBeResearched;
-                if(upgradedTechTemplate == null)
+                if(upgradedTechTemplate == null || upgradedTechTemplate.Reqs == null)
 			    {
 			        return null;
 			    }
