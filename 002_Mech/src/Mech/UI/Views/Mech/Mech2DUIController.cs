@@ -85,8 +85,11 @@ namespace Mech.UI.Views.Mech {
 
         protected override void OnDisabled() {
             base.OnDisabled();
-            // The field is cleared directly, bypassing the setter, so no unsubscribe or redraw
-            // happens on disable.
+            // The field is cleared directly, bypassing the setter, so no redraw happens on
+            // disable. The load handler is detached from the mech first.
+            if (mech != null) {
+                mech.OnMech3DLoaded -= InitializeMechPictureElements;
+            }
             mech = null;
         }
 
