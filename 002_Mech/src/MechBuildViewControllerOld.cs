@@ -256,6 +256,8 @@ public class MechBuildViewControllerOld : ViewController
     private void OnEnhanceItemClicked()
     {
         var item = selectedController.Item;
+        if (item == null)
+            return;
         // Only reached with a selected slot, since the Enhance button is enabled only then.
         if (item.Level == item.MaxLevel)
         {
