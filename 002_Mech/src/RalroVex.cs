@@ -171,7 +171,7 @@ public class RalroVex : MonoBehaviour{
 		CurrentLanguageAsset = asset;
 		// Persisted so that Awake restores the choice on the next start.
 		PlayerPrefs.SetString("Language", CurrentLanguageAsset.name);
-		Dictionary = ReadLanguageFile(asset) ;
+		Dictionary = ReadLanguageFile(asset) ?? new SortedDictionary<string, WidgetParams>();
 		
 		// Widgets are told to refresh only in play mode.
 		if(Application.isPlaying) UIRoot.Broadcast("Localize");
