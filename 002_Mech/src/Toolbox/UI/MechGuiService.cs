@@ -199,7 +199,8 @@ namespace Toolbox.UI
             T viewController = TryGetViewController<T>();
             foreach (Enum elemt in elementNames)
             {
-                viewController.SetElementEnabled(elemt, isEnabled);
+                if (viewController != null)
+                    viewController.SetElementEnabled(elemt, isEnabled);
                 foreach (DynamicViewController dvc in dynamicViews)
                 {
                     dvc.SetElementEnabled(elemt, isEnabled);
