@@ -93,7 +93,9 @@ namespace Toolbox.UI.Popup
             if (IsDisplayingPopup)
             {
                 // The current popup is destroyed rather than queued, so it is not shown again.
+                ActivePopup.OnControllerDisabled -= OnPopupClosed;
                 ActivePopup.Destroy();
+                EnableActiveGUICameras(true);
             }
 
             SetActivePopup(popupController);
@@ -140,6 +142,12 @@ namespace Toolbox.UI.Popup
             // The cameras turned off when this popup opened are turned back on before the next
             // popup turns them off again.
             EnableActiveGUICameras(true);
+            // A popup left on screen by a popup forced over it closes alone; the queue goes on
+            // only from the active popup.
+            if (viewController != ActivePopup)
+            {
+                return;
+            }
 
             if (PopupQueue.Count > 0)
             {
@@ -207,7 +215,9 @@ namespace Toolbox.UI.Popup
                     var activePopup = ActivePopup;
                     // The displaced popup is disabled and put back at the front of the queue, so
                     // it comes back right after the forced popup closes.
+                    ActivePopup.OnControllerDisabled -= OnPopupClosed;
                     ActivePopup.Disable();
+                    EnableActiveGUICameras(true);
                     PopupQueue.Insert(0, activePopup);
                 }
                 SetActivePopup(popupController);
