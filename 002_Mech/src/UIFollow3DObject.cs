@@ -46,9 +46,8 @@ public class UIFollow3DObject : MonoBehaviour
 		
 		// Make label face camera
 		Quaternion rot = transform.rotation;
-		// SetLookRotation is given the camera's world position as a direction, not an offset from
-		// this widget.
-		rot.SetLookRotation(targetCamera.transform.position);
+		// SetLookRotation is given the offset from this widget to the camera as a direction.
+		rot.SetLookRotation(targetCamera.transform.position - transform.position);
 		
 		Vector3 rotEuler = rot.eulerAngles;
 		// rotEuler is left-handed, adjust appropriately
