@@ -310,12 +310,8 @@ public abstract class UIListController<T> : MonoBehaviour where T : ViewControll
         // Items need UIDragPanelContents so that swipes over them scroll the parent panel.
         uiDragPanelContents.draggablePanel = parentPanel;
 
-        // Update Filtered State for each current filter.
-        foreach (var filter in filters)
-        {
-            // Each filter runs in turn, and the last filter decides whether the item is enabled.
-            UpdateFilteredState(filter, viewController);
-        }
+        // Update Filtered State for the current filters.
+        UpdateFilteredState(viewController);
 
         // The view is reparented under the grid and reset, so the grid positions it from a clean
         // local transform.
@@ -429,12 +425,7 @@ public abstract class UIListController<T> : MonoBehaviour where T : ViewControll
         // if there are filters, apply them.
         else
         {
-            foreach (var filter in filters)
-            {
-                // Each filter can enable or disable an item, so the last filter in the list
-                // overrides the ones before it.
-                UpdateFilteredState(filter, listItems.ToArray());
-            }
+            UpdateFilteredState(listItems.ToArray());
         }
 
         // Update Positions
@@ -442,14 +433,14 @@ public abstract class UIListController<T> : MonoBehaviour where T : ViewControll
     }
 
     /// <summary>
-    /// An item is only enabled or disabled when its state really changes, which avoids reloading
-    /// views that are already shown.
+    /// An item is shown only when it passes every filter. It is only enabled or disabled when its
+    /// state really changes, which avoids reloading views that are already shown.
     /// </summary>
-    private void UpdateFilteredState(Filter<T> filter, params T[] viewControllers)
+    private void UpdateFilteredState(params T[] viewControllers)
     {
         foreach (var viewController in viewControllers)
         {
-            var filterMatchesViewController = filter.MatchesFilter(viewController);
+            var filterMatchesViewController = filters.TrueForAll(filter => filter.MatchesFilter(viewController));
 
             if (filterMatchesViewController && !viewController.IsEnabled)
             {
