@@ -99,6 +99,11 @@ public class UIValueEffect : MonoBehaviour
         startValue = value;
         targetValue = value;
         currentValue = value;
+        if (inTransition)
+        {
+            transform.localScale = originalScale;
+            SetWidgetColor(originalColor);
+        }
         inTransition = false;
         UpdateValue();
     }
