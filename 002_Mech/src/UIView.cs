@@ -194,9 +194,9 @@ public class UIView : MonoBehaviour {
 				}	
 				
 				if( labelParams.Length > 0 ) {
+					labelText = HandleDataMappers( labelText, labelParams );
 					labelText = string.Format(labelText, labelParams);
 				}
-				labelText = HandleDataMappers( labelText, labelParams );
 				label.text = labelText;
 			}
 		}
@@ -229,7 +229,7 @@ public class UIView : MonoBehaviour {
 					int index = Int32.Parse(dataMapperTerms[0]);
 					string table = dataMapperTerms[1].TrimStart(new char[]{'['});
 					string column = dataMapperTerms[2].TrimEnd(new char[]{']'});
-					labelText = labelText.Replace("{"+dataMapperToken, RalroVex.instance.GetMappedData(table, labelParams[index], column));
+					labelText = labelText.Replace("{"+dataMapperFormat+"}", RalroVex.instance.GetMappedData(table, labelParams[index], column));
 				}
 			}
 		}
