@@ -49,6 +49,18 @@ namespace Mech.Tests.Core
       }
     }
 
+    [Fact]
+    public void AConnectionResetByTheServerEndsTheConnection ()
+    {
+      Connection connection = injector.Connection;
+      connection.Connect(IPAddress.Loopback, ((IPEndPoint) server.LocalEndpoint).Port);
+      TcpClient client = server.AcceptTcpClient();
+      Assert.True(SpinWait.SpinUntil(() => connection.Connected, 5000));
+      Thread.Sleep(500);
+      client.Client.Close(0);
+      Assert.True(SpinWait.SpinUntil(() => !connection.Connected, 5000));
+    }
+
     private static short ReadPacketId (Stream stream)
     {
       byte[] header = new byte[2];

@@ -261,6 +261,9 @@ namespace Mech.Tests.Game
       Click("btn_help_hangarslot");
       WaitFor(() => Active("HelpHangarSlotsPopup(Clone)") != null);
       Click("btn_close");
+      // Back on the mech selection stays there.
+      Click("btn_back");
+      EngineHost.RunFor(0.6);
 
       Click("btn_mech_select 1");
       Click("LegsButton");
@@ -273,6 +276,16 @@ namespace Mech.Tests.Game
       WaitFor(() => Active("HelpHangarMenuPopup(Clone)") != null);
       Click("btn_close");
       WaitFor(() => Active("HelpHangarMenuPopup(Clone)") == null);
+
+      // The pilot of an empty slot shows no skill to tap.
+      Click("btn_select_pilot");
+      Back();
+      Back();
+      Click("btn_mech_select 2");
+      EngineHost.RunFor(0.6);
+      Click("btn_select_pilot");
+      EngineHost.RunFor(0.6);
+      Commands.Click("btn_skill_1");
 
       Click("btn_home");
       WaitFor(MainMenuShown);

@@ -349,6 +349,24 @@ namespace Mech.Tests.Game
       Assert.Empty(EngineHost.Exceptions);
     }
 
+    [Fact]
+    public void AFacebookCanvasInviteWhoseLookupFailsStillReachesTheLoginScreen ()
+    {
+      GameObject page = StartWebPlayer();
+      FB.TestSetLoggedIn("fb-token");
+      try
+      {
+        WaitFor(() => PageAsked("InitializeForFacebook"));
+        page.SendMessage("InitializeForFacebook", "https://apps.facebook.com/game/?request_ids=42");
+        WaitFor(() => Active("btn_new_account") != null);
+      }
+      finally
+      {
+        FB.TestSetLoggedIn(null);
+      }
+      Assert.Empty(EngineHost.Exceptions);
+    }
+
     // A TEST build in a web player: the page's script is the test.
     private GameObject StartWebPlayer ()
     {
