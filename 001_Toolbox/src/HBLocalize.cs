@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Localizes the UILabel on its object from RalroVex: the phrase for key (the label's own text
+/// Localizes the UILabel on its object from Localization: the phrase for key (the label's own text
 /// when no key is set), placed and scaled as the phrase says when it carries a transform. It runs
-/// on Start unless a view has already localized the label, and again on RalroVex's "Localize"
+/// on Start unless a view has already localized the label, and again on Localization's "Localize"
 /// broadcast.
 /// </summary>
 public class HBLocalize : MonoBehaviour
@@ -33,7 +33,7 @@ public class HBLocalize : MonoBehaviour
       key = label.text;
     }
 
-    RalroVex localization = RalroVex.instance;
+    Localization localization = Localization.instance;
     label.text = localization.Get(key);
 
     WidgetParams widgetParams;

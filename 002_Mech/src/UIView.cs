@@ -187,8 +187,8 @@ public class UIView : MonoBehaviour {
 				MarkLocalized(uiElement);
 				
 				string labelText = null;
-				if(RalroVex.instance.Dictionary.ContainsKey(localizedString.ToString())) {
-					labelText = RalroVex.instance.Dictionary[localizedString.ToString()].Phrase;
+				if(Localization.instance.Dictionary.ContainsKey(localizedString.ToString())) {
+					labelText = Localization.instance.Dictionary[localizedString.ToString()].Phrase;
 				} else {
 					labelText = "<No dic element " + localizedString + "!!!>";
 				}	
@@ -229,7 +229,7 @@ public class UIView : MonoBehaviour {
 					int index = Int32.Parse(dataMapperTerms[0]);
 					string table = dataMapperTerms[1].TrimStart(new char[]{'['});
 					string column = dataMapperTerms[2].TrimEnd(new char[]{']'});
-					labelText = labelText.Replace("{"+dataMapperFormat+"}", RalroVex.instance.GetMappedData(table, labelParams[index], column));
+					labelText = labelText.Replace("{"+dataMapperFormat+"}", Localization.instance.GetMappedData(table, labelParams[index], column));
 				}
 			}
 		}
@@ -370,7 +370,7 @@ public class UIView : MonoBehaviour {
 	public UIView SetPopupItems(System.Enum elementName, params System.Enum[] localizedStrings) {
 		string[] popupItems = new string[localizedStrings.Length];
 		for( int i = 0; i < localizedStrings.Length; i++ ) {
-			popupItems[i] = RalroVex.instance.Get( localizedStrings[i].ToString() );
+			popupItems[i] = Localization.instance.Get( localizedStrings[i].ToString() );
 		}
 		return SetPopupItems<string>(elementName, popupItems);
 	}
@@ -398,7 +398,7 @@ public class UIView : MonoBehaviour {
 	}
 	
 	public UIView SetSelectedItem(System.Enum elementName, LocalizedString localizedString) {
-		return SetSelectedItem(elementName, RalroVex.instance.Get( localizedString.ToString() ) );
+		return SetSelectedItem(elementName, Localization.instance.Get( localizedString.ToString() ) );
 	}
 	
 	public UIView SetSelectedItem(System.Enum elementName, object selectedItem) {

@@ -179,7 +179,7 @@ namespace Mech.Tests.Game
     private static void ResetGame ()
     {
       EngineHost.Reset();
-      foreach (Type type in new[] { typeof(GameContainer), typeof(RalroVex), typeof(UIElement), typeof(ServerShutdownState), typeof(DateUtil), typeof(CacheUtil), typeof(GoogleIAB), typeof(GoogleIABManager) })
+      foreach (Type type in new[] { typeof(GameContainer), typeof(Localization), typeof(UIElement), typeof(ServerShutdownState), typeof(DateUtil), typeof(CacheUtil), typeof(GoogleIAB), typeof(GoogleIABManager) })
       {
         foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
         {

@@ -42,7 +42,7 @@ namespace Mech.Tests.Game
 
       // One side's tab.
       Click("popup_leaderboard_type");
-      Click(RalroVex.instance.Get(wars.War.SideOf(bob).ToString()));
+      Click(Localization.instance.Get(wars.War.SideOf(bob).ToString()));
       WaitFor(() => Rows().Length == 1);
       Assert.Equal(new[] { "1 Bob 30" }, Rows());
 

@@ -133,7 +133,7 @@ namespace Mech.Tests.Game
         // A TEST build checks the server's version list.
         GameContainer.Config.BuildType = BuildType.TEST;
         WaitFor(() => GameObject.Find(UpdatePopupMessage) != null);
-        Assert.Equal(RalroVex.instance.Get("LBL_CLIENT_OUT_OF_DATE"), GameObject.Find(UpdatePopupMessage).GetComponent<UILabel>().text);
+        Assert.Equal(Localization.instance.Get("LBL_CLIENT_OUT_OF_DATE"), GameObject.Find(UpdatePopupMessage).GetComponent<UILabel>().text);
         Assert.Null(Active("btn_new_account"));
 
         Click("Close");
@@ -153,7 +153,7 @@ namespace Mech.Tests.Game
       game.StartAsNewPlayer("Tutu", game.NewDataPath(), true);
       Account account = game.LoggedInAccount();
       WaitFor(() => Active("Step_0") != null);
-      Assert.Equal(RalroVex.instance.Get("LBL_TUTORIAL_1_STEP_0"), Label("Step_0"));
+      Assert.Equal(Localization.instance.Get("LBL_TUTORIAL_1_STEP_0"), Label("Step_0"));
 
       Click("btn_next");
       WaitFor(() => Active("Step_1") != null);
@@ -271,7 +271,7 @@ namespace Mech.Tests.Game
         GameObject.Find(DailyRewardsClose).SendMessage("OnClick");
         game.FillStorages(account);
         WaitFor(() => Hint() != null);
-        Assert.Equal(RalroVex.instance.Get("ASSISTANCE_2"), Hint().transform.Find("lbl_desc").GetComponent<UILabel>().text);
+        Assert.Equal(Localization.instance.Get("ASSISTANCE_2"), Hint().transform.Find("lbl_desc").GetComponent<UILabel>().text);
         WaitFor(() => account.Settings.ContainsKey(PlayerSettingKey.ASSISTANCE_2_1));
         Assert.Equal("{\"value\":1}", account.Settings[PlayerSettingKey.ASSISTANCE_2_1]);
         Hint().transform.Find("btn_close").gameObject.SendMessage("OnClick");

@@ -54,7 +54,7 @@ namespace Mech.Tests.Game
       Assert.Equal(GameContainer.Player.Diamonds.ToString(), Label("lbl_diamonds"));
       Assert.Equal(ship.GoldInStorages + "/" + ship.GoldStoragesCapacity, Label("lbl_credits"));
       Assert.Equal("Lv. " + ship.Template.Lvl, Label("lbl_ship_lvl_1"));
-      Assert.Equal(RalroVex.GetLocalizedText(ship.Template.ShipTypeName), Label("lbl_ship_name_1"));
+      Assert.Equal(Localization.GetLocalizedText(ship.Template.ShipTypeName), Label("lbl_ship_name_1"));
       Assert.NotNull(Active("btn_ship"));
       Assert.NotNull(Active("grp_ship_menu"));
       Assert.Empty(EngineHost.Exceptions);

@@ -27,31 +27,31 @@ namespace Mech.Battle
             // gives GREAT and 0.79 gives GOOD.
             if (grade >= 0.95f)
             {
-                gradeText = RalroVex.instance.Get(LocalizedString.BATTLE_LBL_ACCURACY_RATING_ACE.ToString())
+                gradeText = Localization.instance.Get(LocalizedString.BATTLE_LBL_ACCURACY_RATING_ACE.ToString())
                     + "\n"
                     + GameContainer.ClientConfig.Get<int>(ClientConfigKey.ACCURACY_ACE_CREDIT_REWARD);
             }
             else if (grade >= 0.8f)
             {
-                gradeText = RalroVex.instance.Get(LocalizedString.BATTLE_LBL_ACCURACY_RATING_GREAT.ToString())
+                gradeText = Localization.instance.Get(LocalizedString.BATTLE_LBL_ACCURACY_RATING_GREAT.ToString())
                     + "\n"
                     + GameContainer.ClientConfig.Get<int>(ClientConfigKey.ACCURACY_GREAT_CREDIT_REWARD);
             }
             else if (grade >= 0.7f)
             {
-                gradeText = RalroVex.instance.Get(LocalizedString.BATTLE_LBL_ACCURACY_RATING_GOOD.ToString())
+                gradeText = Localization.instance.Get(LocalizedString.BATTLE_LBL_ACCURACY_RATING_GOOD.ToString())
                     + "\n"
                     + GameContainer.ClientConfig.Get<int>(ClientConfigKey.ACCURACY_GOOD_CREDIT_REWARD);
             }
             else if (grade >= 0.5f)
             {
-                gradeText = RalroVex.instance.Get(LocalizedString.BATTLE_LBL_ACCURACY_RATING_POOR.ToString())
+                gradeText = Localization.instance.Get(LocalizedString.BATTLE_LBL_ACCURACY_RATING_POOR.ToString())
                     + "\n"
                     + GameContainer.ClientConfig.Get<int>(ClientConfigKey.ACCURACY_POOR_CREDIT_REWARD);
             }
             else
             {
-                gradeText = RalroVex.instance.Get(LocalizedString.BATTLE_LBL_ACCURACY_RATING_BAD.ToString())
+                gradeText = Localization.instance.Get(LocalizedString.BATTLE_LBL_ACCURACY_RATING_BAD.ToString())
                     + "\n"
                     + GameContainer.ClientConfig.Get<int>(ClientConfigKey.ACCURACY_BAD_CREDIT_REWARD);
             }

@@ -13,13 +13,13 @@ namespace Mech.Battle {
         public static string GetDisplayStr(this RewardType rewardType) {
             switch (rewardType) {
                 case RewardType.LARGE_TOKENS:
-                    return RalroVex.instance.Get(LocalizedString.LBL_LARGE_TOKENS.ToString());
+                    return Localization.instance.Get(LocalizedString.LBL_LARGE_TOKENS.ToString());
                 case RewardType.SMALL_TOKENS:
-                    return RalroVex.instance.Get(LocalizedString.LBL_SMALL_TOKENS.ToString());
+                    return Localization.instance.Get(LocalizedString.LBL_SMALL_TOKENS.ToString());
                 case RewardType.RARE_TOKENS:
-                    return RalroVex.instance.Get(LocalizedString.LBL_RARE_TOKENS.ToString());
+                    return Localization.instance.Get(LocalizedString.LBL_RARE_TOKENS.ToString());
                 case RewardType.ULTRA_RARE_TOKENS:
-                    return RalroVex.instance.Get(LocalizedString.LBL_ULTRA_RARE_TOKENS.ToString());
+                    return Localization.instance.Get(LocalizedString.LBL_ULTRA_RARE_TOKENS.ToString());
                 default:
                     return EnumUtil.EnumToString(rewardType);
             }

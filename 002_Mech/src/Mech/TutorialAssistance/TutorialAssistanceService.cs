@@ -187,7 +187,7 @@ namespace Mech.TutorialAssistance
 			}
 			// Cleared only by the popup's close callback.
 			IsShowingAssistancePopup = true;
-			popupService.DisplayTutorialAssistancePoup(RalroVex.instance.Get(tac.ParentTemplate.identifier.ToString()), () => IsShowingAssistancePopup = false);
+			popupService.DisplayTutorialAssistancePoup(Localization.instance.Get(tac.ParentTemplate.identifier.ToString()), () => IsShowingAssistancePopup = false);
 		}
 
 		void RegisterTutorialAssistance(TutorialAssistanceTemplate parentTemplate)

@@ -42,7 +42,7 @@ namespace ToolboxScripts.UI
         public void Initialize()
         {
             RegisterMappedDataHandlers();
-            RalroVex.instance.SetMappedDataHandler(this);
+            Localization.instance.SetMappedDataHandler(this);
         }
 
         protected void RegisterMappedDataHandler(UIMappedDataHandler mappedDataHandler)

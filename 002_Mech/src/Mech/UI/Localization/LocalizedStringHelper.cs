@@ -7,7 +7,7 @@ namespace Mech.UI.Localization
 		/// </summary>
 		public static string Localize(this LocalizedString localizedString)
 		{
-			return RalroVex.instance.Dictionary[localizedString.ToString()].Phrase;
+			return global::Localization.instance.Dictionary[localizedString.ToString()].Phrase;
 		}
 	}
 }

@@ -30,7 +30,7 @@ namespace Mech.UI.Popup {
 
         protected override void OnEnabled() {
             this.UIView.SetLabel(RefuelPopupViewElement.lbl_message, LocalizedString.LBL_REFUEL_MESSAGE,
-                ShowOutOfFuelMessage ? RalroVex.instance.Get(LocalizedString.LBL_OUT_OF_FUEL.ToString()) : string.Empty);
+                ShowOutOfFuelMessage ? global::Localization.instance.Get(LocalizedString.LBL_OUT_OF_FUEL.ToString()) : string.Empty);
 
             // The cost is read on each enable and cached so the diamond check matches the price
             // shown.

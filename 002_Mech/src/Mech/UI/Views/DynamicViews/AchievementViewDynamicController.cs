@@ -55,7 +55,7 @@ namespace Mech.UI.Views.DynamicViews
 				UIView.SetElementActive(AchievementItem2DUIElement.lbl_description, false);
 				UIView.SetElementActive(AchievementItem2DUIElement.lbl_unavailable, true);
 				UIView.SetElementActive(AchievementItem2DUIElement.lbl_unavailable_ship, false);
-				UIView.SetLabel(AchievementItem2DUIElement.lbl_unavailable, RalroVex.instance.Get(requiredAchievement.LocalizedName.ToString()));
+				UIView.SetLabel(AchievementItem2DUIElement.lbl_unavailable, global::Localization.instance.Get(requiredAchievement.LocalizedName.ToString()));
 				SetTextAlpha(UNAVAILABLE_ALPHA);
 			}
 			else if (AchievementTemplate.RequiredShipLevel != 0 && GameContainer.Player.GetMaxShipLevel() < AchievementTemplate.RequiredShipLevel)

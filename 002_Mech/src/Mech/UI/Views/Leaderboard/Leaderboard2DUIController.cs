@@ -107,7 +107,7 @@ namespace Mech.UI.Views.Leaderboard
             if (Initialized)
             {
                 // The items are the options' phrases (SetPopupItems localizes them).
-                var selectedEnum = (LocalizedString)Array.Find(GetLeaderboardOptions(), option => RalroVex.instance.Get(option.ToString()) == selectedValue.ToString());
+                var selectedEnum = (LocalizedString)Array.Find(GetLeaderboardOptions(), option => global::Localization.instance.Get(option.ToString()) == selectedValue.ToString());
                 LoadLeaderBoard(selectedEnum);
             }
         }

@@ -79,7 +79,7 @@ namespace Mech.UI.Views.MainMenu
 		{
 			// The tab is tracked as localized display text, so comparisons depend on the popup
 			// reporting the same localized strings.
-			selectedTab = RalroVex.instance.Get(LocalizedString.LBL_AVAILABLE.ToString());
+			selectedTab = global::Localization.instance.Get(LocalizedString.LBL_AVAILABLE.ToString());
 
 			UIView.SetPopupItems( AchievementsPanelUI2DElement.popup_achievement_type, LocalizedString.LBL_AVAILABLE, LocalizedString.LBL_COMPLETED);
 			UIView.SetOnSelectionChangedHandler(AchievementsPanelUI2DElement.popup_achievement_type, OnFilterChange);
@@ -144,7 +144,7 @@ namespace Mech.UI.Views.MainMenu
 		{
 			// Reapplies the popup selection so it matches the tab when the list is refreshed by an
 			// event.
-			if(selectedTab == RalroVex.instance.Get(LocalizedString.LBL_COMPLETED.ToString()))
+			if(selectedTab == global::Localization.instance.Get(LocalizedString.LBL_COMPLETED.ToString()))
 			{
 				UIView.SetSelectedItem(AchievementsPanelUI2DElement.popup_achievement_type, LocalizedString.LBL_COMPLETED);
 				achievementsListController.ShowCompletedAchievements();

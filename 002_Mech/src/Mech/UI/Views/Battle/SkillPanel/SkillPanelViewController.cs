@@ -92,7 +92,7 @@ public class SkillPanelViewController: SubViewController
         {
             // Throws when the name key has no localisation entry, so skill and consumable names
             // must exist in the dictionary.
-            var label = RalroVex.instance.Dictionary[skillName.ToString()].Phrase;
+            var label = global::Localization.instance.Dictionary[skillName.ToString()].Phrase;
             UIView.SetLabel(SkillPanelViewElement.lbl_preparing_for_execution, label);
         }
 

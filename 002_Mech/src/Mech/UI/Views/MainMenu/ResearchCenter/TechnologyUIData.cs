@@ -107,7 +107,7 @@ namespace Mech.UI.Views.MainMenu.ResearchCenter
 			    // Looks up the template of the required technology at its required level, to get
 			    // its localized name and level for the message.
 			    TechnologyTemplate requiredSkill = td.GetTechnologyTemplate(upgradedTechTemplate.Reqs.Id, upgradedTechTemplate.Reqs.Lvl);
-				string requiredSkillName = RalroVex.instance.Get(requiredSkill.Name);
+				string requiredSkillName = global::Localization.instance.Get(requiredSkill.Name);
 				return new LocalizedMessage(LocalizedString.RC_REQUIRED_SKILL, requiredSkillName, requiredSkill.Lvl);
 			}
 		}

@@ -70,7 +70,7 @@ namespace Mech.UI.Views.MainMenu.Settings
 
 		private void UpdateSoundSettingsUI()
 		{
-			this.UIView.SetLabel(SettingsPanelUI2DElement.lbl_volume_state, volumeValue == 1 ? RalroVex.GetLocalizedText(Localization.LocalizedString.LBL_ENABLED) : RalroVex.GetLocalizedText(Localization.LocalizedString.LBL_DISABLED));
+			this.UIView.SetLabel(SettingsPanelUI2DElement.lbl_volume_state, volumeValue == 1 ? global::Localization.GetLocalizedText(Localization.LocalizedString.LBL_ENABLED) : global::Localization.GetLocalizedText(Localization.LocalizedString.LBL_DISABLED));
 		}
 
 		private int volumeValue;

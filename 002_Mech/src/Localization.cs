@@ -5,12 +5,12 @@ using Mech.Util;
 using ToolboxScripts.UI;
 
 [ExecuteInEditMode]
-public class RalroVex : MonoBehaviour{
+public class Localization : MonoBehaviour{
 	
 	#region Private Variables
 	
 	// Singleton instance
-	private static RalroVex mInstance;
+	private static Localization mInstance;
     private UIMappedDataHandlerManager mappedDataHandlerManager;
 	#endregion
 	
@@ -26,14 +26,14 @@ public class RalroVex : MonoBehaviour{
 	/// Finds or creates a persistent instance. While the dictionary is empty, every access retries
 	/// loading startingLanguage.
 	/// </summary>
-	public static RalroVex instance{
+	public static Localization instance{
 		get{
 			if (mInstance == null){
-				mInstance = FindObjectOfType(typeof(RalroVex)) as RalroVex;
+				mInstance = FindObjectOfType(typeof(Localization)) as Localization;
 				if (mInstance == null){
 					GameObject go = new GameObject("_Localization");
 					DontDestroyOnLoad(go);
-					mInstance = go.AddComponent<RalroVex>();
+					mInstance = go.AddComponent<Localization>();
 				}
 			}
 			if (mInstance.Dictionary.Count == 0){
