@@ -9,7 +9,7 @@ namespace Mech.SceneControllers
 	/// </summary>
 	public abstract class GameObjectInteractor : MonoBehaviour
 	{
-		private const byte RIGHT_MOUSE_BUTTON_ID = 0;
+		private const byte LEFT_MOUSE_BUTTON_ID = 0;
 
 		/// <summary>
 		/// Momentum below this magnitude on both axes is left as is rather than damped.
@@ -147,15 +147,15 @@ namespace Mech.SceneControllers
 		/// </summary>
 		private void HandleMouseMomentumUpdate()
 		{
-			if (Input.GetMouseButtonDown(RIGHT_MOUSE_BUTTON_ID))
+			if (Input.GetMouseButtonDown(LEFT_MOUSE_BUTTON_ID))
 			{
 				HandleStartCharacterRotation();
 			}
-			else if (Input.GetMouseButton(RIGHT_MOUSE_BUTTON_ID) && rotatingCharacter)
+			else if (Input.GetMouseButton(LEFT_MOUSE_BUTTON_ID) && rotatingCharacter)
 			{
 				HandleContinueCharacterRotation();
 			}
-			else if (Input.GetMouseButtonUp(RIGHT_MOUSE_BUTTON_ID) && rotatingCharacter)
+			else if (Input.GetMouseButtonUp(LEFT_MOUSE_BUTTON_ID) && rotatingCharacter)
 			{
 				HandleContinueCharacterRotation();
 				rotatingCharacter = false;

@@ -32,7 +32,7 @@ namespace Mech.UI.Views.MainMenu
         protected ShipResourceService shipResourceService;
 
         [Inject]
-        protected GlobalEventDispatcher vh;
+        protected GlobalEventDispatcher globalEventDispatcher;
 
         [Inject]
         protected MainMenuSceneController mainMenuSceneController;
@@ -69,30 +69,30 @@ namespace Mech.UI.Views.MainMenu
         protected override void OnEnabled()
         {
             UIView.SetButtonHandler(Building2DUIElement.btn_select, a => OnClick_Select());
-            vh.OnGoldStorageChanged += OnGoldStorageChanged;
-            vh.OnSwitchedShip += OnSwitchedShip;
-            vh.OnShipUpgradeFinished += OnShipUpgradeFinished;
+            globalEventDispatcher.OnGoldStorageChanged += OnGoldStorageChanged;
+            globalEventDispatcher.OnSwitchedShip += OnSwitchedShip;
+            globalEventDispatcher.OnShipUpgradeFinished += OnShipUpgradeFinished;
             // OnShipChanged reuses the upgrade-finished handler, so it refreshes only for the
             // selected ship while enabled.
-            vh.OnShipChanged += OnShipUpgradeFinished;
-            vh.OnBuildingUpgradeStarted += OnBuildingUpgradeStarted;
-            vh.OnBuildingChanged += OnBuildingChanged;
-            vh.OnBuildingUpgradeFinished += OnBuildingUpgradeFinished;
-            vh.OnShipSpawned += OnShipSpawned;
+            globalEventDispatcher.OnShipChanged += OnShipUpgradeFinished;
+            globalEventDispatcher.OnBuildingUpgradeStarted += OnBuildingUpgradeStarted;
+            globalEventDispatcher.OnBuildingChanged += OnBuildingChanged;
+            globalEventDispatcher.OnBuildingUpgradeFinished += OnBuildingUpgradeFinished;
+            globalEventDispatcher.OnShipSpawned += OnShipSpawned;
             UpdateUI();
             InitializeCamera();
         }
 
         protected override void OnDisabled()
         {
-            vh.OnGoldStorageChanged -= OnGoldStorageChanged;
-            vh.OnSwitchedShip -= OnSwitchedShip;
-            vh.OnShipUpgradeFinished -= OnShipUpgradeFinished;
-            vh.OnShipChanged -= OnShipUpgradeFinished;
-            vh.OnBuildingUpgradeStarted -= OnBuildingUpgradeStarted;
-            vh.OnBuildingChanged -= OnBuildingChanged;
-            vh.OnBuildingUpgradeFinished -= OnBuildingUpgradeFinished;
-            vh.OnShipSpawned -= OnShipSpawned;
+            globalEventDispatcher.OnGoldStorageChanged -= OnGoldStorageChanged;
+            globalEventDispatcher.OnSwitchedShip -= OnSwitchedShip;
+            globalEventDispatcher.OnShipUpgradeFinished -= OnShipUpgradeFinished;
+            globalEventDispatcher.OnShipChanged -= OnShipUpgradeFinished;
+            globalEventDispatcher.OnBuildingUpgradeStarted -= OnBuildingUpgradeStarted;
+            globalEventDispatcher.OnBuildingChanged -= OnBuildingChanged;
+            globalEventDispatcher.OnBuildingUpgradeFinished -= OnBuildingUpgradeFinished;
+            globalEventDispatcher.OnShipSpawned -= OnShipSpawned;
         }
 
         /// <summary>

@@ -214,13 +214,13 @@ public class SkillSlotViewController: SubViewController
                 // The skill is available
                 if (Skill.FocusCost <= GameContainer.BattleState.PlayerFocus)
                 {
-                    TweenColor nrfColorTween = UIView.GetComponent<TweenColor>(SkillSlotViewElement.lbl_focus_cost);
-                    nrfColorTween.Reset();
-                    nrfColorTween.Play(true);
+                    TweenColor focusCostColorTween = UIView.GetComponent<TweenColor>(SkillSlotViewElement.lbl_focus_cost);
+                    focusCostColorTween.Reset();
+                    focusCostColorTween.Play(true);
                     
-                    TweenPosition nrfPositionTween = UIView.GetComponent<TweenPosition>(SkillSlotViewElement.lbl_focus_cost);
-                    nrfPositionTween.Reset();
-                    nrfPositionTween.Play(true);
+                    TweenPosition focusCostPositionTween = UIView.GetComponent<TweenPosition>(SkillSlotViewElement.lbl_focus_cost);
+                    focusCostPositionTween.Reset();
+                    focusCostPositionTween.Play(true);
 
                     if (OnAction != null)
                         OnAction(this);
