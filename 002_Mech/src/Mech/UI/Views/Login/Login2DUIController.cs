@@ -237,8 +237,8 @@ namespace Mech.UI.Views.Login
 			else 
 			{
 				playerProfile = LoadLastProfile();
-				// FindLast returns null when no profile matches this server, and that result is
-				// dereferenced here without a check.
+				// PlayerProfile is a struct: when no profile matches this server, FindLast returns an
+				// empty one, whose UserId is null.
 				if (playerProfile.UserId != null)
 				{
 					LogIn(playerProfile.UserId, playerProfile.Password);
