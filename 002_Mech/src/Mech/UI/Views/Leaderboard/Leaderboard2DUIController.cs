@@ -171,7 +171,7 @@ namespace Mech.UI.Views.Leaderboard
             switch (localizedString)
             {
                 case LocalizedString.GALAXY:
-                    leaderboardService.LoadLeaderboardInfo(RankingFilter.ALL, -1, OnReceivedLeaderboardInfo);
+                    leaderboardService.LoadLeaderboardInfo(RankingFilter.ALL, LeaderboardService.GALAXY_PLANET_ID, OnReceivedLeaderboardInfo);
                     mechAnalyticsService.LogViewLeaderBoard(leaderboardType, LeaderboardType.GALAXY);
                     break;
                 case LocalizedString.PLANET:
@@ -182,15 +182,15 @@ namespace Mech.UI.Views.Leaderboard
                     mechAnalyticsService.LogViewLeaderBoard(leaderboardType, LeaderboardType.FRIENDS);
                     // Friends and faction tabs use the planet only when the popup was opened for a
                     // planet leaderboard.
-                    leaderboardService.LoadLeaderboardInfo(RankingFilter.ALLIES, leaderboardType == LeaderboardType.PLANET ? ViewingPlanetId : -1, OnReceivedLeaderboardInfo);
+                    leaderboardService.LoadLeaderboardInfo(RankingFilter.ALLIES, leaderboardType == LeaderboardType.PLANET ? ViewingPlanetId : LeaderboardService.GALAXY_PLANET_ID, OnReceivedLeaderboardInfo);
                     break;
                 case LocalizedString.FACTION_A:
                     mechAnalyticsService.LogViewLeaderBoard(leaderboardType, LeaderboardType.FACTION_A);
-                    leaderboardService.LoadLeaderboardInfo(RankingFilter.FACTION_A, leaderboardType == LeaderboardType.PLANET ? ViewingPlanetId : -1, OnReceivedLeaderboardInfo);
+                    leaderboardService.LoadLeaderboardInfo(RankingFilter.FACTION_A, leaderboardType == LeaderboardType.PLANET ? ViewingPlanetId : LeaderboardService.GALAXY_PLANET_ID, OnReceivedLeaderboardInfo);
                     break;
                 case LocalizedString.FACTION_B:
                     mechAnalyticsService.LogViewLeaderBoard(leaderboardType, LeaderboardType.FACTION_B);
-                    leaderboardService.LoadLeaderboardInfo(RankingFilter.FACTION_B, leaderboardType == LeaderboardType.PLANET ? ViewingPlanetId : -1, OnReceivedLeaderboardInfo);
+                    leaderboardService.LoadLeaderboardInfo(RankingFilter.FACTION_B, leaderboardType == LeaderboardType.PLANET ? ViewingPlanetId : LeaderboardService.GALAXY_PLANET_ID, OnReceivedLeaderboardInfo);
                     break;
             }
         }
