@@ -34,7 +34,7 @@ namespace Mech.StaticData
 			get
 			{
 				// Key combines id and level, e.g. SkillId 3 at Lvl 2 gives SKILL_ACTIVE_NAME_3_2.
-				return string.Format("SKILL_ACTIVE_NAME_{0}_{1}", (object)this.SkillId, (object)this.Lvl);
+				return string.Format("SKILL_ACTIVE_NAME_{0}_{1}", this.SkillId, this.Lvl);
 			}
 		}
 		
@@ -42,7 +42,7 @@ namespace Mech.StaticData
 		{
 			get
 			{
-				return string.Format("SKILL_ACTIVE_DESC_{0}_{1}", (object)this.SkillId, (object)this.Lvl);
+				return string.Format("SKILL_ACTIVE_DESC_{0}_{1}", this.SkillId, this.Lvl);
 			}
 		}
 		

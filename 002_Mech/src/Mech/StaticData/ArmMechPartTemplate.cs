@@ -62,7 +62,7 @@ namespace Mech.StaticData
 				default:
 					// An unmapped weapon type is logged as an error and falls back to HandGun
 					// instead of throwing.
-					Debug.LogError((object)("Weapon type: " + WeaponType + " has no hit type value"));
+					Debug.LogError("Weapon type: " + WeaponType + " has no hit type value");
 					return HitType.HandGun;
 				}
 			}

@@ -24,7 +24,7 @@ namespace Mech.StaticData
 			get
 			{
 				// Key combines id and level, e.g. SKILL_PASSIVE_NAME_3_2.
-				return string.Format("SKILL_PASSIVE_NAME_{0}_{1}", (object)this.SkillId, (object)this.Lvl);
+				return string.Format("SKILL_PASSIVE_NAME_{0}_{1}", this.SkillId, this.Lvl);
 			}
 		}
 
@@ -32,7 +32,7 @@ namespace Mech.StaticData
 		{
 			get
 			{
-				return string.Format("SKILL_PASSIVE_DESC_{0}_{1}", (object)this.SkillId, (object)this.Lvl);
+				return string.Format("SKILL_PASSIVE_DESC_{0}_{1}", this.SkillId, this.Lvl);
 			}
 		}
 	}

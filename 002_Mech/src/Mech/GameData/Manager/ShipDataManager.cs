@@ -467,7 +467,7 @@ namespace Mech.GameData.Manager
                 int techId = tech.technologyId;
                 var currentLvl = tech.lvl;
                 var currentTemplate = staticDataLoader.DATA.TechnologyData.GetTechnologyTemplate(techId, currentLvl);
-                var prevTemplate = (TechnologyTemplate)null;
+                TechnologyTemplate prevTemplate;
                 shipTechnologies.Technologies.TryGetValue(techId, out prevTemplate);
                 shipTechnologies.Technologies[techId] = currentTemplate;
                 globalEventDispatcher.UpdatedTechnology(ship, prevTemplate, currentTemplate);

@@ -31,7 +31,7 @@ namespace Mech.Model.Ship
                 // Count must exceed nextLvl, or the index below would be out of range.
                 if (GameData.GameContainer.StaticData.CrewQuarterData.CrewQuarterList.Count > nextLvl)
                 {
-                    return (CrewQuarterTemplate)GameData.GameContainer.StaticData.CrewQuarterData.CrewQuarterList[nextLvl];
+                    return GameData.GameContainer.StaticData.CrewQuarterData.CrewQuarterList[nextLvl];
                 }
 
                 return null;

@@ -45,7 +45,7 @@ namespace Mech.Model.Ship
                 // returned.
                 if (GameData.GameContainer.StaticData.FuelGeneratorData.FuelGeneratorList.Count > nextLvl)
                 {
-                    return (FuelGeneratorTemplate)GameData.GameContainer.StaticData.FuelGeneratorData.FuelGeneratorList[nextLvl];
+                    return GameData.GameContainer.StaticData.FuelGeneratorData.FuelGeneratorList[nextLvl];
                 }
 
                 return null;

@@ -36,7 +36,7 @@ namespace Mech.Model.Ship
                 // The same level-indexed lookup: null once no later entry exists.
                 if (GameData.GameContainer.StaticData.GoldCollectorsData.GoldCollectorList.Count > nextLvl)
                 {
-                    return (GoldCollectorTemplate)GameData.GameContainer.StaticData.GoldCollectorsData.GoldCollectorList[nextLvl];
+                    return GameData.GameContainer.StaticData.GoldCollectorsData.GoldCollectorList[nextLvl];
                 }
 
                 return null;

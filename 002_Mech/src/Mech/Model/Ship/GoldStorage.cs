@@ -31,7 +31,7 @@ namespace Mech.Model.Ship
                 // upgraded.
                 if (GameData.GameContainer.StaticData.GoldStorageData.GoldStorageList.Count > nextLvl)
                 {
-                    return (GoldStorageTemplate)GameData.GameContainer.StaticData.GoldStorageData.GoldStorageList[nextLvl];
+                    return GameData.GameContainer.StaticData.GoldStorageData.GoldStorageList[nextLvl];
                 }
 
                 return null;

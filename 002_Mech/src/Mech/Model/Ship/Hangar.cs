@@ -31,7 +31,7 @@ namespace Mech.Model.Ship
                 // Count must exceed nextLvl for the index to be valid; null means max level.
                 if (GameData.GameContainer.StaticData.HangarData.HangarList.Count > nextLvl)
                 {
-                    return (HangarTemplate)GameData.GameContainer.StaticData.HangarData.HangarList[nextLvl];
+                    return GameData.GameContainer.StaticData.HangarData.HangarList[nextLvl];
                 }
 
                 return null;

@@ -22,7 +22,7 @@ namespace Mech.Model.Ship
                 // Null when the list has no entry at nextLvl, meaning no further upgrade.
                 if (GameData.GameContainer.StaticData.ResearchCentersData.ResearchCenterList.Count > nextLvl)
                 {
-                    return (ResearchCenterTemplate)GameData.GameContainer.StaticData.ResearchCentersData.ResearchCenterList[nextLvl];
+                    return GameData.GameContainer.StaticData.ResearchCentersData.ResearchCenterList[nextLvl];
                 }
 
                 return null;

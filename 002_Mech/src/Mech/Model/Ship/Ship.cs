@@ -396,7 +396,7 @@ namespace Mech.Model.Ship
                 // Same level-indexed lookup as the facilities; null at max ship level.
                 if (GameData.GameContainer.StaticData.ShipData.ShipList.Count > nextLvl)
                 {
-                    return (ShipTemplate) GameData.GameContainer.StaticData.ShipData.ShipList[nextLvl];
+                    return GameData.GameContainer.StaticData.ShipData.ShipList[nextLvl];
                 }
 
                 return null;

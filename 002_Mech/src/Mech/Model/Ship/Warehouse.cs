@@ -24,7 +24,7 @@ namespace Mech.Model.Ship
                 // Null once no entry exists at nextLvl in the level-indexed list.
                 if (GameData.GameContainer.StaticData.WarehouseData.WarehouseList.Count > nextLvl)
                 {
-                    return (WarehouseTemplate)GameData.GameContainer.StaticData.WarehouseData.WarehouseList[nextLvl];
+                    return GameData.GameContainer.StaticData.WarehouseData.WarehouseList[nextLvl];
                 }
 
                 return null;

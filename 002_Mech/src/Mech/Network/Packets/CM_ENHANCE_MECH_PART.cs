@@ -26,7 +26,7 @@ namespace Mech.Network.Packets {
 			this.itemToBeEnhanced = protocol.ReadLong(buffer);
 			// The count is read as a signed 16-bit value. A negative count makes the array
 			// allocation throw, so at most 32767 ids can be read back.
-			this.itemsToBeSacrificed = new long[((int)(buffer.getShort()))];
+			this.itemsToBeSacrificed = new long[buffer.getShort()];
 			for (int i = 0; (i < this.itemsToBeSacrificed.Length); i = (i + 1)) {
 				this.itemsToBeSacrificed[i] = protocol.ReadLong(buffer);
 			}

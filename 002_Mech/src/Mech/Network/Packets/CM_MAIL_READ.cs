@@ -16,7 +16,7 @@ namespace Mech.Network.Packets {
 		
 		protected override void ReadPacketData(Protocol protocol, ByteBuffer buffer) {
 			// Signed 16-bit count. A negative value throws on allocation.
-			this.mailOids = new long[((int)(buffer.getShort()))];
+			this.mailOids = new long[buffer.getShort()];
 			for (int i = 0; (i < this.mailOids.Length); i = (i + 1)) {
 				this.mailOids[i] = protocol.ReadLong(buffer);
 			}

@@ -19,7 +19,7 @@ namespace Mech.Network.Packets {
 		protected override void ReadPacketData(Protocol protocol, ByteBuffer buffer) {
 			this.activeShipOid = protocol.ReadLong(buffer);
 			// Signed 16-bit count. A negative value makes the allocation throw.
-			this.mailOids = new long[((int)(buffer.getShort()))];
+			this.mailOids = new long[buffer.getShort()];
 			for (int i = 0; (i < this.mailOids.Length); i = (i + 1)) {
 				this.mailOids[i] = protocol.ReadLong(buffer);
 			}

@@ -47,9 +47,7 @@ namespace Mech.Network.Packets
             protocol.WriteInt(buffer, itemId);
             protocol.WriteInt(buffer, colorRGB);
             protocol.WriteInt(buffer, maxLvl);
-            // The cast only picks the base WritePacket overload and does not change the bytes
-            // written.
-            protocol.WritePacket(buffer, (Packet) enhanceInfo);
+            protocol.WritePacket(buffer, enhanceInfo);
             protocol.WriteInt(buffer, passiveSkillId);
             protocol.WriteInt(buffer, activeSkillId0);
             protocol.WriteInt(buffer, activeSkillId1);

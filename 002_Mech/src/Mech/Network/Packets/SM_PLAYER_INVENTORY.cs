@@ -17,7 +17,7 @@ namespace Mech.Network.Packets {
 		protected override void ReadPacketData(Protocol protocol, ByteBuffer buffer) {
 			// Signed 16-bit count. A negative value throws on allocation, and more than 32767
 			// entries cannot be read back.
-			this.items = new InventoryItemInfoPacket[((int)(buffer.getShort()))];
+			this.items = new InventoryItemInfoPacket[buffer.getShort()];
 			for (int i = 0; (i < this.items.Length); i = (i + 1)) {
 				this.items[i] = protocol.ReadPacket<InventoryItemInfoPacket>(buffer);
 			}

@@ -24,7 +24,7 @@ namespace Mech.Network.Packets {
 			// WritePacket, so it has to be populated.
 			this.yourRanking = protocol.ReadPacket<RankingInfo>(buffer);
 			// Signed 16-bit count. A negative value makes the allocation throw.
-			this.ranking = new RankingInfo[((int)(buffer.getShort()))];
+			this.ranking = new RankingInfo[buffer.getShort()];
 			for (int i = 0; (i < this.ranking.Length); i = (i + 1)) {
 				this.ranking[i] = protocol.ReadPacket<RankingInfo>(buffer);
 			}
