@@ -33,7 +33,7 @@ namespace Mech.UI.Views.Hangar {
         [Inject] MechPopupService popupService;
         [Inject] ShipResourceService shipService;
         [Inject] GlobalEventDispatcher ged;
-        [Inject] MonoBehaviourWrapper mbw;
+        [Inject] MonoBehaviourWrapper monoBehaviourWrapper;
         [Inject] HangarSceneController hangarSceneController;
         [Inject] ItemEnhancingController itemEnhancingController;
         [Inject] MechPartFactory _mechPartFactory;
@@ -686,7 +686,7 @@ namespace Mech.UI.Views.Hangar {
         }
 
         void BuildItemListView() {
-            mbw.StartCoroutine(BuildInventoryItemList());
+            monoBehaviourWrapper.StartCoroutine(BuildInventoryItemList());
         }
 
         /// <summary>
