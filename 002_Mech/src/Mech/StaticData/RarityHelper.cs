@@ -16,6 +16,8 @@ namespace Mech.StaticData {
 					return ICON_LOC + "Rare";
 				case Rarity.ULTRA_RARE:
 					return ICON_LOC + "UltraRare";
+				case Rarity.LEGENDARY:
+					return ICON_LOC + "Legendary";
 			}
 			return string.Empty;
 		}
