@@ -7,7 +7,7 @@ namespace Toolbox.UI.Popup
          
         public const string POPUP_UI_CAMERA_LOCATION = "/UI Root/PopupCamera";
 
-        private readonly PopupService popupService;
+        [Inject] private PopupService popupService;
 
         /// <summary>
         /// Popups use a separate camera path, so they draw above the regular UI.
