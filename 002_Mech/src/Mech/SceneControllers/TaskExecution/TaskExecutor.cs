@@ -224,10 +224,11 @@ namespace Mech.SceneControllers.TaskExecution {
 		}
 		
 		/// <summary>
-		/// Delayed tasks get only Execute, not Setup, after waiting DelayInSeconds.
+		/// Delayed tasks get Setup, then Execute, after waiting DelayInSeconds.
 		/// </summary>
 		private IEnumerator StartDelayedTask(DelayedTaskTemplate delayedTaskTemplate, Task task) {
 			yield return new WaitForSeconds(delayedTaskTemplate.DelayInSeconds);
+			task.Setup();
 			task.Execute();
 		}
 		
